@@ -1,0 +1,701 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Security;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Web;
+using System.Windows.Forms;
+using Gecko;
+using LinqExtensions;
+using NUnit.Framework;
+using ValnoLor.AutoSurf;
+using ValnoLor.AutoSurf.Bookmaker;
+using ValnoLor.AutoUpdate;
+using ValnoLor.Bookmaker;
+using ValnoLor.Calculate.Common;
+using ValnoLor.Client.Common;
+using ValnoLor.Client.Common.BetFilter;
+using ValnoLor.Client.Common.BetFilter.ArbFilter;
+using ValnoLor.Client.Core;
+using ValnoLor.Client.Forms.Options;
+using ValnoLor.Client.Forms.SubForm;
+using ValnoLor.Client.Properties;
+using ValnoLor.Client.Service;
+using ValnoLor.Common;
+using ValnoLor.Common.Constants;
+using ValnoLor.Common.Controls;
+using ValnoLor.Common.Delegates;
+using ValnoLor.Encryption;
+using ValnoLor.Logging;
+using ValnoLor.LightWeightModel;
+using ValnoLor.LightWeightModel.LightWeightEntityClasses;
+using ValnoLor.LightWeightModel.Transport;
+using ValnoLor.LightWeightModel.Utils;
+using ValnoLor.LightWeightModel.Utils.OddsComparers;
+using ValnoLor.Schema;
+using ValnoLor.Skins;
+using TZ4Net;
+using Newtonsoft.Json;
+using System.Net.Http;
+using IOPath = System.IO.Path;
+using DevExpress.XtraEditors;
+using DevExpress.XtraBars.ViewInfo;
+
+namespace ValnoLor.Client.Forms
+{
+    public sealed partial class MainForm
+    {
+        /// <summary>
+        /// Returns the highest ROI among new arbs and arbs improved on this tick, and the ID of
+        /// that arb. A null or empty betType matches every bet type. If nothing qualifies, the
+        /// result stays at -1000 and the ID stays empty, so callers must treat -1000 as "none". New
+        /// arbs are scanned first, and the comparison is strict, so on an equal ROI the new arb
+        /// wins over an improved one.
+        /// </summary>
+        private decimal HighestArbRoi(Dictionary<string, ArbMarker> newArbs, Dictionary<string, ArbMarker> updatedArbs,
+            out string highestNewOrImprovedArbId, string betType)
+        {
+            var highestRoi = -1000m;
+            highestNewOrImprovedArbId = string.Empty;
+            foreach (var newArb in newArbs)
+            {
+                if (newArb.Value.ROI > highestRoi &&
+                    (string.IsNullOrEmpty(betType) || newArb.Value.BetType.Equals(betType)))
+                {
+                    highestRoi = newArb.Value.ROI;
+                    highestNewOrImprovedArbId = newArb.Key;
+                }
+            }
+            foreach (var updatedArb in updatedArbs)
+            {
+                // Tick 0 limits this to arbs whose ROI changed on this pass. Improved markers from
+                // earlier passes have a higher tick and are ignored.
+                if (updatedArb.Value.Tick == 0 && updatedArb.Value.Marker == ArbMarkerEnum.Improved &&
+                    updatedArb.Value.ROI > highestRoi &&
+                    (string.IsNullOrEmpty(betType) || updatedArb.Value.BetType.Equals(betType)))
+                {
+                    highestRoi = updatedArb.Value.ROI;
+                    highestNewOrImprovedArbId = updatedArb.Key;
+                }
+            }
+            return highestRoi;
+        }
+
+        private Dictionary<string, ArbMarker> CleanOldMarkers(Dictionary<string, ArbMarker> list)
+        {
+            return list;
+        }
+
+        /// <summary>
+        /// Delayed subscriptions only see a bet once it is at least DelaySeconds older than the
+        /// last arb update. If the check throws, the bet is shown rather than hidden.
+        /// </summary>
+        private bool IsVisibleForDelay(IBetEntityLight bet)
+        {
+            try
+            {
+                var age = LastArbUpdate - bet.Created;
+                return age.TotalSeconds >= SessionState.DelaySeconds;
+            }
+            catch (Exception ex)
+            {
+                Log.Print(string.Format("Failed to check if row is visible for delay subscription. {0}", ex),
+                    LogLevel.Info);
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// A duplicate bet ID keeps the first occurrence. In delayed mode, bets that are still too
+        /// young are left out entirely, so they are not counted as new until the delay has passed.
+        /// </summary>
+        private Dictionary<string, ArbMarker> GetArbList(List<IBetEntityLight> bets)
+        {
+            var delayedMode = SubscriptionUtil.IsDelayedMode(SessionState.SubscribedService);
+            var arbs = new Dictionary<string, ArbMarker>();
+            foreach (var bet in bets)
+            {
+                if (!arbs.ContainsKey(bet.ID) && (!delayedMode || IsVisibleForDelay(bet)))
+                {
+                    var bookmaker = GetFirstBookmakerDisplayName(bet);
+                    arbs.Add(bet.ID,
+                        new ArbMarker(ArbMarkerEnum.None, Alert.GetRoiOrRetentionRate(bet), 0, bookmaker,
+                            bet.Match.Participant1.Name, bet.Match.Participant2.Name, bet.BetType));
+                }
+            }
+            return arbs;
+        }
+
+        /// <summary>
+        /// Returns an empty string when the bet has no outcomes.
+        /// </summary>
+        private static string GetFirstBookmakerDisplayName(IBetEntityLight bet)
+        {
+            var firstOdds = bet.TopOutcomes.FirstOrDefault();
+            if (firstOdds == null) return string.Empty;
+            return BookmakerFactory.Get(firstOdds.Bookie).DisplayName;
+        }
+
+        /// <summary>
+        /// Compares this pass's arbs with the previous pass stored in oldArbs. On the very first
+        /// call it only seeds oldArbs, so nothing is reported as new or updated. For example, an
+        /// arb at ROI 1.2 last pass and 1.5 now counts once as updated and once as improved. At 1.0
+        /// now it counts as updated only.
+        /// </summary>
+        private static void NewOrUpdatedArbs(Dictionary<string, ArbMarker> arbs,
+            out Dictionary<string, ArbMarker> updatedArbs, out int updatedArbsThisTick, out int improvedArbsThisTick,
+            out Dictionary<string, ArbMarker> newArbs)
+        {
+            updatedArbsThisTick = 0;
+            improvedArbsThisTick = 0;
+            updatedArbs = new Dictionary<string, ArbMarker>();
+            newArbs = new Dictionary<string, ArbMarker>();
+            if (oldArbs == null)
+            {
+                oldArbs = arbs;
+                return;
+            }
+
+            foreach (var arb in arbs)
+            {
+                if (!oldArbs.ContainsKey(arb.Key))
+                {
+                    newArbs.Add(arb.Key,
+                        new ArbMarker(ArbMarkerEnum.New, arb.Value.ROI, 0, arb.Value.Bookmaker, arb.Value.Participant1,
+                            arb.Value.Participant2, arb.Value.BetType));
+                }
+                else if (arb.Value.ROI != oldArbs[arb.Key].ROI)
+                {
+                    var oldRoi = oldArbs[arb.Key].ROI;
+                    var newRoi = arb.Value.ROI;
+                    updatedArbs.Add(arb.Key,
+                        new ArbMarker(newRoi, oldRoi, 0, arb.Value.Bookmaker, arb.Value.Participant1,
+                            arb.Value.Participant2, arb.Value.BetType));
+                    if (newRoi > oldRoi) improvedArbsThisTick++;
+                    updatedArbsThisTick++;
+                }
+                else
+                {
+                    // An unchanged arb keeps its previous marker. Its tick advances only while
+                    // that marker is not None, which ages New and Improved markers one step per
+                    // pass.
+                    var tick = 0;
+                    if (oldArbs[arb.Key].Marker != ArbMarkerEnum.None) tick = oldArbs[arb.Key].Tick + 1;
+                    updatedArbs.Add(arb.Key, new ArbMarker(oldArbs[arb.Key], tick));
+                }
+            }
+
+            // oldArbs becomes the caller's own dictionary. The writes below replace its entries
+            // with the new and updated markers, so the passed-in arbs are changed as well.
+            oldArbs = arbs;
+            foreach (var newArb in newArbs)
+            {
+                oldArbs[newArb.Key] = newArb.Value;
+            }
+            foreach (var updatedArb in updatedArbs)
+            {
+                oldArbs[updatedArb.Key] = updatedArb.Value;
+            }
+        }
+
+        /// <summary>
+        /// The tray icon stays visible while minimized, so the window can still be restored from
+        /// it.
+        /// </summary>
+        private void HideNotifyIcon()
+        {
+            if (!Settings.Current.TrayIcon && WindowState != FormWindowState.Minimized)
+                notifyIcon1.Visible = false;
+        }
+
+        /// <summary>
+        /// The background flag keeps this thread from holding the process open on exit. The culture
+        /// is set so text formatted on this thread follows the user's language.
+        /// </summary>
+        internal void FilterArbsAsync()
+        {
+            var threadStart = new ThreadStart(FilterArbsAsyncImpl);
+            var th = new Thread(threadStart);
+            th.Name = "Filter";
+            th.IsBackground = true;
+            Localization.SetCurrentCultures(th, Settings.Current.Language);
+            th.Start();
+        }
+
+        private void FilterArbsAsyncImpl()
+        {
+            // FilterArbs may return null here when filtering failed.
+            var filteredArbs = FilterArbs(excludedData);
+            GetArbsUpdateUI(filteredArbs);
+            UpdateToolbarGUI();
+        }
+
+        internal List<IBetEntityLight> FilterArbs(IArbData arbData)
+        {
+            var clonedEntities = new OddsCloner().PerformCloneNormalized(arbData.EntityList);
+            // DistinctBy on ID drops clones that share an ID with an existing entity, so each ID
+            // is filtered once.
+            var entities = arbData.EntityList.Concat(clonedEntities).DistinctBy(e => e.ID);
+            var denormalizer = DenormalizerFactory.Get(Program.ApplicationCode, new BookieEnumParser());
+            var bets = denormalizer.Denormalize(entities, new OddsAdjustedCommissionComparer());
+            var betFilter = BetFilterFactory.Get(Program.ApplicationCode);
+            return betFilter.Filter(bets.ToList(), FilterParams, s => Log.Print(s, LogLevel.Debug));
+        }
+
+        internal ArbFilterParams FilterParams
+        {
+            get
+            {
+                var filterSettings = Settings.Current.UserSettings.CurrentProfile.FilterSettings;
+                FilterLayEnum filterLay;
+                // HideLayArbs takes precedence over HideNonLayArbs when both are set.
+                if (filterSettings.HideLayArbs) filterLay = FilterLayEnum.HideLay;
+                else if (filterSettings.HideNonLayArbs) filterLay = FilterLayEnum.HideNonLay;
+                else filterLay = FilterLayEnum.None;
+
+                return new ArbFilterParams(
+                    Settings.Current.FiltersEnabled,
+                    Settings.Current.MinReliability,
+                    new HashSet<string>(Settings.GetEnabledSportsNames()),
+                    new HashSet<string>(Settings.GetEnabledMarketsNames()),
+                    new HashSet<string>(Settings.GetEnabledGameLengthRules()),
+                    excludedData,
+                    SessionState.Admin,
+                    filterSettings.HideArbsOnSameBookmaker,
+                    filterSettings.HideThreeOutcomes,
+                    filterSettings.HideArbsBetweenSharpBookmakers,
+                    filterLay,
+                    filterSettings.ShowArbsWithinDays,
+                    filterSettings.ShowArbsWithinDaysValue,
+                    filterSettings.HideArbsStartingBefore,
+                    filterSettings.HideArbsStartingBeforeValue,
+                    filterSettings.HideOldArbs,
+                    filterSettings.HideOldArbsMinutes,
+                    filterSettings.ShowMiddles,
+                    filterSettings.ShowMixedRules,
+                    filterSettings.MinValue,
+                    filterSettings.MaxValue,
+                    filterSettings.MinOdds,
+                    filterSettings.MaxOdds,
+                    (decimal)filterSettings.InterestingMiddle / 10m,
+                    Settings.Current.BookmakerSettings,
+                    Settings.Current.MinOddsOnRequired,
+                    Instance.GetLocalTimeZone(),
+                    Program.ApplicationCode,
+                    SubscriptionUtil.IsDelayedMode(SessionState.SubscribedService) ? SessionState.DelaySeconds : 0,
+                    filterSettings.MinConfidence);
+            }
+        }
+
+        /// <summary>
+        /// Returns null if anything throws, so callers must handle a null list. filteringArbs is
+        /// true only while this runs and is reset in finally, even on failure.
+        /// </summary>
+        internal List<IBetEntityLight> FilterArbs(ExcludedDataCollection filterExcludedData)
+        {
+            filteringArbs = true;
+            try
+            {
+                var filterSettings = Settings.Current.UserSettings.CurrentProfile.FilterSettings;
+                // An inverted ROI range pauses fetching and warns the user, but this call still
+                // goes on to filter.
+                if (filterSettings.MinValue >= filterSettings.MaxValue)
+                {
+                    Pause();
+                    Log.Print(string.Format("Invalid setting for max arb. Max {0} and Min {1}",
+                        filterSettings.MaxValue, filterSettings.MinValue));
+                    XtraMessageBox.Show(
+                        "Max ROI is same or lower than min ROI.\r\n\r\nGo to 'Options -> Arbitrages' and check settings for Above and Below.\r\n\r\nGetting arbs is paused until fixed.",
+                        "Invalid filter setting");
+                }
+
+                // Excluded IDs are removed from CurrentFilterArbData itself, not just from this
+                // result. They stay out of every later filter pass. They are added to the delta in
+                // ascending Id order.
+                var excludedList = filterExcludedData.GetExcludedList(ExclusionType.All);
+                excludedList.Sort((i1, i2) => i1.Id.CompareTo(i2.Id));
+                var filterToRemove = new ArbDataDelta();
+                foreach (var excludedId in excludedList.Select(item => item.Id))
+                {
+                    filterToRemove.AddOperation(new Removal(excludedId));
+                }
+                // Every read and replacement of CurrentFilterArbData happens under
+                // filteredArbDataLock, because filtering runs on its own thread while the options
+                // dialog also adjusts the data.
+                lock (filteredArbDataLock)
+                {
+                    CurrentFilterArbData = (FilteringArbData)CurrentFilterArbData.ApplyDelta(filterToRemove);
+                }
+
+                var status = string.Format("Filtering {0} arbs...", CurrentFilterArbData.ArbCount);
+                Instance.PrintStatusDebug(status);
+                var stopWatch = StopWatch.StartNew();
+                var denormalizer = DenormalizerFactory.Get(Program.ApplicationCode, new BookieEnumParser());
+                lock (filteredArbDataLock)
+                {
+                    // Cloned normalized odds are filtered together with the originals.
+                    var clonedEntities = new OddsCloner().PerformCloneNormalized(CurrentFilterArbData.EntityList);
+                    var entities = CurrentFilterArbData.EntityList.Concat(clonedEntities);
+                    var bets = denormalizer.Denormalize(entities, new OddsAdjustedCommissionComparer()).ToList();
+                    stopWatch.Stop();
+                    stopWatch.Restart();
+                    var betFilter = BetFilterFactory.Get(Program.ApplicationCode);
+                    var filteredArbs = betFilter.Filter(bets, FilterParams, s => Log.Print(s, LogLevel.Debug));
+                    stopWatch.Stop();
+                    status = string.Format("Filtering took {0} sec, returned {1} arbs",
+                        stopWatch.ElapsedSecondsThreeDecimals, filteredArbs.Count);
+                    Instance.PrintStatusDebug(status);
+                    return filteredArbs;
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+            finally
+            {
+                filteringArbs = false;
+            }
+        }
+
+        /// <summary>
+        /// The grid's group layout is captured before the row filter changes and restored
+        /// afterwards, so it is not lost.
+        /// </summary>
+        private void ApplyFilterAndPreserveLayout(string filter, DataView view)
+        {
+            var groupLayout = m_ArbForm.GetGroupLayout();
+            view.RowFilter = filter;
+            m_ArbForm.SetGroupLayout(groupLayout);
+        }
+
+        internal void ShowOptions(OptionsFormNew.OptionPageEnum startPage = OptionsFormNew.OptionPageEnum.LastVisitedPage)
+        {
+            // Marshals to the UI thread, so this may be called from any thread.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new ShowOptionsDelegate(ShowOptions), startPage);
+            }
+            else
+            {
+                if (FormHelper.FormIsNullOrDisposed(optionsForm))
+                {
+                    optionsForm = new OptionsFormNew(startPage);
+                }
+                else
+                {
+                    optionsForm.Visible = true;
+                    optionsForm.BringToFront();
+                    return;
+                }
+                var result = optionsForm.ShowDialog(this);
+                if (result == DialogResult.OK)
+                {
+                    PrintStatus(strings.MainForm_Options_saved);
+                    if (!timer1.Enabled)
+                    {
+                        //Do not start if DebugMode
+                        if (!DebugMode) Start();
+                    }
+                    if (CurrentFilterArbData != null)
+                    {
+                        LoadSettingsAndRefreshGUI();
+                        // The odds operator is rebuilt from the saved bookmaker settings before it
+                        // is reapplied. The time zone adjustment is redone too, then filtering
+                        // runs again in the background.
+                        _oddsOperator = new OddsOperator(Settings.Current.BookmakerSettings);
+                        lock (filteredArbDataLock)
+                        {
+                            CurrentFilterArbData.PerformTimezoneAdjustment(GetLocalTimeZone(), true);
+                            CurrentFilterArbData.ApplyOddsOperations(_oddsOperator);
+                        }
+                        FilterArbsAsync();
+                    }
+                    if (Settings.Current.ClosingMinimizes) btnExit.Visibility = DevExpress.XtraBars.BarItemVisibility.Always;
+                }
+                else //Cancel
+                {
+                    UpdateSettingsProfileDropdown();
+                    PrintStatus(strings.MainForm_Options_cancelled);
+                }
+            }
+        }
+        private void SavePreviousRequiredBooks()
+        {
+            if (Settings.Current.BookmakerSettings != null)
+            {
+                var tempRequiredBooks = Settings.Current.BookmakerSettings.GetRequiredAll();
+                if (tempRequiredBooks.Count >= 2) //Only store as prev if anything required at all
+                {
+                    prevMultipleRequiredBooks = tempRequiredBooks;
+                }
+            }
+        }
+
+        private void btnOptions_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            ShowOptions(OptionsFormNew.OptionPageEnum.LastVisitedPage);
+        }
+        
+        /// <summary>
+        /// Always opens a new maximized betting window and never reuses an open one.
+        /// </summary>
+        public void ShowBettingForm(IBetEntityLight arbRow, bool testMode, bool runPostTest, OutcomeEnum outcome, bool doLogin = true)
+        {
+            var form = new BettingForm();
+            form.Closing += BettingForm_Closing;
+
+            form.WindowState = FormWindowState.Maximized;
+            if (arbRow != null)
+                form.DisplayBet(arbRow, _oddsOperator, testMode, runPostTest, outcome, true, doLogin);
+            else
+                form.DisplayBet();
+
+            form.ResetPanelSizes();
+            form.BringToFront();
+        }
+
+        #region Betting
+        public void ShowBettingForm()
+        {
+            if (m_ArbForm != null && SelectedArb.Row != null)
+            {
+                ShowBettingForm(SelectedArb.Row);
+            }
+            else if (DebugMode)
+                ShowBettingForm(null);
+        }
+
+        /// <summary>
+        /// Reuses an open betting window when it already shows the same arb with the same odds, or
+        /// when no arb is given. With Shift held, the first open window with a bet is given the new
+        /// arb instead. Otherwise a new maximized window is opened.
+        /// </summary>
+        public void ShowBettingForm(IBetEntityLight arbRow)
+        {
+            var existingForm = false;
+            foreach (var openForm in Application.OpenForms)
+            {
+                BettingForm bettingForm;
+                if (openForm is BettingForm)
+                    bettingForm = (BettingForm)openForm;
+                else
+                    continue;
+
+                if (FormHelper.FormIsNullOrDisposed(bettingForm)) continue;
+                if (bettingForm.ArbRow != null)
+                {
+                    if (ShiftHeld())
+                    {
+                        bettingForm.DisplayBet(arbRow, _oddsOperator, false, false, OutcomeEnum.Home, true);
+                        return;
+                    }
+                    if (ArbHelper.SameArbAndOdds(arbRow, bettingForm.ArbRow) || arbRow == null)
+                    {
+                        existingForm = true;
+                        if (arbRow != null)
+                        {
+                            // With the calculator visible, its current values are passed along so
+                            // the betting window starts from them.
+                            if (this.ArbForm.arbInfo1.CalculatorVisible)
+                            {
+                                var bw = new BetWrapper(arbRow, _oddsOperator, Program.ApplicationCode);
+                                bw.AddCalculatorData(this.ArbForm.arbInfo1.Calculator.GetData());
+                                bettingForm.DisplayBet(bw, false, false, OutcomeEnum.Home, false);
+                            }
+                            else
+                                bettingForm.DisplayBet(arbRow, _oddsOperator, false, false, OutcomeEnum.Home, false);
+                            bettingForm.ResetPanelSizes();
+                            bettingForm.BringToFront();
+                        }
+                        else
+                        {
+                            bettingForm.DisplayBet();
+                            bettingForm.ResetPanelSizes();
+                        }
+                        
+                        break;
+                    }
+                }
+            }
+
+            if (!existingForm)
+            {
+                var form = new BettingForm();
+                form.Closing += BettingForm_Closing;
+                form.WindowState = FormWindowState.Maximized;
+                if (arbRow != null)
+                {
+                    if (this.ArbForm.arbInfo1.CalculatorVisible)
+                    {
+                        var bw = new BetWrapper(arbRow, _oddsOperator, Program.ApplicationCode);
+                        bw.AddCalculatorData(this.ArbForm.arbInfo1.Calculator.GetData());
+                        form.DisplayBet(bw, false, false, OutcomeEnum.Home, true);
+                    }
+                    else
+                        form.DisplayBet(arbRow, _oddsOperator);
+                }
+                else form.DisplayBet();
+
+                form.ResetPanelSizes();
+                form.BringToFront();
+            }
+        }
+        /// <summary>
+        /// Hides the bet after a betting window closes with a result other than Cancel or None.
+        /// Option 0 hides the whole event by match ID. Option 1 hides only this bet. Any other
+        /// value hides nothing.
+        /// </summary>
+        private void BettingForm_Closing(object sender, CancelEventArgs e)
+        {
+            var bettingForm = (BettingForm)sender;
+            if (bettingForm == null || bettingForm.IsDisposed)
+            {
+                LogEngine.Log("BettingForm was null or disposed when trying to handle BettingForm_Closing", LogLevel.Error);
+                return;
+            }
+
+            if (bettingForm.DialogResult == DialogResult.Cancel || bettingForm.DialogResult == DialogResult.None) return;
+
+            if (bettingForm.ArbRow == null || bettingForm.ArbRow.Match == null)
+            {
+                LogEngine.Log("BettingForm.ArbRow or ArbRow.Match was null when trying to handle BettingForm_Closing", LogLevel.Error);
+            }
+            else if (Settings.Current.ConfirmedBetHideOption == 0) //Hide game
+                HideDataUser(ExclusionType.Event, ExclusionReason.Bet, bettingForm.ArbRow.Match.MatchID,
+                    bettingForm.ArbRow.LastBetDate);
+            else if (Settings.Current.ConfirmedBetHideOption == 1 ) //Hide specific bet
+                HideDataUser(ExclusionType.Bet, ExclusionReason.Bet, bettingForm.ArbRow.ID, bettingForm.ArbRow.LastBetDate);
+        }
+        private bool ShiftHeld()
+        {
+            // Only Shift on its own counts. Shift combined with Ctrl or Alt does not.
+            return ModifierKeys == Keys.Shift;
+        }
+
+        /// <summary>
+        /// Matches the exact type only. Subclasses do not count.
+        /// </summary>
+        private bool FormOpen(Type formType)
+        {
+            foreach (var openForm in Application.OpenForms)
+            {
+                if (openForm.GetType() == formType)
+                    return true;
+            }
+            return false;
+        }
+
+        private void btnBet_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+        {
+            BetClicked();
+        }
+
+        public void BetClicked()
+        {
+            if (m_ArbForm != null && SelectedArb.Row != null)
+            {
+                // The loop repeats until the browser is ready or the user cancels.
+                while (!geckoFxInitialized)
+                {
+                    //Block until geckofx has been initialized. This may be necessary to avoid the exception: 
+                    //Win32Exception: Error creating window handle - Allocate a handle for an extended control.
+                    var result =
+                        XtraMessageBox.Show(this, "Please retry in a few seconds. The web browser is starting.",
+                            "Please retry", MessageBoxButtons.RetryCancel);
+                    if (result == DialogResult.Cancel) return;
+                }
+
+                // A restricted arb shows the subscription-end message instead of betting, and
+                // resumes fetching if it was paused.
+                if (IsFreeDemoRestrictedArb(SelectedArb.Row))
+                {
+                    var subForm = new AccountInfoForm();
+                    subForm.ShowSubscriptionEnd(this, false);
+                    if (Paused)
+                    {
+                        SetupTimerToActivateNextTick();
+                        Start();
+                    }
+                }
+                else if (ContainsUnsupportedBookies(SelectedArb.Row))
+                {
+                    XtraMessageBox.Show(this, strings.ArbInfo_One_of_the_selected_bookmakers_is_not_supported,
+                        strings.MainForm_Bookmaker_not_supported_yet_Title, MessageBoxButtons.OK,
+                        MessageBoxIcon.Asterisk);
+                }
+                else
+                {
+                    // The Betfair login check runs before the window opens. If Betfair is still
+                    // not logged in afterwards, a warning is logged against that outcome's index.
+                    var betfairIndex = ContainsBookmaker(SelectedArb.Row, BookmakerEnum.betfair);
+                    if (betfairIndex > -1) betfair.LoginBetfairCheck();
+                    ShowBettingForm();
+                    if (betfairIndex > -1 && !betfair.LoggedIn)
+                    {
+                        AutoSurfBookmaker.Log(betfairIndex, strings.MainForm_Betfair_odds_might_be_old, LogLevel.Warning);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// A null row always counts as restricted. For application codes other than "VB", an arb
+        /// with fewer than two outcomes is also restricted.
+        /// </summary>
+        private bool IsFreeDemoRestrictedArb(IBetEntityLight arbRow)
+        {
+            if (arbRow == null) return true;
+
+            var amountOfousomes = arbRow.TopOutcomes.Length;
+            if (Program.ApplicationCode != "VB" && amountOfousomes < 2)
+                return true;
+            return false;
+        }
+        /// <summary>
+        /// Returns the index of the first outcome whose bookmaker matches the enum name, or -1 if
+        /// there is none.
+        /// </summary>
+        private int ContainsBookmaker(IBetEntityLight arbRow, BookmakerEnum bookmaker)
+        {
+            int arbLength = arbRow.TopOutcomes.Length;
+            for (int i = 0; i < arbLength; i++)
+            {
+                if (arbRow.TopOutcomes[i].Bookmaker == bookmaker.ToString())
+                    return i;
+            }
+            return -1;
+        }
+        /// <summary>
+        /// True as soon as one outcome's bookmaker has no AutoSurf implementation. An arb with no
+        /// outcomes is treated as supported.
+        /// </summary>
+        private bool ContainsUnsupportedBookies(IBetEntityLight arbRow)
+        {
+            int arbLength = arbRow.TopOutcomes.Length;
+            for (int i = 0; i < arbLength; i++)
+            {
+                var autoSurfBookmaker = AutoSurfBookmakerFactory.Get(arbRow.TopOutcomes[i].Bookmaker);
+                if (autoSurfBookmaker == null) return true;
+            }
+            return false;
+        }
+        /// <summary>
+        /// Safe to call from non-UI threads, because it marshals through BeginInvoke.
+        /// </summary>
+        public void SetBetBtnEnabled(bool enabled)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new BoolDelegate(SetBetBtnEnabled), enabled);
+            }
+            else btnBet.Enabled = enabled;
+        }
+
+        #endregion Betting
+    }
+}
