@@ -13,7 +13,7 @@ namespace ValnoLor.Bookmaker
         };
 
         public override BookmakerEnum NameEnum => BookmakerEnum.Betstar;
-        public override BookmakerEnum CloneOf => BookmakerEnum.SportingBet;
+        public override BookmakerEnum CloneOf => BookmakerEnum.Sportingbet;
         public override string AffiliateURL => "https://valnolor.com/betstar";
         public override List<DomainInformation> KnownDomains => _knownDomains;
         public override OlsonTimeZone TimeZone => OlsonTimeZone.GetInstanceFromOlsonName("Europe/London");

@@ -218,7 +218,7 @@ namespace ValnoLor.Bookmaker
         /// Indicates that this bookmaker is a clone of another bookmaker.
         /// This happens when odds from one bookmaker always are exactly the same as from another bookmaker.
         /// </summary>
-        public virtual BookmakerEnum CloneOf { get { return BookmakerEnum.NotSet; } }
+        public virtual BookmakerEnum CloneOf { get { return BookmakerEnum.Unknown; } }
 
         /// <summary>
         /// The OddsProvider solution used by bookmaker to display Odds to users.
@@ -437,7 +437,7 @@ namespace ValnoLor.Bookmaker
         {
             // Only Kambi sites rewrite the link; all others get the URI text exactly as given.
             if (OddsProvider == OddsProviderEnum.Kambi)
-                return KambiBase.GetDeepLink(oddsInfo, uri);
+                return KambiBase.GetDeepLink(oddsInfo, uri, null, false, 0);
             return uri.OriginalString;
         }
 

@@ -53,9 +53,10 @@ namespace ValnoLor.Bookmaker
             foreach (BookmakerEnum variable in Enum.GetValues(typeof(BookmakerEnum)))
             {
                 // Type.GetType with a bare name searches only the calling assembly and mscorlib,
-                // so a descriptor class must sit in this namespace and assembly. Enum values
-                // without a matching class are skipped.
-                Type unknownBookie = Type.GetType(namespaceName + "." + variable);
+                // so a descriptor class must sit in this namespace and assembly. The name is
+                // matched case aside (BookmakerEnum.Betfair finds BetFair). Enum values without a
+                // matching class are skipped.
+                Type unknownBookie = Type.GetType(namespaceName + "." + variable, false, true);
                 if (unknownBookie != null)
                 {
                     Type genericType = typeof(BookmakerBaseCreator<>);
@@ -71,11 +72,14 @@ namespace ValnoLor.Bookmaker
 
         private void InitializeBookies()
         {
-            foreach (BookmakerEnum variable in Enum.GetValues(typeof(BookmakerEnum)))
+            foreach (KeyValuePair<BookmakerEnum, IBookmakerBaseCreator> creator in enumToBookieCreator)
             {
-                // Every enum value must have a creator; a value without a matching class throws
-                // KeyNotFoundException, and initialization fails.
-                enumToBookie.Add(variable, enumToBookieCreator[variable].CreateBookmaker());
+                // Enum values without a class get no entry, so Get returns null for them. A class
+                // is also found under its own NameEnum (WorldSportsExchange under WSEX).
+                BookmakerBase bookie = creator.Value.CreateBookmaker();
+                enumToBookie[creator.Key] = bookie;
+                if (!enumToBookieCreator.ContainsKey(bookie.NameEnum))
+                    enumToBookie[bookie.NameEnum] = bookie;
             }
         }
 

@@ -7,7 +7,7 @@ namespace ValnoLor.Bookmaker
 {
     public class Coral : BookmakerBase
     {
-        public override BookmakerEnum NameEnum => BookmakerEnum.CORAL;
+        public override BookmakerEnum NameEnum => BookmakerEnum.Coral;
         public override string AffiliateURL => "https://www.valnolor.com/coral";
 
         private readonly List<DomainInformation> _knownDomains = new List<DomainInformation>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ValnoLor.Common;
+using ValnoLor.Common.Constants;
 using ValnoLor.Bookmaker.OddsProvider.BpsGameServer;
 
 namespace ValnoLor.Bookmaker

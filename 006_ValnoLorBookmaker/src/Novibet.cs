@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.Extensions;
 using TZ4Net;
 
 namespace ValnoLor.Bookmaker

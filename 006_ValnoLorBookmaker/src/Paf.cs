@@ -46,7 +46,7 @@ namespace ValnoLor.Bookmaker
 
         public override BookmakerEnum CloneOf
         {
-            get { return BookmakerEnum.BetFair; }
+            get { return BookmakerEnum.Betfair; }
         }
 
         public override OddsProviderEnum OddsProvider

@@ -125,28 +125,5 @@ namespace ValnoLor.Bookmaker
             else
                 return null;
         }
-
-        /// <summary>
-        /// Market and selection ids stored as JSON.
-        /// </summary>
-        public class StanJamesData
-        {
-            public string MarketId { get; set; }
-
-            public string SelectionId { get; set; }
-
-            public override string ToString()
-            {
-                return JsonConvert.SerializeObject(this);
-            }
-
-            /// <summary>
-            /// Returns null for empty JSON and throws if the JSON is not valid for this type.
-            /// </summary>
-            public static StanJamesData FromString(string json)
-            {
-                return JsonConvert.DeserializeObject<StanJamesData>(json);
-            }
-        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Newtonsoft.Json;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
 using TZ4Net;
@@ -50,6 +51,29 @@ namespace ValnoLor.Bookmaker
         public override string GetGameInterruptionRule(SportEnum sport, string oddsType, string info)
         {
             return null;
+        }
+
+        /// <summary>
+        /// Market and selection ids stored as JSON.
+        /// </summary>
+        public class StanJamesData
+        {
+            public string MarketId { get; set; }
+
+            public string SelectionId { get; set; }
+
+            public override string ToString()
+            {
+                return JsonConvert.SerializeObject(this);
+            }
+
+            /// <summary>
+            /// Returns null for empty JSON and throws if the JSON is not valid for this type.
+            /// </summary>
+            public static StanJamesData FromString(string json)
+            {
+                return JsonConvert.DeserializeObject<StanJamesData>(json);
+            }
         }
     }
 }

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using Newtonsoft.Json;
+using LogManager = NLog.LogManager;
 using ValnoLor.Calculate.Common.Properties;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
@@ -343,7 +344,7 @@ namespace ValnoLor.Calculate.Common
                     ProcessStartInfo processStartInfo = new ProcessStartInfo(UpdateCommand, UpdateArguments);
                     Process updateCommand = Process.Start(processStartInfo);
                     Printer.Print(PrinterTarget.Log, "Shutting down " + ApplicationName + " (installation will ask to start up again)");
-                    LogManager.ClearConfiguration();
+                    LogManager.Configuration = null;
                     Environment.Exit(0);
                 }
                 catch (Win32Exception eW)
@@ -358,7 +359,7 @@ namespace ValnoLor.Calculate.Common
                 }
                 finally
                 {
-                    LogManager.ClearConfiguration();
+                    LogManager.Configuration = null;
                     Environment.Exit(0);
                 }
             }

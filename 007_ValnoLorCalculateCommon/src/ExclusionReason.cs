@@ -10,6 +10,7 @@ namespace ValnoLor.Calculate.Common
     {
         UserHidden,
         AdminHidden,
-        PalpDetected
+        PalpDetected,
+        UserInitiated, AdminInitiated, Bet
     }
 }

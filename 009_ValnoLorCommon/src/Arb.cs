@@ -4,7 +4,8 @@ using System.Linq;
 using System.Text;
 using ValnoLor.Common.Constants;
 using System.Diagnostics;
-using ValnoLor.Common.Market;
+using ValnoLor.Calculate.Common;
+using ValnoLor.Calculate.Common.Market;
 using ValnoLor.Logging;
 
 namespace ValnoLor.Common
@@ -2447,7 +2448,7 @@ namespace ValnoLor.Common
                 {
                     hasBonus.Add(_odds[i].Operations.Any(op => op.IsBonusOperation));
                 }
-                BonusSideEnum bs = BonusHelper.GetBonusSide(hasBonus);
+                BonusSideEnum bs = (BonusSideEnum)BonusHelper.GetBonusSide(hasBonus);
 
                 decimal[] retv = new decimal[NrOfBets];
                 decimal stake;

@@ -3,6 +3,8 @@ using System.Timers;
 using System.Data;
 using System.Xml;
 using NLog;
+using LogEngine = ValnoLor.Logging.LogEngine;
+using ValnoLor.Schema;
 
 namespace ValnoLor.Common
 {

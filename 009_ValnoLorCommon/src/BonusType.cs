@@ -1,3 +1,5 @@
+using ValnoLor.Calculate.Common;
+
 namespace ValnoLor.Common
 {
     public class BonusType

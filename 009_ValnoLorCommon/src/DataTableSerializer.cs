@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.Reflection;
 using ProtoBuf;
 using ValnoLor.Common.Constants;
+using ValnoLor.Schema;
 
 namespace ValnoLor.Common
 {

@@ -6,6 +6,7 @@ using NLog;
 using NLog.Config;
 using NLog.Targets;
 using NLog.Targets.Wrappers;
+using NLog.Windows.Forms;
 
 namespace ValnoLor.Common
 {

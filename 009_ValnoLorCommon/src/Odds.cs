@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using ValnoLor.Common.Constants;
+using ValnoLor.Logging;
 
 namespace ValnoLor.Common
 {

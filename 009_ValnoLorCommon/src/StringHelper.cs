@@ -354,9 +354,38 @@ namespace ValnoLor.Common
                 return lengthRule;
         }
         /// <summary>
+        /// Verbose gives the rule's name in words, otherwise the abbreviation (RT, OT).
+        /// </summary>
+        public static string FormatGameLengthRule(this string lengthRule, bool verbose)
+        {
+            return verbose ? ValnoLor.Common.Constants.Rules.GetGameLengthRuleName(lengthRule) : FormatGameLengthRule(lengthRule);
+        }
+        /// <summary>
+        /// What a line counts: verbose as the rule's name, otherwise its first letter (G, S); an
+        /// empty or unknown rule gives an empty string.
+        /// </summary>
+        public static string FormatGameCountRule(this string countRule, bool verbose)
+        {
+            if (string.IsNullOrEmpty(countRule) || countRule == ValnoLor.Common.Constants.GameCountRule.Unknown)
+                return string.Empty;
+            return verbose ? countRule : countRule.Substring(0, 1);
+        }
+        /// <summary>
+        /// The text between the first start marker and the next end marker; empty when either is
+        /// missing.
+        /// </summary>
+        public static string Between(string text, string start, string end)
+        {
+            int from = text == null ? -1 : text.IndexOf(start, StringComparison.Ordinal);
+            if (from < 0) return string.Empty;
+            from += start.Length;
+            int to = text.IndexOf(end, from, StringComparison.Ordinal);
+            return to < 0 ? string.Empty : text.Substring(from, to - from);
+        }
+        /// <summary>
         /// Abreviates the rule. Ex BallServed = BS
         /// </summary>
-        public static string FormatGameInterruptionRule(string interruptionRule)
+        public static string FormatGameInterruptionRule(this string interruptionRule)
         {
             if (string.IsNullOrEmpty(interruptionRule))
                 return string.Empty;
@@ -376,7 +405,7 @@ namespace ValnoLor.Common
                 return interruptionRule;
         }
 
-        public static string FormatOddsType(string oddsType, bool compact)
+        public static string FormatOddsType(this string oddsType, bool compact)
         {
             // This overload returns an empty string for empty input, while the three-argument one
             // returns a single space.
@@ -612,7 +641,7 @@ namespace ValnoLor.Common
             }
             return false;
         }
-        public static bool ContainsAnyCaseInsensitive(string haystack, string[] needles)
+        public static bool ContainsAnyCaseInsensitive(this string haystack, string[] needles)
         {
             bool inString = false;
             foreach (string needle in needles)

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using ValnoLor.Schema;
 
 namespace ValnoLor.Common
 {

@@ -529,7 +529,7 @@ namespace ValnoLor.Schema {
 
         public void ClearNotChangedMatches()
         {
-            ClearMatchesWithStatus(CrcStatusEnum.CRC_NOT_CHANGED);
+            ClearMatchesWithStatus(CrcStatusEnum.NotChanged);
         }
 
         /// <summary>

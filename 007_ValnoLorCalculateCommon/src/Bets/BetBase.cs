@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ValnoLor.Calculate.Common.Currency;
 using ValnoLor.Calculate.Common.Market;
-using ValnoLor.Calculate.Common.MM;
 using ValnoLor.Common.Constants;
 
 namespace ValnoLor.Calculate.Common.Bets

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace ValnoLor.Calculate.Common.Statistics
 {
-    public class MaximumDrawdown
+    public partial class MaxDrawdown
     {
         /// <summary>
         /// Expected maximum drawdown over nrOfBets bets, returned as a positive amount.

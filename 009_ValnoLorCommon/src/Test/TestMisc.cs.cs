@@ -152,7 +152,7 @@ namespace ValnoLor.Common.Test
                 { "", 0 }, 
                 { "kalle", 1994328455 }, 
                 { "pelle", 4222838967 }, 
-                { "אָ", 0x1d4017d0 },
+                { "אָ", 0x1d4017d0 },
                 { "Æ", 0x33de757a },
                 { "wqerrrrrrrrrrrrrrrrrrrrrqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqååååååååååååååååååååååå~~~", 0x3b633bf0 }
             };

@@ -5,6 +5,7 @@ namespace ValnoLor.LightWeightModel.LightWeightEntityClasses
     using System.Linq;
     using System.Runtime.Serialization;
     using ValnoLor.Calculate.Common.Bets;
+    using Arb = ValnoLor.Calculate.Common.Bets.Arb;
     using ValnoLor.Common;
     using ValnoLor.Common.Constants;
     using ValnoLor.LightWeightModel.Transport;

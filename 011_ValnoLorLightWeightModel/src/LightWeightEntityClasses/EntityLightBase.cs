@@ -23,6 +23,8 @@ namespace ValnoLor.LightWeightModel.LightWeightEntityClasses
     [ProtoInclude(19, typeof(OddsEntityLight))]
     [ProtoInclude(20, typeof(ParticipantEntityLight))]
     [ProtoInclude(21, typeof(MatchParticipantEntityLight))]    
+    [ProtoInclude(22, typeof(ValueBetEntityLight))]
+    [ProtoInclude(23, typeof(BetOddsEntityLight))]
     [Serializable]
     public abstract class EntityLightBase : IEntityLight, IXmlSerializable, IComparable<EntityLightBase>
     {

@@ -1,10 +1,8 @@
 using System;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Schema.DataAttributes;
 using ProtoBuf;
 using System.Runtime.Serialization;
-using ValnoLor.Schema.Interfaces;
 
 namespace ValnoLor.LightWeightModel.LightWeightEntityClasses
 {

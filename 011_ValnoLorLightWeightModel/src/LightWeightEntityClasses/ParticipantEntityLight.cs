@@ -1,10 +1,7 @@
 using System;
 using ProtoBuf;
 using ValnoLor.Common;
-using ValnoLor.Schema.DataAttributes;
 using System.Runtime.Serialization;
-using ValnoLor.Schema.Interfaces;
-using ValnoLor.Schema.Types;
 
 namespace ValnoLor.LightWeightModel.LightWeightEntityClasses
 {

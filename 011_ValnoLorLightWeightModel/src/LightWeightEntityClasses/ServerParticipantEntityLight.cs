@@ -1,6 +1,5 @@
 using System;
 using ValnoLor.Common;
-using ValnoLor.Schema.DataAttributes;
 using System.Runtime.Serialization;
 using ProtoBuf;
 

@@ -9,12 +9,11 @@ using System.Globalization;
 using ValnoLor.LightWeightModel.LightWeightEntityClasses;
 using ValnoLor.LightWeightModel.Utils;
 
-using LinqExtensions = ValnoLor.LightWeightModel.LightWeightEntityClasses.Extensions;
-
 using ValnoLor.Common;
 
 namespace ValnoLor.LightWeightModel.Transport
 {
+    using LinqExtensions = ValnoLor.LightWeightModel.LightWeightEntityClasses.Extensions;
     /// <summary>
     /// Snapshot of entities kept in sorted order. Deltas between two snapshots are computed by
     /// walking both lists in step, and are checked against their hashes when applied.

@@ -12,16 +12,16 @@ namespace ValnoLor.LightWeightModel.Transport
     [ProtoInclude(3, typeof(NamedValue<bool>))]
     [ProtoInclude(4, typeof(NamedValue<DateTime>))]
     [ProtoInclude(5, typeof(NamedValue<string>))]
+    [ProtoInclude(6, typeof(NamedDecimal))]
     public abstract class NamedValue
     {
         /// <summary>
-        /// Key and Value are the only serialized fields; which generic subtype is used is recorded
-        /// by the ProtoInclude tags above.
+        /// Key is serialized here and the typed value by each subtype; which subtype is used is
+        /// recorded by the ProtoInclude tags above.
         /// </summary>
-        [ProtoMember(1)]
+        [ProtoMember(7)]
         public string Key { get; private set; }
-        [ProtoMember(2)]
-        public object Value { get; private set; }
+        public object Value { get; protected set; }
 
         /// <param name="key">key</param>
         /// <param name="value">value</param>
@@ -29,10 +29,6 @@ namespace ValnoLor.LightWeightModel.Transport
         {
             if (key == null)
                 throw new ArgumentNullException("key");
-            // Null values are rejected, so a named value always carries a value when built through
-            // this constructor.
-            if (value == null)
-                throw new ArgumentNullException("value");
 
             Key = key;
             Value = value;

@@ -5,6 +5,7 @@ using ValnoLor.LightWeightModel.LightWeightEntityClasses;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
 using ValnoLor.Common.Linq;
+using ValnoLor.Calculate.Common;
 
 
 namespace ValnoLor.LightWeightModel.Utils

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.Serialization;
 using ValnoLor.LightWeightModel.LightWeightEntityClasses;
 using ValnoLor.Schema.Fixtures.Pinnacle;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ValnoLor.Schema.Public;
 using ValnoLor.LightWeightModel.LightWeightEntityClasses;
 
 namespace ValnoLor.LightWeightModel.Utils

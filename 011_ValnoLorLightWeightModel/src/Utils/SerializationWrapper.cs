@@ -139,7 +139,7 @@ namespace ValnoLor.LightWeightModel.Utils
                 var serializer = new XmlSerializer(typeof(SerializationWrapper));
                 // DTDs are refused and no resolver is set, so no external entities are loaded
                 // while reading.
-                var settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
+                var settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null, IgnoreWhitespace = true };
                 using (var reader = XmlReader.Create(zs, settings))
                 {
                     result = serializer.Deserialize(reader) as SerializationWrapper;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.Data;
 using TZ4Net;
 
 namespace ValnoLor.Bookmaker.OddsProvider.BetConstruct

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.Data;
 using TZ4Net;
 
 namespace ValnoLor.Bookmaker.OddsProvider.BetsApi

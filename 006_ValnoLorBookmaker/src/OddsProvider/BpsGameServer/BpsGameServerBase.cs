@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.Data;
-using ValnoLor.LogManagement;
 using TZ4Net;
 using System;
 

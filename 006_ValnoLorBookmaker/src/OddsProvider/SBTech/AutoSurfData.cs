@@ -1,9 +1,6 @@
 using Newtonsoft.Json;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.Data;
-using ValnoLor.Common.Tools;
-using ValnoLor.LogManagement;
 using TZ4Net;
 
 namespace ValnoLor.Bookmaker.OddsProvider.SBTech

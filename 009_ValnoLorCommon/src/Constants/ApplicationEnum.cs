@@ -1,0 +1,10 @@
+namespace ValnoLor.Common.Constants
+{
+    /// <summary>
+    /// The kind of application reporting statistics.
+    /// </summary>
+    public enum ApplicationEnum
+    {
+        Unknown,
+    }
+}

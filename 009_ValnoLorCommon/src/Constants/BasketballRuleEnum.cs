@@ -1,0 +1,10 @@
+namespace ValnoLor.Common.Constants
+{
+    /// <summary>
+    /// Game length rules of basketball markets.
+    /// </summary>
+    public enum BasketballRuleEnum
+    {
+        RegularTime, OvertimeIncluded,
+    }
+}

@@ -1,0 +1,23 @@
+namespace ValnoLor.Common.Constants
+{
+    /// <summary>
+    /// Pages of the ValnoLor website; the application code tells the site which product asks.
+    /// </summary>
+    public static class URLs
+    {
+        public const string Site = "https://www.valnolor.com/";
+        public const string BonusInformationTable = Site + "bonus/table";
+
+        public static string UserOptions(string applicationCode) { return Page("user", applicationCode); }
+        public static string BetfairLoginAtStartup(string applicationCode) { return Page("help/betfair-login", applicationCode); }
+        public static string WarningsExplained(string applicationCode) { return Page("help/warnings", applicationCode); }
+        public static string BonusInformation(string applicationCode) { return Page("bonus", applicationCode); }
+        public static string TaxExplained(string applicationCode) { return Page("help/tax", applicationCode); }
+        public static string AlternativeDomainExplained(string applicationCode) { return Page("help/alternative-domain", applicationCode); }
+
+        private static string Page(string path, string applicationCode)
+        {
+            return Site + path + "?app=" + applicationCode;
+        }
+    }
+}

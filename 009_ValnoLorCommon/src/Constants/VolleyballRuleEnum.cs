@@ -1,0 +1,10 @@
+namespace ValnoLor.Common.Constants
+{
+    /// <summary>
+    /// Game length rules of volleyball markets.
+    /// </summary>
+    public enum VolleyballRuleEnum
+    {
+        RegularTime,
+    }
+}

@@ -1,0 +1,7 @@
+namespace ValnoLor.Common
+{
+    public interface IMatchEntity
+    {
+        string Sport { get; set; }
+    }
+}

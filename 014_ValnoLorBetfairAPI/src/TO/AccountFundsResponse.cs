@@ -1,0 +1,7 @@
+namespace ValnoLor.BetfairAPI.TO
+{
+    public class AccountFundsResponse
+    {
+        public double AvailableToBetBalance { get; set; }
+    }
+}

@@ -1,0 +1,40 @@
+using NUnit.Framework;
+using ValnoLor.Calculate.Common.Bets;
+using ValnoLor.Calculate.Common.Market;
+using ValnoLor.Common.Constants;
+
+namespace ValnoLor.Calculate.Common.Tests
+{
+    // Back-only arbs built as the client builds them (odds, back flags, market rule), total stake 100,
+    // stakes rounded to whole units. Stake i = 100 * (1/odds i) / sum(1/odds); ROI = (1/sum - 1) * 100.
+    [TestFixture]
+    public class ArbTests
+    {
+        [Test]
+        public void TwoWay()
+        {
+            // sum = 1/2.2 + 1/1.95 = 4.15/4.29; ROI 3.3735; stakes 46.988 and 53.012 -> 47 and 53,
+            // which return 103.40 and 103.35.
+            var arb = new Arb(new[] { 2.2m, 1.95m }, new[] { true, true }, new MarketRule(ArbTypeID.A1));
+            Assert.That(arb.ROI, Is.EqualTo(3.37m));
+            Assert.That(arb.Stake[0], Is.EqualTo(46.988m).Within(0.001m));
+            Assert.That(arb.Stake[1], Is.EqualTo(53.012m).Within(0.001m));
+            Assert.That(arb.DisplayStake, Is.EqualTo(new[] { 47m, 53m }));
+            Assert.That(arb.DisplayProfit, Is.EqualTo(new[] { 3.40m, 3.35m }));
+        }
+
+        [Test]
+        public void ThreeWay()
+        {
+            // sum = 1/2.6 + 1/3.6 + 1/3.4 = 0.956511; ROI 4.5466; stakes 40.210, 29.041, 30.749
+            // -> 40, 29, 31, which return 104.00, 104.40 and 105.40.
+            var arb = new Arb(new[] { 2.6m, 3.6m, 3.4m }, new[] { true, true, true }, new MarketRule(ArbTypeID.A2));
+            Assert.That(arb.ROI, Is.EqualTo(4.55m));
+            Assert.That(arb.Stake[0], Is.EqualTo(40.210m).Within(0.001m));
+            Assert.That(arb.Stake[1], Is.EqualTo(29.041m).Within(0.001m));
+            Assert.That(arb.Stake[2], Is.EqualTo(30.749m).Within(0.001m));
+            Assert.That(arb.DisplayStake, Is.EqualTo(new[] { 40m, 29m, 31m }));
+            Assert.That(arb.DisplayProfit, Is.EqualTo(new[] { 4.00m, 4.40m, 5.40m }));
+        }
+    }
+}
