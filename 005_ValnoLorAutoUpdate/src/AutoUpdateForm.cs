@@ -4,7 +4,8 @@ using System.Drawing;
 using System.Diagnostics;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.AutoUpdate;
+using ValnoLor.Calculate.Common;
+using static ValnoLor.Calculate.Common.AutoUpdate;
 using DevExpress.XtraEditors;
 
 namespace ValnoLor.AutoUpdate

@@ -1,0 +1,40 @@
+// Stand-in feed web service host: the ArbFeedService on a WCF ServiceHost, BasicHttpBinding over https.
+using System;
+using System.ServiceModel;
+using ValnoLor.Client.Service;
+
+namespace FeedService
+{
+    public sealed class FeedServer : IDisposable
+    {
+        private readonly ServiceHost host;
+
+        /// <summary>Listens at once; the address's host name must be the one clients use (Exact match, no wildcard binding).</summary>
+        public FeedServer(string address, string oddsFile)
+        {
+            Service = new ArbFeedService(oddsFile);
+            host = new ServiceHost(Service, new Uri(address));
+            host.AddServiceEndpoint(typeof(IFeedService), Binding(), "");
+            host.Open();
+        }
+
+        public ArbFeedService Service { get; }
+
+        /// <summary>The client's binding (RebelService.Use): Transport security, no client credential, its size limits.</summary>
+        public static BasicHttpBinding Binding()
+        {
+            var b = new BasicHttpBinding(BasicHttpSecurityMode.Transport)
+            {
+                HostNameComparisonMode = HostNameComparisonMode.Exact, MaxBufferSize = 100000000, MaxReceivedMessageSize = 100000000,
+            };
+            b.Security.Transport.ClientCredentialType = HttpClientCredentialType.None;
+            b.ReaderQuotas.MaxStringContentLength = b.ReaderQuotas.MaxArrayLength = 10000000;
+            return b;
+        }
+
+        public void Dispose()
+        {
+            host.Close();
+        }
+    }
+}

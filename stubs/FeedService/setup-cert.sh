@@ -1,0 +1,18 @@
+#!/bin/sh
+# Certificate for the FeedService stand-in (https on this machine), after shared/recipes/wcf-https.md:
+# a self-signed CN=localhost certificate (also valid for 127.0.0.1), installed as Mono's HttpListener
+# certificate for the port (server side) and trusted in Mono's BTLS store (client side).
+# Run it as the user(s) that run the server and the client, with the same XDG_CONFIG_HOME.
+# Usage: setup-cert.sh [port]   (default 8443; CERTDIR overrides where the key pair is kept)
+set -e
+PORT=${1:-${PORT:-8443}}
+CONF=${XDG_CONFIG_HOME:-$HOME/.config}
+CERTDIR=${CERTDIR:-$CONF/valnolor-feedservice}
+mkdir -p "$CERTDIR" "$CONF/.mono/httplistener" "$CONF/.mono/new-certs/Trust"
+[ -f "$CERTDIR/localhost.crt" ] || openssl req -x509 -newkey rsa:2048 -nodes -days 3650 \
+  -subj "/CN=localhost" -addext "subjectAltName=DNS:localhost,IP:127.0.0.1" \
+  -keyout "$CERTDIR/localhost.key" -out "$CERTDIR/localhost.crt" 2>/dev/null
+openssl x509 -in "$CERTDIR/localhost.crt" -outform DER -out "$CONF/.mono/httplistener/$PORT.cer"
+openssl rsa -in "$CERTDIR/localhost.key" -outform PVK -pvk-none -out "$CONF/.mono/httplistener/$PORT.pvk" 2>/dev/null
+cp "$CERTDIR/localhost.crt" "$CONF/.mono/new-certs/Trust/$(openssl x509 -noout -subject_hash -in "$CERTDIR/localhost.crt").0"
+echo "FeedService certificate ready for port $PORT ($CERTDIR/localhost.crt)"
