@@ -65,15 +65,6 @@ namespace ValnoLor.Bookmaker
                 return CommissionState.NotSet;
         }
 
-        /// <summary>
-        /// Half-open window: true from the start instant up to, but not including, the end instant.
-        /// The fields are UTC, so now should be UTC too, as GetSpecialCommission passes.
-        /// </summary>
-        public bool SummerBonusActive(DateTime now)
-        {
-            return _bonusStartTime <= now && now < _bonusEndTime;
-        }
-
         public override bool IsLimiting
         {
             get { return false; }
@@ -154,12 +145,6 @@ namespace ValnoLor.Bookmaker
         {
             new DomainInformation {Domain = "www.matchbook.com"}
         };
-
-        /// <summary>
-        /// Start and end of the soccer commission waiver used by SummerBonusActive, both in UTC.
-        /// </summary>
-        private readonly DateTime _bonusStartTime = new DateTime(2016, 06, 10, 12, 00, 00, DateTimeKind.Utc);
-        private readonly DateTime _bonusEndTime = new DateTime(2016, 06, 23, 00, 00, 00, DateTimeKind.Utc);
 
         /// <summary>
         /// Ids of the event, market and runner an odds entry refers to.

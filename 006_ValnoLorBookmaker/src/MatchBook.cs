@@ -22,6 +22,11 @@ namespace ValnoLor.Bookmaker
                                                                          Domain = "www.matchbook.com"
                                                                      }
                                                              };
+        /// <summary>
+        /// Start and end of the soccer commission waiver used by SummerBonusActive, both in UTC.
+        /// </summary>
+        private readonly DateTime _bonusStartTime = new DateTime(2016, 06, 10, 12, 00, 00, DateTimeKind.Utc);
+        private readonly DateTime _bonusEndTime = new DateTime(2016, 06, 23, 00, 00, 00, DateTimeKind.Utc);
         #region Overrides of Bookmaker
 
         public override BookmakerEnum NameEnum
@@ -82,6 +87,15 @@ namespace ValnoLor.Bookmaker
             }
 
             return CommissionState.NotSet;
+        }
+
+        /// <summary>
+        /// Half-open window: true from the start instant up to, but not including, the end instant.
+        /// The fields are UTC, so now should be UTC too.
+        /// </summary>
+        public bool SummerBonusActive(DateTime now)
+        {
+            return _bonusStartTime <= now && now < _bonusEndTime;
         }
 
         public override bool IsLimiting

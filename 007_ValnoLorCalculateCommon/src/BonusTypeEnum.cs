@@ -23,6 +23,11 @@ namespace ValnoLor.Calculate.Common
         /// <summary>
         /// Deposit Bonus
         /// </summary>
-        Deposit = 3
+        Deposit = 3,
+
+        /// <summary>
+        /// Other names of the same values, as the settings and filters read them
+        /// </summary>
+        NONE = None, NOBONUS = None, Freebet = FreeBetSnr, RevertedFreebet = FreeBetSr
     }
 }

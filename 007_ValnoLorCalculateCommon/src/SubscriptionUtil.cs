@@ -7,7 +7,7 @@ using System;
 
 namespace ValnoLor.Calculate.Common
 {
-    public class SubscriptionUtil
+    public static class SubscriptionUtil
     {
         /// <summary>
         /// These lists only restrict Delayed service. Every other service sees all sports and
@@ -53,7 +53,7 @@ namespace ValnoLor.Calculate.Common
             return service == ServiceEnum.Demo || service == ServiceEnum.VBDemo;
         }
 
-        public static bool IsPaidMode(ServiceEnum service)
+        public static bool IsPaidMode(this ServiceEnum service)
         {
             return service == ServiceEnum.Paid || service == ServiceEnum.APIPaid ||
                    service == ServiceEnum.ExcelPaid;

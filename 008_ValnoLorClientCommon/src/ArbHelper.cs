@@ -50,6 +50,25 @@ namespace ValnoLor.Client.Common
       return bet.TopOutcomes.Length == 3;
     }
 
+        /// <summary>
+        /// Determines whether row 1 and row 2 are the same arb.
+        /// </summary>
+        /// <param name="row1">The row1.</param>
+        /// <param name="row2">The row2.</param>
+        /// <returns>
+        /// 	<c>true</c> if [is same arb] [the specified row1]; otherwise, <c>false</c>.
+        /// </returns>
+        public static bool SameArb(DataRow row1, DataRow row2)
+        {
+            if (row1 == null)
+                return false;
+            if (row2 == null)
+                return false;
+            // Ids are compared as strings, so a DBNull id on both rows compares equal as two empty
+            // strings.
+            return row1["ArbId"].ToString() == row2["ArbId"].ToString();
+        }
+
     public static bool SameArb(IBetEntityLight row1, IBetEntityLight row2)
     {
       if (row1 == null || row2 == null) return false;

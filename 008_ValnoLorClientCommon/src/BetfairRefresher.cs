@@ -6,14 +6,10 @@ using System.Threading;
 using ValnoLor.BetfairAPI;
 using ValnoLor.BetfairAPI.TO;
 using ValnoLor.Bookmaker;
-using ValnoLor.Bookmaker.BetFairAPI;
-using ValnoLor.Bookmaker.BetFairAPI.CMD;
+using static ValnoLor.Bookmaker.BetFairAPI;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.Exceptions;
-using ValnoLor.Common.Extensions;
 using ValnoLor.Logging;
-using ValnoLor.Messages;
 using ValnoLor.LightWeightModel;
 using ValnoLor.LightWeightModel.LightWeightEntityClasses;
 using ValnoLor.Calculate.Common;
@@ -21,6 +17,7 @@ using ValnoLor.Calculate.Common.Bets;
 using ValnoLor.Calculate.Common.Market;
 using ValnoLor.LightWeightModel.Transport;
 using ValnoLor.LightWeightModel.Utils;
+using Arb = ValnoLor.Calculate.Common.Bets.Arb;
 
 namespace ValnoLor.Client.Common
 {
@@ -250,6 +247,119 @@ namespace ValnoLor.Client.Common
             public Dictionary<string, List<ProfitHighEnoughParams>> PheParamsMap;
             public List<DeltaOperation> Operations;
             public ManualResetEvent DoneEvent;                      
+        }
+
+        void WorkerRefresh(object threadContext)
+        {
+            // Using struct instead of tuple since this method is called many times
+            WorkerParameters parameters = (WorkerParameters)threadContext;
+            //Just to make sure that the worker is signaled if there is any error (but still keeps the compiler happy)
+            try
+            {
+                IList<MarketBook> marketBooks = GetMarketData(parameters.Client, parameters.MarketIds, parameters.PriceProjection);
+
+                // A failed listMarketBook call leaves this batch with no operations; the finally
+                // block still signals.
+                if (marketBooks == null)
+                    return;
+
+                var marketIdsToDataMap = new Dictionary<string, MarketBook>();
+                foreach (MarketBook mb in marketBooks)
+                {
+                    MarketBook cMb = mb;   // Access to modified closure
+                    marketIdsToDataMap[cMb.MarketId] = cMb;
+                }
+
+                // Every worker scans all Betfair odds and skips those whose market is not in its
+                // own batch.
+                foreach (OddsEntityLight o in parameters.BetfairOdds)
+                {
+                    OddsInfo oi = OddsInfo.FromString(o.OddsInfo);
+                    long selectionId = oi.SelectionId;
+                    String fullMarketId = oi.FullMarketId;
+
+                    // Skips odds whose market was not in this batch or was not returned by the
+                    // API.
+                    if (!marketIdsToDataMap.ContainsKey(fullMarketId)) continue;
+                    MarketBook marketBook = marketIdsToDataMap[fullMarketId];
+
+                    decimal handicap = o.Limit1 ?? 0;
+
+                    //
+                    // Find runner corresponding to the odds and update odds if the betting option is still available
+                    //
+                    var runners = marketBook.Runners.Where(e => e.SelectionId.Equals(selectionId) &&
+                                                                (!(o.OddsType.Equals("AsianHandicap") &&
+                                                                   o.Sport.Equals(SportEnum.Soccer.ToString())) ||
+                                                                 (decimal) e.Handicap.Value == handicap))
+                        .ToList();
+                    // Only the first runner matching the selection is used; for soccer Asian
+                    // handicap odds the runner's handicap must also equal Limit1 (0 when null),
+                    // because those markets list one runner per handicap line. No match makes
+                    // First throw, which the catch below logs, and the rest of this batch is then
+                    // skipped.
+                    Runner runner = runners.First();
+                    
+                    if (o.Back && runner.ExchangePrices.AvailableToBack.Count > 0)
+                    {
+                        // Back prices are ordered highest first, since a higher back price is
+                        // better; only levels whose size still lets some linked arb reach its min
+                        // profit are kept.
+                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToBack.Where(ps => ProfitHighEnoughForSide(parameters.PheParamsMap[o.OddsID], (decimal) ps.Size)).
+                            OrderByDescending(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).ToList();
+
+                        // When no price level has enough depth to meet any min profit, fall back
+                        // to the best back price regardless of depth, so the odds still track the
+                        // market.
+                        var maxOddsAndDepth = liqList.Count > 0 ? liqList[0] : runner.ExchangePrices.AvailableToBack.OrderByDescending(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).First();
+
+                        // Odds has changed, add modified operation
+                        if (maxOddsAndDepth.Odds != o.Odds)
+                        {
+                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("Odds", maxOddsAndDepth.Odds) });
+                            parameters.Operations.Add(d);
+                        }
+
+                        if (maxOddsAndDepth.MarketDepth != o.MarketDepth)
+                        {
+                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("MarketDepth", maxOddsAndDepth.MarketDepth) });
+                            parameters.Operations.Add(d);
+                        }
+                    }
+                    else if (!o.Back && runner.ExchangePrices.AvailableToLay.Count > 0)
+                    {
+                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToLay.Where(ps => ProfitHighEnoughForSide(parameters.PheParamsMap[o.OddsID], (decimal)ps.Size))
+                            .OrderBy(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).ToList();
+
+                        // Same fallback as for back odds, but the best lay price is the lowest
+                        // one.
+                        var minOddsAndDepth = liqList.Count > 0 ? liqList[0] : runner.ExchangePrices.AvailableToLay.OrderBy(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).First();
+
+                        if (minOddsAndDepth.Odds != o.Odds)
+                        {
+                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("Odds", minOddsAndDepth.Odds) });
+                            parameters.Operations.Add(d);
+                        }
+
+                        if (minOddsAndDepth.MarketDepth != o.MarketDepth)
+                        {
+                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("MarketDepth", minOddsAndDepth.MarketDepth) });
+                            parameters.Operations.Add(d);
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                LogEngine.Log("BetfairRefresher.WorkerRefresh failed. Logged out? Exception: " + e, LogLevel.Error);
+            }
+            //Just to make sure that the worker is signaled if there is any error
+            finally
+            {
+                // Signalled in finally so WaitAll in Refresh returns even when this job returns
+                // early or throws; otherwise the refresh would block forever.
+                parameters.DoneEvent.Set();
+            }
         }
 
         private Dictionary<string, List<ProfitHighEnoughParams>> CreateProfitHighEnoughParamsMap(IArbData arbData)

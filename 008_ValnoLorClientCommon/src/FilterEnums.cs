@@ -7,7 +7,8 @@ namespace ValnoLor.Client.Common
     {
         Inactive = 0,
         HideLay = 1,
-        HideNonLay = 2
+        HideNonLay = 2,
+        None = Inactive
     }
 
     public enum HideBetsEnum

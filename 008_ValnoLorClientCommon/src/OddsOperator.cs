@@ -37,7 +37,7 @@ namespace ValnoLor.Client.Common
                     continue;
 
                 // Bookmakers without a factory entry or a setting get no operations.
-                if (!settings.Get(b, ref bookmakerSetting))
+                if (!settings.Get(b, out bookmakerSetting))
                     continue;
 
                 var ops = new List<IOddsOperation>();

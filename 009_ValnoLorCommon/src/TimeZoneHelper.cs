@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace ValnoLor.Common
 {
@@ -10,6 +12,12 @@ namespace ValnoLor.Common
     {
         public const string CETName = "Europe/Stockholm";
         public const string CETAbbreviation = "CET";
+
+        /// <summary>The time zone names of this machine (Olson names under Mono).</summary>
+        public static List<string> TimeZones
+        {
+            get { return TimeZoneInfo.GetSystemTimeZones().Select(z => z.Id).ToList(); }
+        }
 
         public static DateTime ConvertCETToLocal(DateTime cetTime, string localTimeZone)
         {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ValnoLor.Common;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Common.ArbFilterRule
 {

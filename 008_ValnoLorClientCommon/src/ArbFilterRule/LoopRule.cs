@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace ValnoLor.Client.Common.ArbFilterRule
 {
-    public abstract class LoopRule : IArbFilterRule
+    public abstract class LoopRule : IArbFilterRule, BetFilter.FilterRule.IBetFilterRule
     {
         /// <summary>
         /// Rules derived from this type report false, in contrast to BinaryRule.

@@ -5,8 +5,7 @@ namespace ValnoLor.Client.Common.BetFilter
     using System.Data;
     using System.Linq;
     using ValnoLor.Bookmaker;
-    using ValnoLor.Bookmaker.Bookmakers;
-    using ValnoLor.Bookmaker.Match;
+    using static ValnoLor.Bookmaker.Bookmakers;
     using ValnoLor.Calculate.Common;
     using ValnoLor.Common;
     using ValnoLor.Common.Constants;

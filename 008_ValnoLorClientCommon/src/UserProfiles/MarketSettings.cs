@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common.Constants;
 using ValnoLor.Logging;
-using ValnoLor.BetfairAPI.Exchange;
 using ValnoLor.Common;
 using ValnoLor.Calculate.Common;
 using ValnoLor.Common.Utils;
-using ValnoLor.Bookmaker.Bookmakers;
+using static ValnoLor.Bookmaker.Bookmakers;
 using System.Xml.Serialization;
 using ValnoLor.Common.Properties;
-using ValnoLor.Calculate.Common.Contracts;
-using ValnoLor.Bookmaker.Config;
 using ValnoLor.LightWeightModel.LightWeightEntityClasses;
 
 namespace ValnoLor.Client.Common.UserProfiles

@@ -12,6 +12,8 @@ using ValnoLor.Common.Constants;
 using ValnoLor.LightWeightModel.LightWeightEntityClasses;
 using ValnoLor.LightWeightModel.Utils;
 using ValnoLor.Schema;
+using ValnoLor.Client.Common.ArbFilterRule;
+using Arb = ValnoLor.Calculate.Common.Bets.Arb;
 
 namespace ValnoLor.Client.Common.BetFilter.ArbFilter
 {

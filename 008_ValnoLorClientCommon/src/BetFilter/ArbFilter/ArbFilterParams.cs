@@ -4,6 +4,9 @@ using ValnoLor.Bookmaker;
 using ValnoLor.Calculate.Common;
 using ValnoLor.Client.Common.BetFilter.FilterRule;
 using ValnoLor.Common.Constants;
+using NoMixedRules = ValnoLor.Client.Common.ArbFilterRule.NoMixedRules;
+using NoDuplicateBookmaker = ValnoLor.Client.Common.ArbFilterRule.NoDuplicateBookmaker;
+using OneBookmakerIsRequired = ValnoLor.Client.Common.ArbFilterRule.OneBookmakerIsRequired;
 
 namespace ValnoLor.Client.Common.BetFilter.ArbFilter
 {

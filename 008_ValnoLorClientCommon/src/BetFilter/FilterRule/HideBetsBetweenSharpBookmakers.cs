@@ -1,7 +1,7 @@
 namespace ValnoLor.Client.Common.BetFilter.FilterRule
 {
     using System.Linq;
-    using ValnoLor.Bookmaker.Bookmakers;
+    using static ValnoLor.Bookmaker.Bookmakers;
     using ValnoLor.Common.Constants;
 
     internal class HideBetsBetweenSharpBookmakers : LoopRule
