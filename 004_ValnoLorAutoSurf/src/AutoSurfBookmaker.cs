@@ -7,11 +7,10 @@ using ValnoLor.Common;
 using ValnoLor.Common.Constants;
 using ValnoLor.Logging;
 using ValnoLor.Bookmaker;
-using ValnoLor.Common.Interface;
 using System.Drawing;
 using Gecko;
-using ValnoLor.Common.Exceptions;
 using ValnoLor.AutoSurf.Properties;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf
 {

@@ -2,6 +2,7 @@ using System;
 using ValnoLor.Common;
 using ValnoLor.Logging;
 using ValnoLor.AutoSurf;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf
 {

@@ -1,5 +1,6 @@
 using ValnoLor.Logging;
 using ValnoLor.Common.Constants;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf
 {

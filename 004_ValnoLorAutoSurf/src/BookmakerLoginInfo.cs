@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ValnoLor.Common.Constants;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ValnoLor.Common.Constants;
 using ValnoLor.Bookmaker;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf
 {

@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.Encryption;
+using ValnoLor.Encryption;
 using ValnoLor.Logging;
 
 namespace ValnoLor.AutoSurf
@@ -174,8 +174,8 @@ namespace ValnoLor.AutoSurf
             var sw = new StreamWriter(ms);
             xmlSerializer.Serialize(sw, Current.Values);
 
-            // Rewinds to read back the XML just written; the writer is not flushed first, so text
-            // still in its buffer may be left out.
+            // Rewinds to read back the XML just written.
+            sw.Flush();
             ms.Seek(0, SeekOrigin.Begin);
             var sr = new StreamReader(ms);
             var o = sr.ReadToEnd();

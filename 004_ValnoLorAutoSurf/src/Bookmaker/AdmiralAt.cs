@@ -3,6 +3,7 @@ using System.Web;
 using Gecko;
 using Gecko.ValnoLor;
 using ValnoLor.Common;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

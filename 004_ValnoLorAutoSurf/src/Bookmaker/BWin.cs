@@ -1,13 +1,13 @@
 using System;
 using ValnoLor.AutoSurf;
 using Gecko;
-using ValnoLor.AutoSurf.Browser;
 using ValnoLor.Common;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using ValnoLor.Logging;
 using Gecko.Collections;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {
@@ -151,7 +151,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     code = code.Replace("$rb", "$");
                     browser.Navigate(code);
 
-                    code = JQuery.GetCode(autoSurfInfo.DomainInfo.LoginButtinIdentifier, "click()");
+                    code = JQuery.GetCode(autoSurfInfo.DomainInfo.LoginButtonIdentifier, "click()");
                     code = code.Replace("$rb", "$");
                     browser.Navigate(code);
 

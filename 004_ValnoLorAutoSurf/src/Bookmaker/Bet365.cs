@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using Gecko;
 using ValnoLor.Common;
 using ValnoLor.Logging;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

@@ -9,9 +9,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
     using ValnoLor.AutoSurf;
 
-    using RebelGecko;
     using ValnoLor.Common;
     using Gecko.DOM;
+    using Constants = ValnoLor.Common.Constants;
 
     /// <summary>
     /// Auto-surf driver for BetCRIS: logs in, ticks the league, then selects the wager input

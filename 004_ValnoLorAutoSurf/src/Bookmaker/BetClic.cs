@@ -1,5 +1,6 @@
 using ValnoLor.Common;
 using Gecko;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

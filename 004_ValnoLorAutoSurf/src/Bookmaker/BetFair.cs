@@ -1,11 +1,11 @@
 using Gecko;
 using ValnoLor.AutoSurf;
-using ValnoLor.AutoSurf.Browser;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Logging;
 using System.Drawing;
 using System.Linq;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

@@ -4,8 +4,7 @@ using System.Web;
 using Gecko;
 using Gecko.DOM;
 using Gecko.ValnoLor;
-using ValnoLor.AutoSurf.Bookmaker.Util;
-using ValnoLor.Bookmaker.StanJames;
+using static ValnoLor.Bookmaker.StanJames;
 using ValnoLor.Common;
 using ValnoLor.Logging;
 

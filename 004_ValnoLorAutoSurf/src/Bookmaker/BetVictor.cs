@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Gecko;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

@@ -4,6 +4,7 @@ using Gecko;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Logging;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

@@ -31,6 +31,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
             AutoSurfSupported = true;
         }
 
+        public override void HighlightOddsRow(RebelBrowser browser, AutoSurfInfo autoSurfInfo, bool success)
+        {
+            JQuery.HighlightOddsRow(browser, autoSurfInfo, "tr", "td", string.Empty, string.Empty, success);
+        }
+
         /// <summary>
         /// Login maps to the Event step, which goes straight to the line, and Odds maps to the
         /// check step. Anything else restarts at PreLogin.

@@ -8,9 +8,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
     using ValnoLor.AutoSurf;
 
-    using RebelGecko;
     using ValnoLor.Common;
     using ValnoLor.Logging;
+    using Constants = ValnoLor.Common.Constants;
 
     /// <summary>
     /// Auto-surf driver for BoyleSports: opens the site, optionally logs in, loads the event page,

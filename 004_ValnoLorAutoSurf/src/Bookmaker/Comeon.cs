@@ -5,7 +5,6 @@ using ValnoLor.AutoSurf;
 using ValnoLor.Common;
 using ValnoLor.Bookmaker;
 using Gecko;
-using ValnoLor.Bookmaker.Javascript;
 using ValnoLor.Bookmaker.OddsProvider.SBTech;
 
 namespace ValnoLor.AutoSurf.Bookmaker
@@ -26,6 +25,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
             : base(new ValnoLor.Bookmaker.Comeon())
         {
             AutoSurfSupported = true;
+        }
+
+        public override void HighlightOddsRow(RebelBrowser browser, AutoSurfInfo autoSurfInfo, bool success)
+        {
+            JQuery.HighlightOddsRow(browser, autoSurfInfo, "tr", "td", string.Empty, string.Empty, success);
         }
 
         public override AutoSurfStep GetStep(AutoSurfType autoSurfType)
@@ -255,7 +259,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     var verifyOddsResult = VerifyOdds(odds,autoSurfInfo);
                     // Goes on when the odds are unchanged or higher; this relies on the order of
                     // the OddsComparison values.
-                    if (verifyOddsResult >= OddsComparison.OddsIncrease)
+                    if (verifyOddsResult >= ValnoLor.Common.Constants.OddsComparisonEnum.Verified)
                     {
                         return AutoSurfResult.Success;
                     }

@@ -1,11 +1,11 @@
 using System;
 using System.Diagnostics;
-using ValnoLor.Bookmaker.Coral;
-using ValnoLor.Bookmaker.Marathonbet;
+using static ValnoLor.Bookmaker.Coral;
+using static ValnoLor.Bookmaker.Marathonbet;
 using ValnoLor.Common;
-using ValnoLor.Common.Extensions;
 using ValnoLor.Logging;
 using Newtonsoft.Json;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

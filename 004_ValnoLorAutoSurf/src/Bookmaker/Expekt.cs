@@ -4,9 +4,9 @@ using System.Web;
 using Gecko.DOM;
 using ValnoLor.Common;
 using Gecko;
-using ValnoLor.Bookmaker.Information.Market;
 using ValnoLor.Logging;
 using Gecko.Collections;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

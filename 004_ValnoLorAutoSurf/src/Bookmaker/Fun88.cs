@@ -1,6 +1,5 @@
 using System.Web;
 using System.Windows.Forms;
-using ValnoLor.AutoSurf.Steps.Default;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Logging;

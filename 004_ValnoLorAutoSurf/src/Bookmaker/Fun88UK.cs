@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Web;
-using ValnoLor.AutoSurf.Steps.Default;
 using ValnoLor.Bookmaker;
 using ValnoLor.Bookmaker.OddsProvider.SBTech;
 using ValnoLor.Common;

@@ -9,6 +9,7 @@ using Newtonsoft.Json.Linq;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Logging;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

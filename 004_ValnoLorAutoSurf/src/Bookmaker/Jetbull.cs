@@ -1,10 +1,11 @@
 using Gecko;
 using Newtonsoft.Json;
-using ValnoLor.Bookmaker.Noxwin;
+using static ValnoLor.Bookmaker.Noxwin;
 using ValnoLor.Common;
 using System;
 using System.Collections.Generic;
 using AutoSurfBookmaker = ValnoLor.AutoSurf.AutoSurfBookmaker;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

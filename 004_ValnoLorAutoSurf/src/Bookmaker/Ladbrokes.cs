@@ -4,6 +4,7 @@ using System.Web;
 using Gecko;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {
@@ -292,7 +293,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                         string oddsTag = "div[class=item]:contains({0}) span[class=\"odds-convert\"]";
                         // The participant is put into a :contains() selector without any escaping.
                         string formattedOddsTag = string.Format(oddsTag, autoSurfInfo.Participant);
-                        string code = JQuery.GetCodeForClick(formattedOddsTag);
+                        string code = JQuery.GetCodeForClick(formattedOddsTag, string.Empty, false);
                         browser.Navigate(code);
 
                         return AutoSurfResult.Success;

@@ -1,12 +1,11 @@
 using System;
 using System.Web;
 using Gecko;
-using ValnoLor.Bookmaker.Marathonbet;
+using static ValnoLor.Bookmaker.Marathonbet;
 using ValnoLor.Common;
 using ValnoLor.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ValnoLor.Common.Extensions;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

@@ -7,8 +7,6 @@ using Gecko;
 using Gecko.DOM;
 using Newtonsoft.Json;
 using ValnoLor.Common;
-using ValnoLor.Common.Arbitrage;
-using ValnoLor.Common.Bookmaker;
 using ValnoLor.Common.Properties;
 
 namespace ValnoLor.AutoSurf.Bookmaker

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AutoSurfBookmaker = ValnoLor.AutoSurf.AutoSurfBookmaker;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {
@@ -20,6 +21,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
             : base(new ValnoLor.Bookmaker.Mobilbet())
         {
             AutoSurfSupported = true;
+        }
+
+        public override void HighlightOddsRow(RebelBrowser browser, AutoSurfInfo autoSurfInfo, bool success)
+        {
+            JQuery.HighlightOddsRow(browser, autoSurfInfo, "tr", "td", string.Empty, string.Empty, success);
         }
 
         public override AutoSurfStep GetStep(AutoSurfType autoSurfType)

@@ -7,6 +7,7 @@ using ValnoLor.Bookmaker;
 using ValnoLor.Bookmaker.OddsProvider.SBTech;
 using ValnoLor.Common;
 using ValnoLor.Logging;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

@@ -7,6 +7,7 @@ using Gecko.DOM;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Logging;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Gecko;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

@@ -6,7 +6,6 @@ using Gecko.DOM;
 using Gecko.ValnoLor;
 using Newtonsoft.Json;
 using ValnoLor.Common;
-using ValnoLor.Common.Bookmaker;
 using ValnoLor.Common.Properties;
 using ValnoLor.Logging;
 using ValnoLor.Bookmaker;

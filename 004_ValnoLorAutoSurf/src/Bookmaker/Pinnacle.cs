@@ -6,6 +6,7 @@ using Gecko.ValnoLor;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Logging;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {
@@ -47,7 +48,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunImmediately; }
+                get { return ValnoLor.AutoSurf.StartType.RunImmediately; }
             }
 
 
@@ -88,7 +89,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunAfterDocumentCompleted; }
+                get { return ValnoLor.AutoSurf.StartType.RunAfterDocumentCompleted; }
             }
 
 
@@ -134,7 +135,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunAfterDocumentCompleted; }
+                get { return ValnoLor.AutoSurf.StartType.RunAfterDocumentCompleted; }
             }
 
             public override bool RequiresJQuery
@@ -195,7 +196,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunImmediately; }
+                get { return ValnoLor.AutoSurf.StartType.RunImmediately; }
             }
 
             public override bool RequiresJQuery
@@ -282,7 +283,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunWhenConditionMet; }
+                get { return ValnoLor.AutoSurf.StartType.RunWhenConditionMet; }
             }
 
             public override bool RequiresJQuery
@@ -637,7 +638,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunImmediately; }
+                get { return ValnoLor.AutoSurf.StartType.RunImmediately; }
             }
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
@@ -681,7 +682,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunWhenConditionMet; }
+                get { return ValnoLor.AutoSurf.StartType.RunWhenConditionMet; }
             }
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)

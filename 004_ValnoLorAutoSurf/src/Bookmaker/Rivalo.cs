@@ -3,13 +3,13 @@ using System.Text.RegularExpressions;
 using System.Web;
 using ValnoLor.AutoSurf;
 using ValnoLor.AutoSurf.Bookmaker;
-using ValnoLor.AutoSurf.Exceptions;
 using Gecko;
 using System.Collections.Generic;
 using System.Linq;
-using ValnoLor.Bookmaker.Tipico;
+using static ValnoLor.Bookmaker.Tipico;
 using ValnoLor.Common;
 using System;
+using Constants = ValnoLor.Common.Constants;
 
 
 namespace ValnoLor.AutoSurf.Bookmaker

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using ValnoLor.AutoSurf.Util;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;

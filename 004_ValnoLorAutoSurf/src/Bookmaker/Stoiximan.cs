@@ -3,7 +3,6 @@ using System.Web;
 using Gecko;
 using ValnoLor.AutoSurf;
 using ValnoLor.AutoSurf.Bookmaker;
-using ValnoLor.AutoSurf.Exceptions;
 using ValnoLor.Common;
 using Constants = ValnoLor.Common.Constants;
 

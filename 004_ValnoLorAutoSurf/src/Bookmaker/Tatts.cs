@@ -5,6 +5,7 @@ using ValnoLor.Common;
 using System;
 using System.Linq;
 using System.Web;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

@@ -4,7 +4,7 @@ using ValnoLor.Common;
 using ValnoLor.Bookmaker;
 using Gecko.DOM;
 using Gecko;
-using ValnoLor.Common.Extensions;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

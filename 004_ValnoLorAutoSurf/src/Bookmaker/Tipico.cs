@@ -7,11 +7,10 @@ using System.Windows.Forms;
 using Gecko;
 using Gecko.DOM;
 using ValnoLor.Common;
-using ValnoLor.Common.Arbitrage;
 using ValnoLor.Logging;
 using ValnoLor.Bookmaker;
-using ValnoLor.Common.Bookmaker;
 using ValnoLor.Common.Properties;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

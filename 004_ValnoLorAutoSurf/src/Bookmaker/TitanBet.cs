@@ -5,6 +5,7 @@ using Gecko.DOM;
 using System.Linq;
 using ValnoLor.Common;
 using System.Web;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

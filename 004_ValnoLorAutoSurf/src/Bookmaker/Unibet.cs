@@ -3,7 +3,6 @@ using Gecko.DOM;
 using Gecko.Interop;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
-using ValnoLor.Common.Extensions;
 using System;
 using System.Linq;
 using System.Web;

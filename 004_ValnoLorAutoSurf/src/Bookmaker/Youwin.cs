@@ -1,12 +1,12 @@
 using Gecko;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
-using ValnoLor.Common.Extensions;
 using ValnoLor.Logging;
 using System;
 using System.Collections.Concurrent;
 using System.Web;
 using System.Windows.Forms;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

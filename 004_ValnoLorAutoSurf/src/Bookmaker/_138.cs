@@ -14,7 +14,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
     using ValnoLor.Common;
     using ValnoLor.Logging;
 
-    using RebelGecko;
+    using Constants = ValnoLor.Common.Constants;
 
     #endregion
 

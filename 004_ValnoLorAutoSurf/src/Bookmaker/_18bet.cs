@@ -3,9 +3,10 @@ using System.Linq;
 using Gecko;
 using Gecko.DOM;
 using Gecko.ValnoLor;
-using ValnoLor.AutoSurf.Bookmaker.Util;
+using ValnoLor.Common.Constants;
 using ValnoLor.Common;
 using ValnoLor.Logging;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker {
 

@@ -7,6 +7,7 @@ using Gecko.ValnoLor;
 using Newtonsoft.Json;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {

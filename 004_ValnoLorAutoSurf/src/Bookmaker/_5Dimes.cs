@@ -5,6 +5,7 @@ using ValnoLor.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.AutoSurf.Bookmaker
 {
@@ -49,7 +50,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunImmediately; }
+                get { return ValnoLor.AutoSurf.StartType.RunImmediately; }
             }
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
@@ -82,7 +83,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunAfterDocumentCompleted; }
+                get { return ValnoLor.AutoSurf.StartType.RunAfterDocumentCompleted; }
             }
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
@@ -112,7 +113,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunAfterDocumentCompleted; }
+                get { return ValnoLor.AutoSurf.StartType.RunAfterDocumentCompleted; }
             }
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
@@ -161,7 +162,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunAfterDocumentCompleted; }
+                get { return ValnoLor.AutoSurf.StartType.RunAfterDocumentCompleted; }
             }
 
             public override bool RequiresJQuery
@@ -206,7 +207,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunAfterDocumentCompleted; }
+                get { return ValnoLor.AutoSurf.StartType.RunAfterDocumentCompleted; }
             }
 
             public override bool RequiresJQuery
@@ -280,7 +281,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunAfterDocumentCompleted; }
+                get { return ValnoLor.AutoSurf.StartType.RunAfterDocumentCompleted; }
             }
 
             public override bool RequiresJQuery
@@ -531,7 +532,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             public override StartType StartType
             {
-                get { return AutoSurf.StartType.RunAfterDocumentCompleted; }
+                get { return ValnoLor.AutoSurf.StartType.RunAfterDocumentCompleted; }
             }
 
             public override bool RequiresJQuery
