@@ -20,12 +20,12 @@ namespace ValnoLor.Client
         static void Main(string[] args)
         {
             System.Threading.Thread.CurrentThread.Name = "ValnoLor Main Thread";
-            Common.Localization.WindowsLanguange = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
-            Common.Localization.SetUILanguage(Common.Localization.Languages.Default.Code);
+            ValnoLor.Common.Localization.WindowsLanguange = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+            ValnoLor.Common.Localization.SetUILanguage(ValnoLor.Common.Localization.Languages.Default.Code);
             // UI language is set from the Windows culture, then the thread culture is forced to
             // English, so formatting and parsing at startup use English rules whatever the user's
             // locale.
-            Common.Localization.SetCurrentCultureToEnglish();
+            ValnoLor.Common.Localization.SetCurrentCultureToEnglish();
 
             // Exceptions handling
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
@@ -38,7 +38,7 @@ namespace ValnoLor.Client
             XmlConfigurator.Configure();
             Log.Print(string.Format("{1} {0} started", 
                 Client.Properties.strings.ValnoLor, 
-                Common.Version.GetAssemblyVersion( true)));
+                ValnoLor.Common.Version.GetAssemblyVersion( true)));
 
             // Settings. Load current settings
             if (Properties.Settings.Current.CallUpgrade)
@@ -66,7 +66,7 @@ namespace ValnoLor.Client
             Application.SetCompatibleTextRenderingDefault(false);
 
             // Localization
-            bool result = Common.Localization.SetUILanguage(Properties.Settings.Current.Language); 
+            bool result = ValnoLor.Common.Localization.SetUILanguage(Properties.Settings.Current.Language); 
             // On success the stored language is replaced with the culture actually applied, so the
             // saved value matches the running UI.
             if( result)
@@ -129,6 +129,12 @@ namespace ValnoLor.Client
         }
 
         public static string ApplicationCode { get { return "RB"; } }
+
+        public static string FullName { get { return Client.Properties.strings.ValnoLor; } }
+        public static bool IsArb { get { return ValnoLor.Common.Constants.ApplicationCode.IsArb(ApplicationCode); } }
+        public static bool IsVB { get { return ValnoLor.Common.Constants.ApplicationCode.IsVB(ApplicationCode); } }
+        public static bool IsMB { get { return ValnoLor.Common.Constants.ApplicationCode.IsMB(ApplicationCode); } }
+        public static bool IsArbDataStructure { get { return ValnoLor.Common.Constants.ApplicationCode.IsArbDataStructure(ApplicationCode); } }
 
         public static string GetApplicationCode()
         {

@@ -134,6 +134,26 @@ namespace ValnoLor.Client
 			return success;
 		}
 
+		internal static SessionState Login(SessionInfo session, string password)
+		{
+			SessionState state = null;
+			RebelService<IFeedService>.Use(delegate(IFeedService rebelService)
+			{
+				state = rebelService.Login(session, password);
+			});
+			return state;
+		}
+
+		internal static RegisterResult RegisterNewUser(SessionInfo session, string email, string password, string referrer)
+		{
+			RegisterResult result = null;
+			RebelService<IFeedService>.Use(delegate(IFeedService rebelService)
+			{
+				result = rebelService.RegisterNewUser(session, email, password, referrer, false);
+			});
+			return result;
+		}
+
 		public static RegisterStatus RegisterNewSubscriber(SessionInfo session, string username, string password, string email, string referrer, string currentVersion)
 		{
 			RegisterStatus status = RegisterStatus.ServerError;

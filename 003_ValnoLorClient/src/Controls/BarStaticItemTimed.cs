@@ -8,6 +8,7 @@ using System.Collections;
 using ValnoLor.Common;
 using ValnoLor.Client.Properties;
 using System.Diagnostics;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Controls {
     /// <summary>

@@ -16,6 +16,7 @@ using ValnoLor.AutoSurf;
 using ValnoLor.Common;
 using ValnoLor.Client.Properties;
 using ValnoLor.Client.Core;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Controls
 {

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using ValnoLor.BetfairAPI.TO;
 using ValnoLor.Client.Common;
+using OddsDataRecord = ValnoLor.Client.Common.BetfairPanelController.OddsDataRecord;
 using ValnoLor.AutoSurf.Bookmaker;
 using ValnoLor.Common.Constants;
 using ValnoLor.AutoSurf;
@@ -167,7 +168,7 @@ namespace ValnoLor.Client.Controls
         /// <summary>
         /// Looked up once and shared by all panels.
         /// </summary>
-        private static AutoSurfBookmaker betfair = Bookmaker.AutoSurfBookmakerFactory.Get(BookmakerEnum.Betfair.ToString());
+        private static AutoSurfBookmaker betfair = AutoSurf.Bookmaker.AutoSurfBookmakerFactory.Get(BookmakerEnum.Betfair.ToString());
 
         private bool m_LayBet;
 

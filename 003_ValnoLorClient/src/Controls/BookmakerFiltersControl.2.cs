@@ -3,7 +3,10 @@ using System.Windows.Forms;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
+using ValnoLor.Calculate.Common;
+using BonusType = ValnoLor.Calculate.Common.BonusType;
 using ValnoLor.Client.Properties;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Controls
 {

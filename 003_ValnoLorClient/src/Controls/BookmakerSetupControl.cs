@@ -1,6 +1,5 @@
 using ValnoLor.Bookmaker;
 using ValnoLor.Calculate.Common.Currency;
-using ValnoLor.Client.Controls.EventWrappers;
 using ValnoLor.Client.Core;
 using ValnoLor.Client.Properties;
 using ValnoLor.Common;

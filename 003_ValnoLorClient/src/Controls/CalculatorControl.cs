@@ -17,6 +17,7 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
 using ValnoLor.Client.Common;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Controls
 {
@@ -615,7 +616,7 @@ namespace ValnoLor.Client.Controls
             {
                 decimal odds;
                 bool success = false; 
-                if (Properties.Settings.Current.OddsFormat == EOddsFormat.DECIMAL)
+                if ((EOddsFormat)Properties.Settings.Current.OddsFormat == EOddsFormat.DECIMAL)
                 {
                     success = decimal.TryParse(edit.Text, out odds);
                     if (!success)
@@ -627,10 +628,10 @@ namespace ValnoLor.Client.Controls
                     }
                 }
 
-                else if (Properties.Settings.Current.OddsFormat == EOddsFormat.EXTENDED)
+                else if ((EOddsFormat)Properties.Settings.Current.OddsFormat == EOddsFormat.EXTENDED)
                     odds = OddsUtil.ParseUKToEU(edit.Text);
 
-                else if (Properties.Settings.Current.OddsFormat == EOddsFormat.AMERICAN)
+                else if ((EOddsFormat)Properties.Settings.Current.OddsFormat == EOddsFormat.AMERICAN)
                     odds = OddsUtil.ParseUSToEU(Int32.Parse(edit.Text));
 
                 else

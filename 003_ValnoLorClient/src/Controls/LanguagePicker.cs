@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using ValnoLor.Client.Properties;
-using ValnoLor.Common.Localization;
+using static ValnoLor.Common.Localization;
 
 namespace ValnoLor.Client.Controls
 {

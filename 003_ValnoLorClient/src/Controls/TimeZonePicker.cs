@@ -22,7 +22,7 @@ namespace ValnoLor.Client.Controls
 
             // Copied into a new list so sorting gives alphabetical order without reordering the
             // helper's collection.
-            var zones = new List<string>(new TimeZoneHelper().TimeZones);
+            var zones = new List<string>(TimeZoneHelper.TimeZones);
             zones.Sort();
             lookUpEdit1.Properties.DataSource = zones;
         }

@@ -48,7 +48,7 @@ namespace ValnoLor.Client.Core
             ArbLogRow row = new ArbLogRow();
             // A third stake, odds value, bookmaker, profit and outcome are set only for three-way
             // arbs. Otherwise they keep their defaults.
-            bool threeWay = ArbHelper.IsThreeWay(arbRow);
+            bool threeWay = Common.ArbHelper.IsThreeWay(arbRow);
 
             row.BetDate = DateTime.Now;
             row.MatchStart = (DateTime)arbRow["LastBetDate"];

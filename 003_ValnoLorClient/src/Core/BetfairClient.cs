@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
-using ValnoLor.AutoSurf.GeckoFX;
 using DevExpress.XtraEditors;
 using ValnoLor.BetfairAPI;
 using ValnoLor.Client.Forms;
@@ -10,6 +9,7 @@ using ValnoLor.Client.Service;
 using ValnoLor.Client.Forms.SubForm;
 using ValnoLor.Common;
 using ValnoLor.Logging;
+using Constants = ValnoLor.Common.Constants;
 using ValnoLor.Client.Properties;
 
 namespace ValnoLor.Client.Core {
@@ -144,7 +144,7 @@ namespace ValnoLor.Client.Core {
                         // save a buzzload of GUI-Updates
                         return lastLoggedInResult;
                     // make sure we are logged in
-                    Common.Constants.BookmakerEnum client = Common.Constants.BookmakerEnum.BetfairBetTrading;
+                    Constants.BookmakerEnum client = Constants.BookmakerEnum.BetfairBetTrading;
                     KeepAliveResponse r;
                     try {
                         r = Account.KeepAlive(SessionToken, client);
@@ -206,7 +206,7 @@ namespace ValnoLor.Client.Core {
         internal void Logout() {
             bool loggedout = false;
             try {
-                Common.Constants.BookmakerEnum client = Common.Constants.BookmakerEnum.BetfairBetTrading;
+                Constants.BookmakerEnum client = Constants.BookmakerEnum.BetfairBetTrading;
 
                 LogoutResponse r = Account.Logout(SessionToken, client);
                 if(r.Error == LogoutOrKeepAliveError.OK && r.Status == LogoutStatus.OK)

@@ -57,7 +57,7 @@ namespace ValnoLor.Client.Core
             return toSave;
         }
 
-        public static string DecryptString(string encryptedData)
+        public static string DecryptString(this string encryptedData)
         {
             try
             {

@@ -34,7 +34,6 @@ namespace ValnoLor.Client.Core
         /// </summary>
         public static readonly object Lock = new object();
         private static DataRow m_Row;
-        private static List<DataRow> m_OtherOdds;
 
         public static bool Exists
         {
@@ -64,42 +63,7 @@ namespace ValnoLor.Client.Core
             }
         }
 
-        public static List<DataRow> OtherOdds
-        {
-            get
-            {
-                lock (Lock)
-                {
-                    return m_OtherOdds;
-                }
-            }
-            set
-            {
-                lock (Lock)
-                {
-                    m_OtherOdds = value;
-                }
-            }
-        }
 
-        public static DataRow Get()
-        {
-            lock (Lock)
-            {
-                return Row;
-            }
-        }
-        public static void ClearAutoSurfData()
-        {
-            
-        }
-        public static void Set(DataRow row)
-        {
-            lock (Lock)
-            {
-                Row = row;
-            }
-        }
         public static List<string> GetSelectedOdds()
         {
             // With no selection this returns an empty list.
@@ -108,13 +72,6 @@ namespace ValnoLor.Client.Core
             {
                 var res = ArbHelper.GetOddsIds(Row);
                 return res;
-            }
-        }
-        public static void SetOtherOdds(List<DataRow> otherOdds)
-        {
-            lock (Lock)
-            {
-                OtherOdds = otherOdds;
             }
         }
         public static List<DataRow> GetOtherOdds()

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using ValnoLor.Calculate.Common;
 using ValnoLor.Client.Common;
 using ValnoLor.Client.Forms;
@@ -38,6 +39,51 @@ namespace ValnoLor.Client.Core
 			get { lock (Lock) { return m_Row; } }
 			set { lock (Lock) { m_Row = value; } }
 		}
+
+        private static DataRow m_DataRow;
+        private static List<DataRow> m_OtherOdds;
+        public static List<DataRow> OtherOdds
+        {
+            get
+            {
+                lock (Lock)
+                {
+                    return m_OtherOdds;
+                }
+            }
+            set
+            {
+                lock (Lock)
+                {
+                    m_OtherOdds = value;
+                }
+            }
+        }
+        public static DataRow Get()
+        {
+            lock (Lock)
+            {
+                return m_DataRow;
+            }
+        }
+        public static void ClearAutoSurfData()
+        {
+            
+        }
+        public static void Set(DataRow row)
+        {
+            lock (Lock)
+            {
+                m_DataRow = row;
+            }
+        }
+        public static void SetOtherOdds(List<DataRow> otherOdds)
+        {
+            lock (Lock)
+            {
+                OtherOdds = otherOdds;
+            }
+        }
 
 		public static void Clear()
 		{

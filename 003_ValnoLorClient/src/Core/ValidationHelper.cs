@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using ValnoLor.Common;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Core
 {

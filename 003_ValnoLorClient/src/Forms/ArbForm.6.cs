@@ -5,10 +5,8 @@ namespace ValnoLor.Client.Forms {
     using System.Drawing;
     using System.Windows.Forms;
 
-    using Calculator;
     using Controls;
     using Core;
-    using Extensions;
 
     using log4net;
     using System.Collections.Generic;
@@ -24,6 +22,7 @@ namespace ValnoLor.Client.Forms {
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraEditors.Repository;
     using ValnoLor.Client.Common;
+    using ArbHelper = ValnoLor.Client.Common.ArbHelper;
     using ValnoLor.Schema;
     using DevExpress.LookAndFeel;
     using DevExpress.XtraEditors;
@@ -140,7 +139,7 @@ using DevExpress.XtraGrid.Columns;
 
         private void ArbForm_Load(object sender, EventArgs e) {
             // On load, Arbs is usually still null, so the binding source starts out empty.
-            arbBindingSource.DataSource = Arbs;
+            arbBindingSource.DataSource = ArbView;
 
             arbInfo1.Close += new EventHandler(arbInfo1_Close);
         }
@@ -178,7 +177,7 @@ using DevExpress.XtraGrid.Columns;
         private bool _alwaysScrollArbIntoView = true;
 
 
-        public DataView Arbs {
+        private DataView ArbView {
             get {
                 return m_Arbs;
             }
@@ -282,9 +281,10 @@ using DevExpress.XtraGrid.Columns;
                         // all cleared, so none of them keeps showing an arb that is no longer
                         // listed.
                         SelectedArb.Set(null);
+                        SelectedArb.Clear();
 
                         arbInfo1.HideArbInfoPanel();
-                        arbInfo1.Calculator.SetArb((DataRow)null);
+                        arbInfo1.Calculator.SetArb(null, _oddsOperator);
                     }
                 }
             }
@@ -629,7 +629,7 @@ using DevExpress.XtraGrid.Columns;
         /// </summary>
         private bool GroupsNeeded() {
             String groupColumn = GetGroupColumnForApplication();
-            return (from DataRow r in Arbs.Table.Rows
+            return (from DataRow r in ArbView.Table.Rows
                     where r[groupColumn].ToString() != r[groupColumn + "1"].ToString() ||
                         r[groupColumn].ToString() != r[groupColumn + "2"].ToString() ||
                         r[groupColumn].ToString() != r[groupColumn + "3"].ToString()

@@ -1385,5 +1385,8 @@ namespace ValnoLor.Client.Forms
             this.ResumeLayout(false);
 
         }
+
+        private DevExpress.XtraGrid.Columns.GridColumn colEmptyLeft, colStakeInCurrency, colConfidence, colValue, colStakePercent, colOutcome, colParticipants;
+        private DevExpress.XtraBars.BarButtonItem barBtnConfirmPlacedBet;
     }
 }

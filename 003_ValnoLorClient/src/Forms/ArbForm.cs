@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
@@ -18,6 +19,8 @@ using ValnoLor.Calculate.Common;
 using ValnoLor.Calculate.Common.Bets;
 using ValnoLor.Calculate.Common.Currency;
 using ValnoLor.Client.Common;
+using ValnoLor.Client.Common.BetFilter;
+using ArbHelper = ValnoLor.Client.Common.ArbHelper;
 using ValnoLor.Client.Core;
 using ValnoLor.Client.Properties;
 using ValnoLor.Common;
@@ -25,14 +28,33 @@ using ValnoLor.Common.Constants;
 using ValnoLor.LightWeightModel.LightWeightEntityClasses;
 using ValnoLor.Logging;
 using Strings = ValnoLor.Client.Properties.strings;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Forms
 {
     public partial class ArbForm : DevExpress.XtraEditors.XtraUserControl
     {
-        public delegate void OnSelectionCompleteEventHandler(ArbForm sender);
 
         private event OnSelectionCompleteEventHandler OnSelectionComplete;
+        private OddsOperator _oddsOperator;
+
+        public List<IBetEntityLight> Arbs { get; private set; }
+
+        /// <summary>
+        /// Keeps the filtered bets and shows them in the grid as the event view the filter builds
+        /// from them, with the new and updated arbs marked.
+        /// </summary>
+        public void SetArbs(List<IBetEntityLight> arbs, Dictionary<string, ArbMarker> newArbs, Dictionary<string, ArbMarker> updatedArbs, OddsOperator oddsOperator)
+        {
+            _oddsOperator = oddsOperator;
+            Arbs = arbs;
+            ArbView = BetFilterFactory.Get(Program.ApplicationCode).GenerateView(arbs, newArbs, updatedArbs);
+        }
+
+        private void SetMaxModeForDetailView(bool maxMode)
+        {
+            SetMaxMode(maxMode);
+        }
 
         #region events
 
@@ -41,14 +63,14 @@ namespace ValnoLor.Client.Forms
             if (e.IsGetData)
             {
                 // With no arbitrages loaded, unbound cells are left without a value.
-                if (m_Arbs == null || m_Arbs.Count == 0) return;
+                if (Arbs == null || Arbs.Count == 0) return;
 
                 var row = ((System.Data.DataRowView)e.Row).Row;
 
                 string arbId = row["ArbId"].ToString();
                 // This does a linear search per cell request, matching the row's ArbId against the
                 // loaded arbitrages.
-                var bet = m_Arbs.FirstOrDefault(arb => arb.ID == arbId);
+                var bet = Arbs.FirstOrDefault(arb => arb.ID == arbId);
 
                 // The assert only runs in debug builds. Every branch below dereferences bet.
                 Debug.Assert(bet != null);

@@ -117,7 +117,7 @@ namespace ValnoLor.Client.Forms
         private DevExpress.XtraEditors.SimpleButton btnGo;
         private SimpleButton btnClose;
         private System.Windows.Forms.Panel panel1;
-        private Common.Controls.SpinningProgress spinningProgress1;
+        private ValnoLor.Common.Controls.SpinningProgress spinningProgress1;
         private AutoSurf.RebelBrowser webBrowser1;
     }
 }

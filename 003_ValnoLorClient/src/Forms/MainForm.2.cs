@@ -13,32 +13,16 @@ using ValnoLor.Client.Properties;
 using ValnoLor.Client.Service;
 using ValnoLor.Client.Forms;
 using ValnoLor.Bookmaker;
-using ValnoLor.Bookmaker.Util;
-using ValnoLor.Client.Core.Persistence;
-using ValnoLor.Common.Util;
-using ValnoLor.Schema.DatabaseSpecific;
 using ValnoLor.Common;
 using BetLog;
 using ValnoLor.Calculate.Common;
 using ValnoLor.Client.Common;
-using ValnoLor.Common.Calculate;
-using ValnoLor.Common.CustomClasses;
-using ValnoLor.Common.Filter;
-using ValnoLor.Common.Forms;
 using ValnoLor.Logging;
-using ValnoLor.Common.Settings;
-using ValnoLor.Common.Skins;
-using ValnoLor.Common.Time;
 using ValnoLor.Encryption;
 using ValnoLor.LightWeightModel;
-using ValnoLor.LightWeightModel.Filter;
 using ValnoLor.LightWeightModel.LightWeightEntityClasses;
-using BetEntityLight = ValnoLor.LightWeightModel.LightWeightEntityClasses.BetEntityLight;
 using IBetEntityLight = ValnoLor.LightWeightModel.LightWeightEntityClasses.IBetEntityLight;
-using LightWeightEntityCollection = ValnoLor.LightWeightModel.LightWeightEntityClasses.LightWeightEntityCollection;
-using ValnoLor.Common.Processing;
-using ValnoLor.Client.Interface.English;
-using ValnoLor.Client.Interface.Swedish;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Forms
 {
@@ -537,7 +521,7 @@ namespace ValnoLor.Client.Forms
                                     sw2.Restart();
                                     // ArbMap is passed by reference and may be replaced by the
                                     // odds operations.
-                                    CurrentFilterArbData.ApplyOddsOperations(_oddsOperator, ref ArbMap);
+                                    CurrentFilterArbData.ApplyOddsOperations(_oddsOperator, out ArbMap);
                                     sw2.Stop();
                                     arbView = FilterArbs(excludedData);
                                 }

@@ -5,6 +5,8 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Drawing;
+using DevExpress.XtraBars.Alerter;
 using System.Security;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -38,7 +40,7 @@ using ValnoLor.LightWeightModel.Transport;
 using ValnoLor.LightWeightModel.Utils;
 using ValnoLor.LightWeightModel.Utils.OddsComparers;
 using ValnoLor.Schema;
-using ValnoLor.Skins;
+using static ValnoLor.Skins;
 using TZ4Net;
 using Newtonsoft.Json;
 using System.Net.Http;
@@ -495,7 +497,7 @@ namespace ValnoLor.Client.Forms
                         bettingForm.DisplayBet(arbRow, _oddsOperator, false, false, OutcomeEnum.Home, true);
                         return;
                     }
-                    if (ArbHelper.SameArbAndOdds(arbRow, bettingForm.ArbRow) || arbRow == null)
+                    if (Client.Common.ArbHelper.SameArbAndOdds(arbRow, bettingForm.ArbRow) || arbRow == null)
                     {
                         existingForm = true;
                         if (arbRow != null)
@@ -697,5 +699,416 @@ namespace ValnoLor.Client.Forms
         }
 
         #endregion Betting
+
+      private void menuBookmaker_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+      {
+         string bm = String.Empty;
+         if (e.Item is DevExpress.XtraBars.BarButtonItem)
+         {
+            var item = (DevExpress.XtraBars.BarButtonItem)e.Item;
+            bm = item.Caption;
+         }
+         else
+         {
+            PrintStatusDebug("Unknown e.Item!");
+         }
+
+         // The bookmaker name is parsed from the menu caption, so menu captions must match the
+         // bookmaker names.
+         AutoSurfBookmaker abm = AutoSurfBookmakerFactory.Get(Bookmakers.ParseToEnum(bm));
+
+         var url = abm.Bookmaker.AffiliateURL;
+
+
+         // Open Affiliate bookie page
+         ProcessStartInfo sInfo = new ProcessStartInfo("explorer.exe", "\"" + url + "\"");
+         sInfo.CreateNoWindow = false;
+         sInfo.ErrorDialog = true;
+         sInfo.UseShellExecute = true;
+         System.Diagnostics.Process.Start(sInfo);
+      }
+
+      private void LoadData(bool setLastBetDateTomorrow)
+      {
+         // Polling is paused before loading so that live feed data does not overwrite the
+         // snapshot. It stays paused even if the dialog is cancelled.
+         Pause();
+         string datapath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Data");
+         if (!System.IO.Directory.Exists(datapath))
+         {
+            System.IO.Directory.CreateDirectory(datapath);
+         }
+
+         System.Windows.Forms.OpenFileDialog dlg = new OpenFileDialog
+                                                      {
+                                                         InitialDirectory = datapath,
+                                                         Filter = "ZIP files (*.zip)|*.zip",
+                                                         FilterIndex = 0,
+                                                         RestoreDirectory = false
+                                                      };
+
+         if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+         {
+            return;
+         }
+
+         CurrentLocalArbData = ArbData.LoadFromXml(dlg.FileName);
+
+         lock (filteredArbDataLock)
+         {
+            // The snapshot gets the same timezone and odds adjustments as live data before it is
+            // filtered.
+            CurrentFilterArbData = new FilteringArbData(CurrentLocalArbData, Program.ApplicationCode);
+
+            CurrentFilterArbData.PerformTimezoneAdjustment(GetLocalTimeZone(), true);
+            CurrentFilterArbData.ApplyOddsOperations(_oddsOperator);
+
+            // This pushes LastBetDate one day ahead on every odds entity, so arbs in an old
+            // snapshot are not treated as already past their betting time.
+            if (setLastBetDateTomorrow)
+            {
+               DateTime newLastBetDate = DateTime.Now.AddDays(1);
+               foreach (EntityLightBase item in CurrentFilterArbData.EntityList)
+               {
+                  if (item is OddsEntityLight)
+                  {
+                     ((OddsEntityLight)item).LastBetDate = newLastBetDate;
+                  }
+               }
+            }
+         }
+         var arbs = FilterArbs(excludedData);
+         GetArbsUpdateUI(arbs);
+         PrintStatusDebug(String.Format("Arb data loaded from {0}", dlg.FileName));
+      }
+
+      private void btnLoad_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+      {
+         LoadData(false);
+      }
+
+      private void btnLoadLastBetDate_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+      {
+         LoadData(true);
+      }
+
+      private void btnSave_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
+      {
+         string datapath = System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath, "Data");
+         if (!System.IO.Directory.Exists(datapath))
+         {
+            System.IO.Directory.CreateDirectory(datapath);
+         }
+
+         var dlg = new SaveFileDialog
+                      {
+                         FileName = DateTime.Now.ToString("yyyy-MM-dd_HH_mm") + ".xml.zip",
+                         InitialDirectory = datapath,
+                         Filter = "ZIP files (*.zip)|*.zip",
+                         FilterIndex = 0,
+                         RestoreDirectory = false
+                      };
+
+         if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+         {
+            return;
+         }
+
+         // The raw feed data is saved, not the filtered view.
+         if (this.CurrentFeedArbData != null)
+         {
+            ((ArbData)CurrentFeedArbData).SaveAsXml(dlg.FileName);
+            PrintStatus(String.Format("Saved data to {0}", dlg.FileName));
+            return;
+         }
+
+         else
+         {
+            PrintStatus(String.Format("No data to save!"));
+         }
+
+      }
+
+      public void PrintStatus(string msg)
+      {
+         PrintStatus(msg, false);
+      }
+
+      public void PrintStatusDebug(string msg)
+      {
+         // Debug messages carry a " [D]" suffix and reach the status bar only in debug mode.
+         PrintStatus(msg + " [D]", true);
+      }
+
+      private void PrintStatus(string msg, bool onlyInDebugMode)
+      {
+         // Skipping a disposed form stops BeginInvoke from throwing during shutdown.
+         if (FormHelper.FormIsNullOrDisposed(this)) return;
+         if (InvokeRequired)
+         {
+            BeginInvoke(new PrintStatusDelegate(PrintStatus), msg, onlyInDebugMode);
+         }
+         else
+         {
+            if (!onlyInDebugMode || DebugMode)
+               lblStatus.Caption = msg;
+         }
+      }
+
+      public void ShowMessageBox(string msg, string title, MessageBoxButtons buttons, MessageBoxIcon icon)
+      {
+         if (FormHelper.FormIsNullOrDisposed(this)) return;
+         if (InvokeRequired)
+            BeginInvoke(new ShowMessageBoxDelegate(ShowMessageBox), msg, title, buttons, icon);
+         else
+            XtraMessageBox.Show(this, msg, title, buttons, icon);
+      }
+
+      /// <summary>
+      /// The polling interval is clamped to a minimum of 5 ticks.
+      /// </summary>
+      private void SetPollingInterval(int interval)
+      {
+         if (interval < 5)
+            interval = 5;
+         Settings.Current.PollingInterval = interval;
+      }
+
+      [DebuggerStepThrough]
+      private void timer1_Tick(object sender, EventArgs e)
+      {
+         if (SessionState != null)
+         {
+            // While a session exists, a stored interval below 5 is raised back to 5 on every tick.
+            if (Settings.Current.PollingInterval < 5)
+            {
+               SetPollingInterval(5);
+            }
+         }
+         if (ClientLoopMode == LoopMode.SubscriptionNeeded)
+         {
+            // In subscription-needed mode, the subscription warning shows once every
+            // subscriptionCheckMaxtime ticks. Polling restarts right after the warning.
+            if (subscriptionCheckTimer++ >= subscriptionCheckMaxtime)
+            {
+               Pause();
+
+               ShowCantVerifySubscription();
+
+               SetupTimerToActivateNextTick();
+               subscriptionCheckTimer = 0;
+               Start();
+            }
+         }
+         // timer counts ticks. With PollingInterval 5, a fetch or login starts on every sixth
+         // tick, because the counter is compared before it is incremented.
+         if (timer++ >= Settings.Current.PollingInterval)
+         {
+            timer = 0;
+            if (ClientLoopMode == LoopMode.GetArbs)
+               BeginGetArbs();
+            else if (ClientLoopMode == LoopMode.Login || ClientLoopMode == LoopMode.SubscriptionNeeded)
+               BeginLogin(false);
+         }
+      }
+
+      private bool GetMaxMode()
+      {
+         if (ArbForm.IsArbInfoPanelVisible)
+            return Width > windowSizes.MiniModeWidthWithPanel;
+         else
+            return Width > windowSizes.MiniModeWidth;
+      }
+
+      internal void UpdateMaxMode(bool force)
+      {
+         bool lockTaken = false;
+         try
+         {
+            // Monitor.Enter with lockTaken ensures the finally block only exits a lock that was
+            // actually acquired.
+            Monitor.Enter(maxModeLock, ref lockTaken);
+            m_ArbForm.SetCurrentBanner();
+            if(SubscriptionUtil.IsFreeMode(sessionState.SubscribedService))
+               m_ArbForm.ShowBanner();
+            else               
+               m_ArbForm.HideBanner();
+            
+
+            // The mode is flipped when the width-based mode differs from the current one, or when
+            // force is set. With force set and the width unchanged, it still toggles.
+            if (GetMaxMode() != currentMaxMode || force)
+            {
+               currentMaxMode = !currentMaxMode;
+               ArbForm.SetMaxMode(currentMaxMode);
+            }
+            if (SelectedArb.Exists && ArbForm.IsMaxMode != currentMaxMode)
+            {
+                ArbForm.ShowAllColumns(currentMaxMode);
+            }
+            // The main bar is hidden only when the window is at exactly its minimum width.
+            barMain.Visible = (!(Width == MinimumSize.Width));
+
+            // Below the form's minimum width plus the info panel width, the info panel is closed
+            // so it does not squeeze the grid.
+            if (WindowState != FormWindowState.Minimized && Width < MinimumWidthToShowArbInfoPanel && ArbForm.IsArbInfoPanelVisible)
+            {
+               ArbForm.ShowArbInfoPanel(false);
+            }
+         }
+         finally
+         {
+            if (lockTaken)
+               Monitor.Exit(maxModeLock);
+         }
+      }
+
+      private int MinimumWidthToShowArbInfoPanel
+      {
+         get
+         {
+            return MinimumSize.Width + m_ArbForm.arbInfo1.Width;
+         }
+      }
+
+      /// <summary>
+      /// The empty arb id means a click on this balloon selects no row.
+      /// </summary>
+      public void ShowBalloon(string title, string text)
+      {
+         if (FormHelper.FormIsNullOrDisposed(this)) return;
+         if (InvokeRequired)
+            BeginInvoke((MethodInvoker)(() => ShowBalloon(title, text, String.Empty)));
+         else
+         {
+            ShowBalloon(title, text, String.Empty);
+         }
+      }
+
+
+
+      public void ShowBalloon(string title, string text, string highestArbId)
+      {
+         if (FormHelper.FormIsNullOrDisposed(this)) return;
+         if (InvokeRequired)
+            BeginInvoke((MethodInvoker)(() => ShowBalloon(title, text, highestArbId)));
+         else
+         {
+            try
+            {
+               // The setting is in seconds, and AutoFormDelay is in milliseconds: 4 s becomes
+               // 4000.
+               alertControl1.AutoFormDelay = Settings.Current.AlertBalloonSeconds * 1000;
+
+               System.Drawing.Image img = null;
+               // The image index is fixed, so the image collection must hold at least 61 images,
+               // or this throws and the balloon is only logged.
+               img = imageCollection1.Images[60];
+
+               alertControl1.Show(this, title, text, text, img, highestArbId);
+            }
+            catch (Exception e)
+            {
+               Log.Print("ShowBalloon: " + e.ToString(), LogLevel.Error);
+               PrintStatus("Error: " + e.Message);
+            }
+
+         }
+      }
+
+      private void alertControl1_BeforeFormShow(object sender, AlertFormEventArgs e)
+      {
+         try
+         {
+            e.AlertForm.AutoSizeMode = AutoSizeMode.GrowOnly;
+            e.AlertForm.AutoSize = true;
+            e.AlertForm.OpacityLevel = 0.9;
+
+            String[] lines = e.AlertForm.AlertInfo.Text.Split('\n');
+
+            // Having a panel with two labels will at a minium have the size of: Label1 + Label2 + panel padding + buttons
+            // Going on the text we will request a size similar to having one long panel and calculate a size to offer that fits that text
+
+            int maxWidth = e.AlertForm.Width;
+            foreach(String line in lines)
+            {
+               // Only lines longer than 36 characters widen the alert, at about 8.3 px per
+               // character. A 60-character line gives floor(498) = 498 px.
+               if (line.Length > 36)
+               {
+                  int width = (int) Math.Floor(line.Length * 8.3);
+                  if (width > maxWidth)
+                     maxWidth = width;
+               }
+            }
+
+
+
+            // The alert only grows; it never shrinks below its current width.
+            if (maxWidth > e.AlertForm.Width)
+               e.AlertForm.Size = new Size(maxWidth, e.AlertForm.Height);
+         }
+         catch (Exception ex)
+         {
+            Log.Print("alertControl1_BeforeFormShow: " + ex.ToString(), LogLevel.Error);
+            PrintStatus("Error: " + ex.Message);
+         }
+      }
+
+      private void notifyIcon1_MouseClick(object sender, MouseEventArgs e)
+      {
+         if (e.Button == MouseButtons.Left)
+            NotifyClick("0", false);
+      }
+
+      private void alertControl1_AlertClick(object sender, AlertClickEventArgs e)
+      {
+         try
+         {
+            // A test balloon restores the default tray text when clicked.
+            bool hideText = e.Info.Text.Contains(ValnoLor.Client.Forms.Options.OptionsAlerts.testBalloon);
+
+            NotifyClick(e.Info.Tag, hideText);
+            // The alert stays open while its second button (pin) is pressed down.
+            if (!e.AlertForm.Buttons[1].Down)
+               e.AlertForm.Close();
+         }
+         catch (Exception ex)
+         {
+            Log.Print("alertControl1_AlertClick: " + ex.ToString(), LogLevel.Error);
+            PrintStatus("Error: " + ex.Message);
+         }
+      }
+
+
+
+      private void NotifyClick()
+      {
+         NotifyClick(null, false);
+      }
+
+      private void NotifyClick(object tag, bool hideText)
+      {
+         if (FormHelper.FormIsNullOrDisposed(this)) return;
+         if (WindowState == FormWindowState.Minimized) Normalize();
+         if (hideText)
+         {
+            notifyIcon1.Text = strings.ValnoLor;
+         }
+         HideNotifyIcon();
+         ValnoLor.Client.Core.Helper.SetForegroundWindow(this);
+         // Only a non-empty string tag selects an arb. "0", which the tray icon click passes, is
+         // still a non-empty tag.
+         if (tag != null && tag is string && tag.ToString() != "")
+            SelectArb(tag.ToString());
+      }
+
+      private void SelectArb(string arbId)
+      {
+         if (m_ArbForm == null) return;
+         bool success = m_ArbForm.SelectRow(arbId);
+         if(!success)
+            Log.Print("Could not select row with ArbId " + arbId, LogLevel.Error);
+      }
     }
 }

@@ -388,9 +388,6 @@ namespace ValnoLor.Client.Forms
 		
 		public delegate void EndGetArbDetailsUpdateGUIDelgate(ArbTransportData arbTransportData);
 		
-		public MainForm()
-		{
-		}
 		
 		#region Bonus Information
 		

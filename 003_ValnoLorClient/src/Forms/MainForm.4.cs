@@ -12,24 +12,19 @@ using DevExpress.XtraEditors;
 using ValnoLor.AutoUpdate;
 using ValnoLor.Calculate.Common;
 using ValnoLor.Calculate.Common.Market;
-using ValnoLor.Calculate.Common.OddsFilter;
 using ValnoLor.Client.Common;
-using ValnoLor.Client.Common.arb;
-using ValnoLor.Client.Common.Services;
 using ValnoLor.Client.Core;
 using ValnoLor.Client.Forms.Options;
 using ValnoLor.Client.Forms.SubForm;
 using ValnoLor.Client.Properties;
 using ValnoLor.Client.Service;
 using ValnoLor.Common;
-using ValnoLor.Common.Common;
-using ValnoLor.Common.Exceptions;
-using ValnoLor.Common.Skins;
+using ValnoLor.Common.Constants;
 using ValnoLor.LightWeightModel.LightWeightEntityClasses;
 using ValnoLor.LightWeightModel.Transport;
 using ValnoLor.LightWeightModel.Utils;
 using ValnoLor.Logging;
-using ValnoLor.Schema.ArbDataSetTableAdapters;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Forms
 {
@@ -78,6 +73,11 @@ namespace ValnoLor.Client.Forms
     {
       bool vb = Program.IsVB;
       ShowManual(vb);
+    }
+
+    private void ShowManual(bool fullAbc)
+    {
+      new Education.EducationForm(fullAbc, true).Show();
     }
 
     #endregion
@@ -398,7 +398,7 @@ namespace ValnoLor.Client.Forms
       }
 
       // Hide arb
-      this.RebelService.RegisterDataExclusion(this.SessionInfo, type.ToString(), reason.ToString(), id, hideUntil);
+      RebelService.RegisterDataExclusion(this.SessionInfo, type.ToString(), reason.ToString(), id, hideUntil);
       var filteredArbs = this.FilterArbs(excludedData);
       GetArbsUpdateUI(filteredArbs); // Uppdatera gui med alla arbs som inte är dolda
     }
@@ -858,5 +858,72 @@ namespace ValnoLor.Client.Forms
       }
     }
 
+
+		public MainForm()
+		{
+			instance = this;
+			InitializeComponent();
+			m_ArbForm = new ArbForm { Dock = DockStyle.Fill };
+			panelMain.Controls.Add(m_ArbForm);
+		}
+
+    private void MainForm_Load(object sender, EventArgs e)
+    {
+      ManageInitialSettings();
+      _oddsOperator = new OddsOperator(Settings.Current.BookmakerSettings);
+      betfair = new BetfairClient(BetfairLoginForm.GetDomainFromSettings());
+      CreateNewSession();
+      LoadSettingsAndRefreshGUI();
+      ShowDebugControls();
+      geckoFxInitialized = true;
+      if (string.IsNullOrEmpty(Settings.Current.LoginUsername) && !ShowLoginForm() || !LoadLoginInfo())
+      {
+        Exit(true);
+        return;
+      }
+      ClientLoopMode = LoopMode.Login;
+      SetupTimerToActivateNextTick();
+      Start();
+      AutoUpdate = new AutoUpdateWinForms(strings.ValnoLor, Program.ApplicationCode, SessionState.SubscribedService.ToString(), Settings.Current.UpdateURL,
+        System.Net.WebRequest.DefaultWebProxy, strings.MainForm_Changelog_URL, Settings.Current.LoginUsername, Settings.Current.SessionMasterPW, Thread.CurrentThread.CurrentUICulture, false);
+      StartCheckForNewVersionTimer();
+    }
+
+    private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+    {
+      if (!exitForReal && e.CloseReason == CloseReason.UserClosing && Settings.Current.ClosingMinimizes)
+      {
+        e.Cancel = true;
+        WindowState = FormWindowState.Minimized;
+      }
+      else if (!exitWithoutConfirmation && Settings.Current.ConfirmExit && XtraMessageBox.Show(this, strings.MainForm_Quit_ValnoLor_, strings.ValnoLor, MessageBoxButtons.YesNo) == DialogResult.No)
+      {
+        e.Cancel = true;
+        exitForReal = false;
+      }
+      else
+        ShutDown();
+    }
+
+    internal void Normalize()
+    {
+      Show();
+      WindowState = FormWindowState.Normal;
+      Activate();
+    }
+
+    private void btnBet1_ItemClick(object sender, ItemClickEventArgs e) => ShowBettingForm(SelectedArb.Row, true, false, OutcomeEnum.Home);
+    private void btnBet2_ItemClick(object sender, ItemClickEventArgs e) => ShowBettingForm(SelectedArb.Row, true, false, OutcomeEnum.Draw);
+    private void btnBet3_ItemClick(object sender, ItemClickEventArgs e) => ShowBettingForm(SelectedArb.Row, true, false, OutcomeEnum.Away);
+    private void btnBet1NoLogin_ItemClick(object sender, ItemClickEventArgs e) => ShowBettingForm(SelectedArb.Row, true, false, OutcomeEnum.Home, false);
+    private void btnBet2NoLogin_ItemClick(object sender, ItemClickEventArgs e) => ShowBettingForm(SelectedArb.Row, true, false, OutcomeEnum.Draw, false);
+    private void btnBet3NoLogin_ItemClick(object sender, ItemClickEventArgs e) => ShowBettingForm(SelectedArb.Row, true, false, OutcomeEnum.Away, false);
+    private void btnTest_ItemClick(object sender, ItemClickEventArgs e) => ShowBettingForm(SelectedArb.Row, true, true, OutcomeEnum.Home);
+    private void btnUpdateDebug_ItemClick(object sender, ItemClickEventArgs e) => CheckForNewVersion();
+
+    private void btnUpdate_ItemClick(object sender, ItemClickEventArgs e)
+    {
+      if (ShowAutoUpdateForm() == DialogResult.Abort) Exit(true);
+    }
   }
 }

@@ -9,35 +9,17 @@ using ValnoLor.Client.Core;
 using ValnoLor.Client.Forms.Options;
 using ValnoLor.Client.Forms.SubForm;
 using ValnoLor.Client.Service;
-using ValnoLor.Common.Draw;
 using ValnoLor.AutoUpdate;
 using DevExpress.XtraLayout;
-using ValnoLor.Common.Utility;
-using ValnoLor.Client.Forms.Bet;
 using ValnoLor.Logging;
-using ValnoLor.Common.Log;
-using ValnoLor.Logging.Targets;
-using ValnoLor.Client.Common.ListViews.Core;
-using ValnoLor.Client.Common.ListViews.Bookmakers;
-using ValnoLor.Profile.Common;
-using ValnoLor.Client.Common.ListViews.Filters;
-using ValnoLor.Common.Extensions;
-using ValnoLor.Client.Common.ListViews.ActionBets;
 using ValnoLor.Client.Properties;
 using DevExpress.XtraEditors;
 using System.Drawing;
-using ValnoLor.Client.Common.ListViews.ArbsPro;
-using ValnoLor.Betfair;
 using ValnoLor.BetfairAPI;
-using ValnoLor.Client.Common.ListViews.Settings.Arbs;
 using ValnoLor.Common.Controls;
 using DevExpress.Data.Filtering;
 // ReSharper disable RedundantUsingDirective
 
-using ValnoLor.Common.ModelObject;
-using ValnoLor.Client.Common.ListViews.EventEntities;
-using ValnoLor.Client.Common.ListViews.Fixtures.Core;
-using ValnoLor.Common.Extensions.Resources;
 #endregion
 
 namespace ValnoLor.Client.Forms

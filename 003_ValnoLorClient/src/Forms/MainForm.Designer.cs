@@ -942,6 +942,29 @@ namespace ValnoLor.Client.Forms
             ((System.ComponentModel.ISupportInitialize)(this.panelMain)).EndInit();
             this.ResumeLayout(false);
         }
+
+        private System.ComponentModel.IContainer components;
+        private DevExpress.Utils.ImageCollection imageCollection1;
+        private DevExpress.XtraBars.BarManager barManager1;
+        private DevExpress.XtraBars.Bar barMain, barStatus;
+        private DevExpress.XtraBars.BarButtonItem btnBet, btnOptions, btnCalculator, btnLoad, btnLoadLastBetDate, btnSave, btnStart, btnPause, btnGetAtuosurfTestData, btnBet1, btnBet2, btnBet3, btnBet1NoLogin, btnBet2NoLogin, btnBet3NoLogin, btnTest, btnUpdateDebug, btnMiscTest, btnExternalCalculator, btnArbLog, btnExitDebugMode, menuDebugLogin, menuDebugGetArbs, menuAccountInfoForm, btnBonusInformation, btnBetTracker, btnBetfair, menuBetfairViewBets, menuBetfairLogout, btnUpdate, btnBuyFullVersion, btnExit, btnHelp, btnManual, menuBookieTest, btnManualHelp;
+        private DevExpress.XtraBars.BarSubItem menuDebug, barSubItemLoadData, btnBetTestData, barSubItem1, barSubItem2;
+        private DevExpress.XtraBars.BarMdiChildrenListItem btnWindows;
+        private DevExpress.XtraBars.BarCheckItem btnDebugLog;
+        private DevExpress.XtraBars.BarEditItem txtMinArb, dropRequired, txtMinOdds, txtBankroll, dropActiveSettingsProfile;
+        private DevExpress.XtraEditors.Repository.RepositoryItemTextEdit txtMinArbEdit, txtMinOddsEdit, txtBankrollEdit;
+        private DevExpress.XtraEditors.Repository.RepositoryItemComboBox dropRequiredEdit, dropActiveSettingsProfileEdit;
+        private DevExpress.XtraBars.PopupMenu popupMenuBetfair;
+        private ValnoLor.Client.Controls.BarStaticItemTimed lblStatus;
+        private DevExpress.XtraBars.BarDockControl barDockControlTop, barDockControlBottom, barDockControlLeft, barDockControlRight;
+        private DevExpress.XtraEditors.Repository.RepositoryItemSpinEdit editArb, editReliability;
+        private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit chkFiltersEnabledEdit;
+        private System.Windows.Forms.ContextMenuStrip contextMenuNotifyIcon;
+        private System.Windows.Forms.ToolStripMenuItem menuOpen, menuExit;
+        private DevExpress.XtraEditors.PanelControl panelMain;
+        private System.Windows.Forms.Timer timer1;
+        internal System.Windows.Forms.NotifyIcon notifyIcon1;
+        private DevExpress.XtraBars.Alerter.AlertControl alertControl1;
     }
 }
 

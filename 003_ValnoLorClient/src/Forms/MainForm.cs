@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
@@ -19,14 +21,16 @@ using ValnoLor.Client.Controls;
 using ValnoLor.Client.Core;
 using ValnoLor.Client.Forms.Options;
 using ValnoLor.Client.Forms.SubForm;
-using ValnoLor.Client.Forms.SubForm.AutoSurf;
-using ValnoLor.Client.Forms.SubForm.MaringTool;
 using ValnoLor.Client.Properties;
 using ValnoLor.Client.Service;
 using ValnoLor.Common;
+using ValnoLor.Common.Linq;
 using ValnoLor.Common.Constants;
 using ValnoLor.Encryption;
 using ValnoLor.LightWeightModel;
+using ValnoLor.LightWeightModel.LightWeightEntityClasses;
+using ValnoLor.LightWeightModel.Transport;
+using ValnoLor.AutoUpdate;
 using Settings = ValnoLor.Client.Properties.Settings;
 using LogLevel = ValnoLor.Logging.LogLevel;
 
@@ -34,6 +38,53 @@ namespace ValnoLor.Client.Forms
 {
     public sealed partial class MainForm : XtraForm
     {
+        #region Fields
+
+        private static MainForm instance = new MainForm();
+        private static Dictionary<string, ArbMarker> oldArbs;
+        private static int MessageId;
+        private const int subscriptionCheckMaxtime = 60, BSF_IGNORECURRENTTASK = 0x2, BSF_POSTMESSAGE = 0x10;
+        private ArbForm m_ArbForm;
+        private SessionState sessionState;
+        private BetfairClient betfair;
+        private OddsOperator _oddsOperator;
+        private BetfairRefresher betfairRefresher;
+        private AutoUpdateWinForms AutoUpdate;
+        private ArbDataAdapter ClientFeedArbDataAdapter = new ArbDataAdapter();
+        internal IArbData CurrentFeedArbData;
+        private IArbData CurrentLocalArbData;
+        private FilteringArbData CurrentFilterArbData;
+        internal Dictionary<string, IBetEntityLight> ArbMap;
+        private ExcludedDataCollection excludedData = new ExcludedDataCollection(string.Empty, null);
+        private Dictionary<BookmakerEnum, decimal> prevMultipleRequiredBooks;
+        private List<string> PreferredBookmakers;
+        private OptionsFormNew optionsForm;
+        private BetfairBetsForm betfairBetForm;
+        private System.Windows.Forms.Timer timerCheckForNewVersion;
+        private readonly WindowSizes windowSizes = new WindowSizes(Program.ApplicationCode);
+        private readonly object currentArbDataLock = new object(), filteredArbDataLock = new object(), maxModeLock = new object();
+        private volatile bool gettingArbs, filteringArbs, refreshingBetfairArbs, geckoFxInitialized;
+        private bool currentMaxMode, recheckOnceForNewVersion, sentDateTimeMsg, sentDateTimeException, reportErrors, exitForReal, exitWithoutConfirmation, CustomUpdateURL;
+        private DateTime gettingArbsStart, LastBetfairRefresh;
+        internal static DateTime LastServerUpdate, LastArbUpdate;
+        private int timer, subscriptionCheckTimer, previousNrOfArbs;
+        private DataStatus lastArbDataStatus;
+        private LoopMode clientLoopMode;
+        private UpdateModeEnum m_UpdateMode;
+        private string m_uniqueIdentifier;
+        private Mutex m_Mutex;
+
+        [DllImport("user32")]
+        private static extern int RegisterWindowMessage(string message);
+        [DllImport("user32")]
+        private static extern int BroadcastSystemMessage(int flags, ref int recipients, int message, int wParam, int lParam);
+
+        internal SessionInfo SessionInfo { get { return new SessionInfo { Username = Settings.Current.LoginUsername }; } }
+        internal static SessionInfo SessionInfoNotLoggedIn { get { return new SessionInfo(); } }
+        public string VersionFull { get { return ValnoLor.Common.Version.GetAssemblyVersion(true); } }
+
+        #endregion
+
         #region Constructors
 
         /// <summary>
@@ -170,6 +221,17 @@ namespace ValnoLor.Client.Forms
         internal void CreateNewSession()
         {
             SessionState = new SessionState();
+        }
+
+        internal void SaveProxySettings(ProxySettings proxySettings)
+        {
+            Settings.Current.ProxyManual = proxySettings.ManualProxySettings;
+            Settings.Current.ProxyHost = proxySettings.Host;
+            Settings.Current.ProxyPort = proxySettings.Port;
+            Settings.Current.ProxyAuth = proxySettings.UseAuthentication;
+            Settings.Current.ProxyUsername = proxySettings.Username;
+            Settings.Current.ProxyPassword = proxySettings.Password;
+            Settings.Current.Save();
         }
 
         void LoadSettingsAndRefreshGUI()
@@ -693,12 +755,12 @@ namespace ValnoLor.Client.Forms
                     Settings.Current.SessionMasterPW = DPAPIEncryption.DecryptString(Settings.Current.LoginPassword);
 
                     bool loginInfoUpdated = false;
-                    if (!string.IsNullOrEmpty(Settings.Current.SessionMasterPW)) loginInfoUpdated = LoginInfo.Instance.Load(StringEncryption.Decrypt(Settings.Current.SessionMasterPW, Settings.Current.BookmakerLoginInfo));
+                    if (!string.IsNullOrEmpty(Settings.Current.SessionMasterPW)) loginInfoUpdated = LoginInfo.Instance.Load(Settings.Current.SessionMasterPW, Settings.Current.BookmakerLoginInfo);
                     // When Load reports an update, the login info is re-serialized and
                     // re-encrypted with the same master password, then saved.
                     if (loginInfoUpdated)
                     {
-                        Settings.Current.BookmakerLoginInfo = StringEncryption.Encrypt(Settings.Current.SessionMasterPW, LoginInfo.Instance.SerializeLoginInfo());
+                        Settings.Current.BookmakerLoginInfo = LoginInfo.Instance.EncryptLoginInfo(Settings.Current.SessionMasterPW);
                         Settings.Current.Save();
                     }
 
@@ -718,7 +780,7 @@ namespace ValnoLor.Client.Forms
                 {
                     // With SecurityLevel 1, a password entered earlier in this session is tried
                     // first. The user is asked only if that fails or there is none.
-                    if (Settings.Current.SessionMasterPW.Length != 0) { LoginInfo.Instance.Load(StringEncryption.Decrypt(Settings.Current.SessionMasterPW, Settings.Current.BookmakerLoginInfo)); }
+                    if (Settings.Current.SessionMasterPW.Length != 0) { LoginInfo.Instance.Load(Settings.Current.SessionMasterPW, Settings.Current.BookmakerLoginInfo); }
                     if (LoginInfo.Instance.IsLoaded) loginInfoLoaded = true;
                     else loginInfoLoaded = AskForPassword(null, false);
                 }
@@ -745,7 +807,7 @@ namespace ValnoLor.Client.Forms
                     if (mpwForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         // Decrypts with SessionMasterPW as it stands after the dialog closes.
-                        LoginInfo.Instance.Load(StringEncryption.Decrypt(Settings.Current.SessionMasterPW, Settings.Current.BookmakerLoginInfo));
+                        LoginInfo.Instance.Load(Settings.Current.SessionMasterPW, Settings.Current.BookmakerLoginInfo);
 
                         if (LoginInfo.Instance.IsLoaded)
                         {

@@ -1775,5 +1775,59 @@ namespace ValnoLor.Client.Properties {
 				return ResourceManager.GetString("Version", resourceCulture);
 			}
 		}
+		
+		internal static string Default_rounding {
+			get {
+				return ResourceManager.GetString("Default_rounding", resourceCulture);
+			}
+		}
+		
+		internal static string LoginForm_Email {
+			get {
+				return ResourceManager.GetString("LoginForm-Email", resourceCulture);
+			}
+		}
+		
+		internal static string LoginForm_Username_or_Email {
+			get {
+				return ResourceManager.GetString("LoginForm-Username_or_Email", resourceCulture);
+			}
+		}
+		
+		internal static string MainForm_If_you_created_your_account_before {
+			get {
+				return ResourceManager.GetString("MainForm-If_you_created_your_account_before", resourceCulture);
+			}
+		}
+		
+		internal static string URLs_KellyStakeSizing {
+			get {
+				return ResourceManager.GetString("URLs-KellyStakeSizing", resourceCulture);
+			}
+		}
+		
+		internal static string URLs_MaxStakeRelativeToBankroll {
+			get {
+				return ResourceManager.GetString("URLs-MaxStakeRelativeToBankroll", resourceCulture);
+			}
+		}
+		
+		internal static string ArbForm_All_arbitrages_for_selected_match {
+			get {
+				return ResourceManager.GetString("ArbForm-All_arbitrages_for_selected_match", resourceCulture);
+			}
+		}
+		
+		internal static string ArbForm_Selected_arbitrage {
+			get {
+				return ResourceManager.GetString("ArbForm-Selected_arbitrage", resourceCulture);
+			}
+		}
+		
+		internal static string ArbForm_Selected_odds {
+			get {
+				return ResourceManager.GetString("ArbForm-Selected_odds", resourceCulture);
+			}
+		}
 	}
 }

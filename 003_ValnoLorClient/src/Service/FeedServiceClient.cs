@@ -588,6 +588,10 @@ namespace ValnoLor.Client.Service {
             base.Channel.EndRegisterDataExclusion(result);
         }
         
+        public ValnoLor.Client.Service.RegisterStatus RegisterNewSubscriber(ValnoLor.Client.Service.SessionInfo session, string username, string password, string email, string referrer) {
+            return base.Channel.RegisterNewSubscriber(session, username, password, email, referrer);
+        }
+        
         private System.IAsyncResult OnBeginRegisterDataExclusion(object[] inValues, System.AsyncCallback callback, object asyncState) {
             ValnoLor.Client.Service.SessionInfo sessionInfo = ((ValnoLor.Client.Service.SessionInfo)(inValues[0]));
             string typeString = ((string)(inValues[1]));

@@ -7,7 +7,6 @@ using ValnoLor.AutoSurf;
 using ValnoLor.Schema;
 using System.Data;
 using ValnoLor.Common;
-using ValnoLor.AutoSurf.Surfers;
 using System.Diagnostics;
 using ValnoLor.Client.Common;
 using ValnoLor.Common.Constants;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ValnoLor.Common;
 using ValnoLor.AutoSurf;
+using Constants = ValnoLor.Common.Constants;
 
 namespace ValnoLor.Client.Test
 {

@@ -3,13 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
-using ValnoLor.AutoSurf.GeckoFX;
 using ValnoLor.Client.Core;
-using ValnoLor.Client.Forms.Options.Bookmaker;
-using ValnoLor.Client.Forms.Options.Calculate;
-using ValnoLor.Client.Forms.Options.Filters;
-using ValnoLor.Client.Forms.Options.Matcher;
-using ValnoLor.Client.Forms.Options.Source;
 using ValnoLor.Client.Properties;
 
 namespace ValnoLor.Client.Forms.Options

@@ -10,7 +10,7 @@ using ValnoLor.Client.Controls;
 using ValnoLor.Client.Properties;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
-using ValnoLor.Common.model;
+using ValnoLor.Calculate.Common;
 
 
 namespace ValnoLor.Client.Forms.Options

@@ -16,6 +16,7 @@ namespace ValnoLor.Client.Forms.Options
     using DevExpress.XtraEditors.DXErrorProvider;
     using ValnoLor.Calculate.Common;
     using System.Drawing;
+    using Constants = ValnoLor.Common.Constants;
 
     public class OptionsUser : OptionsPage
     {
@@ -332,7 +333,7 @@ namespace ValnoLor.Client.Forms.Options
 
                     // The serialized bookmaker logins are stored only in encrypted form, keyed by
                     // the session master password.
-                    Properties.Settings.Current.BookmakerLoginInfo = StringEncryption.Encrypt(Properties.Settings.Current.SessionMasterPW, AutoSurf.LoginInfo.Instance.SerializeLoginInfo());
+                    Properties.Settings.Current.BookmakerLoginInfo = AutoSurf.LoginInfo.Instance.EncryptLoginInfo(Properties.Settings.Current.SessionMasterPW);
                     if (!LoginInfo.Instance.IsLoaded) LoginInfo.Instance.IsLoaded = true;
                 }
             }

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using ValnoLor.AutoSurf;
-using ValnoLor.AutoSurf.GeckoFX;
 using ValnoLor.Client.Core;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;

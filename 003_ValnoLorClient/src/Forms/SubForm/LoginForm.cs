@@ -126,7 +126,7 @@ namespace ValnoLor.Client.Forms.SubForm
                 XtraMessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 txtUsername.Focus();
             }
-            else if (!LoginHelper.ValidPassword(txtPassword.Text, ref message))
+            else if (!LoginHelper.ValidPassword(txtPassword.Text, out message))
             {
                 XtraMessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 txtPassword.Focus();
@@ -145,27 +145,27 @@ namespace ValnoLor.Client.Forms.SubForm
                         XtraMessageBox.Show(strings.LoginForm_Username_is_invalid);
                         txtUsername.Focus();
                         break;
-                    case RegisterStatus.UsernameNotAvailable:
+                    case RegisterStatus.UsernameExists:
                         XtraMessageBox.Show(strings.LoginForm_Username_is_not_available__Please_choose_another_);
                         txtUsername.Focus();
                         break;
-                    case RegisterStatus.EmailInvalidFormat:
+                    case RegisterStatus.EmailInvalid:
                         XtraMessageBox.Show(strings.LoginForm_Email_format_is_not_valid);
                         txtUsername.Focus();
                         break;
-                    case RegisterStatus.EmailNotAvailable:
+                    case RegisterStatus.EmailExists:
                         XtraMessageBox.Show(strings.LoginForm_Email_is_already_registered_to_another_account_);
                         txtUsername.Focus();
                         break;
-                    case RegisterStatus.PasswordInvalidFormat:
+                    case RegisterStatus.PasswordInvalid:
                         XtraMessageBox.Show(strings.LoginForm_Password_format_is_invalid);
                         txtPassword.Focus();
                         break;
-                    case RegisterStatus.IpUsedBefore:
+                    case RegisterStatus.IpPreviouslyUsed:
                         XtraMessageBox.Show(string.Format(strings.LoginForm_Ip_Used_Before, strings.SupportEmail));
                         btnCancel.Focus();
                         break;
-                    case RegisterStatus.InternalError:
+                    case RegisterStatus.ServerError:
                         XtraMessageBox.Show(
                             strings.LoginForm_There_was_an_error_on_the_server_when_registering_account__Try_again_or_contact_support_);
                         break;
