@@ -40,7 +40,12 @@ namespace ValnoLor.AutoSurf
             NotActive,
             NotRun,
             Ok,
-            Failed
+            Failed,
+            Success = Ok,
+            Fail = Failed,
+            BetPlaced,
+            Unknown,
+            Error
         }
 
         #endregion SurfStatus enum
