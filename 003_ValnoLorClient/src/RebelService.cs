@@ -53,6 +53,9 @@ namespace ValnoLor.Client
 			bool success = false;
 			try
 			{
+				// Opened first: Mono closes the shared factory when a never-opened channel is closed
+				// (MainForm.Login's outer Use never calls its own).
+				proxy.Open();
 				codeBlock((T)proxy);
 				((ICommunicationObject)proxy).Close();
 				success = true;

@@ -47,9 +47,9 @@ namespace ValnoLor.Bookmaker
         public class BonusSetting
         {
             /// <summary>
-            /// Name of a BonusTypeEnum value.
+            /// Name of a BonusTypeEnum value; a new setting has none.
             /// </summary>
-            public string BonusType { get; set; }
+            public string BonusType { get; set; } = "None";
 
             /// <summary>
             /// True when a bonus type other than none is chosen.

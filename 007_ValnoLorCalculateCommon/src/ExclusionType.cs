@@ -11,6 +11,6 @@ namespace ValnoLor.Calculate.Common
         Odds,
         CMRuleInstance,
         CMRuleGroup,
-        Arb, OddsId, Event, Head, CFRuleGroup, CFRuleInstance, CalculationGroup, MarketRuleInstance, MatchLines, All,
+        Arb, Event, Head, CFRuleGroup, CFRuleInstance, CalculationGroup, MarketRuleInstance, MatchLines, All, OddsId = Odds,
     }
 }

@@ -6,10 +6,13 @@ namespace ValnoLor.Common
     /// One web domain of a bookmaker: where it is, how its login form is found and how paths on it
     /// are rewritten.
     /// </summary>
+    [System.Serializable]
     public class DomainInformation
     {
         public string Domain { get; set; }
-        public string DisplayName { get; set; }
+        private string _displayName;
+        /// <summary>The label shown for the domain; the host name when none is set.</summary>
+        public string DisplayName { get { return _displayName ?? Domain; } set { _displayName = value; } }
         public string LoginUrl { get; set; }
         public AutoSurfType SupportedToStep { get; set; }
         public string UsernameIdentifier { get; set; }
@@ -21,7 +24,7 @@ namespace ValnoLor.Common
 
         public override string ToString()
         {
-            return DisplayName ?? Domain;
+            return DisplayName;
         }
     }
 }

@@ -80,12 +80,13 @@ namespace ValnoLor.Common
         }
 
         /// <summary>
-        /// Shows the resources of the language from now on; true when the UI language changed.
+        /// Shows the resources of the language from now on; true when the UI language changed or
+        /// is not the code given (Auto, or an unsupported code), so the caller stores the one applied.
         /// </summary>
         public static bool SetUILanguage(string code)
         {
             var culture = new CultureInfo(Languages.Get(code).Code);
-            bool changed = !culture.Equals(Thread.CurrentThread.CurrentUICulture);
+            bool changed = !culture.Equals(Thread.CurrentThread.CurrentUICulture) || culture.Name != code;
             Thread.CurrentThread.CurrentUICulture = culture;
             CultureInfo.DefaultThreadCurrentUICulture = culture;
             return changed;

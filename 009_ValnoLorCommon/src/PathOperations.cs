@@ -6,6 +6,7 @@ namespace ValnoLor.Common
     /// Text replacements that turn a path of a bookmaker's main domain into the same page on
     /// another of its domains; they apply in the order added.
     /// </summary>
+    [System.Serializable]
     public class PathOperations
     {
         private readonly List<KeyValuePair<string, string>> replacements = new List<KeyValuePair<string, string>>();

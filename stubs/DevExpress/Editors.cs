@@ -389,6 +389,8 @@ namespace DevExpress.XtraEditors
         {
             Combo.SelectedIndexChanged += (s, e) =>
             {
+                // Refilling the list is no choice of the user.
+                if (loading) return;
                 SetValueFromUser(Combo.SelectedItem);
                 SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
                 if (!Quiet) Properties.RaiseSelectedIndexChanged(this);
@@ -415,13 +417,16 @@ namespace DevExpress.XtraEditors
             Combo.Sorted = Properties.Sorted;
             if (Properties.DropDownRows > 0) Combo.MaxDropDownItems = Properties.DropDownRows;
         }
+        bool loading;
         void LoadItems()
         {
+            loading = true;
             Combo.BeginUpdate();
             Combo.Items.Clear();
             Combo.Items.AddRange(Properties.Items.Cast<object>().ToArray());
             Combo.EndUpdate();
             ShowValue();
+            loading = false;
         }
     }
 

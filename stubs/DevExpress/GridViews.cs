@@ -462,9 +462,10 @@ namespace DevExpress.XtraGrid.Views.Base
 
         public override object GetRow(int rowHandle)
         {
-            if (rowHandle >= 0 && rowHandle < data.Count) return list[data[rowHandle]];
             var g = GroupOf(rowHandle);
-            return g == null ? null : list[data[g.Start]];
+            int i = rowHandle >= 0 && rowHandle < data.Count ? data[rowHandle] : g == null ? -1 : data[g.Start];
+            // Until RefreshData reads a changed list again, an old row index may lie past its end.
+            return i >= 0 && i < (list?.Count ?? 0) ? list[i] : null;
         }
 
         public DataRow GetDataRow(int rowHandle) { return (GetRow(rowHandle) as DataRowView)?.Row; }

@@ -3,6 +3,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Gecko.Events;
+using NLog;
+using NLog.Config;
+using NLog.Windows.Forms;
 using ValnoLor.AutoSurf;
 using ValnoLor.AutoSurf.Bookmaker;
 using ValnoLor.Bookmaker;
@@ -26,12 +29,14 @@ namespace ValnoLor.Client.Controls
     public class BookmakerControl : XtraUserControl
     {
         private readonly SplitContainerControl splitContainerBookie = new SplitContainerControl { Name = "splitContainerBookie", Dock = DockStyle.Fill, SplitterPosition = 190 };
-        private readonly LabelControl lblBet = new LabelControl { Dock = DockStyle.Fill, AutoSize = false };
+        private readonly LabelControl lblBet = new LabelControl { Dock = DockStyle.Top, Height = 120, AutoSize = false };
+        private readonly RichTextBox txtLog = new RichTextBox { Dock = DockStyle.Fill, ReadOnly = true };
         private readonly BetWrapper betWrapper;
         private readonly int nr;
         private AutoSurfBookmaker autoSurfBookmaker;
         private AutoSurfStatus autoSurfStatus;
         private AutoSurfInfo autoSurfInfo;
+        private string available;
 
         public event EventHandler AutoSurfComplete;
 
@@ -42,6 +47,9 @@ namespace ValnoLor.Client.Controls
             Bet = betWrapper.Outcomes[nr];
             Bookmaker = Bet.BookmakerEnum;
             Dock = DockStyle.Fill;
+            txtLog.Name = "txtAutoSurfLog" + nr;
+            LogToBox("AutoSurf" + (nr + 1), txtLog.Name);
+            splitContainerBookie.Panel1.Controls.Add(txtLog);
             splitContainerBookie.Panel1.Controls.Add(lblBet);
             Controls.Add(splitContainerBookie);
 
@@ -54,10 +62,11 @@ namespace ValnoLor.Client.Controls
                         Bookies = betWrapper.GetBookies(), MarketId = oddsInfo.FullMarketId, SelectionId = (int)oddsInfo.SelectionId,
                         RunnerId = oddsInfo.RunnerId, Handicap = Bet.Limit1, OddsType = Bet.OddsType, Sport = betWrapper.Sport,
                         IsBack = Bet.Back, Bet = betWrapper.Arb, Nr = nr, EventName = Bet.EventName, Participant = Participant
-                    }) { Dock = DockStyle.Fill };
+                    }) { Dock = DockStyle.Fill, SetDisplayAvailable = a => { available = a; ShowStake(betWrapper.Arb); } };
                 BetfairPanel = panel;
-                splitContainerBookie.Panel2.Controls.Add(panel);
-                panel.Load();
+                // The panel reads its betting form as soon as it has a parent: it is added once this control is on the form.
+                ParentChanged += (s, e) => { if (panel.Parent == null) { splitContainerBookie.Panel2.Controls.Add(panel); panel.Load(); } };
+                Disposed += (s, e) => panel.Dispose(); // stops its price refresh
             }
             else
             {
@@ -66,6 +75,18 @@ namespace ValnoLor.Client.Controls
                 splitContainerBookie.Panel2.Controls.Add(Browser);
             }
             ShowStake(betWrapper.Arb);
+        }
+
+        /// <summary>
+        /// Shows the autosurf log of this outcome's number (AutoSurf1..3) in its box on the betting form.
+        /// </summary>
+        private static void LogToBox(string logName, string boxName)
+        {
+            var config = LogManager.Configuration ?? new LoggingConfiguration();
+            if (config.FindTargetByName(logName) != null) return;
+            config.AddRule(NLog.LogLevel.Debug, NLog.LogLevel.Fatal, new RichTextBoxTarget { Name = logName, FormName = "BettingForm", ControlName = boxName,
+                Layout = "${time} ${message}", UseDefaultRowColoringRules = true, AutoScroll = true, MaxLines = 1000 }, logName);
+            LogManager.Configuration = config;
         }
 
         public BookmakerEnum Bookmaker { get; private set; }
@@ -103,6 +124,7 @@ namespace ValnoLor.Client.Controls
                 FormatHelper.FormatCompleteMarket(betWrapper.Bet, Bet.OddsType, Bet.Outcome, nr), Bet.Back ? "Back" : "Lay",
                 bet.Odds[nr].ToString(Format.ODDSFORMAT), bet.DisplayStake[nr].ToString(Format.CURRENCY_DISPLAY), Bet.Currency);
             if (!Bet.Back) text += string.Format("\nLiability {0} {1}", bet.DisplayLiability[nr].ToString(Format.CURRENCY_DISPLAY), Bet.Currency);
+            if (available != null) text += "\nAvailable " + available;
             lblBet.Text = text;
         }
 

@@ -21,9 +21,10 @@ namespace ValnoLor.Client.Core
         private static readonly object logLock = new object();
         private static ArbLogForm form = null;
         #region Variables
-        private static string path = "C:\\TEMP\\ArbLog.xml";
+        // The user's data folder of the program: a fixed C:\TEMP exists on no other system.
+        private static string path = Path.Combine(FileHelper.LocalApplicationDataPath, "ArbLog.xml");
         /// <summary>
-        /// For the default path this gives C:\TEMP\ArbLog.bak.xml.
+        /// ArbLog.bak.xml beside it.
         /// </summary>
         private static string pathBackup = path.Replace(".xml", ".bak.xml");
         #endregion

@@ -56,8 +56,7 @@ namespace ValnoLor.Client.Core
 
         /// <summary>
         /// Returns false only when the user cancels the confirm dialog. Confirmation is skipped for
-        /// a VB application code or when the setting is off. File logging depends on Program.IsVB
-        /// rather than _applicationCode.
+        /// a VB application code or when the setting is off.
         /// </summary>
         internal async Task<bool> ConfirmAndLogBet(BetBase calculatedBet, IBetEntityLight sourceBet, IWin32Window owner,
                                                    bool usedInBettingBrowser = true)
@@ -67,10 +66,7 @@ namespace ValnoLor.Client.Core
                 if (!ConfirmBet(calculatedBet, sourceBet, owner, usedInBettingBrowser)) return false;
             }
 
-            if (Program.IsVB)
-            {
-                LogToFile(calculatedBet, sourceBet);
-            }
+            LogToFile(calculatedBet, sourceBet);
             if (Settings.Current.BetLogCopyToClipBoard) CopyBetToClipboard(sourceBet, calculatedBet);
             return true;
         }

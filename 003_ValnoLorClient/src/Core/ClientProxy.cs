@@ -38,11 +38,14 @@ namespace ValnoLor.Client.Core {
                 proxySettings = GetSavedProxySettings();
             }
             Proxy.Set(Proxy.GetProxyFromSettings(proxySettings));
+            GeckoFxHelper.SetProxy(proxySettings);
             return proxySettings;
         }
 
         private static void SaveProxySettings(ProxySettings settings) {
             MainForm.Instance.SaveProxySettings(settings);
+            Proxy.Set(Proxy.GetProxyFromSettings(settings));
+            GeckoFxHelper.SetProxy(settings);
         }
 
         internal static ProxySettings GetSavedProxySettings() {

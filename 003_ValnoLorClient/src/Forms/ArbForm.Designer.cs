@@ -58,6 +58,8 @@ namespace ValnoLor.Client.Forms
             this.barButtonAdminHideArb = new DevExpress.XtraBars.BarButtonItem();
             this.barButtonAdminHideMatch = new DevExpress.XtraBars.BarButtonItem();
             this.barButtonAdminHideOdds = new DevExpress.XtraBars.BarButtonItem();
+            this.barButtonAdminHideCMRuleInstance = new DevExpress.XtraBars.BarButtonItem();
+            this.barButtonAdminHideCMRuleGroup = new DevExpress.XtraBars.BarButtonItem();
             this.barAdminSaveMenu = new DevExpress.XtraBars.BarSubItem();
             this.barButtonAdminSaveArb = new DevExpress.XtraBars.BarButtonItem();
             this.barButtonAdminSaveMatch = new DevExpress.XtraBars.BarButtonItem();

@@ -17,8 +17,8 @@ namespace ValnoLor.Client.Forms
 {
     /// <summary>
     /// Shows the outcomes of one bet side by side, one BookmakerControl each, and lets AutoSurf
-    /// take every bookmaker's page to the odds. "Bet placed" closes the form with OK, which makes
-    /// the main form hide the bet.
+    /// take every bookmaker's page to the odds. "Bet placed" confirms and logs the bet, then closes
+    /// the form with OK, which makes the main form hide the bet.
     /// </summary>
     public class BettingForm : XtraForm
     {
@@ -33,14 +33,22 @@ namespace ValnoLor.Client.Forms
 
         public BettingForm()
         {
+            Name = "BettingForm";
             Icon = ResourcesHelper.Icon;
             Text = strings.ValnoLor;
             Size = new Size(1200, 800);
             var bar = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 34, FlowDirection = FlowDirection.RightToLeft };
             var btnClose = new SimpleButton { Text = "Close", DialogResult = DialogResult.Cancel };
-            var btnPlaced = new SimpleButton { Text = "Bet placed", DialogResult = DialogResult.OK };
+            var btnPlaced = new SimpleButton { Text = "Bet placed" };
             var btnScreenshots = new SimpleButton { Text = "Save screenshots", Width = 110 };
             btnScreenshots.Click += (s, e) => SaveScreenshots();
+            // The form is not modal, so a button's DialogResult alone does not close it.
+            btnClose.Click += (s, e) => Close();
+            btnPlaced.Click += async (s, e) =>
+            {
+                if (ArbRow != null && await new BetLogger(Settings.Current.BetTrackerApiHost, Settings.Current.BetTrackerAuthHost, Program.ApplicationCode,
+                    Settings.Current.LoginUsername).ConfirmAndLogBet(Bet, ArbRow, this)) { DialogResult = DialogResult.OK; Close(); }
+            };
             bar.Controls.AddRange(new Control[] { btnClose, btnPlaced, btnScreenshots });
             Controls.Add(panelBookmakers);
             Controls.Add(bar);
@@ -72,6 +80,7 @@ namespace ValnoLor.Client.Forms
         /// </summary>
         public void DisplayBet(BetWrapper bw, bool testMode, bool runPostTest, OutcomeEnum outcome, bool autoSurf, bool doLogin = true)
         {
+            if (!Visible) Show();
             bool sameOutcomes = betWrapper != null && !bw.FreeArb && bookmakerControls.Count == bw.NrOutcomes;
             betWrapper = bw;
             ArbRow = bw.Bet;
@@ -104,6 +113,7 @@ namespace ValnoLor.Client.Forms
         /// </summary>
         public void DisplayBet()
         {
+            if (!Visible) Show();
             if (Bet != null) bookmakerControls.ForEach(c => c.ShowStake(Bet));
         }
 

@@ -569,10 +569,10 @@ namespace ValnoLor.Client.Forms
                 LogEngine.Log("BettingForm.ArbRow or ArbRow.Match was null when trying to handle BettingForm_Closing", LogLevel.Error);
             }
             else if (Settings.Current.ConfirmedBetHideOption == 0) //Hide game
-                HideDataUser(ExclusionType.Event, ExclusionReason.Bet, bettingForm.ArbRow.Match.MatchID,
+                HideDataUser(ExclusionType.Match, ExclusionReason.Bet, bettingForm.ArbRow.Match.MatchID,
                     bettingForm.ArbRow.LastBetDate);
             else if (Settings.Current.ConfirmedBetHideOption == 1 ) //Hide specific bet
-                HideDataUser(ExclusionType.Bet, ExclusionReason.Bet, bettingForm.ArbRow.ID, bettingForm.ArbRow.LastBetDate);
+                HideDataUser(ExclusionType.Arb, ExclusionReason.Bet, bettingForm.ArbRow.ID, bettingForm.ArbRow.LastBetDate);
         }
         private bool ShiftHeld()
         {

@@ -689,7 +689,8 @@ namespace ValnoLor.Client.Forms
       if (!FormHelper.FormIsNullOrDisposed(optionsForm))
         optionsForm.Close();
 
-      foreach (Form f in Application.OpenForms)
+      // A copy, without this form (closing already): closing a form changes OpenForms.
+      foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != this).ToList())
       {
         if (!FormHelper.FormIsNullOrDisposed(optionsForm))
           f.Close();
@@ -735,7 +736,8 @@ namespace ValnoLor.Client.Forms
       m_Mutex = new Mutex(false, m_uniqueIdentifier);
 
       // Register ID so we can broadcast it. The receiver of the broadcast will translate it to our windows-message.
-      MessageId = RegisterWindowMessage(m_uniqueIdentifier);
+      // Without user32 (Mono) no window message is registered or broadcast; the mutex still decides.
+      try { MessageId = RegisterWindowMessage(m_uniqueIdentifier); } catch (TypeLoadException) { }
 
       // See if we can get the lock/mutex
       if (m_Mutex.WaitOne(1000, true))
@@ -759,7 +761,7 @@ namespace ValnoLor.Client.Forms
         dwFlags |= BSF_POSTMESSAGE;
         // Posted to all applications except this one, so the first instance receives MessageId and
         // brings itself to the front.
-        int result = BroadcastSystemMessage(dwFlags, ref WM_SHOWFIRSTINSTANCE, MessageId, 0, 0);
+        try { int result = BroadcastSystemMessage(dwFlags, ref WM_SHOWFIRSTINSTANCE, MessageId, 0, 0); } catch (TypeLoadException) { }
 
         Application.Exit();
 
@@ -870,18 +872,19 @@ namespace ValnoLor.Client.Forms
     private void MainForm_Load(object sender, EventArgs e)
     {
       ManageInitialSettings();
+      if (CheckIfAlreadyRunning()) return;
+      ClientProxy.InitProxy();
+      GetLocalTimeZone();
       _oddsOperator = new OddsOperator(Settings.Current.BookmakerSettings);
       betfair = new BetfairClient(BetfairLoginForm.GetDomainFromSettings());
       CreateNewSession();
       LoadSettingsAndRefreshGUI();
-      ShowDebugControls();
       geckoFxInitialized = true;
       if (string.IsNullOrEmpty(Settings.Current.LoginUsername) && !ShowLoginForm() || !LoadLoginInfo())
       {
         Exit(true);
         return;
       }
-      ClientLoopMode = LoopMode.Login;
       SetupTimerToActivateNextTick();
       Start();
       AutoUpdate = new AutoUpdateWinForms(strings.ValnoLor, Program.ApplicationCode, SessionState.SubscribedService.ToString(), Settings.Current.UpdateURL,
@@ -902,7 +905,10 @@ namespace ValnoLor.Client.Forms
         exitForReal = false;
       }
       else
+      {
         ShutDown();
+        Settings.Current.Save();
+      }
     }
 
     internal void Normalize()

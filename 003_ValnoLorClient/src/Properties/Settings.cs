@@ -192,6 +192,8 @@ namespace ValnoLor.Client.Properties
         [UserScopedSetting, DefaultSettingValue("10000")] public int BetfairGridRefreshInterval { get { return Get<int>(); } set { Set(value); } }
         [UserScopedSetting, DefaultSettingValue("2000")] public int BetfairSelectedArbRefreshInterval { get { return Get<int>(); } set { Set(value); } }
         [UserScopedSetting, DefaultSettingValue("")] public string BetfairProxyWarningForHost { get { return Get<string>(); } set { Set(value); } }
+        // The Betfair web site: {0} the host (www, identitysso), {1} the domain of the bookmaker settings.
+        [UserScopedSetting, DefaultSettingValue("https://{0}.betfair.{1}")] public string BetfairSiteUrl { get { return Get<string>(); } set { Set(value); } }
 
         // Proxy
         [UserScopedSetting, DefaultSettingValue("False")] public bool ProxyManual { get { return Get<bool>(); } set { Set(value); } }
@@ -202,7 +204,7 @@ namespace ValnoLor.Client.Properties
         [UserScopedSetting, DefaultSettingValue("")] public string ProxyPassword { get { return Get<string>(); } set { Set(value); } }
 
         // Servers of this program (on this machine unless the user changes them)
-        [UserScopedSetting, DefaultSettingValue("https://localhost:8443/update/")] public string UpdateURL { get { return Get<string>(); } set { Set(value); } }
+        [UserScopedSetting, DefaultSettingValue("http://localhost:8445/update/")] public string UpdateURL { get { return Get<string>(); } set { Set(value); } }
         [UserScopedSetting, DefaultSettingValue("https://localhost:8443/bettracker/")] public string BetTrackerApiHost { get { return Get<string>(); } set { Set(value); } }
         [UserScopedSetting, DefaultSettingValue("https://localhost:8443/auth/")] public string BetTrackerAuthHost { get { return Get<string>(); } set { Set(value); } }
 
@@ -217,7 +219,7 @@ namespace ValnoLor.Client.Properties
         [UserScopedSetting, DefaultSettingValue("1")] public int AlertSoundLevel2 { get { return Get<int>(); } set { Set(value); } }
         [UserScopedSetting, DefaultSettingValue("0")] public int AlertSoundChoice2 { get { return Get<int>(); } set { Set(value); } }
         [UserScopedSetting, DefaultSettingValue("0")] public byte AlertSound3 { get { return Get<byte>(); } set { Set(value); } }
-        [UserScopedSetting, DefaultSettingValue("1")] public int AlertSoundLevel3 { get { return Get<int>(); } set { Set(value); } }
+        [UserScopedSetting, DefaultSettingValue("0")] public int AlertSoundLevel3 { get { return Get<int>(); } set { Set(value); } }
         [UserScopedSetting, DefaultSettingValue("0")] public int AlertSoundChoice3 { get { return Get<int>(); } set { Set(value); } }
         [UserScopedSetting, DefaultSettingValue("0")] public byte AlertFlash { get { return Get<byte>(); } set { Set(value); } }
         [UserScopedSetting, DefaultSettingValue("1")] public int AlertFlashLevel { get { return Get<int>(); } set { Set(value); } }

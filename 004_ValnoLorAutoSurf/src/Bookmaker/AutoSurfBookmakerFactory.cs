@@ -40,7 +40,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // Type.GetType with a bare name only searches this assembly and mscorlib. An enum
                 // value with no class of that name is skipped and gets no creator.
                 Type t = Type.GetType(nameSpace + "."
-                  + e);
+                  + e, false, true);
                 if (t != null) {
                     Type genericType = typeof(AutoSurfBookmakerCreator<>);
                     // The creator is generic, so building the bookmaker later uses new T() instead

@@ -9,12 +9,11 @@ namespace ValnoLor.Calculate.Common.Currency
 {
     /// <summary>
     /// Shared part of the rate sources: rebases what a source gives onto the reference currency,
-    /// newest date first, and names the currencies it knows. A failed update returns null.
+    /// newest date first, and names the currencies it knows (code to English name, from the
+    /// region data, so it needs no rates). A failed update returns null.
     /// </summary>
     internal abstract class CurrencyProvider : ICurrencyProvider
     {
-        private OrderedDictionary m_LastRates;
-
         protected CurrencyProvider(string referenceCurrency)
         {
             ReferenceCurrency = referenceCurrency;
@@ -38,7 +37,7 @@ namespace ValnoLor.Calculate.Common.Currency
                         var reference = day.Value[ReferenceCurrency];
                         result[day.Key] = day.Value.ToDictionary(r => r.Key, r => r.Value / reference);
                     }
-                return m_LastRates = result;
+                return result;
             }
             catch (Exception ex)
             {
@@ -51,11 +50,8 @@ namespace ValnoLor.Calculate.Common.Currency
         {
             get
             {
-                var rates = m_LastRates ?? UpdateRates();
-                if (rates == null || rates.Count == 0) return new Dictionary<string, string>();
-                var names = CultureInfo.GetCultures(CultureTypes.SpecificCultures).Select(c => new RegionInfo(c.Name))
+                return CultureInfo.GetCultures(CultureTypes.SpecificCultures).Select(c => new RegionInfo(c.Name))
                     .GroupBy(r => r.ISOCurrencySymbol).ToDictionary(g => g.Key, g => g.First().CurrencyEnglishName);
-                return ((Dictionary<string, decimal>)rates[0]).Keys.ToDictionary(c => c, c => names.ContainsKey(c) ? names[c] : c);
             }
         }
     }

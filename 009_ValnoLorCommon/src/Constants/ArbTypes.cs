@@ -23,7 +23,7 @@ namespace ValnoLor.Common.Constants
                 case ArbTypeID.DirectArb: case ArbTypeID.DNB_1X2:
                     return 1;
                 case ArbTypeID.Unknown: case ArbTypeID.Normal: case ArbTypeID.One: case ArbTypeID.A1:
-                case ArbTypeID.TwoWay: case ArbTypeID.RiskFree2Way: case ArbTypeID.EuroFootball:
+                case ArbTypeID.TwoWay: case ArbTypeID.EuroFootball:
                     return 2;
                 default:
                     return 3;

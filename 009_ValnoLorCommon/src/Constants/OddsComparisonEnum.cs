@@ -9,10 +9,10 @@ namespace ValnoLor.Common.Constants
         Unknown, NotVerified, ChangedWarning, WorseThanMinOdds, WorseEvenBelowBreak, OutsideMaxOdds,
         NoArbWithbetWindow, LARGERTHANEXPECTEDODDS, BadSingleOdds, MuchLower, NotBetterThan,
         PossibleSurf, CurrentOddsLessFavourableThanOldOdds, Moderate, SortOfEqual, Unchanged,
-        SameHighlightBackUp, Ok_above_minimum, Same, Similar, Verified, ActualIsMatching,
+        SameHighlightBackUp, Ok_above_minimum, Same, Similar, ActualIsMatching,
         CurrentOddsEquelsOldOdds, WithinRange, AcceptedOdds, OddsDifferenceFine, Ok,
         EqualsOrHigherOdds, SameOrBetterOdds, EqualOrGreaterThanMinOdds, BetterThanSoftLimitOk,
-        BetBetterOddsWarnAboutChange, AcceptableHigher, Higher, Increased, ChangedOk,
+        BetBetterOddsWarnAboutChange, AcceptableHigher, Higher, Increased, Verified, ChangedOk,
         CurrentOddsMoreFavourableThanOldOdds,
     }
 }

@@ -93,11 +93,11 @@ namespace ValnoLor.Client.Forms.SubForm
             }
             else
             {
-                string betfairUrl = "https://www.betfair." + GetDomainFromSettings();
+                string betfairUrl = string.Format(Settings.Current.BetfairSiteUrl, "www", GetDomainFromSettings());
                 // Kept percent-encoded because the query string below is built by plain
                 // concatenation with no escaping.
                 string betfairOOB = "http%3A%2F%2Fads.betfair.com%2Fredirect.aspx%3Fpid%3D10955%26bid%3D10484";
-                string url = "https://identitysso.betfair." + GetDomainFromSettings() + "/view/login?product=" + Account.AppKeyLive + "&url=" + betfairUrl + "&regurl=" + betfairOOB;
+                string url = string.Format(Settings.Current.BetfairSiteUrl, "identitysso", GetDomainFromSettings()) + "/view/login?product=" + Account.AppKeyLive + "&url=" + betfairUrl + "&regurl=" + betfairOOB;
 
                 // use winapi proxy in order to bypass any proxy specified in GeckoFx settings
                 GeckoFxHelper.DisableProxy();
