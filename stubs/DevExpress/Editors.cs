@@ -191,6 +191,7 @@ namespace DevExpress.XtraEditors
         ListBoxDrawItemEventHandler drawItem;
         public bool IncrementalSearch { get; set; }
         public object GetItemValue(int index) { return index < 0 || index >= Items.Count ? null : FilterItemOnProperty(Items[index], ValueMember); }
+        public string GetItemText(int index) { return index < 0 || index >= Items.Count ? null : GetItemText(Items[index]); }
         public new event ListBoxDrawItemEventHandler DrawItem { add { drawItem += value; DrawMode = DrawMode.OwnerDrawFixed; } remove { drawItem -= value; } }
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
@@ -403,7 +404,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemComboBox Properties { get { return (RepositoryItemComboBox)base.Properties; } }
         public event EventHandler SelectedIndexChanged;
         public int SelectedIndex { get { return Combo.SelectedIndex; } set { Combo.SelectedIndex = value; } }
-        public object SelectedItem { get { return Combo.SelectedItem; } set { EditValue = value; } }
+        public object SelectedItem { get { return EditValue; } set { EditValue = value; } }
         internal override object ParseText(string text) { return Combo.SelectedIndex >= 0 ? Combo.SelectedItem : text; }
         protected override void ShowValue()
         {

@@ -40,7 +40,7 @@ namespace FeedService
                 if (line.Length == 0 || line[0] == '#') continue;
                 var f = line.Split(';').Select(s => s.Trim()).ToArray();
                 SportEnum sport; BookmakerEnum bookie; DateTime start; decimal odds = 0, limit = 0; string[] names = null;
-                if ((f.Length != 10 && f.Length != 11) || !Enum.TryParse(f[0], out sport) || f[1] == "" || f[3] == "" || f[4] == "" || f[3] == f[4]
+                if (f.Length < 10 || f.Length > 12 || !Enum.TryParse(f[0], out sport) || f[1] == "" || f[3] == "" || f[4] == "" || f[3] == f[4]
                     || !DateTime.TryParseExact(f[2], "yyyy-MM-dd HH:mm", inv, DateTimeStyles.None, out start)
                     || !outcomes.TryGetValue(f[5], out names) || !names.Contains(f[8])
                     || (f[5] == OddsType.OverUnder) != decimal.TryParse(f[6], NumberStyles.Number, inv, out limit)
@@ -63,7 +63,7 @@ namespace FeedService
                 {
                     Bookmaker = f[7], OddsType = f[5], Outcome = f[8], Limit1 = f[5] == OddsType.OverUnder ? limit : (decimal?)null,
                     Odds = odds, Back = true, LastBetDate = start, MatchID = m.MatchID, Sport = f[0], GameLengthRule = GameLength.RegularTime,
-                    EventNameOriginal = f[1], Participant1Original = f[3], Participant2Original = f[4], OddsInfo = f.Length > 10 ? f[10] : null,
+                    EventNameOriginal = f[1], Participant1Original = f[3], Participant2Original = f[4], OddsInfo = f.Length > 10 ? f[10] : null, Url = f.Length > 11 ? f[11] : null,
                 };
                 o.OddsID = OddsEntityLight.CreateOddsId(o, m.MatchID);
                 m.Odds.RemoveAll(x => x.OddsID == o.OddsID);
