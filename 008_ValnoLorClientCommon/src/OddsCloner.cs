@@ -78,11 +78,11 @@ namespace ValnoLor.Client.Common
 
             var clonedStuff = new List<EntityLightBase>();
 
-            // An odds entity without a matching match throws KeyNotFoundException, which
-            // Parallel.ForEach surfaces as an AggregateException.
+            // Odds whose match is not among the entities (a hidden match) get no clones.
             System.Threading.Tasks.Parallel.ForEach(odds, odd =>
             {
-                var match = matchLookup[odd.MatchID];
+                MatchEntityLight match;
+                if (!matchLookup.TryGetValue(odd.MatchID, out match)) return;
                 var aoe = dict[odd.ID];
                 var clones = CloneOdd(odd, match, aoe);
                 // The lock is needed because List is not thread-safe; the output order varies

@@ -560,7 +560,7 @@ namespace DevExpress.XtraEditors
         public TrackBarControl()
         {
             Host(bar);
-            bar.ValueChanged += (s, e) => { SetValueFromUser(bar.Value); Properties.RaiseValueChanged(this); };
+            bar.ValueChanged += (s, e) => { SetValueFromUser(bar.Value); if (!initializing) Properties.RaiseValueChanged(this); };
             base.EditValue = 0;
         }
         internal override RepositoryItem CreateProperties() { return new RepositoryItemTrackBar(); }
@@ -574,8 +574,10 @@ namespace DevExpress.XtraEditors
             bar.TickStyle = Properties.TickStyle;
             bar.TickFrequency = Properties.TickFrequency;
         }
-        public void BeginInit() { }
-        public void EndInit() { OnPropertiesChanged(); ShowValue(); }
+        bool initializing;
+        /// <summary>Between BeginInit and EndInit (the designer's build) no ValueChanged is raised.</summary>
+        public void BeginInit() { initializing = true; }
+        public void EndInit() { OnPropertiesChanged(); ShowValue(); initializing = false; }
     }
 
     /// <summary>A link: a click raises OpenLink and, unless handled, opens EditValue.</summary>

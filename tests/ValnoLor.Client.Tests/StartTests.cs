@@ -24,7 +24,10 @@ namespace ValnoLor.Client.Tests
             string data = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N")), logFile = Path.Combine(data, "ValnoLor", "ValnoLor.log");
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", data); // settings and log of a new user
             Settings.Current.Reset();
-            Func<string[]> log = () => { if (!File.Exists(logFile)) return new string[0]; using (var r = new StreamReader(new FileStream(logFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) return r.ReadToEnd().Split('\n'); };
+            // The log: the file log4net was first set up with in this process (a later start in the test host
+            // finds no log4net section once settings were saved).
+            Func<string[]> log = () => { logFile = ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root.Appenders.OfType<log4net.Appender.FileAppender>().FirstOrDefault()?.File ?? logFile; if (!File.Exists(logFile)) return new string[0]; using (var r = new StreamReader(new FileStream(logFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) return r.ReadToEnd().Split('\n'); };
+            int before = log().Length; // an earlier fixture's lines
             var ui = new Thread(() =>
             {
                 try
@@ -53,7 +56,7 @@ namespace ValnoLor.Client.Tests
                 Assert.AreEqual(0, grid.RowCount);
             }));
             // The polling logs in at once; its answer (no feed here: a warning; a feed: maybe a message box) comes first.
-            Wait(() => main.ClientLoopMode == MainForm.LoopMode.GetArbs || log().Any(l => l.Contains(" WARN ") || l.Contains(" ERROR ") || l.Contains(" FATAL ")));
+            Wait(() => main.ClientLoopMode == MainForm.LoopMode.GetArbs || log().Skip(before).Any(l => l.Contains(" WARN ") || l.Contains(" ERROR ") || l.Contains(" FATAL ")));
             foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
             {
                 box.Invoke((Action)box.Close);
@@ -65,7 +68,7 @@ namespace ValnoLor.Client.Tests
             Assert.IsNull(error);
             Assert.IsTrue(main.IsDisposed);
             Assert.AreEqual("tester", Settings.Current.LoginUsername);
-            Assert.IsEmpty(log().Where(l => l.Contains("[ValnoLor Main Thread] ERROR") || l.Contains("[ValnoLor Main Thread] FATAL")));
+            Assert.IsEmpty(log().Skip(before).Where(l => l.Contains("[ValnoLor Main Thread] ERROR") || l.Contains("[ValnoLor Main Thread] FATAL")));
         }
 
         static object Field(object o, string name)

@@ -10,6 +10,20 @@ namespace ValnoLor.Client.Core
     {
         private static readonly ILog log = LogManager.GetLogger("ValnoLor");
 
+        /// <summary>
+        /// Debug messages are written while set (the debug log switch); else the level of app.config.
+        /// </summary>
+        public static bool DebugLevel
+        {
+            get { return log.IsDebugEnabled; }
+            set
+            {
+                var hierarchy = (log4net.Repository.Hierarchy.Hierarchy)LogManager.GetRepository();
+                hierarchy.Root.Level = value ? log4net.Core.Level.Debug : log4net.Core.Level.Info;
+                hierarchy.RaiseConfigurationChanged(System.EventArgs.Empty);
+            }
+        }
+
         public static void Print(string message, LogLevel level = LogLevel.Info)
         {
             if (level >= LogLevel.Fatal) log.Fatal(message);

@@ -72,7 +72,10 @@ namespace ValnoLor.Client.Forms
             get { return !timer1.Enabled; }
         }
 
-        public bool DebugLogs { get; set; }
+        /// <summary>
+        /// The debug log switch: debug messages reach the log while it is on.
+        /// </summary>
+        public bool DebugLogs { get { return Log.DebugLevel; } set { Log.DebugLevel = value; } }
 
         private void Start()
         {

@@ -457,12 +457,6 @@ namespace ValnoLor.Client.Forms
       #region Events
 
 
-      private void MainForm_Resize(object sender, EventArgs e)
-      {
-         UpdateMaxMode(false);
-         if (WindowState == FormWindowState.Minimized)
-            Minimize();
-      }
 
 
       #endregion

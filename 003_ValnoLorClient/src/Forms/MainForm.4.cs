@@ -666,9 +666,10 @@ namespace ValnoLor.Client.Forms
     {
       try
       {
-        var logDirectory = Path.Combine(Path.GetTempPath(), strings.ValnoLor);
-        
-        Process.Start("explorer.exe", logDirectory);
+        // The folder app.config's log is written to, opened by the system's opener (explorer.exe is
+        // Windows only).
+        var logDirectory = FileHelper.LocalApplicationDataPath;
+        OpenWebPage.OpenWebPageAsync(logDirectory, false);
       }
       catch (Exception exc)
       {
@@ -865,6 +866,7 @@ namespace ValnoLor.Client.Forms
 		{
 			instance = this;
 			InitializeComponent();
+			Resize += MainForm_Resize;
 			m_ArbForm = new ArbForm { Dock = DockStyle.Fill };
 			panelMain.Controls.Add(m_ArbForm);
 		}
@@ -916,6 +918,24 @@ namespace ValnoLor.Client.Forms
       Show();
       WindowState = FormWindowState.Normal;
       Activate();
+    }
+
+    // Moved from MainForm.3.2.cs (left out); Resize is wired in the constructor.
+      private void MainForm_Resize(object sender, EventArgs e)
+      {
+         UpdateMaxMode(false);
+         if (WindowState == FormWindowState.Minimized)
+            Minimize();
+      }
+
+    /// <summary>
+    /// To the tray: its icon shows while minimized, and with HideWhenMinimized the window also
+    /// leaves the taskbar (Normalize brings it back).
+    /// </summary>
+    private void Minimize()
+    {
+      notifyIcon1.Visible = true;
+      if (Settings.Current.HideWhenMinimized) Hide();
     }
 
     private void btnBet1_ItemClick(object sender, ItemClickEventArgs e) => ShowBettingForm(SelectedArb.Row, true, false, OutcomeEnum.Home);

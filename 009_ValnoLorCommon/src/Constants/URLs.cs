@@ -1,3 +1,5 @@
+using System.Configuration;
+
 namespace ValnoLor.Common.Constants
 {
     /// <summary>
@@ -5,8 +7,9 @@ namespace ValnoLor.Common.Constants
     /// </summary>
     public static class URLs
     {
-        public const string Site = "https://www.valnolor.com/";
-        public const string BonusInformationTable = Site + "bonus/table";
+        /// <summary>The site's address: appSettings "SiteUrl" when the program sets it.</summary>
+        public static string Site { get; set; } = ConfigurationManager.AppSettings["SiteUrl"] ?? "https://www.valnolor.com/";
+        public static string BonusInformationTable { get { return Site + "bonus/table"; } }
 
         public static string UserOptions(string applicationCode) { return Page("user", applicationCode); }
         public static string BetfairLoginAtStartup(string applicationCode) { return Page("help/betfair-login", applicationCode); }

@@ -1,0 +1,411 @@
+// Issue 12: the feed jobs from the program's start (Program.Main under Xvfb) against the FeedService
+// stand-in, run in-process at the client's own endpoint address: log in, poll, select, filter,
+// alert, save/load, hide and report an error, as a user would.
+extern alias feed;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.ServiceModel;
+using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Views.Grid;
+using log4net;
+using log4net.Appender;
+using log4net.Core;
+using log4net.Repository.Hierarchy;
+using NUnit.Framework;
+using ValnoLor.Client.Common.UserProfiles;
+using ValnoLor.Client.Forms;
+using ValnoLor.Client.Forms.SubForm;
+using ValnoLor.Client.Properties;
+using ValnoLor.Client.Service;
+using ValnoLor.Common;
+using FeedServer = feed::FeedService.FeedServer;
+
+namespace ValnoLor.Client.Tests
+{
+    [TestFixture, NonParallelizable]
+    public class FeedJobTests
+    {
+        const string Email = "feedjob@example.com", Pw = "Secret2030";
+        const string Soccer = "3.20|Premier League|Bet365|Pinnacle|Unibet|2.30|3.60|3.90", Tennis = "1.52|ATP Halle|Betway|Pinnacle||1.85|2.25|";
+        const string Tennis2 = "4.46|ATP Halle|Bet365|Pinnacle||1.95|2.25|", Liga = "6.58|La Liga|Bet365|Unibet|Pinnacle|2.20|3.90|4.40";
+        const string Liga2 = "7.16|La Liga|Bet365|Unibet|Pinnacle|2.20|3.90|4.50";
+        static readonly string[] Odds =
+        {
+            "Soccer;Premier League;2030-06-15 16:00;Arsenal;Chelsea;Threeway;;Bet365;Home;2.30",
+            "Soccer;Premier League;2030-06-15 16:00;Arsenal;Chelsea;Threeway;;Pinnacle;Draw;3.60",
+            "Soccer;Premier League;2030-06-15 16:00;Arsenal;Chelsea;Threeway;;Unibet;Away;3.90",
+            "Tennis;ATP Halle;2030-06-16 13:30;Alcaraz;Sinner;Win;;Betway;Home;1.85",
+            "Tennis;ATP Halle;2030-06-16 13:30;Alcaraz;Sinner;Win;;Pinnacle;Away;2.25",
+        };
+        static readonly string[] LaLiga =
+        {
+            "Soccer;La Liga;2030-06-17 21:00;Sevilla;Valencia;Threeway;;Bet365;Home;2.20",
+            "Soccer;La Liga;2030-06-17 21:00;Sevilla;Valencia;Threeway;;Unibet;Draw;3.90",
+            "Soccer;La Liga;2030-06-17 21:00;Sevilla;Valencia;Threeway;;Pinnacle;Away;4.40",
+        };
+        string dir, oddsFile;
+        FeedServer server;
+        Thread ui;
+        MainForm main;
+
+        [OneTimeSetUp]
+        public void StartProgram()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "feedjob-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dir); // fresh settings and user folder
+            Settings.Current.Reset();
+            // Each earlier Program.Main in this process added the program's error handler once more.
+            var handler = (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler), typeof(Program).GetMethod("Application_ThreadException", BindingFlags.NonPublic | BindingFlags.Static));
+            for (int i = 0; i < 20; i++) Application.ThreadException -= handler;
+            oddsFile = Path.Combine(dir, "odds.csv");
+            File.WriteAllLines(oddsFile, Odds);
+            // The feed address of the program's app.config (Mono's test host loses the config's sections
+            // once an earlier fixture has saved settings).
+            server = new FeedServer("https://localhost:8443/FeedService.svc", oddsFile);
+            ui = new Thread(() =>
+            {
+                // The single-instance mutex an earlier start in this process may have left.
+                using (var m = new Mutex(false, Application.ExecutablePath.Replace("\\", "_")))
+                    try { m.WaitOne(0); } catch (AbandonedMutexException) { } finally { m.ReleaseMutex(); }
+                if (MainForm.Instance.IsDisposed) new MainForm();
+                typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+                ((Mutex)Get<object>(MainForm.Instance, "m_Mutex"))?.ReleaseMutex();
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+        }
+
+        [OneTimeTearDown]
+        public void Stop()
+        {
+            // Closes what is open, last opened first; the main window through its own Exit.
+            for (int i = 0; i < 40 && ui != null && ui.IsAlive; i++)
+            {
+                var f = Forms().LastOrDefault();
+                if (f is MainForm) f.BeginInvoke((Action)(() => Click(f, "btnExit")));
+                else f?.BeginInvoke((Action)f.Close);
+                ui.Join(500);
+            }
+            server?.Dispose();
+        }
+
+        [Test, Order(1)]
+        public void RegisterAndLogIn()
+        {
+            var login = Wait(() => OpenForm<LoginForm>());
+            Do(login, () =>
+            {
+                login.ExistingUserMode = true;
+                login.Username = Email;
+                Get<Control>(login, "txtPassword").Text = "Wrong2030";
+                Get<Button>(login, "btnLoginRegister").PerformClick();
+            });
+            StringAssert.StartsWith(strings.MainForm_Incorrect_username_or_password, Wait(() => MessageBoxText()));
+            CloseMessageBox();
+            Do(login, () =>
+            {
+                login.ExistingUserMode = false;
+                Get<Control>(login, "txtPassword").Text = Get<Control>(login, "txtConfirmPassword").Text = Pw;
+                Get<Button>(login, "btnLoginRegister").PerformClick();
+            });
+            var created = Wait(() => OpenForm<AccountInfoForm>());
+            Do(created, () => created.AcceptButton.PerformClick());
+            main = Wait(() => OpenForm<MainForm>());
+            Assert.AreEqual(Email, Settings.Current.LoginUsername);
+            Wait(() => On(() => main.SessionState?.Status == StatusEnum.Ok && main.ClientLoopMode == MainForm.LoopMode.GetArbs));
+        }
+
+        [Test, Order(2)]
+        public void PollShowsArbsPauseStopsFileChangeShows()
+        {
+            On(() => Click(main, "btnPause"));
+            On(() => Click(main, "btnStart"));
+            var rows = Wait(() => Grid().Length == 2 ? Grid() : null);
+            CollectionAssert.AreEqual(new[] { Soccer, Tennis }, rows);
+            On(() => Click(main, "btnPause"));
+            Assert.IsTrue(main.Paused);
+            File.AppendAllText(oddsFile, "Tennis;ATP Halle;2030-06-16 13:30;Alcaraz;Sinner;Win;;Bet365;Home;1.95\n");
+            Thread.Sleep(8000);
+            CollectionAssert.AreEqual(rows, Grid(), "paused: no poll");
+            On(() => Click(main, "btnStart"));
+            Wait(() => Grid().SequenceEqual(new[] { Tennis2, Soccer }));
+        }
+
+        [Test, Order(3)]
+        public void SelectedArbShowsOutcomesStakesProfit()
+        {
+            var info = main.ArbForm.arbInfo1;
+            On(() => Get<GridView>(main.ArbForm, "gridViewMain").FocusedRowHandle = Array.IndexOf(Grid(), Soccer));
+            Wait(() => On(() => info.Visible && info.Calculator.DisplayStakes.Length == 3));
+            // The total stake (100) at each bookmaker's stake rounding, and the profit of each outcome.
+            CollectionAssert.AreEqual(new[] { "3.2 %", "Arsenal", "Draw", "Chelsea", "1. Bet365", "2. Pinnacle", "3. Unibet", "2.300", "3.600", "3.90", "45 2.75", "28.75 2.75", "27 4.55" },
+                On(() => new[] { "lblArb", "lblParticipant1", "lblParticipant2", "lblParticipant3", "lblBookie1", "lblBookie2", "lblBookie3", "lblOdds1", "lblOdds2", "lblOdds3" }
+                    .Select(l => Get<string>(Get<object>(info, l), "Text"))
+                    .Concat(Get<IList>(info.Calculator, "outcomeControls").Cast<Control>().Where(c => c.Visible).Select(c => Get<Control>(c, "spinStake").Text + " " + Get<Control>(c, "lblProfit").Text)).ToArray()));
+        }
+
+        [Test, Order(4)]
+        public void FiltersChangeTheGrid()
+        {
+            Enter("txtMinArb", "4");
+            Wait(() => Grid().SequenceEqual(new[] { Tennis2 }));
+            Enter("txtMinArb", "0");
+            Wait(() => Grid().Length == 2);
+
+            Choose("dropRequired", "Unibet");
+            Wait(() => Grid().SequenceEqual(new[] { Soccer }));
+            Enter("txtMinOdds", "4");
+            Wait(() => Grid().Length == 0);
+            Enter("txtMinOdds", "1");
+            Choose("dropRequired", strings.None);
+            Wait(() => Grid().Length == 2);
+
+            // The bankroll sizes value-bet stakes only: the arb grid keeps its rows.
+            Assert.IsTrue(Enter("txtBankroll", "2500"));
+            Assert.AreEqual(2500, Settings.Current.Bankroll);
+            Assert.IsFalse(Enter("txtBankroll", "-5"), "refused");
+
+            var profiles = Settings.Current.UserSettings.Profiles;
+            var strict = profiles[0].DeepCopy<UserProfile>();
+            strict.Id = Guid.NewGuid().ToString();
+            strict.Name = "Only above 4%";
+            strict.FilterSettings.MinValue = 4;
+            On(() => { profiles.Add(strict); Call(main, "UpdateSettingsProfileDropdown"); });
+            Choose("dropActiveSettingsProfile", strict);
+            Wait(() => Grid().SequenceEqual(new[] { Tennis2 }));
+            Choose("dropActiveSettingsProfile", profiles[0]);
+            Wait(() => Grid().Length == 2);
+        }
+
+        [Test, Order(5)]
+        public void NewArbAboveTheAlertLevelsAlerts()
+        {
+            // What Options > Alerts saves: balloon, sound 1 and flash from 6.0 % (levels in tenths).
+            var a = Settings.Current.UserSettings.CurrentProfile.AlertSettings;
+            a.AlertBalloon = a.AlertSound = a.AlertFlash = 1;
+            a.AlertBalloonLevel = a.AlertSoundLevel = a.AlertFlashLevel = 60;
+            var log = new MemoryAppender();
+            ((Hierarchy)LogManager.GetRepository()).Root.AddAppender(log);
+            File.AppendAllLines(oddsFile, LaLiga);
+            var balloon = Wait(() => Forms().OfType<DevExpress.XtraBars.Alerter.AlertForm>().FirstOrDefault(f => f.AlertInfo.Text.Contains("Sevilla - Valencia")));
+            StringAssert.StartsWith("6.6%", balloon.AlertInfo.Text);
+            Assert.IsTrue(main.notifyIcon1.Visible);
+            // Sound and flash have no trace here (no sound card, no user32): they must not fail.
+            ((Hierarchy)LogManager.GetRepository()).Root.RemoveAppender(log);
+            Assert.IsEmpty(log.GetEvents().Where(e => e.Level >= Level.Error).Select(e => e.RenderedMessage));
+        }
+
+        [Test, Order(6)]
+        public void SaveAndLoadTheFeedData()
+        {
+            var file = Path.Combine(dir, "feed.xml.zip");
+            Do(main, () => Click(main, "btnSave"));
+            AcceptFileDialog(file);
+            Wait(() => File.Exists(file));
+            File.WriteAllLines(oddsFile, File.ReadAllLines(oddsFile).Except(LaLiga));
+            Wait(() => Grid().SequenceEqual(new[] { Tennis2, Soccer }));
+            Do(main, () => Click(main, "btnLoad"));
+            AcceptFileDialog(file);
+            Wait(() => Grid().SequenceEqual(new[] { Liga, Tennis2, Soccer }));
+            Assert.IsTrue(main.Paused);
+        }
+
+        [Test, Order(7)]
+        public void HiddenRowsStayHidden()
+        {
+            On(() => Click(main, "btnStart"));
+            File.AppendAllLines(oddsFile, LaLiga);
+            Wait(() => Grid().SequenceEqual(new[] { Liga, Tennis2, Soccer }));
+            // Odds: the tennis arb falls back to its next best home odds.
+            HideFromMenu(Tennis2, "colBet1Grouped", "barButtonUserHideOdds");
+            Wait(() => Grid().SequenceEqual(new[] { Liga, Soccer, Tennis }));
+            HideFromMenu(Tennis, "colEvent", "barButtonUserHideArb");
+            Wait(() => Grid().SequenceEqual(new[] { Liga, Soccer }));
+            HideFromMenu(Soccer, "colEvent", "barButtonUserHideMatch");
+            Wait(() => Grid().SequenceEqual(new[] { Liga }));
+            // The next poll brings changed data; what was hidden stays hidden.
+            File.AppendAllText(oddsFile, "Soccer;La Liga;2030-06-17 21:00;Sevilla;Valencia;Threeway;;Pinnacle;Away;4.50\n");
+            Wait(() => Grid().SequenceEqual(new[] { Liga2 }));
+        }
+
+        [Test, Order(8)]
+        public void ErrorReportReachesTheService()
+        {
+            // An error on the window thread, as Windows Forms hands it to the program's handler.
+            Do(main, () => Application.OnThreadException(new InvalidOperationException("feed job error report")));
+            StringAssert.Contains("feed job error report", Wait(() => MessageBoxText()));
+            Do(MessageBoxForm(), () => Get<Button[]>(MessageBoxForm(), "buttons").Single(b => b?.Text.Replace("&", "") == "Yes").PerformClick());
+            Wait(() => MessageBoxText() == strings.ExceptionHandler_Reported_errors_successfully);
+            CloseMessageBox();
+            var report = File.ReadAllText(Path.Combine(dir, "feedback.log"));
+            StringAssert.Contains(Email + "\tException\tSystem.InvalidOperationException: feed job error report", report);
+        }
+
+        void HideFromMenu(string row, string column, string menuItem)
+        {
+            On(() =>
+            {
+                var v = Get<GridView>(main.ArbForm, "gridViewMain");
+                int h = Array.IndexOf(Grid(), row);
+                v.FocusedRowHandle = h;
+                var c = v.Columns.First(x => x.Name == column);
+                Call(main.ArbForm, "gridViewMain_RowCellClick", v, new RowCellClickEventArgs(new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0), h, c, v.GetRowCellValue(h, c)));
+                Click(main.ArbForm, menuItem);
+            });
+        }
+
+        /// <summary>Types the file name into the open file dialog and presses its Open/Save button.</summary>
+        void AcceptFileDialog(string file)
+        {
+            var dialog = Wait(() => Forms().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("Dialog")));
+            Do(dialog, () =>
+            {
+                var controls = All(dialog).ToList();
+                controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                controls.OfType<Button>().First(b => new[] { "Open", "Save" }.Contains(b.Text.Replace("&", ""))).PerformClick();
+            });
+            Wait(() => !dialog.Visible);
+        }
+
+        static IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
+
+        #region Driving the program's windows
+
+        /// <summary>The main grid's rows: ROI, event, bookmakers, odds.</summary>
+        string[] Grid()
+        {
+            return On(() =>
+            {
+                var v = Get<GridView>(main.ArbForm, "gridViewMain");
+                return Enumerable.Range(0, v.RowCount).Select(h => string.Join("|", new[] { "Arb", "EventName", "Bookie1", "Bookie2", "Bookie3", "ArbOdds1", "ArbOdds2", "ArbOdds3" }
+                    .Select(c => v.GetRowCellValue(h, c) is decimal d ? d.ToString("0.00") : Convert.ToString(v.GetRowCellValue(h, c))))).ToArray();
+            });
+        }
+
+        /// <summary>Types into a toolbar box and leaves it; false when the program refuses the text.</summary>
+        bool Enter(string barItem, string text)
+        {
+            return On(() =>
+            {
+                var editor = Editor(barItem);
+                editor.Text = text;
+                var e = new CancelEventArgs();
+                typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(editor, new object[] { e });
+                return !e.Cancel;
+            });
+        }
+
+        /// <summary>Picks an entry of a toolbar drop-down.</summary>
+        void Choose(string barItem, object item)
+        {
+            On(() => ((ComboBoxEdit)Editor(barItem)).SelectedItem = item);
+        }
+
+        BaseEdit Editor(string barItem)
+        {
+            return (BaseEdit)Get<IList>(Get<object>(main, barItem), "editors")[0];
+        }
+
+        /// <summary>Clicks a toolbar button or menu entry (BarItem.PerformClick, as its tool strip item does).</summary>
+        static void Click(object owner, string barItem)
+        {
+            Call(Get<object>(owner, barItem), "PerformClick");
+        }
+
+        T Wait<T>(Func<T> probe, int seconds = 30)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            for (; ; Thread.Sleep(100))
+            {
+                var v = probe();
+                if (!EqualityComparer<T>.Default.Equals(v, default(T))) return v;
+                if (DateTime.Now > end) Assert.Fail("timed out; open: " + string.Join(", ", Forms().Select(f => f.GetType().Name + " '" + f.Text + "'")) + " " + MessageBoxText() + " " + Diag());
+            }
+        }
+
+        string Diag()
+        {
+            return main == null ? "" : On(() => Get<DevExpress.XtraBars.BarItem>(main, "lblStatus").Caption + " / " + main.ClientLoopMode + " " + main.SessionState?.Status + " paused " + main.Paused + " grid " + string.Join(" ; ", Grid()));
+        }
+
+        static Form[] Forms()
+        {
+            for (; ; )
+                try { return Application.OpenForms.Cast<Form>().ToArray(); }
+                catch (InvalidOperationException) { }
+        }
+
+        static T OpenForm<T>() where T : Form
+        {
+            return Forms().OfType<T>().FirstOrDefault(f => f.Visible);
+        }
+
+        static Form MessageBoxForm()
+        {
+            return Forms().FirstOrDefault(f => f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm" && f.Visible);
+        }
+
+        static string MessageBoxText()
+        {
+            var f = MessageBoxForm();
+            return f == null ? null : Get<string>(f, "msgbox_text");
+        }
+
+        void CloseMessageBox()
+        {
+            var f = MessageBoxForm();
+            f.BeginInvoke((Action)f.Close);
+            Wait(() => MessageBoxForm() == null);
+        }
+
+        /// <summary>Runs on the form's thread without waiting (the action may open a modal window).</summary>
+        static void Do(Control c, Action a)
+        {
+            c.BeginInvoke(a);
+        }
+
+        /// <summary>Runs on the window thread and waits for it, at most a minute.</summary>
+        T On<T>(Func<T> f)
+        {
+            if (!main.InvokeRequired) return f();
+            var r = main.BeginInvoke(f);
+            if (!r.AsyncWaitHandle.WaitOne(60000)) Assert.Fail("the window thread does not answer");
+            return (T)main.EndInvoke(r);
+        }
+
+        void On(Action a)
+        {
+            On(() => { a(); return 0; });
+        }
+
+        static T Get<T>(object o, string name)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (f != null) return (T)f.GetValue(o);
+                var p = t.GetProperty(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (p != null) return (T)p.GetValue(o);
+            }
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
+
+        static object Call(object o, string method, params object[] args)
+        {
+            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,451 @@
+// Issue 15: the remaining jobs from the program's start (Program.Main under Xvfb), with the feed and
+// update server stand-ins (stubs/FeedService, stubs/UpdateServer) in-process on localhost.
+extern alias feed;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using NUnit.Framework;
+using DevExpress.XtraBars;
+using ValnoLor.Calculate.Common.Bets;
+using ValnoLor.Client.Forms;
+using ValnoLor.Client.Forms.Options;
+using Settings = ValnoLor.Client.Properties.Settings;
+using BookmakerEnum = ValnoLor.Common.Constants.BookmakerEnum;
+using FeedServer = feed::FeedService.FeedServer;
+
+namespace ValnoLor.Client.Tests
+{
+    [TestFixture, NonParallelizable]
+    public class RemainingJobTests
+    {
+        const string User = "remaining@example.com", Pw = "Remaining2030";
+        string dir;
+        Thread ui;
+        MainForm main;
+        FeedServer feedServer;
+        UpdateServer.UpdateServer updateServer;
+
+        [OneTimeSetUp]
+        public void StartProgram()
+        {
+            dir = Path.Combine(Path.GetTempPath(), "remaining-jobs-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(dir, "user")); // fresh settings and user folder
+            File.WriteAllLines(Path.Combine(dir, "odds.csv"), new[] {
+                "Soccer;Premier League;2030-06-15 16:00;Arsenal;Chelsea;Threeway;;Bet365;Home;2.30",
+                "Soccer;Premier League;2030-06-15 16:00;Arsenal;Chelsea;Threeway;;Pinnacle;Draw;3.60",
+                "Soccer;Premier League;2030-06-15 16:00;Arsenal;Chelsea;Threeway;;Unibet;Away;3.90",
+                "Tennis;ATP Halle;2030-06-16 13:30;Alcaraz;Sinner;Win;;Unibet;Home;1.85",
+                "Tennis;ATP Halle;2030-06-16 13:30;Alcaraz;Sinner;Win;;Pinnacle;Away;2.25" });
+            // The web site setting (app.config's SiteUrl): set as the program reads it, since Mono's test
+            // host loses the appSettings once settings have been saved in it.
+            ValnoLor.Common.Constants.URLs.Site = "http://localhost:8445/";
+            feedServer = new FeedServer("https://localhost:8443/FeedService.svc", Path.Combine(dir, "odds.csv"));
+            Directory.CreateDirectory(Path.Combine(dir, "site", "update"));
+            updateServer = new UpdateServer.UpdateServer("http://localhost:8445/", Path.Combine(dir, "site"));
+            Assert.AreEqual(Service.RegisterStatus.Ok, RebelService.RegisterNewUser(new Service.SessionInfo(), User, Pw, "").Status);
+            var s = Settings.Current;
+            s.Reset();
+
+            s.CallUpgrade = false;
+            s.LoginUsername = User;
+            s.SecurityLevel = 1;
+            s.SessionMasterPW = Pw;
+            s.Save();
+            ui = new Thread(() =>
+            {
+                // A mutex left by an earlier start in this process (the process's exit would free it).
+                using (var m = new Mutex(false, Application.ExecutablePath.Replace("\\", "_")))
+                    try { m.WaitOne(0); } catch (AbandonedMutexException) { } finally { m.ReleaseMutex(); }
+                if (MainForm.Instance.IsDisposed) new MainForm();
+                typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+                ((Mutex)Get<Mutex>(MainForm.Instance, "m_Mutex")).ReleaseMutex();
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            main = Wait(() => Forms().OfType<MainForm>().FirstOrDefault(f => f.Visible));
+            Wait(() => On(() => main.ArbForm.Arbs != null && main.ArbForm.Arbs.Count > 0));
+        }
+
+        [OneTimeTearDown]
+        public void Stop()
+        {
+            if (main != null && !main.IsDisposed) main.BeginInvoke(new Action(() => { foreach (var f in Forms().Where(f => f != main)) f.Close(); Call(main, "Exit", true); }));
+            ui?.Join(10000);
+            feedServer?.Dispose();
+            updateServer?.Dispose();
+        }
+
+        /// <summary>The program's log: the file log4net was first set up with in this process (a later
+        /// start in the test host finds no log4net section once settings were saved).</summary>
+        static string LogText()
+        {
+            var file = ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root.Appenders.OfType<log4net.Appender.FileAppender>().First().File;
+            using (var r = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) return r.ReadToEnd();
+        }
+
+        /// <summary>What a failed test left open does not stand in the next one's way.</summary>
+        [TearDown]
+        public void CloseDialogs()
+        {
+            foreach (var f in Forms().Where(f => f != main && f.Visible)) f.BeginInvoke((Action)f.Close);
+            for (var end = DateTime.Now.AddSeconds(10); Forms().Any(f => f != main && f.Visible) && DateTime.Now < end; ) Thread.Sleep(100);
+        }
+
+        [Test, Order(1)]
+        public void Options()
+        {
+            var s = Settings.Current;
+            var filter = s.UserSettings.CurrentProfile.FilterSettings;
+            int arbs = On(() => main.ArbForm.Arbs.Count);
+            Assert.AreEqual(2, arbs);
+            // Alt+O: every page opens with the current settings.
+            On(() => Call(main, "MainForm_KeyDown", main, new KeyEventArgs(Keys.Alt | Keys.O)), false);
+            var options = Wait(() => Open<OptionsFormNew>());
+            Func<OptionsFormNew.OptionPageEnum, Control> page = p => On(() => { options.ShowOptionPage(p); return Get<Control>(options, "panel1").Controls[0]; });
+            var arbPage = page(OptionsFormNew.OptionPageEnum.ArbitragesFilters);
+            var minArb = On(() => Get<Dictionary<PropertyInfo, DevExpress.XtraEditors.BaseEdit>>(arbPage, "editors").Single(e => e.Key.Name == "MinValue").Value);
+            Assert.AreEqual(filter.MinValue, On(() => Convert.ToDecimal(minArb.EditValue)));
+            var bookies = page(OptionsFormNew.OptionPageEnum.BookmakerFilters);
+            Assert.IsTrue(On(() => Find<Controls.BookmakerFiltersControl>(bookies, c => c.Bookmaker == BookmakerEnum.Bet365).Enabled));
+            var sports = page(OptionsFormNew.OptionPageEnum.SportsMarketsFilters);
+            Assert.AreEqual(Settings.SettingsHelper.GetEnabledSport("Soccer"), On(() => Find<DevExpress.XtraEditors.CheckEdit>(sports, c => "Soccer".Equals(c.Tag)).Checked));
+            var alerts = page(OptionsFormNew.OptionPageEnum.AlertsOptions);
+            Assert.AreEqual((s.UserSettings.CurrentProfile.AlertSettings.AlertBalloonLevel / 10m).ToString("0.0"), On(() => Get<Control>(alerts, "txtBalloonLevel").Text));
+            On(() => Get<Control>(alerts, "btnTestBalloon").PerformClickOn());
+            Assert.IsTrue(On(() => main.notifyIcon1.Visible));
+            var app = page(OptionsFormNew.OptionPageEnum.ApplicationOptions);
+            Assert.AreEqual(s.ConfirmExit, On(() => Get<DevExpress.XtraEditors.CheckEdit>(app, "chkConfirmExit").Checked));
+            Assert.AreEqual(s.Skin, On(() => Get<DevExpress.XtraEditors.ComboBoxEdit>(app, "comboSkin").SelectedItem));
+            var setup = page(OptionsFormNew.OptionPageEnum.BookmakerSetup);
+            Assert.IsTrue(On(() => Get<Control>(setup, "bookmakerSetupControl1").Visible));
+            var user = page(OptionsFormNew.OptionPageEnum.UserOptions);
+            On(() =>
+            {
+                Assert.AreEqual(User, Get<Control>(user, "txtUsername").Text);
+                Assert.AreEqual(s.Language, Get<Controls.LanguagePicker>(user, "cmbLanguage").Language);
+                Assert.AreEqual(s.TimeZone, Get<Controls.TimeZonePicker>(user, "timeZonePicker1").ZoneName);
+                Assert.AreEqual(s.Currency, ((Calculate.Common.Currency.CurrencyConverter.CurrencyItem)Get<DevExpress.XtraEditors.ComboBoxEdit>(user, "cmbCurrency").SelectedItem).Code);
+                Assert.AreEqual("100", Get<Control>(user, "txtTotalStake").Text);
+            });
+            // The proxy form refuses a port that is no number; its test downloads the update address
+            // (the update server here) through the proxy.
+            On(() => Get<Control>(app, "btnProxy").PerformClickOn(), false);
+            var proxy = Wait(() => Open<ProxyForm>());
+            Func<string, string, string> proxyTest = (port, button) => On(() => { Get<Control>(proxy, "txtProxyPort").Text = port; Get<Control>(proxy, button).PerformClickOn(); return Get<Control>(proxy, "lblStatus").Text; });
+            On(() => { Get<DevExpress.XtraEditors.RadioGroup>(proxy, "radioGroup1").SelectedIndex = 1; Get<Control>(proxy, "txtProxyHost").Text = "localhost"; });
+            Assert.AreEqual(Properties.strings.ProxyForm_The_proxy_port_must_be_a_valid_number, proxyTest("80a", "btnOk"));
+            Assert.AreEqual(Properties.strings.ProxyForm_Success__Your_can_proxy_settings_are_correct, proxyTest("8445", "btnTest"));
+            On(() => Get<Control>(proxy, "btnCancel").PerformClickOn());
+            // A value a page validates is refused with its message: OK keeps the form open.
+            Func<Control, string, string> refused = (field, text) =>
+            {
+                On(() => { field.Text = text; Get<Control>(options, "btnOk").PerformClickOn(); });
+                Assert.IsTrue(On(() => options.Visible));
+                return On(() => Get<ErrorProvider>(Get<object>(FindPage(field), "dxValidationProvider1"), "errors").GetError(field));
+            };
+            Assert.AreEqual("Default total stake cannot be zero", refused(Get<Control>(user, "txtTotalStake"), "-5"));
+            // OK saves (to disk) and the arb list refilters: a min ROI of 2% leaves the 3.2% arb only.
+            On(() => { Get<Control>(user, "txtTotalStake").Text = "250"; minArb.EditValue = 2m; Get<Control>(options, "btnOk").PerformClickOn(); });
+            Wait(() => Open<OptionsFormNew>() == null);
+            Wait(() => On(() => main.ArbForm.Arbs.Count) == 1);
+            On(() => { s.Reload(); s.Init(); });
+            Assert.AreEqual(250, s.TotalStake);
+            Assert.AreEqual(2m, s.UserSettings.CurrentProfile.FilterSettings.MinValue);
+            // Cancel keeps the old settings.
+            On(() => Call(main, "btnOptions_ItemClick", null, null), false);
+            options = Wait(() => Open<OptionsFormNew>());
+            user = page(OptionsFormNew.OptionPageEnum.UserOptions);
+            On(() => { Get<Control>(user, "txtTotalStake").Text = "999"; Get<Control>(options, "btnCancel").PerformClickOn(); });
+            Wait(() => Open<OptionsFormNew>() == null);
+            Assert.AreEqual(250, s.TotalStake);
+        }
+
+        [Test, Order(2)]
+        public void Calculator()
+        {
+            // The calculator button shows the selected arb (soccer: Bet365 2.30, Pinnacle 3.60,
+            // Unibet 3.90) in the ArbInfo panel's calculator.
+            var soccer = On(() => main.ArbForm.Arbs.Single(a => a.Match.Sport == "Soccer")).ID;
+            bool shown = On(() => main.ArbForm.IsArbInfoPanelVisible);
+            On(() => { main.ArbForm.SelectRow(soccer); Call(main, "btnCalculator_ItemClick", null, null); });
+            Assert.AreNotEqual(shown, On(() => main.ArbForm.IsArbInfoPanelVisible));
+            if (shown) On(() => Call(main, "btnCalculator_ItemClick", null, null));
+            var calc = On(() => main.ArbForm.arbInfo1.Calculator);
+            Func<BetBase> arb = () => calc.BetWrapper.Arb;
+            CollectionAssert.AreEqual(new[] { 2.30m, 3.60m, 3.90m }, arb().Odds);
+            var outcome = Enumerable.Range(1, 3).Select(i => Get<Controls.Calculator.SingleOutcomeControl>(calc, "singleOutcomeControl" + i)).ToArray();
+            // A new total stake, a rounding and odds: stakes, liabilities and profits follow.
+            var total = Get<DevExpress.XtraEditors.SpinEdit>(calc, "spinStakeTotal");
+            On(() => { total.Value = 500; Call(calc, "spinStakeTotal_Leave", total, EventArgs.Empty); });
+            Assert.AreEqual(500, (double)On(() => calc.DisplayStakes.Sum()), 1);
+            Assert.AreEqual(On(() => calc.DisplayStakes[1]), On(() => calc.DisplayLiabilities[1]));
+            On(() => Get<DevExpress.XtraEditors.ComboBoxEdit>(outcome[0], "comboRound").SelectedItem = "5");
+            Assert.AreEqual(0m, On(() => calc.DisplayStakes[0] % 5));
+            decimal profit = arb().ProfitRounded.Min();
+            On(() => { var odds = Get<DevExpress.XtraEditors.TextEdit>(outcome[0], "txtOdds"); odds.Text = "2.50"; Call(odds, "OnLeave", EventArgs.Empty); });
+            Assert.AreEqual(2.50m, arb().Odds[0]);
+            Assert.Greater(arb().ProfitRounded.Min(), profit);
+            // A deposit bonus at Pinnacle (Options › Bookmaker filters) reaches the next arb shown.
+            var oddsOperator = Get<object>(main.ArbForm, "_oddsOperator");
+            On(() => Call(main, "btnOptions_ItemClick", null, null), false);
+            var options = Wait(() => Open<OptionsFormNew>());
+            On(() =>
+            {
+                options.ShowOptionPage(OptionsFormNew.OptionPageEnum.BookmakerFilters);
+                Find<Controls.BookmakerFiltersControl>(Get<Control>(options, "panel1"), c => c.Bookmaker == BookmakerEnum.Pinnacle).SelectedBonusType = "Deposit";
+                options.ShowOptionPage(OptionsFormNew.OptionPageEnum.ArbitragesFilters);
+                Get<Dictionary<PropertyInfo, DevExpress.XtraEditors.BaseEdit>>(Get<Control>(options, "panel1").Controls[0], "editors").Single(e => e.Key.Name == "MinValue").Value.EditValue = 0m;
+                Get<Control>(options, "btnOk").PerformClickOn();
+            });
+            Wait(() => Get<object>(main.ArbForm, "_oddsOperator") != oddsOperator && On(() => main.ArbForm.Arbs.Count == 2)); // refiltered
+            On(() => main.ArbForm.SelectRow(main.ArbForm.Arbs.Single(a => a.ID != soccer).ID));
+            Wait(() => calc.CurrentArbID != soccer);
+            On(() => main.ArbForm.SelectRow(soccer));
+            Wait(() => calc.CurrentArbID == soccer);
+            Assert.IsTrue(calc.BetWrapper.Outcomes[1].Operations.Single().IsBonusOperation);
+            Assert.Greater(arb().ProfitRounded.Min(), arb().TotalStake * 0.2m); // the bonus stake comes back: 3.2% becomes over 20%
+            // The external calculator form: its sample sure bets, two-way (checked against a recalculation) and three-way.
+            On(() => Call(main, "btnExternalCalculator_ItemClick", null, null));
+            var form = Wait(() => Open<CalculatorForm>());
+            Func<string> info = () => On(() => Get<Control>(form, "txtInfo").Text);
+            StringAssert.StartsWith("ROI 2.50%\nROI 2.50% for real\nCorrect", info().Replace("\r", ""));
+            On(() => { Get<CheckBox>(form, "chkThreeway").Checked = true; Get<Control>(form, "btnUpdate").PerformClickOn(); });
+            StringAssert.StartsWith("ROI 1.67%", info()); // (its recalculation is two-way only)
+            On(() => form.Close());
+        }
+
+        [Test, Order(3)]
+        public void ArbLogDiary()
+        {
+            // The diary keeps its bets in its XML file: add, edit and apply, delete, reload.
+            string file = (string)typeof(Program).Assembly.GetType("ValnoLor.Client.Core.ArbLog").GetField("path", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            File.Delete(file);
+            On(() => typeof(Program).Assembly.GetType("ValnoLor.Client.Core.ArbLog").GetMethod("ShowForm", BindingFlags.NonPublic | BindingFlags.Static, null, Type.EmptyTypes, null).Invoke(null, null));
+            var log = Wait(() => Open<ArbLogForm>());
+            var grid = Get<DevExpress.XtraGrid.Views.Grid.GridView>(log, "gridView1");
+            Func<Control, string> click = b => On(() => { b.PerformClickOn(); return File.Exists(file) ? File.ReadAllText(file) : ""; });
+            StringAssert.Contains("<Status>New</Status>", click(Get<Control>(log, "btnNewRow")));
+            On(() => Call(grid, "SetRowCellValue", grid.FocusedRowHandle, Get<DevExpress.XtraGrid.Columns.GridColumn>(log, "colNote"), "first bet")); // as typed into the cell
+            Assert.IsTrue(log.UnsavedChanges);
+            StringAssert.Contains("<Note>first bet</Note>", click(Get<Control>(log, "btnApply")));
+            click(Get<Control>(log, "btnNewRow"));
+            Assert.AreEqual(2, On(() => grid.RowCount));
+            click(Get<Control>(log, "btnDeleteRow"));
+            Assert.AreEqual(1, On(() => grid.RowCount));
+            StringAssert.DoesNotContain("first bet", click(Get<Control>(log, "btnApply")));
+            // Reload drops edits not applied (after the form's question).
+            On(() => Call(grid, "SetRowCellValue", grid.FocusedRowHandle, Get<DevExpress.XtraGrid.Columns.GridColumn>(log, "colNote"), "not applied"));
+            On(() => Get<Control>(log, "btnLoad").PerformClickOn(), false);
+            Answer(DialogResult.OK);
+            Wait(() => On(() => grid.GetRowCellValue(0, "Note") == null));
+            On(() => log.Close());
+            File.Delete(file);
+        }
+
+        [Test, Order(4)]
+        public void NewVersionCheck()
+        {
+            // The update server (at the UpdateURL setting) knows only an older version: up to date.
+            string folder = Path.Combine(dir, "site", "update");
+            File.WriteAllText(Path.Combine(folder, "RBVersion.txt"), "0.0.0.1");
+            On(() => Call(main, "btnUpdate_ItemClick", null, null), false);
+            var form = Wait(() => Open<AutoUpdate.AutoUpdateForm>());
+            Wait(() => On(() => Get<Control>(form, "lblAutoUpdate").Text == "You have the latest version"));
+            On(() => Get<Control>(form, "btnClose").PerformClickOn());
+            Wait(() => Open<AutoUpdate.AutoUpdateForm>() == null);
+            // A newer version: the check (debug menu) downloads its installer and shows the update form, offering the restart.
+            File.WriteAllText(Path.Combine(folder, "RBVersion.txt"), "99.0.0.0");
+            File.WriteAllBytes(Path.Combine(folder, "ValnoLor-99.0.0.0.exe"), new byte[4096]);
+            On(() => Call(main, "btnUpdateDebug_ItemClick", null, null));
+            form = Wait(() => Open<AutoUpdate.AutoUpdateForm>());
+            Wait(() => On(() => Get<Control>(form, "lblAutoUpdate").Text == "A new version is available!" && Get<Control>(form, "btnInstall").Visible));
+            Assert.AreEqual(4096, new FileInfo(Path.Combine(Calculate.Common.AutoUpdate.UpdateDirectory, "ValnoLor-99.0.0.0.exe")).Length);
+            Assert.IsTrue(On(() => Get<BarItem>(main, "btnUpdate").Visibility == BarItemVisibility.Always));
+            On(() => Get<Control>(form, "btnClose").PerformClickOn());
+            Wait(() => Open<AutoUpdate.AutoUpdateForm>() == null);
+            File.Delete(Path.Combine(folder, "RBVersion.txt"));
+        }
+
+        [Test, Order(5)]
+        public void WebPages()
+        {
+            // The pages open through the system's browser command (Process.Start of the address). Mono's
+            // shell open starts no browser here, so the program tells the address instead: in a message
+            // box, or (pages opened without one) in its log.
+            string site = ValnoLor.Common.Constants.URLs.Site;
+            Func<string> logText = LogText;
+            Func<Action, string> told = open => { On(open, false); var text = Wait(() => MessageBoxText()); Answer(DialogResult.OK); return text; };
+            StringAssert.Contains(site + "subscribe?app=RB&utm_campaign=toolbar_upgrade&utm_source=RB", told(() => Call(main, "btnBuyFullVersion_ItemClick", null, null)));
+            On(() => Call(main, "btnBonusInformation_ItemClick", null, null));
+            Wait(() => logText().Contains("Could not open " + site + "bonus?app=RB:"));
+            On(() => Call(main, "btnOptions_ItemClick", null, null), false);
+            var options = Wait(() => Open<OptionsFormNew>());
+            var user = On(() => { options.ShowOptionPage(OptionsFormNew.OptionPageEnum.UserOptions); return Get<Control>(options, "panel1").Controls[0]; });
+            On(() => Get<Control>(user, "btnManageAccount").PerformClickOn());
+            Wait(() => logText().Contains("Could not open " + site + "user?app=RB:"));
+            // A bookmaker's page (Options › Bookmaker setup › Visit): its login address.
+            var setup = On(() => { options.ShowOptionPage(OptionsFormNew.OptionPageEnum.BookmakerSetup); var p = (OptionsBookmakerSetup)Get<Control>(options, "panel1").Controls[0]; p.SelectBookmaker(BookmakerEnum.Pinnacle); return Get<Control>(p, "bookmakerSetupControl1"); });
+            StringAssert.Contains(Bookmaker.BookmakerFactory.Get(BookmakerEnum.Pinnacle).LoginURL, told(() => Get<Control>(setup, "btnVisitBookie").PerformClickOn()));
+            On(() => Get<Control>(options, "btnCancel").PerformClickOn());
+            // Help shows the readme; the manual opens the online manual in the program's browser.
+            On(() => Call(main, "btnHelp_ItemClick", null, null));
+            On(() => Wait(() => Open<HelpForm>()).Close());
+            On(() => Call(main, "btnManual_ItemClick", null, null));
+            var manual = Wait(() => Open<Education.EducationForm>());
+            StringAssert.StartsWith("https://www.oddsvendor.example/manual?", Wait(() => On(() => Get<Gecko.GeckoWebBrowser>(manual, "browser1").Url?.ToString())));
+            On(() => manual.Close());
+            // The bonus information table (site/bonus/table) is read and its new entries counted.
+            Directory.CreateDirectory(Path.Combine(dir, "site", "bonus"));
+            File.WriteAllText(Path.Combine(dir, "site", "bonus", "table"), "[{\"updated\": \"2030-01-02 10:00\"}, {\"updated\": \"2030-01-03 11:30\"}]");
+            Call(main, "_bonusInformationTimer_Elapsed", null, null); // on the timer's thread
+            Assert.AreEqual(Properties.strings.MainForm_MB_Bonuses + " (2 " + Properties.strings.MainForm_MB_New + ")", On(() => Get<BarItem>(main, "btnBonusInformation").Caption));
+        }
+
+        [Test, Order(6)]
+        public void DebugMenuAndAutoSurfTest()
+        {
+            // The debug menu's login and get-arbs act at once, not at the next poll.
+            // Paused (toolbar), the debug menu's login still logs in.
+            On(() => Call(main, "btnPause_ItemClick", null, null));
+            var session = On(() => main.SessionState);
+            On(() => Call(main, "btnLoginDebug_ItemClick", null, null));
+            Wait(() => On(() => main.ClientLoopMode == MainForm.LoopMode.GetArbs && main.SessionState != session));
+            Assert.IsTrue(On(() => main.Paused));
+            On(() => Call(main, "btnStart_ItemClick", null, null));
+            // Its get-arbs fetches the feed: a new arb in the odds file shows.
+            int count = On(() => main.ArbForm.Arbs.Count);
+            File.WriteAllLines(Path.Combine(dir, "odds.new"), File.ReadAllLines(Path.Combine(dir, "odds.csv")).Concat(new[] {
+                "Basketball;NBA;2030-06-17 02:00;Lakers;Celtics;Win;;Unibet;Home;2.10",
+                "Basketball;NBA;2030-06-17 02:00;Lakers;Celtics;Win;;Pinnacle;Away;2.10" }));
+            File.Copy(Path.Combine(dir, "odds.new"), Path.Combine(dir, "odds.csv"), true);
+            On(() => Call(main, "menuDebugGetArbs_ItemClick", null, null));
+            Wait(() => On(() => main.ArbForm.Arbs.Count == count + 1));
+            // The autosurf test of src/Test runs in the program: it first looks for its sample matches
+            // (an EventTable "SampleMatches"), which nothing in the project fills, and stops there; the
+            // surfing itself is switched off in it (RunOnce: "inaktiveras").
+            var error = Assert.Throws<TargetInvocationException>(() => On(() => { Test.AutoSurf.TestAutoSurfSimple(); return 0; })).InnerException;
+            StringAssert.StartsWith("  No test data available", error.Message);
+        }
+
+        [Test, Order(7)]
+        public void WindowTrayAndExit()
+        {
+            var s = Settings.Current;
+            // Mini/max mode follows the window's width.
+            On(() => main.Width = 700);
+            Assert.IsFalse(On(() => main.ArbForm.IsMaxMode));
+            On(() => main.Width = 1400);
+            Assert.IsTrue(On(() => main.ArbForm.IsMaxMode));
+            // Minimizing goes to the tray: the tray icon shows and (HideWhenMinimized) the window leaves
+            // the taskbar; restoring brings it back. Xvfb has no window manager to minimize a window,
+            // so Resize's minimized branch and the tray's restore are called as they would be.
+            s.HideWhenMinimized = true;
+            On(() => Call(main, "Minimize"));
+            Assert.IsTrue(On(() => main.notifyIcon1.Visible && !main.Visible));
+            On(() => main.Normalize());
+            Assert.IsTrue(On(() => main.Visible && main.WindowState == FormWindowState.Normal));
+            // Ctrl+Alt+L opens the log's folder (here the program tells it).
+            On(() => Call(main, "MainForm_KeyDown", main, new KeyEventArgs(Keys.Control | Keys.Alt | Keys.L)), false);
+            StringAssert.Contains(Path.Combine(dir, "user", "ValnoLor"), Wait(() => MessageBoxText()));
+            Answer(DialogResult.OK);
+            // The debug log switch: debug messages reach the log.
+            Func<string> logText = LogText;
+            StringAssert.DoesNotContain(" DEBUG ", logText());
+            On(() => Get<BarCheckItem>(main, "btnDebugLog").Checked = true);
+            Wait(() => logText().Contains(" DEBUG "));
+            // Closing asks first (ConfirmExit): No keeps the program. The tray menu's Exit ends it
+            // without asking.
+            Assert.IsTrue(s.ConfirmExit);
+            On(() => main.Close(), false);
+            Assert.AreEqual(Properties.strings.MainForm_Quit_ValnoLor_, Wait(() => MessageBoxText()));
+            Answer(DialogResult.No);
+            Assert.IsTrue(On(() => main.Visible));
+            On(() => Call(main, "menuExit_Click", null, EventArgs.Empty), false);
+            Assert.IsTrue(ui.Join(30000), "the program ends");
+            Assert.IsTrue(main.IsDisposed);
+        }
+
+        #region helpers
+
+        static T Wait<T>(Func<T> probe, int seconds = 30)
+        {
+            var end = DateTime.Now.AddSeconds(seconds);
+            for (; ; Thread.Sleep(100))
+            {
+                var v = probe();
+                if (!EqualityComparer<T>.Default.Equals(v, default(T))) return v;
+                var box = MessageBoxText();
+                if (box != null) Assert.Fail("message box: " + box);
+                if (DateTime.Now > end) Assert.Fail("timed out waiting for " + probe.Method.Name);
+            }
+        }
+
+        static T Find<T>(Control root, Func<T, bool> match) where T : Control
+        {
+            return root.Controls.Cast<Control>().SelectMany(c => new[] { c as T }.Concat(new[] { Find(c, match) })).FirstOrDefault(c => c != null && match(c));
+        }
+
+        static Control FindPage(Control c) { while (!(c is OptionsPage)) c = c.Parent; return c; }
+
+        static Form[] Forms()
+        {
+            for (; ; )
+                try { return Application.OpenForms.Cast<Form>().ToArray(); }
+                catch (InvalidOperationException) { }
+        }
+
+        static T Open<T>() where T : Form { return Forms().OfType<T>().FirstOrDefault(f => f.Visible); }
+
+        static Form MessageBox() { return Forms().FirstOrDefault(f => f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm" && f.Visible); }
+
+        /// <summary>Answers the message box that is open.</summary>
+        static void Answer(DialogResult answer)
+        {
+            var box = Wait(() => MessageBox());
+            box.BeginInvoke((Action)(() => box.DialogResult = answer));
+            for (var end = DateTime.Now.AddSeconds(10); MessageBox() != null && DateTime.Now < end; ) Thread.Sleep(100);
+        }
+
+        static string MessageBoxText()
+        {
+            var f = MessageBox();
+            return f == null ? null : (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+        }
+
+        /// <summary>Runs on the program's thread and waits (failing on a message box or after 30 s).</summary>
+        T On<T>(Func<T> f) { var r = main.BeginInvoke(f); Wait(() => r.IsCompleted); return (T)main.EndInvoke(r); }
+
+        /// <summary>Runs on the program's thread; without waiting when the action opens a modal window.</summary>
+        void On(Action a, bool wait = true) { if (wait) On(() => { a(); return 0; }); else main.BeginInvoke(a); }
+
+        static T Get<T>(object o, string name)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (f != null) return (T)f.GetValue(o);
+                var p = t.GetProperty(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+                if (p != null) return (T)p.GetValue(o);
+            }
+            throw new MissingMemberException(o.GetType().Name, name);
+        }
+
+        static object Call(object o, string method, params object[] args)
+        {
+            return o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                .Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(o, args);
+        }
+
+        #endregion
+    }
+
+    static class ControlExtensions
+    {
+        public static void PerformClickOn(this Control c) { typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty }); }
+    }
+}
