@@ -249,6 +249,22 @@ namespace ValnoLor.Client.Tests
             StringAssert.Contains(Email + "\tException\tSystem.InvalidOperationException: feed job error report", report);
         }
 
+        [Test, Order(9)]
+        public void AdminHidesAnArbForAllUsers()
+        {
+            // An admin account (the stand-in's test call); the debug menu's login reads it at once.
+            server.Service.SetAccountState(Email, feed::ValnoLor.Client.Service.StatusEnum.Ok, ValnoLor.Common.Constants.ServiceEnum.Demo, true);
+            On(() => Call(main, "btnLoginDebug_ItemClick", null, null));
+            Wait(() => On(() => main.SessionState.Admin && main.ClientLoopMode == MainForm.LoopMode.GetArbs));
+            Assert.AreEqual(DevExpress.XtraBars.BarItemVisibility.Always, On(() => Get<DevExpress.XtraBars.BarItem>(main.ArbForm, "barAdminSubMenu").Visibility));
+            var id = On(() => Get<GridView>(main.ArbForm, "gridViewMain").GetRowCellValue(Array.IndexOf(Grid(), Liga2), "ArbId").ToString());
+            Func<bool> served = () => On(() => main.CurrentFeedArbData.EntityList.OfType<LightWeightModel.LightWeightEntityClasses.ArbEntityLight>().Any(a => a.ID == id));
+            Assert.IsTrue(served());
+            HideFromMenu(Liga2, "colEvent", "barButtonAdminHideArb");
+            // Hidden at the server: the next poll's raw feed data lacks it (and still holds the other arbs), not only the grid.
+            Wait(() => !served() && On(() => main.CurrentFeedArbData.ArbCount) > 0 && Grid().Length == 0);
+        }
+
         void HideFromMenu(string row, string column, string menuItem)
         {
             On(() =>
