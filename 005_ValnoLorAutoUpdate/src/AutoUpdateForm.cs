@@ -193,12 +193,12 @@ namespace ValnoLor.AutoUpdate
                 lblAutoUpdate.ForeColor = SystemColors.ControlText;
 
                 // A required-update dialog with nothing to install closes itself with No.
-                // allowClosing is set before Close so that FormClosing does not prompt.
+                // allowClosing is set first (Mono closes a dialog once DialogResult is set) so that FormClosing does not prompt.
                 if (m_AutoUpdate.UpdatesRequired)
                 {
                     // Auto close
-                    DialogResult = DialogResult.No;
                     allowClosing = true;
+                    DialogResult = DialogResult.No;
                     Close();
                 }
             }

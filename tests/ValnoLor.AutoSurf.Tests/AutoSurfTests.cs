@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using NUnit.Framework;
+using ValnoLor.AutoSurf.Bookmaker;
+using ValnoLor.Common;
+using ValnoLor.Common.Constants;
+
+namespace ValnoLor.AutoSurf.Tests
+{
+    [TestFixture, NonParallelizable, Timeout(60000)]
+    public class AutoSurfTests
+    {
+        const string EventUrl = "https://www.18bet.com/en/soccer/arsenal-chelsea";
+
+        static AutoSurfInfo Info(AutoSurfBookmaker bm, decimal odds, bool back = true, string oddsType = OddsType.Threeway, decimal line = 0, bool doLogin = false)
+        {
+            return new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", SportEnum.Soccer, "Arsenal", "Chelsea", OutcomeEnum.Home, odds, "5501@@@h", oddsType,
+                line.ToString(), line, DateTime.Now.AddDays(1), doLogin, false, false, 0, AutoSurfType.Regular, 0, bm, false, "", back, bm.Bookmaker.DefaultDomain, "");
+        }
+
+        static AutoSurfBookmaker Surfer(BookmakerEnum b)
+        {
+            var bm = AutoSurfBookmakerFactory.Get(b);
+            bm.Status = new AutoSurfStatus(0, AutoSurfType.AutoRun) { Bookmaker = b };
+            return bm;
+        }
+
+        static RebelBrowser Browser(List<string> navigated)
+        {
+            // The stand-in browser loads nothing here: every navigation is recorded and cancelled.
+            var browser = new RebelBrowser();
+            browser.Navigating += (s, e) => { lock (navigated) navigated.Add(e.Uri.AbsoluteUri); e.Cancel = true; };
+            return browser;
+        }
+
+        static void Until(Func<bool> done, string what)
+        {
+            var sw = Stopwatch.StartNew();
+            while (!done()) { Assert.Less(sw.ElapsedMilliseconds, 20000, "timed out waiting for " + what); Thread.Sleep(50); }
+        }
+
+        // Job 14 (BetClicked/ContainsUnsupportedBookies, BettingForm per outcome), job 35: the factory maps enum and
+        // feed names to the bookmaker's own surfer, a new one for each outcome, and none for bookmakers without one.
+        [Test]
+        public void FactoryGivesEachOutcomeItsOwnSurferForTheNamedBookmaker()
+        {
+            var gb = AutoSurfBookmakerFactory.Get(BookmakerEnum.Gamebookers);
+            Assert.AreEqual(BookmakerEnum.Gamebookers, gb.NameEnum);
+            Assert.IsTrue(gb.AutoSurfSupported);
+            Assert.AreNotSame(gb, AutoSurfBookmakerFactory.Get(BookmakerEnum.Gamebookers));
+            Assert.AreEqual(BookmakerEnum._18bet, AutoSurfBookmakerFactory.Get("_18bet").NameEnum);
+            Assert.AreEqual(BookmakerEnum._18bet, AutoSurfBookmakerFactory.Get("18bet").NameEnum, "display name");
+            Assert.AreEqual(BookmakerEnum.Bet365, AutoSurfBookmakerFactory.Get(BookmakerEnum.bet365).NameEnum, "spelling variant");
+            Assert.AreSame(AutoSurfBookmakerFactory.GetCached("Pinnacle"), AutoSurfBookmakerFactory.GetCached("Pinnacle"));
+            Assert.IsNull(AutoSurfBookmakerFactory.Get(BookmakerEnum.Betway), "006 knows Betway, but it has no surfer");
+            Assert.IsFalse(AutoSurfBookmakerFactory.Get("NoSuchBookie").AutoSurfSupported, "unknown names get the None surfer");
+            Assert.IsNull(AutoSurfBookmakerFactory.Get(BookmakerEnum.Unknown));
+            Assert.IsFalse(AutoSurfBookmakerFactory.Get(BookmakerEnum.None).AutoSurfSupported);
+        }
+
+        // Job 14 odds steps: VerifyOdds compares at the bookmaker's precision, warns only on worse odds for the bet's side,
+        // and every step's "result >= threshold" accepts unchanged and better odds but not worse or unread ones.
+        [Test]
+        public void VerifyOddsJudgesChangesByPrecisionAndSideAsTheStepsRead()
+        {
+            var gb = AutoSurfBookmakerFactory.Get(BookmakerEnum.Gamebookers); // odds format 0.00
+            var b365 = AutoSurfBookmakerFactory.Get(BookmakerEnum.Bet365);    // odds format 0.000
+            Assert.AreEqual(OddsComparisonEnum.Verified, AutoSurfBookmaker.VerifyOdds(2.104m, Info(gb, 2.101m)));
+            Assert.AreEqual(OddsComparisonEnum.ChangedOk, AutoSurfBookmaker.VerifyOdds(2.104m, Info(b365, 2.101m)));
+            Assert.AreEqual(OddsComparisonEnum.ChangedWarning, AutoSurfBookmaker.VerifyOdds(2.05m, Info(gb, 2.10m)), "back, lower");
+            Assert.AreEqual(OddsComparisonEnum.ChangedOk, AutoSurfBookmaker.VerifyOdds(2.20m, Info(gb, 2.10m)), "back, higher");
+            Assert.AreEqual(OddsComparisonEnum.ChangedOk, AutoSurfBookmaker.VerifyOdds(2.05m, Info(gb, 2.10m, back: false)), "lay, lower");
+            Assert.AreEqual(OddsComparisonEnum.ChangedWarning, AutoSurfBookmaker.VerifyOdds(2.20m, Info(gb, 2.10m, back: false)), "lay, higher");
+            Assert.AreEqual(OddsComparisonEnum.NotVerified, AutoSurfBookmaker.VerifyOdds(0m, Info(gb, 2.10m)));
+            var thresholds = new[] { OddsComparisonEnum.OddsDifferenceFine, OddsComparisonEnum.ActualIsMatching, OddsComparisonEnum.SameOrBetterOdds,
+                OddsComparisonEnum.EqualsOrHigherOdds, OddsComparisonEnum.WorseThanMinOdds, OddsComparisonEnum.SortOfEqual, OddsComparisonEnum.PossibleSurf,
+                OddsComparisonEnum.NoArbWithbetWindow, OddsComparisonEnum.Moderate, OddsComparisonEnum.AcceptedOdds, OddsComparisonEnum.Higher,
+                OddsComparisonEnum.LARGERTHANEXPECTEDODDS, OddsComparisonEnum.WorseEvenBelowBreak, OddsComparisonEnum.Similar, OddsComparisonEnum.Verified };
+            foreach (var t in thresholds)
+                Assert.IsTrue(OddsComparisonEnum.Verified >= t && OddsComparisonEnum.ChangedOk >= t
+                    && OddsComparisonEnum.ChangedWarning < t && OddsComparisonEnum.NotVerified < t, t.ToString());
+            // Only Asian handicap and over/under lines are checked, against the normalized line.
+            Assert.IsTrue(AutoSurfBookmaker.VerifyLimit(-0.25m, Info(gb, 2m, oddsType: OddsType.AsianHandicap, line: -0.25m)));
+            Assert.IsFalse(AutoSurfBookmaker.VerifyLimit(-0.5m, Info(gb, 2m, oddsType: OddsType.AsianHandicap, line: -0.25m)));
+            Assert.IsFalse(AutoSurfBookmaker.VerifyLimit(3m, Info(gb, 2m, oddsType: OddsType.OverUnder, line: 2.5m)));
+            Assert.IsTrue(AutoSurfBookmaker.VerifyLimit(3m, Info(gb, 2m)));
+        }
+
+        // Jobs 28 and 14: logins are stored behind the master password, and a run logs in only when both the user name
+        // and the password are set; a bookmaker without autosurf just opens the bet's page.
+        [Test]
+        public void AutoSurfLogsInOnlyWithStoredUserNameAndPassword()
+        {
+            var li = LoginInfo.Instance;
+            try
+            {
+                li.Current = new BookmakerLoginInfo();
+                li.Current.SetLogin(BookmakerEnum.Gamebookers, "gbuser", "gb-pass");
+                li.Current.SetLogin(BookmakerEnum._18bet, "u18", "");
+                string stored = li.EncryptLoginInfo("master-1");
+                StringAssert.DoesNotContain("gb-pass", stored);
+                li.Current = new BookmakerLoginInfo();
+                li.IsLoaded = false;
+                Assert.IsFalse(li.Load("wrong-pw", stored));
+                Assert.IsFalse(li.IsLoaded);
+                Assert.AreEqual("", LoginInfo.Get(BookmakerEnum.Gamebookers).UserName);
+                li.Load("master-1", stored);
+                Assert.AreEqual("gb-pass", LoginInfo.Get(BookmakerEnum.Gamebookers).Password);
+
+                var nav = new List<string>();
+                using (var browser = Browser(nav))
+                {
+                    var gb = Surfer(BookmakerEnum.Gamebookers);
+                    var info = Info(gb, 2m, doLogin: true);
+                    gb.AutoSurf(browser, gb.Status, AutoSurfType.Regular, info, "en");
+                    Assert.IsTrue(info.DoLogin);
+                    Assert.AreEqual("gbuser", info.Username);
+                    Assert.AreEqual("https://sports.gamebookers.com/en/sports", nav.Last());
+                    Assert.AreEqual("Login", gb.NextStep.GetType().Name);
+                    gb.AutoSurfDocumentCompleted(browser, "about:blank"); // Login waits for a real page
+                    Assert.AreEqual("Login", gb.NextStep.GetType().Name);
+
+                    var b18 = Surfer(BookmakerEnum._18bet);
+                    info = Info(b18, 2m, doLogin: true);
+                    b18.AutoSurf(browser, b18.Status, AutoSurfType.Regular, info, "en");
+                    Assert.IsFalse(info.DoLogin, "no password stored");
+                    Assert.AreEqual(new Uri(b18.Bookmaker.AffiliateURL).AbsoluteUri, nav.Last());
+                    Assert.AreEqual("Event", b18.NextStep.GetType().Name);
+
+                    var none = Surfer(BookmakerEnum.None);
+                    none.AutoSurf(browser, none.Status, AutoSurfType.Regular, Info(none, 2m), "en");
+                    Assert.AreEqual(EventUrl, nav.Last());
+                    Assert.IsNull(none.NextStep);
+                }
+            }
+            finally
+            {
+                li.Current = new BookmakerLoginInfo();
+                li.IsLoaded = false;
+            }
+        }
+
+        // Job 14 step machine on a page: the odds step reads UK and US odds, adds accepted odds to the slip and
+        // finishes (a finished run restarts at the login step); worse odds fail the run, and page loads stop driving it.
+        [Test]
+        public void OddsStepAddsOnlyAcceptedOddsToTheSlip()
+        {
+            var nav = new List<string>();
+            using (var browser = Browser(nav))
+            {
+                var bm = Surfer(BookmakerEnum._18bet);
+                foreach (var c in new[] { Tuple.Create("11/10", 2.10m, true), Tuple.Create("-110", 1.91m, true), Tuple.Create("11/10", 2.20m, false) })
+                {
+                    var loaded = 0;
+                    EventHandler<Gecko.Events.GeckoDocumentCompletedEventArgs> done = (s, e) => loaded++;
+                    browser.DocumentCompleted += done;
+                    browser.LoadHtml("<div class=\"event-container eFav-5501\"><div class=\"home-container\"><a class=\"odds\" href=\"https://www.18bet.com/slip?sel=home\">"
+                        + c.Item1 + "</a></div><div class=\"away-container\"><a class=\"odds\" href=\"https://www.18bet.com/slip?sel=away\">3.40</a></div></div>");
+                    Until(() => loaded > 0, "the page");
+                    browser.DocumentCompleted -= done;
+                    lock (nav) nav.Clear();
+
+                    var info = Info(bm, c.Item2);
+                    bm.RunNextStep(AutoSurfType.Event, browser, "https://www.18bet.com/", true, info);
+                    if (c.Item3)
+                    {
+                        Until(() => bm.NextStep?.GetType().Name == "AutoSurfFinished", c.Item1 + " to be accepted");
+                        CollectionAssert.AreEqual(new[] { EventUrl, "https://www.18bet.com/slip?sel=home" }, nav);
+                        bm.RunNextStep(browser, EventUrl, false, info);
+                        Assert.AreEqual("PreLogin", bm.NextStep.GetType().Name);
+                    }
+                    else
+                    {
+                        Until(() => !bm.AutoSurfEnabled, "the odds step to fail");
+                        Assert.AreEqual("Odds", bm.NextStep.GetType().Name);
+                        CollectionAssert.AreEqual(new[] { EventUrl }, nav);
+                    }
+                }
+            }
+        }
+    }
+}
