@@ -21,6 +21,7 @@ using ValnoLor.Client.Forms.Options;
 using ValnoLor.Client.Forms.SubForm;
 using ValnoLor.Client.Properties;
 using ValnoLor.Common.Constants;
+using static ValnoLor.Client.Tests.ProgramInProcess;
 
 namespace ValnoLor.Client.Tests
 {
@@ -68,17 +69,7 @@ namespace ValnoLor.Client.Tests
         void Start()
         {
             main = null;
-            ui = new Thread(() =>
-            {
-                // The single-instance mutex an earlier start in this process left (its exit would free it), as StartTests does.
-                using (var m = new Mutex(false, Application.ExecutablePath.Replace("\\", "_")))
-                    try { m.WaitOne(0); } catch (AbandonedMutexException) { } finally { m.ReleaseMutex(); }
-                if (MainForm.Instance.IsDisposed) new MainForm();
-                typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
-                try { Get<Mutex>(MainForm.Instance, "m_Mutex")?.ReleaseMutex(); } catch (ApplicationException) { }
-            }) { IsBackground = true };
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
+            ui = ProgramInProcess.Start();
         }
 
         [OneTimeTearDown]
@@ -86,7 +77,7 @@ namespace ValnoLor.Client.Tests
         {
             if (main != null && main.IsHandleCreated) main.BeginInvoke(new Action(() =>
             {
-                foreach (var f in Forms().Where(f => f != main)) f.Close();
+                foreach (var f in OpenForms().Where(f => f != main)) f.Close();
                 main.GetType().GetMethod("btnExit_ItemClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, null });
             }));
             if (ui != null && !ui.Join(20000)) ui.Abort();
@@ -105,7 +96,7 @@ namespace ValnoLor.Client.Tests
         [Test, Order(1)]
         public void StoreBookmakerLoginsBehindTheMasterPassword()
         {
-            WaitFor(() => (main = Forms().OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null, "the main window");
+            WaitFor(() => (main = OpenForms().OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null, "the main window");
             // Options, Application, Proxy: the program and its browsers reach the web (the bookmakers,
             // the exchange rates the bookmaker setup lists) through the stand-in.
             main.BeginInvoke(new Action(() => main.ShowOptions(OptionsFormNew.OptionPageEnum.ApplicationOptions)));
@@ -155,7 +146,7 @@ namespace ValnoLor.Client.Tests
                 StringAssert.Contains(strings.MainForm_Password_incorrect_description, Get<string>(box, "msgbox_text"));
                 box.BeginInvoke(new Action(() => box.DialogResult = DialogResult.Yes)); // try again
             }
-            WaitFor(() => LoginInfo.Instance.IsLoaded && (main = Forms().OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null, "the logins and the main window");
+            WaitFor(() => LoginInfo.Instance.IsLoaded && (main = OpenForms().OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null, "the logins and the main window");
             Assert.AreEqual("gbuser", LoginInfo.Get(BookmakerEnum.Gamebookers).UserName);
             Assert.AreEqual("pw-18", LoginInfo.Get(BookmakerEnum._18bet).Password);
         }
@@ -214,11 +205,6 @@ namespace ValnoLor.Client.Tests
 
         #region Driving the program
 
-        static Form[] Forms()
-        {
-            for (; ; ) try { return Application.OpenForms.Cast<Form>().ToArray(); } catch (InvalidOperationException) { }
-        }
-
         T Ui<T>(Func<T> f) { return (T)main.Invoke(f); }
         void Ui(Action a) { main.Invoke(a); }
 
@@ -227,7 +213,7 @@ namespace ValnoLor.Client.Tests
             var end = DateTime.Now.AddSeconds(seconds);
             while (!(main != null && main.IsHandleCreated && !main.IsDisposed ? Ui(done) : done()))
             {
-                if (DateTime.Now > end) Assert.Fail("Timed out waiting for " + what + "; open: " + string.Join(", ", Forms().Select(f => f.GetType().Name)));
+                if (DateTime.Now > end) Assert.Fail("Timed out waiting for " + what + "; open: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name)));
                 Thread.Sleep(200);
             }
         }
@@ -235,7 +221,7 @@ namespace ValnoLor.Client.Tests
         T WaitForForm<T>(Func<T, bool> which = null) where T : Form
         {
             T form = null;
-            WaitFor(() => (form = Forms().OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)))) != null, typeof(T).Name);
+            WaitFor(() => (form = OpenForms().OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)))) != null, typeof(T).Name);
             return form;
         }
 
@@ -268,16 +254,6 @@ namespace ValnoLor.Client.Tests
         static IEnumerable<Control> Descendants(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
-        }
-
-        static T Get<T>(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null) return (T)f.GetValue(o);
-            }
-            throw new MissingMemberException(o.GetType().Name, name);
         }
 
         #endregion

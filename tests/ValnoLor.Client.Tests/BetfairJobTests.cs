@@ -20,6 +20,7 @@ using ValnoLor.Client.Forms;
 using ValnoLor.Client.Forms.SubForm;
 using ValnoLor.Client.Properties;
 using ValnoLor.Common.Constants;
+using static ValnoLor.Client.Tests.ProgramInProcess;
 
 namespace ValnoLor.Client.Tests
 {
@@ -68,9 +69,7 @@ namespace ValnoLor.Client.Tests
             s.SessionMasterPW = "secretpw1";
             s.BetfairSiteUrl = "https://localhost:8444/{0}.betfair.{1}";
             s.Save();
-            ui = new Thread(() => { if (MainForm.Instance.IsDisposed) new MainForm(); typeof(Program).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] }); }) { IsBackground = true };
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
+            ui = ProgramInProcess.Start();
             WaitFor(() => (main = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null, "the main window");
         }
 
@@ -96,9 +95,7 @@ namespace ValnoLor.Client.Tests
             }
         }
 
-        static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o); }
         static T Find<T>(Control c, string name) where T : Control { return (T)c.Controls.Find(name, true).Single(); }
-        static void Click(Control c) { typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty }); }
         void Handler(string name) { main.BeginInvoke(new Action(() => typeof(MainForm).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, null }))); }
         T Open<T>() where T : Form { T f = null; WaitFor(() => (f = Application.OpenForms.OfType<T>().FirstOrDefault()) != null, typeof(T).Name); return f; }
         List<decimal> ListedBetfairOdds() { return Ui(() => (main.ArbForm.Arbs ?? new List<LightWeightModel.LightWeightEntityClasses.IBetEntityLight>()).SelectMany(a => a.TopOutcomes).Where(o => o.Bookmaker == "Betfair").Select(o => o.Odds).OrderBy(o => o).ToList()); }
@@ -117,7 +114,7 @@ namespace ValnoLor.Client.Tests
             });
             WaitFor(() => browser.Document.GetElementById("continue") != null, "the logged-in page");
             Ui(() => ((Gecko.GeckoHtmlElement)browser.Document.GetElementById("continue")).Click());
-            WaitFor(() => Field<DevExpress.XtraBars.BarButtonItem>(main, "btnBetfair").Caption == strings.MainForm_Betfair_log_out, "the logged-in toolbar");
+            WaitFor(() => Get<DevExpress.XtraBars.BarButtonItem>(main, "btnBetfair").Caption == strings.MainForm_Betfair_log_out, "the logged-in toolbar");
             Assert.IsTrue(Ui(() => main.Betfair.LoggedIn));
         }
 
@@ -149,7 +146,7 @@ namespace ValnoLor.Client.Tests
             WaitFor(() => ListedBetfairOdds().Count == 3, "the Betfair arb in the list");
             Ui(() =>
             {
-                var grid = Field<DevExpress.XtraGrid.Views.Grid.GridView>(main.ArbForm, "gridViewMain");
+                var grid = Get<DevExpress.XtraGrid.Views.Grid.GridView>(main.ArbForm, "gridViewMain");
                 grid.FocusedRowHandle = 0;
                 main.BetClicked();
             });
@@ -161,12 +158,12 @@ namespace ValnoLor.Client.Tests
             var odds = Ui(() => Find<BetfairOdds>(panel, "betfairOdds1"));
             Func<decimal, string> place = stake => Ui(() =>
             {
-                Click(odds);
+                odds.PerformClickOn();
                 var spin = Find<Control>(odds, "spinBet");
                 ((SpinEdit)spin).Value = stake;
                 typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(spin, new object[] { EventArgs.Empty });
-                Click(Find<Control>(odds, "btnPlaceBet"));
-                Click(Find<Control>(odds, "btnConfirmBet"));
+                Find<Control>(odds, "btnPlaceBet").PerformClickOn();
+                Find<Control>(odds, "btnConfirmBet").PerformClickOn();
                 return Find<Control>(panel, "lblWarning").Visible ? Find<Control>(panel, "lblWarning").Text : Find<Control>(panel, "lblInfo").Text;
             });
             Assert.AreEqual("Invalid bet size. Probably below minimum bet size for the currency in account.", place(1));
@@ -184,7 +181,7 @@ namespace ValnoLor.Client.Tests
             WaitFor(() => (box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Text == strings.MainForm_Log_out_questionmark)) != null, "the log-out question");
             Ui(() => box.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick());
             WaitFor(() => !main.Betfair.LoggedIn, "the log-out");
-            Assert.AreEqual(strings.MainForm_Betfair_log_in, Ui(() => Field<DevExpress.XtraBars.BarButtonItem>(main, "btnBetfair").Caption));
+            Assert.AreEqual(strings.MainForm_Betfair_log_in, Ui(() => Get<DevExpress.XtraBars.BarButtonItem>(main, "btnBetfair").Caption));
             WaitFor(() => ListedBetfairOdds().Count == 0, "the Betfair odds to leave the arb list", 45);
         }
     }

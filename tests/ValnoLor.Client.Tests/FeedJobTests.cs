@@ -26,6 +26,7 @@ using ValnoLor.Client.Properties;
 using ValnoLor.Client.Service;
 using ValnoLor.Common;
 using FeedServer = feed::FeedService.FeedServer;
+using static ValnoLor.Client.Tests.ProgramInProcess;
 
 namespace ValnoLor.Client.Tests
 {
@@ -70,17 +71,7 @@ namespace ValnoLor.Client.Tests
             // The feed address of the program's app.config (Mono's test host loses the config's sections
             // once an earlier fixture has saved settings).
             server = new FeedServer("https://localhost:8443/FeedService.svc", oddsFile);
-            ui = new Thread(() =>
-            {
-                // The single-instance mutex an earlier start in this process may have left.
-                using (var m = new Mutex(false, Application.ExecutablePath.Replace("\\", "_")))
-                    try { m.WaitOne(0); } catch (AbandonedMutexException) { } finally { m.ReleaseMutex(); }
-                if (MainForm.Instance.IsDisposed) new MainForm();
-                typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
-                ((Mutex)Get<object>(MainForm.Instance, "m_Mutex"))?.ReleaseMutex();
-            }) { IsBackground = true };
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
+            ui = ProgramInProcess.Start();
         }
 
         [OneTimeTearDown]
@@ -89,7 +80,7 @@ namespace ValnoLor.Client.Tests
             // Closes what is open, last opened first; the main window through its own Exit.
             for (int i = 0; i < 40 && ui != null && ui.IsAlive; i++)
             {
-                var f = Forms().LastOrDefault();
+                var f = OpenForms().LastOrDefault();
                 if (f is MainForm) f.BeginInvoke((Action)(() => Click(f, "btnExit")));
                 else f?.BeginInvoke((Action)f.Close);
                 ui.Join(500);
@@ -195,7 +186,7 @@ namespace ValnoLor.Client.Tests
             var log = new MemoryAppender();
             ((Hierarchy)LogManager.GetRepository()).Root.AddAppender(log);
             File.AppendAllLines(oddsFile, LaLiga);
-            var balloon = Wait(() => Forms().OfType<DevExpress.XtraBars.Alerter.AlertForm>().FirstOrDefault(f => f.AlertInfo.Text.Contains("Sevilla - Valencia")));
+            var balloon = Wait(() => OpenForms().OfType<DevExpress.XtraBars.Alerter.AlertForm>().FirstOrDefault(f => f.AlertInfo.Text.Contains("Sevilla - Valencia")));
             StringAssert.StartsWith("6.6%", balloon.AlertInfo.Text);
             Assert.IsTrue(main.notifyIcon1.Visible);
             // Sound and flash have no trace here (no sound card, no user32): they must not fail.
@@ -281,7 +272,7 @@ namespace ValnoLor.Client.Tests
         /// <summary>Types the file name into the open file dialog and presses its Open/Save button.</summary>
         void AcceptFileDialog(string file)
         {
-            var dialog = Wait(() => Forms().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("Dialog")));
+            var dialog = Wait(() => OpenForms().FirstOrDefault(f => f.Visible && f.GetType().Name.Contains("Dialog")));
             Do(dialog, () =>
             {
                 var controls = All(dialog).ToList();
@@ -346,36 +337,13 @@ namespace ValnoLor.Client.Tests
             {
                 var v = probe();
                 if (!EqualityComparer<T>.Default.Equals(v, default(T))) return v;
-                if (DateTime.Now > end) Assert.Fail("timed out; open: " + string.Join(", ", Forms().Select(f => f.GetType().Name + " '" + f.Text + "'")) + " " + MessageBoxText() + " " + Diag());
+                if (DateTime.Now > end) Assert.Fail("timed out; open: " + string.Join(", ", OpenForms().Select(f => f.GetType().Name + " '" + f.Text + "'")) + " " + MessageBoxText() + " " + Diag());
             }
         }
 
         string Diag()
         {
             return main == null ? "" : On(() => Get<DevExpress.XtraBars.BarItem>(main, "lblStatus").Caption + " / " + main.ClientLoopMode + " " + main.SessionState?.Status + " paused " + main.Paused + " grid " + string.Join(" ; ", Grid()));
-        }
-
-        static Form[] Forms()
-        {
-            for (; ; )
-                try { return Application.OpenForms.Cast<Form>().ToArray(); }
-                catch (InvalidOperationException) { }
-        }
-
-        static T OpenForm<T>() where T : Form
-        {
-            return Forms().OfType<T>().FirstOrDefault(f => f.Visible);
-        }
-
-        static Form MessageBoxForm()
-        {
-            return Forms().FirstOrDefault(f => f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm" && f.Visible);
-        }
-
-        static string MessageBoxText()
-        {
-            var f = MessageBoxForm();
-            return f == null ? null : Get<string>(f, "msgbox_text");
         }
 
         void CloseMessageBox()
@@ -403,23 +371,6 @@ namespace ValnoLor.Client.Tests
         void On(Action a)
         {
             On(() => { a(); return 0; });
-        }
-
-        static T Get<T>(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null) return (T)f.GetValue(o);
-                var p = t.GetProperty(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (p != null) return (T)p.GetValue(o);
-            }
-            throw new MissingMemberException(o.GetType().Name, name);
-        }
-
-        static object Call(object o, string method, params object[] args)
-        {
-            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(o, args);
         }
 
         #endregion

@@ -16,6 +16,7 @@ using ValnoLor.Client.Forms.Options;
 using Settings = ValnoLor.Client.Properties.Settings;
 using BookmakerEnum = ValnoLor.Common.Constants.BookmakerEnum;
 using FeedServer = feed::FeedService.FeedServer;
+using static ValnoLor.Client.Tests.ProgramInProcess;
 
 namespace ValnoLor.Client.Tests
 {
@@ -56,44 +57,26 @@ namespace ValnoLor.Client.Tests
             s.SecurityLevel = 1;
             s.SessionMasterPW = Pw;
             s.Save();
-            ui = new Thread(() =>
-            {
-                // A mutex left by an earlier start in this process (the process's exit would free it).
-                using (var m = new Mutex(false, Application.ExecutablePath.Replace("\\", "_")))
-                    try { m.WaitOne(0); } catch (AbandonedMutexException) { } finally { m.ReleaseMutex(); }
-                if (MainForm.Instance.IsDisposed) new MainForm();
-                typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
-                ((Mutex)Get<Mutex>(MainForm.Instance, "m_Mutex")).ReleaseMutex();
-            }) { IsBackground = true };
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            main = Wait(() => Forms().OfType<MainForm>().FirstOrDefault(f => f.Visible));
+            ui = ProgramInProcess.Start();
+            main = Wait(() => OpenForms().OfType<MainForm>().FirstOrDefault(f => f.Visible));
             Wait(() => On(() => main.ArbForm.Arbs != null && main.ArbForm.Arbs.Count > 0));
         }
 
         [OneTimeTearDown]
         public void Stop()
         {
-            if (main != null && !main.IsDisposed) main.BeginInvoke(new Action(() => { foreach (var f in Forms().Where(f => f != main)) f.Close(); Call(main, "Exit", true); }));
+            if (main != null && !main.IsDisposed) main.BeginInvoke(new Action(() => { foreach (var f in OpenForms().Where(f => f != main)) f.Close(); Call(main, "Exit", true); }));
             ui?.Join(10000);
             feedServer?.Dispose();
             updateServer?.Dispose();
-        }
-
-        /// <summary>The program's log: the file log4net was first set up with in this process (a later
-        /// start in the test host finds no log4net section once settings were saved).</summary>
-        static string LogText()
-        {
-            var file = ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root.Appenders.OfType<log4net.Appender.FileAppender>().First().File;
-            using (var r = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) return r.ReadToEnd();
         }
 
         /// <summary>What a failed test left open does not stand in the next one's way.</summary>
         [TearDown]
         public void CloseDialogs()
         {
-            foreach (var f in Forms().Where(f => f != main && f.Visible)) f.BeginInvoke((Action)f.Close);
-            for (var end = DateTime.Now.AddSeconds(10); Forms().Any(f => f != main && f.Visible) && DateTime.Now < end; ) Thread.Sleep(100);
+            foreach (var f in OpenForms().Where(f => f != main && f.Visible)) f.BeginInvoke((Action)f.Close);
+            for (var end = DateTime.Now.AddSeconds(10); OpenForms().Any(f => f != main && f.Visible) && DateTime.Now < end; ) Thread.Sleep(100);
         }
 
         [Test, Order(1)]
@@ -105,7 +88,7 @@ namespace ValnoLor.Client.Tests
             Assert.AreEqual(2, arbs);
             // Alt+O: every page opens with the current settings.
             On(() => Call(main, "MainForm_KeyDown", main, new KeyEventArgs(Keys.Alt | Keys.O)), false);
-            var options = Wait(() => Open<OptionsFormNew>());
+            var options = Wait(() => OpenForm<OptionsFormNew>());
             Func<OptionsFormNew.OptionPageEnum, Control> page = p => On(() => { options.ShowOptionPage(p); return Get<Control>(options, "panel1").Controls[0]; });
             var arbPage = page(OptionsFormNew.OptionPageEnum.ArbitragesFilters);
             var minArb = On(() => Get<Dictionary<PropertyInfo, DevExpress.XtraEditors.BaseEdit>>(arbPage, "editors").Single(e => e.Key.Name == "MinValue").Value);
@@ -135,7 +118,7 @@ namespace ValnoLor.Client.Tests
             // The proxy form refuses a port that is no number; its test downloads the update address
             // (the update server here) through the proxy.
             On(() => Get<Control>(app, "btnProxy").PerformClickOn(), false);
-            var proxy = Wait(() => Open<ProxyForm>());
+            var proxy = Wait(() => OpenForm<ProxyForm>());
             Func<string, string, string> proxyTest = (port, button) => On(() => { Get<Control>(proxy, "txtProxyPort").Text = port; Get<Control>(proxy, button).PerformClickOn(); return Get<Control>(proxy, "lblStatus").Text; });
             On(() => { Get<DevExpress.XtraEditors.RadioGroup>(proxy, "radioGroup1").SelectedIndex = 1; Get<Control>(proxy, "txtProxyHost").Text = "localhost"; });
             Assert.AreEqual(Properties.strings.ProxyForm_The_proxy_port_must_be_a_valid_number, proxyTest("80a", "btnOk"));
@@ -151,17 +134,17 @@ namespace ValnoLor.Client.Tests
             Assert.AreEqual("Default total stake cannot be zero", refused(Get<Control>(user, "txtTotalStake"), "-5"));
             // OK saves (to disk) and the arb list refilters: a min ROI of 2% leaves the 3.2% arb only.
             On(() => { Get<Control>(user, "txtTotalStake").Text = "250"; minArb.EditValue = 2m; Get<Control>(options, "btnOk").PerformClickOn(); });
-            Wait(() => Open<OptionsFormNew>() == null);
+            Wait(() => OpenForm<OptionsFormNew>() == null);
             Wait(() => On(() => main.ArbForm.Arbs.Count) == 1);
             On(() => { s.Reload(); s.Init(); });
             Assert.AreEqual(250, s.TotalStake);
             Assert.AreEqual(2m, s.UserSettings.CurrentProfile.FilterSettings.MinValue);
             // Cancel keeps the old settings.
             On(() => Call(main, "btnOptions_ItemClick", null, null), false);
-            options = Wait(() => Open<OptionsFormNew>());
+            options = Wait(() => OpenForm<OptionsFormNew>());
             user = page(OptionsFormNew.OptionPageEnum.UserOptions);
             On(() => { Get<Control>(user, "txtTotalStake").Text = "999"; Get<Control>(options, "btnCancel").PerformClickOn(); });
-            Wait(() => Open<OptionsFormNew>() == null);
+            Wait(() => OpenForm<OptionsFormNew>() == null);
             Assert.AreEqual(250, s.TotalStake);
         }
 
@@ -193,7 +176,7 @@ namespace ValnoLor.Client.Tests
             // A deposit bonus at Pinnacle (Options › Bookmaker filters) reaches the next arb shown.
             var oddsOperator = Get<object>(main.ArbForm, "_oddsOperator");
             On(() => Call(main, "btnOptions_ItemClick", null, null), false);
-            var options = Wait(() => Open<OptionsFormNew>());
+            var options = Wait(() => OpenForm<OptionsFormNew>());
             On(() =>
             {
                 options.ShowOptionPage(OptionsFormNew.OptionPageEnum.BookmakerFilters);
@@ -211,7 +194,7 @@ namespace ValnoLor.Client.Tests
             Assert.Greater(arb().ProfitRounded.Min(), arb().TotalStake * 0.2m); // the bonus stake comes back: 3.2% becomes over 20%
             // The external calculator form: its sample sure bets, two-way (checked against a recalculation) and three-way.
             On(() => Call(main, "btnExternalCalculator_ItemClick", null, null));
-            var form = Wait(() => Open<CalculatorForm>());
+            var form = Wait(() => OpenForm<CalculatorForm>());
             Func<string> info = () => On(() => Get<Control>(form, "txtInfo").Text);
             StringAssert.StartsWith("ROI 2.50%\nROI 2.50% for real\nCorrect", info().Replace("\r", ""));
             On(() => { Get<CheckBox>(form, "chkThreeway").Checked = true; Get<Control>(form, "btnUpdate").PerformClickOn(); });
@@ -226,7 +209,7 @@ namespace ValnoLor.Client.Tests
             string file = (string)typeof(Program).Assembly.GetType("ValnoLor.Client.Core.ArbLog").GetField("path", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             File.Delete(file);
             On(() => typeof(Program).Assembly.GetType("ValnoLor.Client.Core.ArbLog").GetMethod("ShowForm", BindingFlags.NonPublic | BindingFlags.Static, null, Type.EmptyTypes, null).Invoke(null, null));
-            var log = Wait(() => Open<ArbLogForm>());
+            var log = Wait(() => OpenForm<ArbLogForm>());
             var grid = Get<DevExpress.XtraGrid.Views.Grid.GridView>(log, "gridView1");
             Func<Control, string> click = b => On(() => { b.PerformClickOn(); return File.Exists(file) ? File.ReadAllText(file) : ""; });
             StringAssert.Contains("<Status>New</Status>", click(Get<Control>(log, "btnNewRow")));
@@ -254,20 +237,20 @@ namespace ValnoLor.Client.Tests
             string folder = Path.Combine(dir, "site", "update");
             File.WriteAllText(Path.Combine(folder, "RBVersion.txt"), "0.0.0.1");
             On(() => Call(main, "btnUpdate_ItemClick", null, null), false);
-            var form = Wait(() => Open<AutoUpdate.AutoUpdateForm>());
+            var form = Wait(() => OpenForm<AutoUpdate.AutoUpdateForm>());
             Wait(() => On(() => Get<Control>(form, "lblAutoUpdate").Text == "You have the latest version"));
             On(() => Get<Control>(form, "btnClose").PerformClickOn());
-            Wait(() => Open<AutoUpdate.AutoUpdateForm>() == null);
+            Wait(() => OpenForm<AutoUpdate.AutoUpdateForm>() == null);
             // A newer version: the check (debug menu) downloads its installer and shows the update form, offering the restart.
             File.WriteAllText(Path.Combine(folder, "RBVersion.txt"), "99.0.0.0");
             File.WriteAllBytes(Path.Combine(folder, "ValnoLor-99.0.0.0.exe"), new byte[4096]);
             On(() => Call(main, "btnUpdateDebug_ItemClick", null, null));
-            form = Wait(() => Open<AutoUpdate.AutoUpdateForm>());
+            form = Wait(() => OpenForm<AutoUpdate.AutoUpdateForm>());
             Wait(() => On(() => Get<Control>(form, "lblAutoUpdate").Text == "A new version is available!" && Get<Control>(form, "btnInstall").Visible));
             Assert.AreEqual(4096, new FileInfo(Path.Combine(Calculate.Common.AutoUpdate.UpdateDirectory, "ValnoLor-99.0.0.0.exe")).Length);
             Assert.IsTrue(On(() => Get<BarItem>(main, "btnUpdate").Visibility == BarItemVisibility.Always));
             On(() => Get<Control>(form, "btnClose").PerformClickOn());
-            Wait(() => Open<AutoUpdate.AutoUpdateForm>() == null);
+            Wait(() => OpenForm<AutoUpdate.AutoUpdateForm>() == null);
             File.Delete(Path.Combine(folder, "RBVersion.txt"));
         }
 
@@ -284,7 +267,7 @@ namespace ValnoLor.Client.Tests
             On(() => Call(main, "btnBonusInformation_ItemClick", null, null));
             Wait(() => logText().Contains("Could not open " + site + "bonus?app=RB:"));
             On(() => Call(main, "btnOptions_ItemClick", null, null), false);
-            var options = Wait(() => Open<OptionsFormNew>());
+            var options = Wait(() => OpenForm<OptionsFormNew>());
             var user = On(() => { options.ShowOptionPage(OptionsFormNew.OptionPageEnum.UserOptions); return Get<Control>(options, "panel1").Controls[0]; });
             On(() => Get<Control>(user, "btnManageAccount").PerformClickOn());
             Wait(() => logText().Contains("Could not open " + site + "user?app=RB:"));
@@ -294,9 +277,9 @@ namespace ValnoLor.Client.Tests
             On(() => Get<Control>(options, "btnCancel").PerformClickOn());
             // Help shows the readme; the manual opens the online manual in the program's browser.
             On(() => Call(main, "btnHelp_ItemClick", null, null));
-            On(() => Wait(() => Open<HelpForm>()).Close());
+            On(() => Wait(() => OpenForm<HelpForm>()).Close());
             On(() => Call(main, "btnManual_ItemClick", null, null));
-            var manual = Wait(() => Open<Education.EducationForm>());
+            var manual = Wait(() => OpenForm<Education.EducationForm>());
             StringAssert.StartsWith("https://www.oddsvendor.example/manual?", Wait(() => On(() => Get<Gecko.GeckoWebBrowser>(manual, "browser1").Url?.ToString())));
             On(() => manual.Close());
             // The bonus information table (site/bonus/table) is read and its new entries counted.
@@ -392,29 +375,12 @@ namespace ValnoLor.Client.Tests
 
         static Control FindPage(Control c) { while (!(c is OptionsPage)) c = c.Parent; return c; }
 
-        static Form[] Forms()
-        {
-            for (; ; )
-                try { return Application.OpenForms.Cast<Form>().ToArray(); }
-                catch (InvalidOperationException) { }
-        }
-
-        static T Open<T>() where T : Form { return Forms().OfType<T>().FirstOrDefault(f => f.Visible); }
-
-        static Form MessageBox() { return Forms().FirstOrDefault(f => f.GetType().FullName == "System.Windows.Forms.MessageBox+MessageBoxForm" && f.Visible); }
-
         /// <summary>Answers the message box that is open.</summary>
         static void Answer(DialogResult answer)
         {
-            var box = Wait(() => MessageBox());
+            var box = Wait(() => MessageBoxForm());
             box.BeginInvoke((Action)(() => box.DialogResult = answer));
-            for (var end = DateTime.Now.AddSeconds(10); MessageBox() != null && DateTime.Now < end; ) Thread.Sleep(100);
-        }
-
-        static string MessageBoxText()
-        {
-            var f = MessageBox();
-            return f == null ? null : (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+            for (var end = DateTime.Now.AddSeconds(10); MessageBoxForm() != null && DateTime.Now < end; ) Thread.Sleep(100);
         }
 
         /// <summary>Runs on the program's thread and waits (failing on a message box or after 30 s).</summary>
@@ -423,29 +389,6 @@ namespace ValnoLor.Client.Tests
         /// <summary>Runs on the program's thread; without waiting when the action opens a modal window.</summary>
         void On(Action a, bool wait = true) { if (wait) On(() => { a(); return 0; }); else main.BeginInvoke(a); }
 
-        static T Get<T>(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (f != null) return (T)f.GetValue(o);
-                var p = t.GetProperty(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (p != null) return (T)p.GetValue(o);
-            }
-            throw new MissingMemberException(o.GetType().Name, name);
-        }
-
-        static object Call(object o, string method, params object[] args)
-        {
-            return o.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
-                .Single(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(o, args);
-        }
-
         #endregion
-    }
-
-    static class ControlExtensions
-    {
-        public static void PerformClickOn(this Control c) { typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { EventArgs.Empty }); }
     }
 }

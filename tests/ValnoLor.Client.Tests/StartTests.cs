@@ -10,6 +10,7 @@ using NUnit.Framework;
 using ValnoLor.Client.Forms;
 using ValnoLor.Client.Forms.SubForm;
 using Settings = ValnoLor.Client.Properties.Settings;
+using static ValnoLor.Client.Tests.ProgramInProcess;
 
 namespace ValnoLor.Client.Tests
 {
@@ -21,28 +22,12 @@ namespace ValnoLor.Client.Tests
         [Test]
         public void StartsWithLoginFormMainWindowAndExits()
         {
-            string data = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N")), logFile = Path.Combine(data, "ValnoLor", "ValnoLor.log");
+            string data = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", data); // settings and log of a new user
             Settings.Current.Reset();
-            // The log: the file log4net was first set up with in this process (a later start in the test host
-            // finds no log4net section once settings were saved).
-            Func<string[]> log = () => { logFile = ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository()).Root.Appenders.OfType<log4net.Appender.FileAppender>().FirstOrDefault()?.File ?? logFile; if (!File.Exists(logFile)) return new string[0]; using (var r = new StreamReader(new FileStream(logFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))) return r.ReadToEnd().Split('\n'); };
+            Func<string[]> log = () => LogText().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             int before = log().Length; // an earlier fixture's lines
-            var ui = new Thread(() =>
-            {
-                try
-                {
-                    // A mutex left by an earlier start in this process (the process's exit would free it).
-                    using (var m = new Mutex(false, Application.ExecutablePath.Replace("\\", "_")))
-                        try { m.WaitOne(0); } catch (AbandonedMutexException) { } finally { m.ReleaseMutex(); }
-                    if (MainForm.Instance.IsDisposed) new MainForm();
-                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
-                    ((Mutex)Field(MainForm.Instance, "m_Mutex")).ReleaseMutex();
-                }
-                catch (Exception e) { error = e; }
-            }) { IsBackground = true };
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
+            var ui = ProgramInProcess.Start(e => error = e);
 
             var login = Wait(() => Application.OpenForms.OfType<LoginForm>().FirstOrDefault(f => f.Visible));
             var main = MainForm.Instance;
@@ -50,8 +35,8 @@ namespace ValnoLor.Client.Tests
             Wait(() => main.Visible);
             main.Invoke((Action)(() =>
             {
-                foreach (var bar in new[] { "barMain", "barStatus" }) Assert.IsTrue(((Control)Field(Field(main, bar), "Strip")).Visible, bar);
-                var grid = (DevExpress.XtraGrid.Views.Grid.GridView)Field(main.ArbForm, "gridViewMain");
+                foreach (var bar in new[] { "barMain", "barStatus" }) Assert.IsTrue(Get<Control>(Get<object>(main, bar), "Strip").Visible, bar);
+                var grid = Get<DevExpress.XtraGrid.Views.Grid.GridView>(main.ArbForm, "gridViewMain");
                 Assert.IsTrue(grid.GridControl.Visible && grid.Columns.Any(c => c.Visible));
                 Assert.AreEqual(0, grid.RowCount);
             }));
@@ -69,17 +54,6 @@ namespace ValnoLor.Client.Tests
             Assert.IsTrue(main.IsDisposed);
             Assert.AreEqual("tester", Settings.Current.LoginUsername);
             Assert.IsEmpty(log().Skip(before).Where(l => l.Contains("[ValnoLor Main Thread] ERROR") || l.Contains("[ValnoLor Main Thread] FATAL")));
-        }
-
-        static object Field(object o, string name)
-        {
-            for (var t = o.GetType(); t != null; t = t.BaseType)
-            {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                var p = t.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (f != null || p != null) return f != null ? f.GetValue(o) : p.GetValue(o);
-            }
-            throw new MissingMemberException(o.GetType().Name, name);
         }
 
         static T Wait<T>(Func<T> probe, int seconds = 60)
