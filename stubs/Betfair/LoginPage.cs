@@ -1,5 +1,6 @@
 // Stand-in for the Betfair SSO login page (/view/login): a plain form posting to /api/login; a known user gets
-// the cookies ssoid (the session token) and loggedIn=true on .betfair.<domain>, readable by page script.
+// the cookies ssoid (the session token) and loggedIn=true on .betfair.<domain>, readable by page script; serving
+// the form expires them, so a session ended since is not read from them again.
 using System.Net;
 
 namespace BetfairStandIn
@@ -27,13 +28,14 @@ namespace BetfairStandIn
                 + "<body><h1>You are logged in</h1><p><a id=\"continue\" href=\"" + E(url) + "\">Continue</a></p></body></html>";
         }
 
-        /// <summary>On a host under betfair.&lt;domain&gt; the cookies go to the whole domain, else to the host.</summary>
+        /// <summary>On a host under betfair.&lt;domain&gt; the cookies go to the whole domain, else to the host;
+        /// without an ssoid they are expired.</summary>
         public static void SetCookies(HttpListenerResponse response, string host, string ssoid)
         {
             int at = host.IndexOf("betfair.");
-            string domain = at < 0 ? "" : "; Domain=." + host.Substring(at);
+            string domain = (at < 0 ? "" : "; Domain=." + host.Substring(at)) + (ssoid == null ? "; Max-Age=0" : "");
             response.Headers.Add("Set-Cookie", "ssoid=" + ssoid + domain + "; Path=/; Secure");
-            response.Headers.Add("Set-Cookie", "loggedIn=true" + domain + "; Path=/; Secure");
+            response.Headers.Add("Set-Cookie", "loggedIn=" + (ssoid == null ? "" : "true") + domain + "; Path=/; Secure");
         }
     }
 }

@@ -68,7 +68,11 @@ namespace BetfairStandIn
                     {
                         type = "text/html; charset=utf-8";
                         var form = System.Web.HttpUtility.ParseQueryString(request.HttpMethod == "POST" ? body : request.Url.Query);
-                        if (path.EndsWith("/view/login")) answer = LoginPage.Form(form["product"], form["url"], null);
+                        if (path.EndsWith("/view/login"))
+                        {
+                            LoginPage.SetCookies(c.Response, request.Url.Host, null);
+                            answer = LoginPage.Form(form["product"], form["url"], null);
+                        }
                         else if (path.EndsWith("/api/login") && request.HttpMethod == "POST")
                         {
                             var ssoid = exchange.Login(form["username"], form["password"]);

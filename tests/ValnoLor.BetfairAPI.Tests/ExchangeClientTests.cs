@@ -1,5 +1,4 @@
 // Part tests of 014 (the exchange client) against the stand-in stubs/Betfair on https://localhost:8454 (app.config).
-// Run under the shared port lock: flock /tmp/valnolor-ports.lock timeout 600 dotnet test tests/ValnoLor.BetfairAPI.Tests --no-build
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -104,7 +104,13 @@ namespace ValnoLor.Client.Tests
         public void LogInToBetfairFromTheToolbar()
         {
             Handler("btnBetfair_ItemClick");
-            var browser = Ui(() => Open<BetfairLoginForm>().Controls.OfType<RebelBrowser>().Single());
+            LogIn(Ui(() => Open<BetfairLoginForm>().Controls.OfType<RebelBrowser>().Single()));
+            Assert.IsTrue(Ui(() => main.Betfair.LoggedIn));
+        }
+
+        /// <summary>The user logs in on the stand-in's login page and goes on from the logged-in page.</summary>
+        void LogIn(RebelBrowser browser)
+        {
             WaitFor(() => browser.Document.GetElementById("username") != null, "the login page");
             Ui(() =>
             {
@@ -115,7 +121,6 @@ namespace ValnoLor.Client.Tests
             WaitFor(() => browser.Document.GetElementById("continue") != null, "the logged-in page");
             Ui(() => ((Gecko.GeckoHtmlElement)browser.Document.GetElementById("continue")).Click());
             WaitFor(() => Get<DevExpress.XtraBars.BarButtonItem>(main, "btnBetfair").Caption == strings.MainForm_Betfair_log_out, "the logged-in toolbar");
-            Assert.IsTrue(Ui(() => main.Betfair.LoggedIn));
         }
 
         [Test, Order(2)]
@@ -183,6 +188,21 @@ namespace ValnoLor.Client.Tests
             WaitFor(() => !main.Betfair.LoggedIn, "the log-out");
             Assert.AreEqual(strings.MainForm_Betfair_log_in, Ui(() => Get<DevExpress.XtraBars.BarButtonItem>(main, "btnBetfair").Caption));
             WaitFor(() => ListedBetfairOdds().Count == 0, "the Betfair odds to leave the arb list", 45);
+        }
+
+        [Test, Order(5)]
+        public void LogInAgainAfterTheLogOutPressingRetry()
+        {
+            Handler("btnBetfair_ItemClick");
+            var login = Open<BetfairLoginForm>();
+            var browser = Ui(() => login.Controls.OfType<RebelBrowser>().Single());
+            WaitFor(() => browser.Document.GetElementById("username") != null, "the login page");
+            var page = Ui(() => browser.Document);
+            main.BeginInvoke(new Action(() => Find<SimpleButton>(login, "btnRetry").PerformClickOn()));
+            WaitFor(() => MessageBoxForm() != null || browser.Document != page && browser.Document.GetElementById("username") != null, "the login page again");
+            Assert.IsNull(MessageBoxText()); // not "Failed to login" on the ended session's cookies
+            LogIn(browser);
+            Assert.IsTrue(Ui(() => main.Betfair.LoggedIn));
         }
     }
 }
