@@ -281,6 +281,7 @@ namespace DevExpress.XtraEditors
             inner.Enter += (s, e) => Properties.RaiseEnter(this);
             inner.MouseUp += (s, e) => Properties.RaiseMouseUp(this, e);
             inner.KeyDown += (s, e) => OnKeyDown(e);
+            inner.KeyPress += (s, e) => OnKeyPress(e);
             Controls.Add(inner);
         }
         protected override void OnValidating(CancelEventArgs e) { base.OnValidating(e); Properties.RaiseValidating(this, e); }

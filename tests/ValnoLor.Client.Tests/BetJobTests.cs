@@ -181,6 +181,19 @@ namespace ValnoLor.Client.Tests
         }
 
         [Test, Order(4)]
+        public void ConfirmAnEmptyOdds()
+        {
+            // The confirm dialog's error on an odds left empty leaves the "Bet placed" click, so the
+            // program's exception handler gets it as from any other click.
+            var betting = Open<BettingForm>();
+            var click = betting.BeginInvoke(new Action(() => Button(betting, "Bet placed").PerformClick()));
+            var confirm = WaitForForm<ConfirmBetForm>();
+            confirm.Invoke(new Action(() => { Find<TextEdit>(confirm, "txtOdds").Text = ""; Find<SimpleButton>(confirm, "btnConfirm").PerformClick(); }));
+            WaitFor(() => click.IsCompleted, "the click to end");
+            Assert.IsInstanceOf<FormatException>(Assert.Catch(() => betting.EndInvoke(click)).GetBaseException());
+        }
+
+        [Test, Order(5)]
         public void ConfirmThePlacedBet()
         {
             var betting = Open<BettingForm>();

@@ -155,7 +155,10 @@ namespace ValnoLor.Client.Tests
             WaitFor(() => Find<Control>(panel, "lblBalance").Text.Length > 0 && Find<BetfairOdds>(panel, "betfairOdds1").LastData != null, "the Betfair panel");
             Assert.AreEqual("Logged in as Test User", Ui(() => Find<Control>(panel, "lblUsername").Text));
             Assert.AreEqual("Balance: 8000 EUR", Ui(() => Find<Control>(panel, "lblBalance").Text)); // 10000 less the 1000 open bets
+            // Both sit at the right of the panel's head as designed: its column leaves them room.
+            Assert.IsTrue(Ui(() => Find<Control>(panel, "lblUsername").Right <= panel.Width && Find<Control>(panel, "lblBalance").Right <= panel.Width));
             var odds = Ui(() => Find<BetfairOdds>(panel, "betfairOdds1"));
+            string confirmed = null; // the stake the confirm view shows
             Func<decimal, string> place = stake => Ui(() =>
             {
                 odds.PerformClickOn();
@@ -163,10 +166,12 @@ namespace ValnoLor.Client.Tests
                 ((SpinEdit)spin).Value = stake;
                 typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(spin, new object[] { EventArgs.Empty });
                 Find<Control>(odds, "btnPlaceBet").PerformClickOn();
+                confirmed = Find<Control>(odds, "lblStake").Text;
                 Find<Control>(odds, "btnConfirmBet").PerformClickOn();
                 return Find<Control>(panel, "lblWarning").Visible ? Find<Control>(panel, "lblWarning").Text : Find<Control>(panel, "lblInfo").Text;
             });
             Assert.AreEqual("Invalid bet size. Probably below minimum bet size for the currency in account.", place(1));
+            Assert.AreEqual(1m, decimal.Parse(confirmed, System.Globalization.CultureInfo.InvariantCulture));
             StringAssert.StartsWith("Bet matched: Odds 3, Stake 5", place(5));
             Assert.AreEqual(BetfairOdds.StateEnum.BetPlaced, Ui(() => odds.State));
             Ui(() => betting.Close());

@@ -316,6 +316,55 @@ namespace ValnoLor.Client.Tests
         }
 
         [Test, Order(7)]
+        public void CalculatorTotalStake()
+        {
+            // The calculator's total stake shows the arb's total (its mask is a regular expression, no
+            // number format), and Enter in it applies a typed total without leaving the box.
+            var calc = On(() => main.ArbForm.arbInfo1.Calculator);
+            var total = Get<DevExpress.XtraEditors.SpinEdit>(calc, "spinStakeTotal");
+            Assert.AreEqual(On(() => calc.BetWrapper.Arb.DisplayTotalStake), decimal.Parse(On(() => total.Text), System.Globalization.CultureInfo.InvariantCulture));
+            On(() => { total.MaskBox.Text = "300"; Call(total.MaskBox, "OnKeyPress", new KeyPressEventArgs('\r')); });
+            Assert.AreEqual(300, (double)On(() => calc.DisplayStakes.Sum()), 5);
+        }
+
+        [Test, Order(8)]
+        public void CalculatorUsOdds()
+        {
+            // In US odds an odds typed into the calculator is read as one; a half-typed one is reset to 0.
+            var calc = On(() => main.ArbForm.arbInfo1.Calculator);
+            var odds = Get<DevExpress.XtraEditors.TextEdit>(Get<Controls.Calculator.SingleOutcomeControl>(calc, "singleOutcomeControl1"), "txtOdds");
+            Func<string, string> leave = text => On(() => { odds.Text = text; Call(odds, "OnLeave", EventArgs.Empty); return odds.Text; });
+            Settings.Current.OddsFormat = (int)ValnoLor.Common.Constants.EOddsFormat.AMERICAN;
+            try
+            {
+                Assert.AreEqual("0", leave("-"));
+                var stakes = On(() => calc.DisplayStakes.ToArray());
+                leave("+200");
+                Assert.AreEqual(3m, On(() => calc.BetWrapper.Arb.Odds[0]));
+                CollectionAssert.AreNotEqual(stakes, On(() => calc.DisplayStakes));
+            }
+            finally { Settings.Current.OddsFormat = (int)ValnoLor.Common.Constants.EOddsFormat.DECIMAL; }
+        }
+
+        [Test, Order(9)]
+        public void DetailsOfAnArbWithoutAutoSurf()
+        {
+            // Betway has a bookmaker class (006) but no autosurf one (004): the details of its arb show its
+            // odds and that a bookmaker is not supported.
+            File.WriteAllLines(Path.Combine(dir, "odds.new"), File.ReadAllLines(Path.Combine(dir, "odds.csv")).Concat(new[] {
+                "Tennis;ATP Halle;2030-06-18 13:30;Zverev;Rune;Win;;Betway;Home;2.15",
+                "Tennis;ATP Halle;2030-06-18 13:30;Zverev;Rune;Win;;Pinnacle;Away;2.10" }));
+            File.Copy(Path.Combine(dir, "odds.new"), Path.Combine(dir, "odds.csv"), true);
+            var arb = Wait(() => On(() => main.ArbForm.Arbs.FirstOrDefault(a => a.TopOutcomes.Any(o => o.Bookmaker == "Betway"))));
+            On(() => main.ArbForm.SelectRow(arb.ID));
+            var info = main.ArbForm.arbInfo1;
+            var important = Get<DevExpress.XtraLayout.SimpleLabelItem>(info, "lblImportant");
+            Wait(() => On(() => important.Text == Properties.strings.ArbInfo_One_of_the_selected_bookmakers_is_not_supported));
+            Assert.AreEqual(DevExpress.XtraLayout.Utils.LayoutVisibility.Always, On(() => important.Visibility));
+            Assert.AreEqual(2.15m, decimal.Parse(On(() => Get<List<DevExpress.XtraLayout.SimpleLabelItem>>(info, "_lblOdds")[0].Text), System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        [Test, Order(10)]
         public void WindowTrayAndExit()
         {
             var s = Settings.Current;

@@ -320,11 +320,11 @@ namespace ValnoLor.Client.Controls
 				_lblParticipants[i].Text = outcomeInfo.ParticipantDisplay;
 			}
 
-			// Any bookmaker that the factory maps to Unknown turns on the error notice below.
+			// Any bookmaker that the factory has no autosurf class for (null) turns on the error notice below.
 			bool allBookiesAreSupported = true;
 			for (int i = 0; i < outcomesCount; i++)
 			{
-				if (bookies[i].NameEnum == BookmakerEnum.Unknown)
+				if (bookies[i] == null)
 				{
 					allBookiesAreSupported = false;
 					break;
@@ -351,8 +351,9 @@ namespace ValnoLor.Client.Controls
 			for (int i = 0; i < outcomesCount; i++)
 			{
 				// Odds are converted from the bookmaker's own format into the format chosen in
-				// settings.
-				_lblOdds[i].Text = OddsUtil.Format(selectedArbRow.TopOutcomes[i].Odds, (OddsFormat)Properties.Settings.Current.OddsFormat, bookies[i].Bookmaker.OddsFormat);
+				// settings; without an autosurf bookmaker the format is the bookmaker's own (006).
+				_lblOdds[i].Text = OddsUtil.Format(selectedArbRow.TopOutcomes[i].Odds, (OddsFormat)Properties.Settings.Current.OddsFormat,
+					(bookies[i]?.Bookmaker ?? BookmakerFactory.Get(Bookmakers.ParseToEnum(selectedArbRow.TopOutcomes[i].Bookmaker))).OddsFormat);
 			}
 
 			lblImportant.Text = importantText;

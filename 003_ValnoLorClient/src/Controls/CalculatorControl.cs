@@ -632,7 +632,17 @@ namespace ValnoLor.Client.Controls
                     odds = OddsUtil.ParseUKToEU(edit.Text);
 
                 else if ((EOddsFormat)Properties.Settings.Current.OddsFormat == EOddsFormat.AMERICAN)
-                    odds = OddsUtil.ParseUSToEU(Int32.Parse(edit.Text));
+                {
+                    int usOdds;
+                    if (!Int32.TryParse(edit.Text, out usOdds))
+                    {
+                        // Unparsable US odds reset the editor to 0 like the decimal ones above.
+                        edit.Text = "0";
+                        edit.Tag = "0";
+                        return;
+                    }
+                    odds = OddsUtil.ParseUSToEU(usOdds);
+                }
 
                 else
                     throw new NotSupportedException();

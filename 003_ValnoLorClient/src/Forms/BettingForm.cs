@@ -44,10 +44,11 @@ namespace ValnoLor.Client.Forms
             btnScreenshots.Click += (s, e) => SaveScreenshots();
             // The form is not modal, so a button's DialogResult alone does not close it.
             btnClose.Click += (s, e) => Close();
-            btnPlaced.Click += async (s, e) =>
+            // Waited for here (it completes at once), so an exception of the confirm dialog reaches the program's handler.
+            btnPlaced.Click += (s, e) =>
             {
-                if (ArbRow != null && await new BetLogger(Settings.Current.BetTrackerApiHost, Settings.Current.BetTrackerAuthHost, Program.ApplicationCode,
-                    Settings.Current.LoginUsername).ConfirmAndLogBet(Bet, ArbRow, this)) { DialogResult = DialogResult.OK; Close(); }
+                if (ArbRow != null && new BetLogger(Settings.Current.BetTrackerApiHost, Settings.Current.BetTrackerAuthHost, Program.ApplicationCode,
+                    Settings.Current.LoginUsername).ConfirmAndLogBet(Bet, ArbRow, this).GetAwaiter().GetResult()) { DialogResult = DialogResult.OK; Close(); }
             };
             bar.Controls.AddRange(new Control[] { btnClose, btnPlaced, btnScreenshots });
             Controls.Add(panelBookmakers);
@@ -109,23 +110,39 @@ namespace ValnoLor.Client.Forms
         }
 
         /// <summary>
-        /// Shows the stakes of the current bet again.
+        /// Shows the stakes of the current bet again, also in the Betfair panels that have their prices.
         /// </summary>
         public void DisplayBet()
         {
             if (!Visible) Show();
-            if (Bet != null) bookmakerControls.ForEach(c => c.ShowStake(Bet));
+            if (Bet == null) return;
+            foreach (var control in bookmakerControls)
+            {
+                control.ShowStake(Bet);
+                var panel = control.BetfairPanel as BetfairBet;
+                if (panel != null && panel.Controls.OfType<BetfairOdds>().Any(o => o.LastData != null)) panel.UpdateForm();
+            }
         }
 
         /// <summary>
-        /// Gives every outcome the same width.
+        /// The width BetfairBet is designed for (BetfairBet.Designer.cs).
+        /// </summary>
+        private const int BetfairPanelWidth = 816;
+
+        /// <summary>
+        /// Gives an outcome with a Betfair panel the width that panel is designed for, beside the outcome's bet and log;
+        /// the other outcomes share the rest equally.
         /// </summary>
         public void ResetPanelSizes()
         {
             panelBookmakers.ColumnStyles.Clear();
             panelBookmakers.ColumnCount = Math.Max(1, bookmakerControls.Count);
             for (int i = 0; i < panelBookmakers.ColumnCount; i++)
-                panelBookmakers.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / panelBookmakers.ColumnCount));
+            {
+                var panel = i < bookmakerControls.Count ? bookmakerControls[i].BetfairPanel : null;
+                panelBookmakers.ColumnStyles.Add(panel == null ? new ColumnStyle(SizeType.Percent, 100f)
+                    : new ColumnStyle(SizeType.Absolute, bookmakerControls[i].Margin.Horizontal + panel.Parent.Left + BetfairPanelWidth));
+            }
         }
 
         private void SaveScreenshots()
