@@ -144,13 +144,23 @@ namespace DevExpress.XtraBars
             l.DisplayStyle = style == BarItemPaintStyle.Caption || image == null ? ToolStripItemDisplayStyle.Text
                 : style == BarItemPaintStyle.Standard && !(l is ToolStripMenuItem) ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.ImageAndText;
             l.Enabled = enabled;
-            l.Available = visibility == BarItemVisibility.Always || visibility == BarItemVisibility.OnlyInRuntime;
+            ShowLink(l);
             l.ToolTipText = superTip != null ? superTip.Text : hint;
             l.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
             if (ItemAppearance.Normal.HasFont) l.Font = ItemAppearance.Normal.Font;
             if (!ItemAppearance.Normal.ForeColor.IsEmpty) l.ForeColor = ItemAppearance.Normal.ForeColor;
             var menuItem = l as ToolStripMenuItem;
             if (menuItem != null && ItemShortcut != null && ItemShortcut.Key != Keys.None) menuItem.ShortcutKeys = ItemShortcut.Key;
+        }
+
+        /// <summary>Shows or hides a link by the item's visibility. A tool strip lays itself out again only for an
+        /// item it shows, so one that it hid and that comes back has its bar laid out here.</summary>
+        internal void ShowLink(ToolStripItem l)
+        {
+            bool available = visibility == BarItemVisibility.Always || visibility == BarItemVisibility.OnlyInRuntime;
+            if (l.Available == available) return;
+            l.Available = available;
+            l.Owner?.PerformLayout();
         }
 
         public void Refresh() { foreach (var l in Links) l.Invalidate(); }
@@ -274,9 +284,15 @@ namespace DevExpress.XtraBars
             editor.Quiet = true;
             editor.EditValue = editValue;
             editor.Quiet = false;
-            editor.CausesValidation = CausesValidation;
             editor.Width = info.UserDefine == BarLinkUserDefines.Width && info.Width > 0 ? info.Width : Width;
             editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
+            // Mono's tool strip keeps Tab from the form: (Shift+)Tab leaves the editor for the form's next control.
+            editor.KeyDown += (s, e) =>
+            {
+                if (e.KeyCode != Keys.Tab || (e.Modifiers & ~Keys.Shift) != 0) return;
+                var inner = editor.Controls.Cast<Control>().FirstOrDefault(c => c.ContainsFocus) ?? editor;
+                e.Handled = editor.FindForm()?.SelectNextControl(inner, !e.Shift, true, true, true) == true;
+            };
             editors.Add(editor);
             var host = new ToolStripControlHost(editor) { AutoSize = false, Width = editor.Width, Height = editor.Height };
             host.Disposed += (s, e) => editors.Remove(editor);
@@ -285,7 +301,7 @@ namespace DevExpress.XtraBars
 
         internal override void UpdateLink(ToolStripItem l)
         {
-            if (l is ToolStripControlHost) { l.Enabled = Enabled; l.Available = Visibility == BarItemVisibility.Always || Visibility == BarItemVisibility.OnlyInRuntime; }
+            if (l is ToolStripControlHost) { l.Enabled = Enabled; ShowLink(l); }
             else base.UpdateLink(l);
         }
     }

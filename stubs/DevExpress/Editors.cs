@@ -323,7 +323,7 @@ namespace DevExpress.XtraEditors
         {
             if (Properties.Mask.MaskType != Mask.MaskType.Numeric) return text;
             decimal d;
-            return decimal.TryParse(text.Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out d) ? (object)d : (text.Length == 0 ? null : text);
+            return decimal.TryParse(text.Replace(",", "."), NumberStyles.Any, CultureInfo.InvariantCulture, out d) ? (object)d : text;
         }
         /// <summary>A regular-expression mask takes back the last matching text when the user leaves a text that does not match.</summary>
         void KeepMask()

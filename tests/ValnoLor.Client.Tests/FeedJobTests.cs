@@ -1,6 +1,8 @@
 // Issue 12: the feed jobs from the program's start (Program.Main under Xvfb) against the FeedService
 // stand-in, run in-process at the client's own endpoint address: log in, poll, select, filter,
 // alert, save/load, hide and report an error, as a user would.
+// Issue 22: Min arb typed and left, Start on the toolbar when paused, new/improved markers and alerts, the
+// selected arb's details after a poll.
 extern alias feed;
 using System;
 using System.Collections;
@@ -25,6 +27,7 @@ using ValnoLor.Client.Forms.SubForm;
 using ValnoLor.Client.Properties;
 using ValnoLor.Client.Service;
 using ValnoLor.Common;
+using ValnoLor.Common.Constants;
 using FeedServer = feed::FeedService.FeedServer;
 using static ValnoLor.Client.Tests.ProgramInProcess;
 
@@ -131,6 +134,19 @@ namespace ValnoLor.Client.Tests
         }
 
         [Test, Order(3)]
+        public void PauseShowsStartOnTheToolbarAtOnce()
+        {
+            // Start's button on the main bar, laid out there (not only made available), without a resize.
+            Func<bool> start = () => On(() => Get<List<ToolStripItem>>(Get<object>(main, "btnStart"), "Links")
+                .Any(l => !(l.Owner is ToolStripDropDown) && l.Placement == ToolStripItemPlacement.Main && !l.Bounds.IsEmpty));
+            Assert.IsFalse(start(), "polling");
+            On(() => Click(main, "btnPause"));
+            Assert.IsTrue(start(), "paused");
+            On(() => Click(main, "btnStart"));
+            Assert.IsFalse(start(), "polling again");
+        }
+
+        [Test, Order(4)]
         public void SelectedArbShowsOutcomesStakesProfit()
         {
             var info = main.ArbForm.arbInfo1;
@@ -143,7 +159,23 @@ namespace ValnoLor.Client.Tests
                     .Concat(Get<IList>(info.Calculator, "outcomeControls").Cast<Control>().Where(c => c.Visible).Select(c => Get<Control>(c, "spinStake").Text + " " + Get<Control>(c, "lblProfit").Text)).ToArray()));
         }
 
-        [Test, Order(4)]
+        [Test, Order(5)]
+        public void SelectedArbsDetailsFollowThePoll()
+        {
+            // The selected soccer arb (second row) gets better home odds at the next poll, which take it to the top row
+            // (where the list's new data leaves the focus), then the old ones again.
+            var info = main.ArbForm.arbInfo1;
+            Func<string> shown = () => On(() => Get<string>(Get<object>(info, "lblArb"), "Text") + " " + Get<string>(Get<object>(info, "lblOdds1"), "Text"));
+            Func<string> listed = () => On(() => { var v = Get<GridView>(main.ArbForm, "gridViewMain"); return ((decimal)v.GetRowCellValue(v.FocusedRowHandle, "Arb")).ToString("##0.0#") + " %"; });
+            const string better = "Soccer;Premier League;2030-06-15 16:00;Arsenal;Chelsea;Threeway;;Bet365;Home;2.50";
+            File.AppendAllLines(oddsFile, new[] { better });
+            Wait(() => shown() == listed() + " 2.500");
+            StringAssert.StartsWith("7.0", shown());
+            File.WriteAllLines(oddsFile, File.ReadAllLines(oddsFile).Where(l => l != better));
+            Wait(() => shown() == "3.2 % 2.300");
+        }
+
+        [Test, Order(6)]
         public void FiltersChangeTheGrid()
         {
             Enter("txtMinArb", "4");
@@ -176,7 +208,38 @@ namespace ValnoLor.Client.Tests
             Wait(() => Grid().Length == 2);
         }
 
-        [Test, Order(5)]
+        [Test, Order(7)]
+        public void MinArbTypedAndLeftFiltersOrIsRefused()
+        {
+            // Typed into the box, then a click on the list (it takes the focus): the box validates as it is left.
+            var box = (TextEdit)Editor("txtMinArb");
+            Func<string, bool> typeAndLeave = text => On(() =>
+            {
+                bool taken = false;
+                EventHandler validated = (s, e) => taken = true;
+                box.Validated += validated;
+                box.MaskBox.Focus();
+                box.Text = text;
+                Get<Control>(main.ArbForm, "gridControl1").Focus();
+                box.Validated -= validated;
+                return taken;
+            });
+            Assert.IsTrue(typeAndLeave("4"));
+            Wait(() => Grid().SequenceEqual(new[] { Tennis2 }));
+            Assert.IsFalse(typeAndLeave(""), "emptied");
+            Assert.IsFalse(typeAndLeave("."), "no number");
+            Assert.AreEqual(4, Settings.Current.UserSettings.CurrentProfile.FilterSettings.MinValue);
+            // Above the profile's max ROI: the program's own message, and polling pauses.
+            Assert.IsTrue(typeAndLeave("150"));
+            StringAssert.StartsWith("Max ROI is same or lower than min ROI.", Wait(() => MessageBoxText()));
+            Assert.IsTrue(main.Paused);
+            CloseMessageBox();
+            typeAndLeave("0");
+            On(() => Click(main, "btnStart"));
+            Wait(() => Grid().Length == 2);
+        }
+
+        [Test, Order(8)]
         public void NewArbAboveTheAlertLevelsAlerts()
         {
             // What Options > Alerts saves: balloon, sound 1 and flash from 6.0 % (levels in tenths).
@@ -194,7 +257,21 @@ namespace ValnoLor.Client.Tests
             Assert.IsEmpty(log.GetEvents().Where(e => e.Level >= Level.Error).Select(e => e.RenderedMessage));
         }
 
-        [Test, Order(6)]
+        [Test, Order(9)]
+        public void NewAndImprovedArbsAreMarkedImprovedAlerts()
+        {
+            // The new arb of the test before is marked as new; better away odds mark it improved and alert (from 6.0 %).
+            Func<ArbMarkerEnum> marker = () => On(() => (ArbMarkerEnum)Get<GridView>(main.ArbForm, "gridViewMain").GetDataRow(Array.IndexOf(Grid(), Grid().First(r => r.Contains("La Liga"))))["ArbMarker"]);
+            Assert.AreEqual(ArbMarkerEnum.Noteworthy, marker());
+            File.AppendAllText(oddsFile, "Soccer;La Liga;2030-06-17 21:00;Sevilla;Valencia;Threeway;;Pinnacle;Away;4.50\n");
+            var balloon = Wait(() => OpenForms().OfType<DevExpress.XtraBars.Alerter.AlertForm>().FirstOrDefault(f => f.AlertInfo.Text.StartsWith("7.2%")));
+            StringAssert.Contains("Sevilla - Valencia", balloon.AlertInfo.Text);
+            Assert.AreEqual(ArbMarkerEnum.Published, marker());
+            File.WriteAllLines(oddsFile, File.ReadAllLines(oddsFile).Where(l => !l.EndsWith("Away;4.50")));
+            Wait(() => marker() == ArbMarkerEnum.Unpublished);
+        }
+
+        [Test, Order(10)]
         public void SaveAndLoadTheFeedData()
         {
             var file = Path.Combine(dir, "feed.xml.zip");
@@ -209,7 +286,7 @@ namespace ValnoLor.Client.Tests
             Assert.IsTrue(main.Paused);
         }
 
-        [Test, Order(7)]
+        [Test, Order(11)]
         public void HiddenRowsStayHidden()
         {
             On(() => Click(main, "btnStart"));
@@ -227,7 +304,7 @@ namespace ValnoLor.Client.Tests
             Wait(() => Grid().SequenceEqual(new[] { Liga2 }));
         }
 
-        [Test, Order(8)]
+        [Test, Order(12)]
         public void ErrorReportReachesTheService()
         {
             // An error on the window thread, as Windows Forms hands it to the program's handler.
@@ -240,7 +317,7 @@ namespace ValnoLor.Client.Tests
             StringAssert.Contains(Email + "\tException\tSystem.InvalidOperationException: feed job error report", report);
         }
 
-        [Test, Order(9)]
+        [Test, Order(13)]
         public void AdminHidesAnArbForAllUsers()
         {
             // An admin account (the stand-in's test call); the debug menu's login reads it at once.

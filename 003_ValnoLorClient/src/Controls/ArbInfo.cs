@@ -121,10 +121,9 @@ namespace ValnoLor.Client.Controls
 		}
 
 		/// <summary>
-		/// Returns true only when the visible structure may differ: no snapshot yet, a new ID, no
-		/// outcomes, a different outcome count, different bookmakers or order, or any Betfair
-		/// outcome. The same ID with the same bookmakers in the same order returns false, so a
-		/// change in odds alone does not redraw.
+		/// Returns true only when what is shown may differ: no snapshot yet, a new ID, no outcomes,
+		/// a different outcome count, different bookmakers or order, other odds, or any Betfair
+		/// outcome. The same ID with the same bookmakers and odds in the same order returns false.
 		/// </summary>
 		private bool UpdateNeeded(IBetEntityLight arbRow)
 		{
@@ -164,6 +163,12 @@ namespace ValnoLor.Client.Controls
 				// SequenceEqual depends on order. The same bookmakers in a new order count as a
 				// change because every label row is filled by position.
 				if (!newOutcomes.Select(o => o.Bookmaker).SequenceEqual(previousOutcomes.Select(o => o.Bookmaker)))
+				{
+					return true;
+				}
+
+				// New odds at the same bookmakers (a poll's change) change the odds and ROI shown.
+				if (!newOutcomes.Select(o => o.Odds).SequenceEqual(previousOutcomes.Select(o => o.Odds)))
 				{
 					return true;
 				}

@@ -245,7 +245,7 @@ using DevExpress.XtraGrid.Columns;
                         // Passes false because ScrollGridAfterUpdated sets the scroll position
                         // itself right after this. Scrolling here as well would move the grid to
                         // the selected row first.
-                        bool updatedArbInfoPanel = SelectRowDontScrollIntoView(selectedRowArbID);
+                        SelectRowDontScrollIntoView(selectedRowArbID);
 
 
                         ScrollGridAfterUpdated(selectedRowVisible, selectedRowVisibleOffset, selectedRowArbID, topVisibleRowIdx, topVisibleRowArbId);
@@ -271,11 +271,10 @@ using DevExpress.XtraGrid.Columns;
                             }
 
                         }
-                        // The info panel is refreshed here only when SelectRow returned false.
-                        // When SelectRow succeeded, SelectedArb was already set; when the arb has
-                        // gone, the panel still has to refresh.
-                        if (!updatedArbInfoPanel)
-                            UpdateArbInfoPanel("Arbs");
+                        // The info panel is refreshed after every rebind: SelectRow only focuses
+                        // the row again, so the panel still shows the previous poll's arb (or one
+                        // that has gone) until it reads the new row.
+                        UpdateArbInfoPanel("Arbs");
                     } else {
                         // With an empty list, the selection, the info panel and the calculator are
                         // all cleared, so none of them keeps showing an arb that is no longer
