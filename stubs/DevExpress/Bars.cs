@@ -412,16 +412,38 @@ namespace DevExpress.XtraBars
             }
             foreach (var d in DockControls) d.Fit();
             var form = Form as Form;
-            if (form != null) { form.KeyPreview = true; form.KeyDown += RunShortcut; }
+            if (form != null)
+            {
+                // Shortcuts are taken before the key reaches the form: a key an item runs raises no KeyDown.
+                var filter = new ShortcutFilter(this, form);
+                Application.AddMessageFilter(filter);
+                form.Disposed += (s, e) => Application.RemoveMessageFilter(filter);
+            }
         }
 
-        void RunShortcut(object sender, KeyEventArgs e)
+        internal bool RunShortcut(Keys key)
         {
-            var item = Items.FirstOrDefault(i => i.ItemShortcut != null && i.ItemShortcut.Key == e.KeyData && i.Enabled
+            var item = Items.FirstOrDefault(i => i.ItemShortcut != null && i.ItemShortcut.Key == key && i.Enabled
                 && (i.Visibility == BarItemVisibility.Always || i.Visibility == BarItemVisibility.OnlyInRuntime));
-            if (item == null) return;
+            if (item == null) return false;
             item.PerformClick();
-            e.Handled = e.SuppressKeyPress = true;
+            return true;
+        }
+
+        /// <summary>Runs the bar items' shortcuts for key presses in the manager's form.</summary>
+        class ShortcutFilter : IMessageFilter
+        {
+            const int WM_KEYDOWN = 0x100, WM_SYSKEYDOWN = 0x104;
+            readonly BarManager manager;
+            readonly Form form;
+            public ShortcutFilter(BarManager manager, Form form) { this.manager = manager; this.form = form; }
+            public bool PreFilterMessage(ref Message m)
+            {
+                if (m.Msg != WM_KEYDOWN && m.Msg != WM_SYSKEYDOWN) return false;
+                var target = Control.FromChildHandle(m.HWnd);
+                if (target == null || (target != form && !form.Contains(target))) return false;
+                return manager.RunShortcut((Keys)(m.WParam.ToInt64() & 0xFFFF) | Control.ModifierKeys);
+            }
         }
     }
 

@@ -353,6 +353,74 @@ namespace ValnoLor.Client.Tests
             Assert.IsTrue(main.IsDisposed);
         }
 
+        [Test, Order(6)]
+        public void OptionsSavedOnThreePages()
+        {
+            // Values changed on three pages and saved with OK: the list follows them, and a new Options
+            // window shows them. Each control is clicked where the mouse reaches it: 10 px in, halfway
+            // down, with no other control on top.
+            Func<Control, bool> reachable = c => On(() =>
+            {
+                Control hit = c.FindForm();
+                var p = hit.PointToClient(c.PointToScreen(new System.Drawing.Point(10, c.Height / 2)));
+                for (Control next; (next = hit.GetChildAtPoint(p, GetChildAtPointSkip.Invisible)) != null; hit = next) p = next.PointToClient(hit.PointToScreen(p));
+                return hit == c || c.Contains(hit);
+            });
+            Func<string[]> list = () => On(() => { var v = Get<DevExpress.XtraGrid.Views.Grid.GridView>(main.ArbForm, "gridViewMain"); return Enumerable.Range(0, v.RowCount).Select(h => v.GetRowCellValue(h, "EventName") + " " + v.GetRowCellValue(h, "Bet1Grouped")).ToArray(); });
+            var pages = new[] { OptionsFormNew.OptionPageEnum.SportsMarketsFilters, OptionsFormNew.OptionPageEnum.ApplicationOptions, OptionsFormNew.OptionPageEnum.UserOptions };
+            Func<OptionsFormNew, int, Control> field = (o, i) => On(() =>
+            {
+                o.ShowOptionPage(pages[i]);
+                var p = Get<Control>(o, "panel1").Controls[0];
+                return i == 0 ? Find<DevExpress.XtraEditors.CheckEdit>(p, c => "Tennis".Equals(c.Tag)) : Get<Control>(p, i == 1 ? "chkShowSport" : "cmbOddsFormat");
+            });
+            // Tennis and the sport column on or off, and the odds format; then OK.
+            Action<bool, int> set = (on, format) =>
+            {
+                var o = Wait(() => OpenForm<OptionsFormNew>());
+                for (int i = 0; i < pages.Length; i++)
+                {
+                    var c = field(o, i);
+                    Assert.IsTrue(reachable(c), c.Name);
+                    On(() => { if (c is DevExpress.XtraEditors.CheckEdit) ((DevExpress.XtraEditors.CheckEdit)c).Checked = on; else ((DevExpress.XtraEditors.ComboBoxEdit)c).SelectedIndex = format; });
+                }
+                var ok = Get<Control>(o, "btnOk");
+                Assert.IsTrue(reachable(ok));
+                On(() => ok.PerformClickOn());
+                Wait(() => OpenForm<OptionsFormNew>() == null);
+            };
+            On(() => Call(main, "btnOptions_ItemClick", null, null), false);
+            set(false, 2);
+            Wait(() => list().Length > 0 && list().All(r => r.StartsWith("Premier League +130 @ ") || r.StartsWith("NBA +110 @ ")));
+            Assert.IsTrue(Settings.Current.FiltersEnabled);
+            // Opened again, the window of before shows first; its Cancel reloads the saved settings. A new
+            // window then shows the saved values, and they are set back.
+            On(() => Call(main, "btnOptions_ItemClick", null, null), false);
+            On(() => Get<Control>(Wait(() => OpenForm<OptionsFormNew>()), "btnCancel").PerformClickOn());
+            Wait(() => OpenForm<OptionsFormNew>() == null);
+            On(() => Call(main, "btnOptions_ItemClick", null, null), false);
+            var options = Wait(() => OpenForm<OptionsFormNew>());
+            CollectionAssert.AreEqual(new[] { "False", "False", "American (US)" }, Enumerable.Range(0, pages.Length).Select(i => field(options, i)).Select(c => On(() => (c as DevExpress.XtraEditors.CheckEdit)?.Checked.ToString() ?? c.Text)).ToArray());
+            set(true, 0);
+            Wait(() => list().Any(r => r.StartsWith("ATP Halle 1.85 @ ")));
+        }
+
+        [Test, Order(6)]
+        public void ShortcutKeyRunsOnce()
+        {
+            // One F1 pressed in the main window opens one manual window. The key goes as a pressed key
+            // goes: a key-down message in the window's queue, read by the program's message loop.
+            Func<int> manuals = () => OpenForms().OfType<Education.EducationForm>().Count(f => f.Visible);
+            var xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            var msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+            On(() => xplat.GetMethod("PostMessage", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null)
+                .Invoke(null, new object[] { main.Handle, Enum.ToObject(msg, 0x100), (IntPtr)(int)Keys.F1, IntPtr.Zero }));
+            Wait(() => manuals() > 0);
+            Thread.Sleep(2000);
+            Assert.AreEqual(1, manuals());
+            On(() => { foreach (var f in OpenForms().OfType<Education.EducationForm>()) f.Close(); });
+        }
+
         #region helpers
 
         static T Wait<T>(Func<T> probe, int seconds = 30)

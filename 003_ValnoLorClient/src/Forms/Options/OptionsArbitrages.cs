@@ -27,11 +27,14 @@ namespace ValnoLor.Client.Forms.Options
         public OptionsArbitrages()
         {
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoScroll = true };
+            table.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100));
             foreach (string name in settingNames)
             {
                 PropertyInfo property = typeof(FilterSettings).GetProperty(name);
                 BaseEdit edit = property.PropertyType == typeof(bool) ? new CheckEdit()
                     : property.PropertyType == typeof(string) ? (BaseEdit)new TextEdit() : new SpinEdit();
+                edit.Width = 120;
                 table.Controls.Add(new LabelControl { Text = Regex.Replace(name, "\\B([A-Z])", " $1"), AutoSize = true });
                 table.Controls.Add(edit);
                 editors.Add(property, edit);
