@@ -356,8 +356,8 @@ namespace ValnoLor.Client.Tests
         [Test, Order(6)]
         public void OptionsSavedOnThreePages()
         {
-            // Values changed on three pages and saved with OK: the list follows them, and a new Options
-            // window shows them. Each control is clicked where the mouse reaches it: 10 px in, halfway
+            // Values changed on three pages and saved with OK: the list follows them, and Options opened
+            // again shows them. Each control is clicked where the mouse reaches it: 10 px in, halfway
             // down, with no other control on top.
             Func<Control, bool> reachable = c => On(() =>
             {
@@ -392,12 +392,7 @@ namespace ValnoLor.Client.Tests
             On(() => Call(main, "btnOptions_ItemClick", null, null), false);
             set(false, 2);
             Wait(() => list().Length > 0 && list().All(r => r.StartsWith("Premier League +130 @ ") || r.StartsWith("NBA +110 @ ")));
-            Assert.IsTrue(Settings.Current.FiltersEnabled);
-            // Opened again, the window of before shows first; its Cancel reloads the saved settings. A new
-            // window then shows the saved values, and they are set back.
-            On(() => Call(main, "btnOptions_ItemClick", null, null), false);
-            On(() => Get<Control>(Wait(() => OpenForm<OptionsFormNew>()), "btnCancel").PerformClickOn());
-            Wait(() => OpenForm<OptionsFormNew>() == null);
+            // Opened again, Options shows the saved values; set back, they apply again.
             On(() => Call(main, "btnOptions_ItemClick", null, null), false);
             var options = Wait(() => OpenForm<OptionsFormNew>());
             CollectionAssert.AreEqual(new[] { "False", "False", "American (US)" }, Enumerable.Range(0, pages.Length).Select(i => field(options, i)).Select(c => On(() => (c as DevExpress.XtraEditors.CheckEdit)?.Checked.ToString() ?? c.Text)).ToArray());

@@ -396,6 +396,9 @@ namespace ValnoLor.Client.Forms
                     return;
                 }
                 var result = optionsForm.ShowDialog(this);
+                // A closed dialog is only hidden; disposed, the next call opens a new one as a dialog
+                // again, whose OK applies the settings below.
+                optionsForm.Dispose();
                 if (result == DialogResult.OK)
                 {
                     PrintStatus(strings.MainForm_Options_saved);

@@ -158,7 +158,11 @@ namespace ValnoLor.Client.Forms.Options
             // The panel holds only the current page; navBarControl_LinkPressed reads it back as
             // Controls[0].
             panel1.Controls.Clear();
+            // Made visible once it is in the panel: Mono sets up a page's scroll bars when it becomes
+            // visible, not when it is first laid out.
+            optionsPage.Visible = false;
             panel1.Controls.Add(optionsPage);
+            optionsPage.Visible = true;
             lastOptionsPage = page;
 
             // Values past the first group's links map onto the second group. For example,
