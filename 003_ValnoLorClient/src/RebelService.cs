@@ -68,6 +68,9 @@ namespace ValnoLor.Client
 				if (false == success)
 				{
 					proxy.Abort();
+					// Under Mono the abort also closes the shared factory's transport; a new factory
+					// serves the later calls.
+					_channelFactory = new ChannelFactory<T>("BasicHttpBinding_IFeedService");
 				}
 			}
 		}

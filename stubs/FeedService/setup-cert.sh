@@ -9,9 +9,14 @@ PORT=${1:-${PORT:-8443}}
 CONF=${XDG_CONFIG_HOME:-$HOME/.config}
 CERTDIR=${CERTDIR:-$CONF/valnolor-feedservice}
 mkdir -p "$CERTDIR" "$CONF/.mono/httplistener" "$CONF/.mono/new-certs/Trust"
-[ -f "$CERTDIR/localhost.crt" ] || openssl req -x509 -newkey rsa:2048 -nodes -days 3650 \
-  -subj "/CN=localhost" -addext "subjectAltName=DNS:localhost,IP:127.0.0.1" \
-  -keyout "$CERTDIR/localhost.key" -out "$CERTDIR/localhost.crt" 2>/dev/null
+# Mono's HttpListener fails the handshake with a key whose private exponent is shorter than the modulus
+# (as in about one key in twelve): such a key is made again.
+short_d() { openssl rsa -in "$1" -noout -text | awk '/^privateExponent/{f=1;next} /^[a-z]/{f=0} f' | tr -d ' :\n' | sed 's/^\(00\)*//' | awk '{exit length($0) == 512}'; }
+while [ ! -f "$CERTDIR/localhost.crt" ] || short_d "$CERTDIR/localhost.key"; do
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 \
+    -subj "/CN=localhost" -addext "subjectAltName=DNS:localhost,IP:127.0.0.1" \
+    -keyout "$CERTDIR/localhost.key" -out "$CERTDIR/localhost.crt" 2>/dev/null
+done
 openssl x509 -in "$CERTDIR/localhost.crt" -outform DER -out "$CONF/.mono/httplistener/$PORT.cer"
 openssl rsa -in "$CERTDIR/localhost.key" -outform PVK -pvk-none -out "$CONF/.mono/httplistener/$PORT.pvk" 2>/dev/null
 cp "$CERTDIR/localhost.crt" "$CONF/.mono/new-certs/Trust/$(openssl x509 -noout -subject_hash -in "$CERTDIR/localhost.crt").0"
