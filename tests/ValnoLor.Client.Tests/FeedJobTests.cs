@@ -95,13 +95,20 @@ namespace ValnoLor.Client.Tests
         public void RegisterAndLogIn()
         {
             var login = Wait(() => OpenForm<LoginForm>());
-            Do(login, () =>
+            Action tryLogin = () => Do(login, () =>
             {
                 login.ExistingUserMode = true;
                 login.Username = Email;
                 Get<Control>(login, "txtPassword").Text = "Wrong2030";
                 Get<Button>(login, "btnLoginRegister").PerformClick();
             });
+            // With the feed out of reach the call fails; once it is back, the next call reaches it.
+            server.Dispose();
+            tryLogin();
+            StringAssert.EndsWith(strings.ExceptionHandler_Network_error__verify_your_connection_and_try_again, Wait(() => MessageBoxText()));
+            CloseMessageBox();
+            server = new FeedServer("https://localhost:8443/FeedService.svc", oddsFile);
+            tryLogin();
             StringAssert.StartsWith(strings.MainForm_Incorrect_username_or_password, Wait(() => MessageBoxText()));
             CloseMessageBox();
             Do(login, () =>
