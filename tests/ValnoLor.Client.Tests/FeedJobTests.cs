@@ -3,6 +3,7 @@
 // alert, save/load, hide and report an error, as a user would.
 // Issue 22: Min arb typed and left, Start on the toolbar when paused, new/improved markers and alerts, the
 // selected arb's details after a poll.
+// Issue 24: the login form's labels beside their boxes in register mode.
 extern alias feed;
 using System;
 using System.Collections;
@@ -104,6 +105,13 @@ namespace ValnoLor.Client.Tests
             });
             StringAssert.StartsWith(strings.MainForm_Incorrect_username_or_password, Wait(() => MessageBoxText()));
             CloseMessageBox();
+            // Register mode: each label stands on its box's row, left of it.
+            var rows = new[] { "labelLanguage cmbLanguage", "lblUsername txtUsername", "lblPassword txtPassword", "lblConfirmPassword txtConfirmPassword" };
+            CollectionAssert.IsEmpty((string[])login.Invoke((Func<string[]>)(() =>
+            {
+                login.ExistingUserMode = false;
+                return rows.Where(r => { var c = r.Split(' ').Select(n => Get<Control>(login, n)).ToArray(); return !(c[0].Right <= c[1].Left && c[0].Top < c[1].Bottom && c[1].Top < c[0].Bottom); }).ToArray();
+            })));
             Do(login, () =>
             {
                 login.ExistingUserMode = false;

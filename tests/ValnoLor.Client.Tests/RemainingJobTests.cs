@@ -465,6 +465,25 @@ namespace ValnoLor.Client.Tests
             On(() => { foreach (var f in OpenForms().OfType<Education.EducationForm>()) f.Close(); });
         }
 
+        [Test, Order(6)]
+        public void UserPageSecurityLevel()
+        {
+            // Options › User: choosing "Remember password" enables the password box; "Password at startup"
+            // clears and disables it.
+            On(() => Call(main, "btnOptions_ItemClick", null, null), false);
+            var options = Wait(() => OpenForm<OptionsFormNew>());
+            var user = On(() => { options.ShowOptionPage(OptionsFormNew.OptionPageEnum.UserOptions); return Get<Control>(options, "panel1").Controls[0]; });
+            var choices = On(() => Get<Control>(user, "radioGroup1").Controls[0].Controls.Cast<RadioButton>().ToArray());
+            var password = Get<Control>(user, "txtPassword");
+            Assert.IsFalse(On(() => password.Enabled));
+            On(() => choices[0].PerformClick());
+            Assert.IsTrue(On(() => password.Enabled));
+            On(() => { password.Text = Pw; choices[1].PerformClick(); });
+            Assert.AreEqual("False ", On(() => password.Enabled + " " + password.Text));
+            On(() => Get<Control>(options, "btnCancel").PerformClickOn());
+            Wait(() => OpenForm<OptionsFormNew>() == null);
+        }
+
         #region helpers
 
         static T Wait<T>(Func<T> probe, int seconds = 30)

@@ -767,6 +767,7 @@ namespace ValnoLor.Client.Forms.Options
             radioGroup1.Properties.Items.AddRange(new RadioGroupItem[] {
                 new RadioGroupItem(resources.GetObject("radioGroup1.Properties.Items"), resources.GetString("radioGroup1.Properties.Items1")),
                 new RadioGroupItem(resources.GetObject("radioGroup1.Properties.Items2"), resources.GetString("radioGroup1.Properties.Items3"))});
+            radioGroup1.SelectedIndexChanged += radioGroup1_SelectedIndexChanged;
             // 
             // label4
             // 
