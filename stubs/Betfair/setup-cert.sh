@@ -10,10 +10,11 @@ SAN="DNS:localhost,IP:127.0.0.1"
 for d in com es it ro se; do SAN="$SAN,DNS:identitysso.betfair.$d,DNS:www.betfair.$d"; done
 mkdir -p "$CERTDIR" "$CONF/.mono/httplistener" "$CONF/.mono/new-certs/Trust"
 # Its own subject, so its trust file (<subject hash>.0) does not replace another stand-in's CN=localhost one.
-# Mono's HttpListener fails the handshake with a key whose private exponent is shorter than the modulus
-# (as in about one key in twelve): such a key is made again.
-short_d() { openssl rsa -in "$1" -noout -text | awk '/^privateExponent/{f=1;next} /^[a-z]/{f=0} f' | tr -d ' :\n' | sed 's/^\(00\)*//' | awk '{exit length($0) == 512}'; }
-while [ ! -f "$CERTDIR/betfair.crt" ] || short_d "$CERTDIR/betfair.key"; do
+# Mono's HttpListener fails the handshake with some keys that have a part shorter than its full length (the
+# private exponent in about one key in twelve): such a key is made again.
+short_key() { openssl rsa -in "$1" -noout -text | awk '/^[A-Za-z]/ { f = $1; next } { gsub(/[ :]/, ""); h[f] = h[f] $0 }
+  END { for (k in h) { s = h[k]; sub(/^(00)+/, "", s); if (length(s) < (k == "modulus:" || k == "privateExponent:" ? 512 : 256)) exit 0 } exit 1 }'; }
+while [ ! -f "$CERTDIR/betfair.crt" ] || short_key "$CERTDIR/betfair.key"; do
   openssl req -x509 -newkey rsa:2048 -nodes -days 3650 \
     -subj "/O=Betfair stand-in/CN=localhost" -addext "subjectAltName=$SAN" \
     -keyout "$CERTDIR/betfair.key" -out "$CERTDIR/betfair.crt" 2>/dev/null
