@@ -23,6 +23,8 @@ namespace DevExpress.XtraEditors
     {
         public XtraForm() { Appearance.Bind(this); }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        // Mono gives a form without control box a caption once its text is set, out of the client area set before.
+        protected override void OnTextChanged(EventArgs e) { base.OnTextChanged(e); if (!ControlBox && !IsHandleCreated) SetClientSizeCore(ClientSize.Width, ClientSize.Height); }
     }
 
     public class XtraUserControl : UserControl
@@ -505,7 +507,8 @@ namespace DevExpress.XtraEditors
             box.Text = Properties.Caption;
             box.Appearance = System.Windows.Forms.Appearance.Normal;
             box.CheckAlign = Properties.GlyphAlignment == HorzAlignment.Far ? ContentAlignment.MiddleRight : ContentAlignment.MiddleLeft;
-            if (Properties.AutoWidth) Width = box.PreferredSize.Width;
+            // Mono measures the glyph and the whole caption only for a box that sizes itself.
+            if (Properties.AutoWidth) { box.AutoSize = true; Width = box.PreferredSize.Width; box.AutoSize = false; }
         }
     }
 
@@ -589,6 +592,8 @@ namespace DevExpress.XtraEditors
         {
             Host(link);
             link.LinkClicked += (s, e) => OpenLinkNow();
+            // An editor's font is its appearance's, not its form's: the designed 18 px fit it, and Mono draws no link line that doesn't fit.
+            Font = Properties.Appearance.Font;
             Height = 18;
         }
         internal override RepositoryItem CreateProperties() { return new RepositoryItemHyperLinkEdit(); }

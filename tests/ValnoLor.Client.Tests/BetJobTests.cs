@@ -181,6 +181,32 @@ namespace ValnoLor.Client.Tests
         }
 
         [Test, Order(4)]
+        public void ConfirmFormShowsItsControls()
+        {
+            // The confirm dialog (no control box, a 12 pt form) keeps the client height its designer gives:
+            // OK and Cancel lie inside it, apart from the stake boxes; the FAQ link's line fits its height
+            // (Mono draws no link line that does not fit).
+            var betting = Open<BettingForm>();
+            betting.BeginInvoke(new Action(() => Button(betting, "Bet placed").PerformClick()));
+            var confirm = WaitForForm<ConfirmBetForm>();
+            var client = confirm.ClientRectangle;
+            List<System.Drawing.Rectangle> shown = null;
+            var linkFits = false;
+            confirm.Invoke(new Action(() =>
+            {
+                var link = Find<HyperLinkEdit>(confirm, "linkFAQ");
+                linkFits = link.Font.Height <= link.Height;
+                shown = new Control[] { Find<SimpleButton>(confirm, "btnConfirm"), Find<SimpleButton>(confirm, "btnCancel"), link }.Concat(Descendants(confirm).OfType<SpinEdit>()
+                    .Where(s => s.Visible)).Select(c => confirm.RectangleToClient(c.RectangleToScreen(c.ClientRectangle))).ToList();
+                Find<SimpleButton>(confirm, "btnCancel").PerformClick();
+            }));
+            WaitFor(() => confirm.IsDisposed, "the confirm dialog to close");
+            Assert.IsTrue(shown.All(client.Contains), string.Join(" ", shown) + " in " + client);
+            Assert.IsFalse(shown.Where((r, i) => shown.Skip(i + 1).Any(r.IntersectsWith)).Any(), string.Join(" ", shown));
+            Assert.IsTrue(linkFits, "the FAQ link's line fits its height");
+        }
+
+        [Test, Order(4)]
         public void ConfirmAnEmptyOdds()
         {
             // The confirm dialog's error on an odds left empty leaves the "Bet placed" click, so the

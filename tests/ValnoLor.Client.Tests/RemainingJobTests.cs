@@ -450,6 +450,25 @@ namespace ValnoLor.Client.Tests
         }
 
         [Test, Order(6)]
+        public void CheckBoxCaptionsShowWhole()
+        {
+            // Options › Application: every check box is wider than its caption and the 13 px box, so its
+            // caption shows on one line ("Show last bet date", not "Show last bet").
+            On(() => Call(main, "btnOptions_ItemClick", null, null), false);
+            var options = Wait(() => OpenForm<OptionsFormNew>());
+            Func<Control, IEnumerable<Control>> all = null;
+            all = c => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x)));
+            var cut = On(() =>
+            {
+                options.ShowOptionPage(OptionsFormNew.OptionPageEnum.ApplicationOptions);
+                return all(Get<Control>(options, "panel1").Controls[0]).OfType<DevExpress.XtraEditors.CheckEdit>()
+                    .Where(c => c.Width < TextRenderer.MeasureText(c.Text, c.Font).Width + 13).Select(c => c.Text).ToArray();
+            });
+            On(() => Get<Control>(options, "btnCancel").PerformClickOn());
+            CollectionAssert.IsEmpty(cut);
+        }
+
+        [Test, Order(6)]
         public void ShortcutKeyRunsOnce()
         {
             // One F1 pressed in the main window opens one manual window. The key goes as a pressed key
