@@ -61,7 +61,8 @@ namespace ValnoLor.Client.Common
         }
 
         /// <summary>
-        /// Builds a rule with outcomes 1 and 2, and outcome 3 only when the rule ID is above zero.
+        /// Builds a rule with outcomes 1 and 2, and outcome 3 only for a three-way row (a two-way
+        /// row has no third outcome's fields).
         /// </summary>
         public static MarketRule CreateMarketRule(DataRow row)
         {
@@ -69,7 +70,7 @@ namespace ValnoLor.Client.Common
             mr.Outcomes = new List<Outcome>();
             mr.Outcomes.Add(CreateOutcomeFromRow(row, 1));
             mr.Outcomes.Add(CreateOutcomeFromRow(row, 2));
-            if(mr.ID > 0)
+            if(ArbHelper.IsThreeWay(row))
             	mr.Outcomes.Add(CreateOutcomeFromRow(row, 3));
 
             return mr;

@@ -358,15 +358,17 @@ namespace DevExpress.XtraGrid.Views.Base
             BuildGroups();
             selectedCells.RemoveAll(c => c.RowHandle >= data.Count);
             selectedRows.RemoveWhere(h => h >= data.Count);
+            int newFocus = FindHandle(focusedRow);
+            if (newFocus == GridControl.InvalidRowHandle && data.Count > 0) newFocus = Math.Max(0, Math.Min(focused, data.Count - 1));
+            SetFocusedRow(newFocus);
+            // A master row whose row is gone collapses once the focus is on a row of the new data (none
+            // when the list is empty), so MasterRowCollapsed's handlers read the new rows.
             if (expandedView != null)
             {
                 int h = FindHandle(expandedSource);
                 if (h == GridControl.InvalidRowHandle) SetMasterRowExpanded(expandedRow, 0, false);
                 else { expandedRow = h; expandedView.SourceRowHandle = h; expandedView.RefreshData(); }
             }
-            int newFocus = FindHandle(focusedRow);
-            if (newFocus == GridControl.InvalidRowHandle && data.Count > 0) newFocus = Math.Max(0, Math.Min(focused, data.Count - 1));
-            SetFocusedRow(newFocus);
             ShowRows();
         }
 
@@ -606,7 +608,9 @@ namespace DevExpress.XtraGrid.Views.Base
             for (int h = Math.Min(startRowHandle, endRowHandle); h <= Math.Max(startRowHandle, endRowHandle); h++)
                 for (int c = Math.Min(c1, c2); c <= Math.Max(c1, c2); c++)
                     if (h >= 0 && h < data.Count && !selectedCells.Any(x => x.RowHandle == h && x.Column == cols[c])) selectedCells.Add(new GridCell(h, cols[c]));
-            SelectionDone(CollectionChangeAction.Add, startRowHandle);
+            // A range is selected at once, which the grid reports as Refresh (as ClearSelection); only
+            // SelectCell and UnselectCell report the one cell they add or remove.
+            SelectionDone(CollectionChangeAction.Refresh, GridControl.InvalidRowHandle);
         }
 
         #endregion

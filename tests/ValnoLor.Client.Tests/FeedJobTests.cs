@@ -3,6 +3,7 @@
 // alert, save/load, hide and report an error, as a user would.
 // Issue 22: Min arb typed and left, Start on the toolbar when paused, new/improved markers and alerts, the
 // selected arb's details after a poll.
+// Issue 25: an arb's other odds listed under it and picked for it by a click.
 extern alias feed;
 using System;
 using System.Collections;
@@ -173,6 +174,35 @@ namespace ValnoLor.Client.Tests
             StringAssert.StartsWith("7.0", shown());
             File.WriteAllLines(oddsFile, File.ReadAllLines(oddsFile).Where(l => l != better));
             Wait(() => shown() == "3.2 % 2.300");
+        }
+
+        [Test, Order(5)]
+        public void ExpandedArbsOtherOddsArePicked()
+        {
+            // The tennis arb's home odds are Bet365's (the best) and Betway's: its "+" lists them below it, a click
+            // on Betway's picks them for the arb (details panel and calculator), which a poll keeps; "−" goes back.
+            var info = main.ArbForm.arbInfo1;
+            var master = Get<GridView>(main.ArbForm, "gridViewMain");
+            Func<string> shown = () => On(() => string.Join(" ", new[] { "lblArb", "lblBookie1", "lblOdds1" }.Select(l => Get<string>(Get<object>(info, l), "Text"))
+                .Concat(new[] { Get<string>(Get<IList>(info.Calculator, "outcomeControls")[0], "Odds") })));
+            int focused = On(() => master.FocusedRowHandle), tennis = Array.IndexOf(Grid(), Tennis2);
+            On(() => ClickCell(master, tennis, null));
+            var detail = On(() => (GridView)master.GetDetailView(tennis, 0));
+            Wait(() => shown() == "4.46 % 1. Bet365 1.950 1.950");
+            On(() => ClickCell(detail, 1, detail.Columns["Odds1Grouped"]));
+            Wait(() => shown() == "1.52 % 1. Betway 1.85 1.85");
+            // Another away odds (a third row below Pinnacle's and Rivalo's) comes and goes; the list is rebound at
+            // each of these polls, and the pick is kept.
+            const string unibet = "Tennis;ATP Halle;2030-06-16 13:30;Alcaraz;Sinner;Win;;Unibet;Away;2.10";
+            File.AppendAllLines(oddsFile, new[] { unibet });
+            Wait(() => On(() => detail.RowCount == 3));
+            Assert.AreEqual("1.52 % 1. Betway 1.85 1.85", shown(), "after a poll");
+            File.WriteAllLines(oddsFile, File.ReadAllLines(oddsFile).Where(l => l != unibet));
+            Wait(() => On(() => detail.RowCount == 2));
+            Assert.AreEqual("1.52 % 1. Betway 1.85 1.85", shown(), "after the next poll");
+            On(() => ClickCell(master, tennis, null));
+            Wait(() => shown() == "4.46 % 1. Bet365 1.950 1.950");
+            On(() => master.FocusedRowHandle = focused);
         }
 
         [Test, Order(6)]
@@ -375,6 +405,16 @@ namespace ValnoLor.Client.Tests
                 return Enumerable.Range(0, v.RowCount).Select(h => string.Join("|", new[] { "Arb", "EventName", "Bookie1", "Bookie2", "Bookie3", "ArbOdds1", "ArbOdds2", "ArbOdds3" }
                     .Select(c => v.GetRowCellValue(h, c) is decimal d ? d.ToString("0.00") : Convert.ToString(v.GetRowCellValue(h, c))))).ToArray();
             });
+        }
+
+        /// <summary>A left click on a cell of a view's grid; column null: a master row's +/− button.</summary>
+        static void ClickCell(GridView view, int rowHandle, DevExpress.XtraGrid.Columns.GridColumn column)
+        {
+            var grid = Get<DataGridView>(view, "host");
+            var cell = grid.GetCellDisplayRectangle(grid.Columns.Cast<DataGridViewColumn>().First(c => c.Tag == column).Index, view.GetVisibleIndex(rowHandle), false);
+            foreach (var m in new[] { "OnMouseDown", "OnMouseUp" })
+                typeof(DataGridView).GetMethod(m, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(MouseEventArgs) }, null)
+                    .Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0) });
         }
 
         /// <summary>Types into a toolbar box and leaves it; false when the program refuses the text.</summary>

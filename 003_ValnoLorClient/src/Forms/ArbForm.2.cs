@@ -838,7 +838,7 @@ namespace ValnoLor.Client.Forms
                 // The selected row and its other odds are set one after another, so a reader in
                 // between can see the new row with the old odds.
                 SelectedArb.Set(selectedRowWithSelectedSubRow);
-                SelectedArb.Row = Arbs.FirstOrDefault(a => a.ID == selectedRowWithSelectedSubRow["ArbId"].ToString());
+                SelectedArb.Row = GetSelectedArbWithSelectedSubOdds(Arbs.FirstOrDefault(a => a.ID == selectedRowWithSelectedSubRow["ArbId"].ToString()), viewId, detailViewID);
                 SelectedArb.SetOtherOdds(otherOddsRows.ToList());
 
                 // An empty OddsType means there is no market to calculate, so the calculator is
@@ -988,6 +988,27 @@ namespace ValnoLor.Client.Forms
             // that is returned, including the merged copy.
             selectedDataRow = CheckWarnings(selectedDataRow);
             return selectedDataRow;
+        }
+
+        /// <summary>
+        /// The arb the panel and the calculator show: the focused master row's arb, or, when the detail
+        /// of that row is shown, a copy whose top odds are the odds picked there (detail row h of column
+        /// OddsNGrouped holds Outcomes[N-1][h], as GetPossibleArbString reads them).
+        /// </summary>
+        private IBetEntityLight GetSelectedArbWithSelectedSubOdds(IBetEntityLight arb, int masterViewRowHandle, int detailViewRowHandle)
+        {
+            if (arb == null || masterViewRowHandle != detailViewRowHandle || masterViewRowHandle == -1)
+                return arb;
+
+            GridView detailView = (GridView)gridControl1.Views[1];
+            IBetEntityLight selectedArb = arb.DeepCopy();
+            foreach (GridCell cell in detailView.GetSelectedCells())
+            {
+                int outcomeIdx = int.Parse(cell.Column.FieldName.Replace("Odds", "").Replace("Grouped", "")) - 1;
+                if (cell.RowHandle < selectedArb.Outcomes[outcomeIdx].Count)
+                    selectedArb.TopOutcomes[outcomeIdx] = selectedArb.Outcomes[outcomeIdx][cell.RowHandle];
+            }
+            return selectedArb;
         }
 
         /// <summary>
