@@ -96,6 +96,7 @@ namespace ValnoLor.Client.Tests
         [Test, Order(1)]
         public void StoreBookmakerLoginsBehindTheMasterPassword()
         {
+            CloseUpdateForm();
             WaitFor(() => (main = OpenForms().OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null, "the main window");
             // Options, Application, Proxy: the program and its browsers reach the web (the bookmakers,
             // the exchange rates the bookmaker setup lists) through the stand-in.
@@ -146,6 +147,7 @@ namespace ValnoLor.Client.Tests
                 StringAssert.Contains(strings.MainForm_Password_incorrect_description, Get<string>(box, "msgbox_text"));
                 box.BeginInvoke(new Action(() => box.DialogResult = DialogResult.Yes)); // try again
             }
+            CloseUpdateForm();
             WaitFor(() => LoginInfo.Instance.IsLoaded && (main = OpenForms().OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null, "the logins and the main window");
             Assert.AreEqual("gbuser", LoginInfo.Get(BookmakerEnum.Gamebookers).UserName);
             Assert.AreEqual("pw-18", LoginInfo.Get(BookmakerEnum._18bet).Password);
@@ -172,6 +174,8 @@ namespace ValnoLor.Client.Tests
         public void SaveAScreenshotOfTheBettingForm()
         {
             var betting = Open<BettingForm>();
+            // Wholly on the screen (only what shows can be captured), wherever the cascade of new windows put it.
+            betting.Invoke(new Action(() => betting.Location = System.Drawing.Point.Empty));
             betting.BeginInvoke(new Action(() => Button(betting, "Save screenshots").PerformClick()));
             string[] shots = null;
             WaitFor(() => Directory.Exists(Screenshot.ScreenshotDir) && (shots = Directory.GetFiles(Screenshot.ScreenshotDir, "*Arb.png", SearchOption.AllDirectories)).Length == 2, "the screenshots");

@@ -70,6 +70,7 @@ namespace ValnoLor.Client.Tests
             s.BetfairSiteUrl = "https://localhost:8444/{0}.betfair.{1}";
             s.Save();
             ui = ProgramInProcess.Start();
+            CloseUpdateForm();
             WaitFor(() => (main = Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null, "the main window");
         }
 

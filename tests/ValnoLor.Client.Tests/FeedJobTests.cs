@@ -109,6 +109,7 @@ namespace ValnoLor.Client.Tests
             });
             var created = Wait(() => OpenForm<AccountInfoForm>());
             Do(created, () => created.AcceptButton.PerformClick());
+            CloseUpdateForm();
             main = Wait(() => OpenForm<MainForm>());
             Assert.AreEqual(Email, Settings.Current.LoginUsername);
             Wait(() => On(() => main.SessionState?.Status == StatusEnum.Ok && main.ClientLoopMode == MainForm.LoopMode.GetArbs));

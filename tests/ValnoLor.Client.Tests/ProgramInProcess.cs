@@ -17,9 +17,9 @@ namespace ValnoLor.Client.Tests
         /// <summary>
         /// Program.Main on an STA thread. A single-instance mutex an earlier start in this process left is
         /// freed first (the process's exit would free it), and the program's own once Main returns.
-        /// An exception on that thread goes to failed, when given.
+        /// An exception on that thread goes to failed, when given; args are the command line's.
         /// </summary>
-        public static Thread Start(Action<Exception> failed = null)
+        public static Thread Start(Action<Exception> failed = null, params string[] args)
         {
             var ui = new Thread(() =>
             {
@@ -28,7 +28,7 @@ namespace ValnoLor.Client.Tests
                     using (var m = new Mutex(false, Application.ExecutablePath.Replace("\\", "_")))
                         try { m.WaitOne(0); } catch (AbandonedMutexException) { } finally { m.ReleaseMutex(); }
                     if (MainForm.Instance.IsDisposed) new MainForm();
-                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+                    typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
                     Get<Mutex>(MainForm.Instance, "m_Mutex")?.ReleaseMutex();
                 }
                 catch (Exception e) when (failed != null) { failed(e); }
@@ -36,6 +36,19 @@ namespace ValnoLor.Client.Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
             return ui;
+        }
+
+        /// <summary>Closes the update form every start shows after the login (the update check), by its Close button:
+        /// again until it is gone (a click before its dialog loop runs leaves it open).</summary>
+        public static void CloseUpdateForm()
+        {
+            for (var (end, seen) = (DateTime.Now.AddSeconds(60), false); ; Thread.Sleep(500))
+            {
+                var f = OpenForm<AutoUpdate.AutoUpdateForm>();
+                if (f == null && seen) return;
+                if (DateTime.Now > end) throw new TimeoutException("update form; open: " + string.Join(", ", OpenForms().Select(o => o.GetType().Name)));
+                if (seen = f != null) try { f.Invoke((Action)(() => Get<Control>(f, "btnClose").PerformClickOn())); } catch (InvalidOperationException) { }
+            }
         }
 
         public static Form[] OpenForms()

@@ -58,6 +58,7 @@ namespace ValnoLor.Client.Tests
             s.SessionMasterPW = Pw;
             s.Save();
             ui = ProgramInProcess.Start();
+            CloseUpdateForm();
             main = Wait(() => OpenForms().OfType<MainForm>().FirstOrDefault(f => f.Visible));
             Wait(() => On(() => main.ArbForm.Arbs != null && main.ArbForm.Arbs.Count > 0));
         }

@@ -1,5 +1,8 @@
 // Issue 11: Program.Main under Xvfb starts as for a new user: the login form is offered, the main
 // window shows its toolbar, status bar and empty arb grid, and the program's own Exit ends it.
+// Issue 20: a later start logs in again (remembered password, or the login form asks for it), the
+// `debug` argument shows the debug menu, and the start offers a newer version on the update stand-in.
+extern alias feed;
 using System;
 using System.IO;
 using System.Linq;
@@ -9,6 +12,8 @@ using System.Windows.Forms;
 using NUnit.Framework;
 using ValnoLor.Client.Forms;
 using ValnoLor.Client.Forms.SubForm;
+using ValnoLor.AutoUpdate;
+using FeedServer = feed::FeedService.FeedServer;
 using Settings = ValnoLor.Client.Properties.Settings;
 using static ValnoLor.Client.Tests.ProgramInProcess;
 
@@ -31,7 +36,8 @@ namespace ValnoLor.Client.Tests
 
             var login = Wait(() => Application.OpenForms.OfType<LoginForm>().FirstOrDefault(f => f.Visible));
             var main = MainForm.Instance;
-            login.Invoke((Action)(() => { login.Username = "tester"; login.DialogResult = DialogResult.OK; })); // as after a login
+            login.Invoke((Action)(() => { login.Username = "tester"; Get<Control>(login, "txtPassword").Text = "secret"; login.DialogResult = DialogResult.OK; })); // as after a login
+            CloseUpdateForm(); // the update check (no update server here)
             Wait(() => main.Visible);
             main.Invoke((Action)(() =>
             {
@@ -54,6 +60,107 @@ namespace ValnoLor.Client.Tests
             Assert.IsTrue(main.IsDisposed);
             Assert.AreEqual("tester", Settings.Current.LoginUsername);
             Assert.IsEmpty(log().Skip(before).Where(l => l.Contains("[ValnoLor Main Thread] ERROR") || l.Contains("[ValnoLor Main Thread] FATAL")));
+        }
+
+        [Test]
+        public void LaterStartLogsInWithRememberedPasswordOrAsksForIt()
+        {
+            using (Feed(out _))
+            {
+                // Password not remembered (level 1): the login form asks for it, with the name filled in.
+                var ui = ProgramInProcess.Start(e => error = e);
+                var login = Wait(() => Application.OpenForms.OfType<LoginForm>().FirstOrDefault(f => f.Visible));
+                login.Invoke((Action)(() =>
+                {
+                    Assert.AreEqual(User, login.Username);
+                    Get<Control>(login, "txtPassword").Text = Pw;
+                    Get<DevExpress.XtraEditors.CheckEdit>(login, "chkRememberPassword").Checked = true;
+                    Get<Button>(login, "btnLoginRegister").PerformClick();
+                }));
+                Exit(LoggedIn(), ui);
+                // Remembered (level 0): the next start (a new process knows no password) logs in by itself,
+                // no login form before the update form.
+                Assert.AreEqual(0, Settings.Current.SecurityLevel);
+                Settings.Current.SessionMasterPW = "";
+                ui = ProgramInProcess.Start(e => error = e);
+                Exit(LoggedIn(), ui);
+            }
+        }
+
+        [Test]
+        public void DebugArgumentShowsTheDebugMenu()
+        {
+            using (Feed(out _))
+            {
+                Settings.Current.SessionMasterPW = Pw; // logged in earlier in this session
+                var ui = ProgramInProcess.Start(e => error = e, "debug");
+                var main = LoggedIn();
+                var debug = (ToolStripDropDownItem)main.Invoke((Func<object>)(() => Get<ToolStrip>(Get<object>(main, "barMain"), "Strip").Items.OfType<ToolStripDropDownItem>().Single(i => i.Text == "Debug")));
+                Assert.IsTrue(debug.Available && main.DebugMode);
+                main.Invoke((Action)(() => debug.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Exit debug mode").PerformClick()));
+                Wait(() => !debug.Available && !main.DebugMode);
+                Exit(main, ui);
+            }
+        }
+
+        [Test]
+        public void StartOffersANewerVersion()
+        {
+            using (Feed(out string dir))
+            {
+                Settings.Current.SessionMasterPW = Pw;
+                string site = Path.Combine(dir, "site"), folder = Path.Combine(site, "update");
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(Path.Combine(folder, "RBVersion.txt"), "99.0.0.0");
+                File.WriteAllBytes(Path.Combine(folder, "ValnoLor-99.0.0.0.exe"), new byte[4096]);
+                using (new UpdateServer.UpdateServer("http://localhost:8445/", site))
+                {
+                    var ui = ProgramInProcess.Start(e => error = e);
+                    var update = Wait(() => Application.OpenForms.OfType<AutoUpdateForm>().FirstOrDefault(f => f.Visible));
+                    Wait(() => (bool)update.Invoke((Func<bool>)(() => Get<Control>(update, "lblAutoUpdate").Text == "A new version is available!" && Get<Control>(update, "btnInstall").Visible)));
+                    Exit(LoggedIn(), ui);
+                }
+            }
+        }
+
+        const string User = "restart@example.com", Pw = "Restart2030";
+
+        /// <summary>The feed stand-in with a sure bet and the user registered; fresh settings and user folder,
+        /// with the user name stored (as after a first start).</summary>
+        static FeedServer Feed(out string dir)
+        {
+            dir = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllLines(Path.Combine(dir, "odds.csv"), new[] {
+                "Tennis;ATP Halle;2030-06-16 13:30;Alcaraz;Sinner;Win;;Unibet;Home;1.85",
+                "Tennis;ATP Halle;2030-06-16 13:30;Alcaraz;Sinner;Win;;Pinnacle;Away;2.25" });
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(dir, "user"));
+            var s = Settings.Current;
+            s.Reset();
+            s.CallUpgrade = s.ConfirmExit = false;
+            s.LoginUsername = User;
+            s.SecurityLevel = 1;
+            s.SessionMasterPW = "";
+            s.Save();
+            var feed = new FeedServer("https://localhost:8443/FeedService.svc", Path.Combine(dir, "odds.csv"));
+            Assert.AreEqual(Service.RegisterStatus.Ok, RebelService.RegisterNewUser(new Service.SessionInfo(), User, Pw, "").Status);
+            return feed;
+        }
+
+        /// <summary>After the update form, the main window gets the feed's arbs (only a logged-in session does).</summary>
+        static MainForm LoggedIn()
+        {
+            CloseUpdateForm();
+            var main = Wait(() => Application.OpenForms.OfType<MainForm>().FirstOrDefault(f => f.Visible));
+            Wait(() => (bool)main.Invoke((Func<bool>)(() => main.ArbForm.Arbs != null && main.ArbForm.Arbs.Count > 0)));
+            return main;
+        }
+
+        static void Exit(MainForm main, Thread ui)
+        {
+            main.BeginInvoke((Action)(() => typeof(MainForm).GetMethod("menuExit_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, EventArgs.Empty })));
+            Assert.IsTrue(ui.Join(30000), "the program ends");
+            Assert.IsNull(error);
         }
 
         static T Wait<T>(Func<T> probe, int seconds = 60)

@@ -875,6 +875,9 @@ namespace ValnoLor.Client.Forms
     {
       ManageInitialSettings();
       if (CheckIfAlreadyRunning()) return;
+      // The argument "debug" (ValnoLor.Client.exe debug) shows the debug menu.
+      DebugMode = Program.Args?.Contains("debug") == true;
+      ShowDebugControls();
       ClientProxy.InitProxy();
       GetLocalTimeZone();
       _oddsOperator = new OddsOperator(Settings.Current.BookmakerSettings);
@@ -882,15 +885,27 @@ namespace ValnoLor.Client.Forms
       CreateNewSession();
       LoadSettingsAndRefreshGUI();
       geckoFxInitialized = true;
-      if (string.IsNullOrEmpty(Settings.Current.LoginUsername) && !ShowLoginForm() || !LoadLoginInfo())
+      // A stored user name logs in with the password remembered at level 0; without one (level 1) the
+      // login form asks for it, as on the first start, unless LoadLoginInfo asked for it (bookmaker logins).
+      if (Settings.Current.SecurityLevel == 0 && Settings.Current.SessionMasterPW.Length == 0)
+        Settings.Current.SessionMasterPW = DPAPIEncryption.DecryptString(Settings.Current.LoginPassword);
+      if (string.IsNullOrEmpty(Settings.Current.LoginUsername) && !ShowLoginForm() || !LoadLoginInfo()
+        || Settings.Current.SessionMasterPW.Length == 0 && !ShowLoginForm())
+      {
+        Exit(true);
+        return;
+      }
+      AutoUpdate = new AutoUpdateWinForms(strings.ValnoLor, Program.ApplicationCode, SessionState.SubscribedService.ToString(), Settings.Current.UpdateURL,
+        System.Net.WebRequest.DefaultWebProxy, strings.MainForm_Changelog_URL, Settings.Current.LoginUsername, Settings.Current.SessionMasterPW, Thread.CurrentThread.CurrentUICulture, false);
+      // The update form at start, before polling starts (its answers would reach the grid from a worker
+      // thread while Load still runs: Mono reports no InvokeRequired until the form is shown).
+      if (CheckForNewVersionSync() == YesNoQuit.Quit)
       {
         Exit(true);
         return;
       }
       SetupTimerToActivateNextTick();
       Start();
-      AutoUpdate = new AutoUpdateWinForms(strings.ValnoLor, Program.ApplicationCode, SessionState.SubscribedService.ToString(), Settings.Current.UpdateURL,
-        System.Net.WebRequest.DefaultWebProxy, strings.MainForm_Changelog_URL, Settings.Current.LoginUsername, Settings.Current.SessionMasterPW, Thread.CurrentThread.CurrentUICulture, false);
       StartCheckForNewVersionTimer();
     }
 
