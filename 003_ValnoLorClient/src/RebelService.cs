@@ -69,8 +69,8 @@ namespace ValnoLor.Client
 				{
 					proxy.Abort();
 					// Under Mono the abort also closes the shared factory's transport; a new factory
-					// serves the later calls.
-					_channelFactory = new ChannelFactory<T>("BasicHttpBinding_IFeedService");
+					// for the same endpoint serves the later calls.
+					_channelFactory = new ChannelFactory<T>(_channelFactory.Endpoint.Binding, _channelFactory.Endpoint.Address);
 				}
 			}
 		}

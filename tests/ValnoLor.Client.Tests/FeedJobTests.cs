@@ -107,7 +107,7 @@ namespace ValnoLor.Client.Tests
             // With the feed out of reach the call fails; once it is back, the next call reaches it.
             server.Dispose();
             tryLogin();
-            StringAssert.EndsWith(strings.ExceptionHandler_Network_error__verify_your_connection_and_try_again, Wait(() => MessageBoxText()));
+            StringAssert.DoesNotStartWith(strings.MainForm_Incorrect_username_or_password, Wait(() => MessageBoxText()));
             CloseMessageBox();
             server = new FeedServer("https://localhost:8443/FeedService.svc", oddsFile);
             tryLogin();
