@@ -277,15 +277,28 @@ namespace DevExpress.XtraEditors
             // Text boxes and lists cannot show through; they keep their own background then.
             foreach (Control c in Controls) Properties.Appearance.Apply(c, Properties.Appearance.BackColor.A == 255 || c is Label || c is ButtonBase);
         }
+        /// <summary>The editor is no tab stop of its own: focus given to it goes on to its inner control, whose focus and TabStop are the editor's.</summary>
         protected void Host(Control inner)
         {
+            SetStyle(ControlStyles.Selectable, false);
             inner.Dock = DockStyle.Fill;
+            inner.GotFocus += (s, e) => base.OnGotFocus(e);
             inner.Enter += (s, e) => Properties.RaiseEnter(this);
             inner.MouseUp += (s, e) => Properties.RaiseMouseUp(this, e);
             inner.KeyDown += (s, e) => OnKeyDown(e);
             inner.KeyPress += (s, e) => OnKeyPress(e);
             Controls.Add(inner);
         }
+        bool passing;
+        protected override void OnGotFocus(EventArgs e)
+        {
+            passing = true;
+            try { if (!SelectNextControl(null, true, true, true, false)) base.OnGotFocus(e); }
+            finally { passing = false; }
+        }
+        // Mono enters the editor once more as the focus passes on to its inner control.
+        protected override void OnEnter(EventArgs e) { if (!passing) base.OnEnter(e); }
+        protected override void OnTabStopChanged(EventArgs e) { base.OnTabStopChanged(e); foreach (Control c in Controls) c.TabStop = TabStop; }
         protected override void OnValidating(CancelEventArgs e) { base.OnValidating(e); Properties.RaiseValidating(this, e); }
     }
 

@@ -4,6 +4,7 @@
 // Issue 22: Min arb typed and left, Start on the toolbar when paused, new/improved markers and alerts, the
 // selected arb's details after a poll.
 // Issue 24: the login form's labels beside their boxes in register mode.
+// Issue 27: the login form shown takes keys in its user name box, and Tab goes on to the password box.
 extern alias feed;
 using System;
 using System.Collections;
@@ -90,6 +91,15 @@ namespace ValnoLor.Client.Tests
                 ui.Join(500);
             }
             server?.Dispose();
+        }
+
+        [Test, Order(0)]
+        public void LoginFormFocusesUserNameAndTabsToPassword()
+        {
+            var login = Wait(() => OpenForm<LoginForm>());
+            Func<string, TextBox> box = name => Get<TextEdit>(login, name).MaskBox;
+            Wait(() => (bool)login.Invoke((Func<bool>)(() => box("txtUsername").Focused)));
+            Assert.IsTrue((bool)login.Invoke((Func<bool>)(() => login.SelectNextControl(box("txtUsername"), true, true, true, true) && box("txtPassword").Focused)));
         }
 
         [Test, Order(1)]
