@@ -3,8 +3,9 @@
 // alert, save/load, hide and report an error, as a user would.
 // Issue 22: Min arb typed and left, Start on the toolbar when paused, new/improved markers and alerts, the
 // selected arb's details after a poll.
-// Also: the login form's labels beside their boxes in register mode; an arb's other odds listed under it
-// and picked for it by a click; a login after a failed call.
+// Also: the login form shown takes keys in its user name box and Tab goes on to the password box; its labels
+// beside their boxes in register mode; an arb's other odds listed under it and picked for it by a click; a
+// login after a failed call.
 extern alias feed;
 using System;
 using System.Collections;
@@ -91,6 +92,15 @@ namespace ValnoLor.Client.Tests
                 ui.Join(500);
             }
             server?.Dispose();
+        }
+
+        [Test, Order(0)]
+        public void LoginFormFocusesUserNameAndTabsToPassword()
+        {
+            var login = Wait(() => OpenForm<LoginForm>());
+            Func<string, TextBox> box = name => Get<TextEdit>(login, name).MaskBox;
+            Wait(() => (bool)login.Invoke((Func<bool>)(() => box("txtUsername").Focused)));
+            Assert.IsTrue((bool)login.Invoke((Func<bool>)(() => login.SelectNextControl(box("txtUsername"), true, true, true, true) && box("txtPassword").Focused)));
         }
 
         [Test, Order(1)]
