@@ -124,6 +124,11 @@ namespace ValnoLor.Client.Tests
             On(() => { Get<DevExpress.XtraEditors.RadioGroup>(proxy, "radioGroup1").SelectedIndex = 1; Get<Control>(proxy, "txtProxyHost").Text = "localhost"; });
             Assert.AreEqual(Properties.strings.ProxyForm_The_proxy_port_must_be_a_valid_number, proxyTest("80a", "btnOk"));
             Assert.AreEqual(Properties.strings.ProxyForm_Success__Your_can_proxy_settings_are_correct, proxyTest("8445", "btnTest"));
+            // No caption of the pages, the page list or the proxy form is a control's name spelled out.
+            Func<Control, IEnumerable<string>> texts = null;
+            texts = c => new[] { c.Text }.Concat(c.Controls.Cast<Control>().SelectMany(texts));
+            CollectionAssert.IsEmpty(On(() => new[] { options, bookies, alerts, app, user, proxy }.SelectMany(texts)
+                .Where(t => System.Text.RegularExpressions.Regex.IsMatch(t, @"^(Label( control)?|Control|Box|Bar group) \d|^(Lnk|Grp) ")).ToArray()));
             On(() => Get<Control>(proxy, "btnCancel").PerformClickOn());
             // A value a page validates is refused with its message: OK keeps the form open.
             Func<Control, string, string> refused = (field, text) =>
