@@ -504,6 +504,21 @@ namespace ValnoLor.Client.Tests
             Wait(() => OpenForm<OptionsFormNew>() == null);
         }
 
+        [Test]
+        public void CaptionsAndMessagesAreWordsNotNames()
+        {
+            // Issue 26: no caption of the arb list, details panel or main menu is its control's name spelled out, and
+            // no message whose key names its kind (…_title, …_description) is that key spelled out.
+            Func<object, string> letters = t => new string(t.ToString().Where(char.IsLetterOrDigit).ToArray()).ToLowerInvariant();
+            foreach (var type in new[] { typeof(ArbForm), typeof(MainForm), typeof(Controls.ArbInfo), typeof(Controls.HelpButton), typeof(Controls.CalculatorControl) })
+                foreach (System.Collections.DictionaryEntry e in new System.ComponentModel.ComponentResourceManager(type).GetResourceSet(System.Globalization.CultureInfo.InvariantCulture, true, true))
+                    if (e.Value is string && System.Text.RegularExpressions.Regex.IsMatch((string)e.Value, @"(?i)\b(btn|sub item|grouped|formated|caption|control item|label control|image button|button (user|admin)|empty (left|right)|tool tip)\b"))
+                        Assert.Fail(type.Name + " " + e.Key + ": " + e.Value);
+            foreach (System.Collections.DictionaryEntry e in Properties.strings.ResourceManager.GetResourceSet(System.Globalization.CultureInfo.InvariantCulture, true, true))
+                if (System.Text.RegularExpressions.Regex.IsMatch((string)e.Key, "(?i)(caption|description|title|tooltip|button|questionmark)$"))
+                    Assert.IsFalse(letters(e.Key).EndsWith(letters(e.Value)), e.Key + ": " + e.Value);
+        }
+
         #region helpers
 
         static T Wait<T>(Func<T> probe, int seconds = 30)
