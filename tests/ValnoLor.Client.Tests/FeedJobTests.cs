@@ -5,7 +5,7 @@
 // selected arb's details after a poll.
 // Also: the login form shown takes keys in its user name box and Tab goes on to the password box; its labels
 // beside their boxes in register mode; an arb's other odds listed under it and picked for it by a click; a
-// login after a failed call.
+// login after a failed call. Issue 27: each outcome's profit and currency seen in the calculator, under its head.
 extern alias feed;
 using System;
 using System.Collections;
@@ -184,6 +184,14 @@ namespace ValnoLor.Client.Tests
                 On(() => new[] { "lblArb", "lblParticipant1", "lblParticipant2", "lblParticipant3", "lblBookie1", "lblBookie2", "lblBookie3", "lblOdds1", "lblOdds2", "lblOdds3" }
                     .Select(l => Get<string>(Get<object>(info, l), "Text"))
                     .Concat(Get<IList>(info.Calculator, "outcomeControls").Cast<Control>().Where(c => c.Visible).Select(c => Get<Control>(c, "spinStake").Text + " " + Get<Control>(c, "lblProfit").Text)).ToArray()));
+            // Each profit and its currency lie within the calculator, under the Profit head, tall enough for their text.
+            var calc = info.Calculator;
+            Assert.IsTrue(On(() => Get<IList>(calc, "outcomeControls").Cast<Control>().Where(c => c.Visible).SelectMany(c => new[] { Get<Label>(c, "lblProfit"), Get<Label>(c, "lblCurrency") }).All(l =>
+            {
+                var r = calc.RectangleToClient(l.RectangleToScreen(l.ClientRectangle));
+                var head = Get<Control>(calc, "lblProfit").Bounds;
+                return r.Right <= calc.ClientSize.Width && r.Left >= head.Left && r.Top >= head.Bottom && r.Height >= l.PreferredHeight;
+            })));
         }
 
         [Test, Order(5)]

@@ -26,21 +26,22 @@ namespace ValnoLor.Client.Controls.Calculator
 
         private static readonly decimal[] roundings = { 0.01m, 0.1m, 0.5m, 1m, 5m, 10m };
 
-        private readonly TextEdit txtOdds = new TextEdit { Width = 50 };
-        private readonly SpinEdit spinStake = new SpinEdit { Width = 75 };
-        private readonly SpinEdit spinLiability = new SpinEdit { Width = 75 };
-        private readonly CheckEdit chkMax = new CheckEdit { Width = 20 };
-        private readonly ComboBoxEdit comboRound = new ComboBoxEdit { Width = 50 };
-        private readonly LabelControl lblProfit = new LabelControl { AutoSize = false, Width = 60 };
-        private readonly LabelControl lblCurrency = new LabelControl { AutoSize = false, Width = 35 };
+        private readonly TextEdit txtOdds = new TextEdit { Width = 38 };
+        private readonly SpinEdit spinStake = new SpinEdit { Width = 54 };
+        private readonly SpinEdit spinLiability = new SpinEdit { Width = 54 };
+        private readonly CheckEdit chkMax = new CheckEdit { Width = 15 };
+        private readonly ComboBoxEdit comboRound = new ComboBoxEdit { Width = 44 };
+        private readonly LabelControl lblProfit = new LabelControl { AutoSize = false, Size = new Size(36, 20), TextAlign = ContentAlignment.MiddleLeft };
+        private readonly LabelControl lblCurrency = new LabelControl { AutoSize = false, Size = new Size(24, 20), TextAlign = ContentAlignment.MiddleLeft };
         private int updating;
 
         public SingleOutcomeControl()
         {
             var panel = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false };
             panel.Controls.AddRange(new Control[] { txtOdds, spinStake, spinLiability, chkMax, comboRound, lblProfit, lblCurrency });
+            foreach (Control c in panel.Controls) c.Margin = new Padding(0, 1, 1, 1);
             Controls.Add(panel);
-            Size = new Size(410, 26);
+            Size = new Size(272, 26);
             comboRound.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
             foreach (var r in roundings) comboRound.Properties.Items.Add(r.ToString());
             txtOdds.Leave += (s, e) => Raise(ChangedOdds, s);
