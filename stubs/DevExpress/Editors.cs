@@ -80,7 +80,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class SimpleButton : Button
+    public class SimpleButton : Button, IButtonControl
     {
         string toolTip;
         public SimpleButton() { Appearance.Bind(this); Appearance.ShowImages(this, i => Image = i); }
@@ -88,6 +88,8 @@ namespace DevExpress.XtraEditors
         public string ToolTip { get { return toolTip; } set { toolTip = value; ToolTipController.Default.SetToolTip(this, value); } }
         public object StyleController { get; set; }
         public bool AllowFocus { get { return GetStyle(ControlStyles.Selectable); } set { SetStyle(ControlStyles.Selectable, value); TabStop = value; } }
+        /// <summary>A form's accept or cancel button clicks even when it takes no focus (Button's own skips it then).</summary>
+        void IButtonControl.PerformClick() { if (Enabled && Visible) OnClick(EventArgs.Empty); }
         public BorderStyles ButtonStyle { get { return FlatStyle == FlatStyle.Flat ? BorderStyles.Simple : BorderStyles.Default; } set { FlatStyle = value == BorderStyles.Default ? FlatStyle.Standard : FlatStyle.Flat; } }
         public ImageLocation ImageLocation { get { return (ImageLocation)(Array.IndexOf(Locations, ImageAlign) + 1); } set { ImageAlign = value == ImageLocation.Default ? ContentAlignment.MiddleCenter : Locations[(int)value - 1]; } }
         static readonly ContentAlignment[] Locations = { ContentAlignment.TopLeft, ContentAlignment.TopCenter, ContentAlignment.TopRight, ContentAlignment.MiddleLeft, ContentAlignment.MiddleCenter, ContentAlignment.MiddleRight, ContentAlignment.BottomLeft, ContentAlignment.BottomCenter, ContentAlignment.BottomRight };
