@@ -11,6 +11,9 @@ namespace ValnoLor.Calculate.Common
         Odds,
         CMRuleInstance,
         CMRuleGroup,
-        Arb, Event, Head, CFRuleGroup, CFRuleInstance, CalculationGroup, MarketRuleInstance, MatchLines, All, OddsId = Odds,
+        Event, CFRuleGroup, CFRuleInstance, CalculationGroup, MarketRuleInstance, All,
+        // Other names for the same things: the filters read OddsId, the hide menus write Arb and Head, the hide
+        // count and the admin's confirm read MatchLines.
+        OddsId = Odds, Arb = Bet, Head = Odds, MatchLines = Match,
     }
 }

@@ -348,12 +348,12 @@ namespace ValnoLor.Client.Tests
             On(() => Click(main, "btnStart"));
             File.AppendAllLines(oddsFile, LaLiga);
             Wait(() => Grid().SequenceEqual(new[] { Liga, Tennis2, Soccer }));
-            // Odds: the tennis arb falls back to its next best home odds.
-            HideFromMenu(Tennis2, "colBet1Grouped", "barButtonUserHideOdds");
+            // Odds: the tennis arb falls back to its next best home odds. Each hide says how many arbs it hides.
+            Assert.AreEqual("1 hidden", Hidden(HideFromMenu(Tennis2, "colBet1Grouped", "barButtonUserHideOdds")));
             Wait(() => Grid().SequenceEqual(new[] { Liga, Soccer, Tennis }));
-            HideFromMenu(Tennis, "colEvent", "barButtonUserHideArb");
+            Assert.AreEqual("1 hidden", Hidden(HideFromMenu(Tennis, "colEvent", "barButtonUserHideArb")));
             Wait(() => Grid().SequenceEqual(new[] { Liga, Soccer }));
-            HideFromMenu(Soccer, "colEvent", "barButtonUserHideMatch");
+            Assert.AreEqual("1 hidden", Hidden(HideFromMenu(Soccer, "colEvent", "barButtonUserHideMatch")));
             Wait(() => Grid().SequenceEqual(new[] { Liga }));
             // The next poll brings changed data; what was hidden stays hidden.
             File.AppendAllText(oddsFile, "Soccer;La Liga;2030-06-17 21:00;Sevilla;Valencia;Threeway;;Pinnacle;Away;4.50\n");
@@ -387,11 +387,21 @@ namespace ValnoLor.Client.Tests
             HideFromMenu(Liga2, "colEvent", "barButtonAdminHideArb");
             // Hidden at the server: the next poll's raw feed data lacks it (and still holds the other arbs), not only the grid.
             Wait(() => !served() && On(() => main.CurrentFeedArbData.ArbCount) > 0 && Grid().Length == 0);
+            // A match of two arbs: the admin is asked first.
+            File.AppendAllLines(oddsFile, new[] { "2.5", "3.5" }.SelectMany(l => new[] { "Unibet;Over;2.10", "Pinnacle;Under;2.05" }.Select(o => "Soccer;Serie A;2030-06-19 20:45;Roma;Lazio;OverUnder;" + l + ";" + o)));
+            Wait(() => Grid().Length == 2);
+            HideFromMenu(Grid()[0], "colEvent", "barButtonAdminHideMatch");
+            Assert.AreEqual("This will hide 2 bets. Proceed?", Wait(() => MessageBoxText()));
+            Do(MessageBoxForm(), () => Get<Button[]>(MessageBoxForm(), "buttons").Single(b => b?.Text.Replace("&", "") == "OK").PerformClick());
+            Wait(() => Grid().Length == 0);
         }
 
-        void HideFromMenu(string row, string column, string menuItem)
+        /// <summary>Picks a right-click menu entry of a row's cell, without waiting (it may ask first); gives what the status line says from then on.</summary>
+        List<string> HideFromMenu(string row, string column, string menuItem)
         {
-            On(() =>
+            var said = new List<string>();
+            On(() => Get<Controls.BarStaticItemTimed>(main, "lblStatus").CaptionSet += (s, e) => said.Add(e.Message));
+            Do(main, () =>
             {
                 var v = Get<GridView>(main.ArbForm, "gridViewMain");
                 int h = Array.IndexOf(Grid(), row);
@@ -400,6 +410,12 @@ namespace ValnoLor.Client.Tests
                 Call(main.ArbForm, "gridViewMain_RowCellClick", v, new RowCellClickEventArgs(new MouseEventArgs(MouseButtons.Right, 1, 0, 0, 0), h, c, v.GetRowCellValue(h, c)));
                 Click(main.ArbForm, menuItem);
             });
+            return said;
+        }
+
+        string Hidden(List<string> said)
+        {
+            return Wait(() => On(() => said.FirstOrDefault(m => m.EndsWith(" hidden"))));
         }
 
         /// <summary>Types the file name into the open file dialog and presses its Open/Save button.</summary>
