@@ -329,9 +329,9 @@ namespace ValnoLor.Client.Tests
         }
 
         [Test, Order(8)]
-        public void CalculatorUsOdds()
+        public void CalculatorUsAndFractionalOdds()
         {
-            // In US odds an odds typed into the calculator is read as one; a half-typed one is reset to 0.
+            // In US and fractional odds an odds typed into the calculator is read as one; a half-typed one is reset to 0.
             var calc = On(() => main.ArbForm.arbInfo1.Calculator);
             var odds = Get<DevExpress.XtraEditors.TextEdit>(Get<Controls.Calculator.SingleOutcomeControl>(calc, "singleOutcomeControl1"), "txtOdds");
             Func<string, string> leave = text => On(() => { odds.Text = text; Call(odds, "OnLeave", EventArgs.Empty); return odds.Text; });
@@ -343,6 +343,10 @@ namespace ValnoLor.Client.Tests
                 leave("+200");
                 Assert.AreEqual(3m, On(() => calc.BetWrapper.Arb.Odds[0]));
                 CollectionAssert.AreNotEqual(stakes, On(() => calc.DisplayStakes));
+                Settings.Current.OddsFormat = (int)ValnoLor.Common.Constants.EOddsFormat.EXTENDED;
+                Assert.AreEqual("0", leave("abc"));
+                leave("6/5");
+                Assert.AreEqual(2.2m, On(() => calc.BetWrapper.Arb.Odds[0]));
             }
             finally { Settings.Current.OddsFormat = (int)ValnoLor.Common.Constants.EOddsFormat.DECIMAL; }
         }

@@ -629,7 +629,16 @@ namespace ValnoLor.Client.Controls
                 }
 
                 else if ((EOddsFormat)Properties.Settings.Current.OddsFormat == EOddsFormat.EXTENDED)
-                    odds = OddsUtil.ParseUKToEU(edit.Text);
+                {
+                    try { odds = OddsUtil.ParseUKToEU(edit.Text); }
+                    catch (Exception)
+                    {
+                        // Unparsable fractional odds reset the editor to 0 like the decimal ones above.
+                        edit.Text = "0";
+                        edit.Tag = "0";
+                        return;
+                    }
+                }
 
                 else if ((EOddsFormat)Properties.Settings.Current.OddsFormat == EOddsFormat.AMERICAN)
                 {
