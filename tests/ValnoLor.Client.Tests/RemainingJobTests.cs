@@ -92,7 +92,8 @@ namespace ValnoLor.Client.Tests
             var options = Wait(() => OpenForm<OptionsFormNew>());
             Func<OptionsFormNew.OptionPageEnum, Control> page = p => On(() => { options.ShowOptionPage(p); return Get<Control>(options, "panel1").Controls[0]; });
             var arbPage = page(OptionsFormNew.OptionPageEnum.ArbitragesFilters);
-            var minArb = On(() => Get<Dictionary<PropertyInfo, DevExpress.XtraEditors.BaseEdit>>(arbPage, "editors").Single(e => e.Key.Name == "MinValue").Value);
+            Func<string, DevExpress.XtraEditors.BaseEdit> arbEditor = name => On(() => Get<Dictionary<PropertyInfo, DevExpress.XtraEditors.BaseEdit>>(arbPage, "editors").Single(e => e.Key.Name == name).Value);
+            DevExpress.XtraEditors.BaseEdit minArb = arbEditor("MinValue"), maxArb = arbEditor("MaxValue");
             Assert.AreEqual(filter.MinValue, On(() => Convert.ToDecimal(minArb.EditValue)));
             var bookies = page(OptionsFormNew.OptionPageEnum.BookmakerFilters);
             Assert.IsTrue(On(() => Find<Controls.BookmakerFiltersControl>(bookies, c => c.Bookmaker == BookmakerEnum.Bet365).Enabled));
@@ -133,9 +134,14 @@ namespace ValnoLor.Client.Tests
                 return On(() => Get<ErrorProvider>(Get<object>(FindPage(field), "dxValidationProvider1"), "errors").GetError(field));
             };
             Assert.AreEqual("Default total stake cannot be zero", refused(Get<Control>(user, "txtTotalStake"), "-5"));
+            // A max arb below the min arb marks the max's box until it is above the min again.
+            On(() => minArb.EditValue = 5m);
+            Assert.AreEqual("Max Value is below Min Value", refused(maxArb, "3"));
+            On(() => maxArb.EditValue = 100m);
             // OK saves (to disk) and the arb list refilters: a min ROI of 2% leaves the 3.2% arb only.
             On(() => { Get<Control>(user, "txtTotalStake").Text = "250"; minArb.EditValue = 2m; Get<Control>(options, "btnOk").PerformClickOn(); });
             Wait(() => OpenForm<OptionsFormNew>() == null);
+            Assert.AreEqual("", On(() => Get<ErrorProvider>(Get<object>(arbPage, "dxValidationProvider1"), "errors").GetError(maxArb)));
             Wait(() => On(() => main.ArbForm.Arbs.Count) == 1);
             On(() => { s.Reload(); s.Init(); });
             Assert.AreEqual(250, s.TotalStake);

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.DXErrorProvider;
 using ValnoLor.Client.Common.UserProfiles;
 
 namespace ValnoLor.Client.Forms.Options
@@ -24,6 +25,8 @@ namespace ValnoLor.Client.Forms.Options
 
         private readonly Dictionary<PropertyInfo, BaseEdit> editors = new Dictionary<PropertyInfo, BaseEdit>();
 
+        private readonly DXValidationProvider dxValidationProvider1 = new DXValidationProvider { ValidationMode = ValidationMode.Auto };
+
         public OptionsArbitrages()
         {
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, AutoScroll = true };
@@ -36,10 +39,20 @@ namespace ValnoLor.Client.Forms.Options
                     : property.PropertyType == typeof(string) ? (BaseEdit)new TextEdit() : new SpinEdit();
                 edit.Width = 120;
                 table.Controls.Add(new LabelControl { Text = Regex.Replace(name, "\\B([A-Z])", " $1"), AutoSize = true });
-                table.Controls.Add(edit);
+                // A max editor stands in a panel of its own, which also takes its error icon (in the table the
+                // icon would take a cell of its own).
+                table.Controls.Add(name.StartsWith("Max") ? new Panel { AutoSize = true, Controls = { edit } } : (Control)edit);
                 editors.Add(property, edit);
             }
             Controls.Add(table);
+            // A max below its min marks the max's editor, checked again as either is left.
+            foreach (string name in new[] { "Value", "Odds" })
+            {
+                BaseEdit min = Editor("Min" + name), max = Editor("Max" + name);
+                dxValidationProvider1.SetValidationRule(max, new NotBelowRule(min)
+                    { ErrorText = string.Format("Max {0} is below Min {0}", name), ErrorType = ErrorType.Critical });
+                min.Validating += (s, e) => dxValidationProvider1.Validate(max);
+            }
             LoadSettings();
         }
 
@@ -55,7 +68,7 @@ namespace ValnoLor.Client.Forms.Options
 
         public override bool ValidateSettings()
         {
-            return Value("MinValue") <= Value("MaxValue") && Value("MinOdds") <= Value("MaxOdds");
+            return dxValidationProvider1.Validate();
         }
 
         public override bool SaveSettings()
@@ -66,9 +79,22 @@ namespace ValnoLor.Client.Forms.Options
             return true;
         }
 
-        private decimal Value(string name)
+        private BaseEdit Editor(string name)
         {
-            return Convert.ToDecimal(editors[typeof(FilterSettings).GetProperty(name)].EditValue);
+            return editors[typeof(FilterSettings).GetProperty(name)];
+        }
+
+        /// <summary>Valid when the value is not below the other editor's value.</summary>
+        private class NotBelowRule : ValidationRule
+        {
+            private readonly BaseEdit min;
+
+            public NotBelowRule(BaseEdit min) { this.min = min; }
+
+            public override bool Validate(Control control, object value)
+            {
+                return Convert.ToDecimal(min.EditValue) <= Convert.ToDecimal(value);
+            }
         }
     }
 }
