@@ -92,7 +92,8 @@ namespace ValnoLor.Client.Tests
             var options = Wait(() => OpenForm<OptionsFormNew>());
             Func<OptionsFormNew.OptionPageEnum, Control> page = p => On(() => { options.ShowOptionPage(p); return Get<Control>(options, "panel1").Controls[0]; });
             var arbPage = page(OptionsFormNew.OptionPageEnum.ArbitragesFilters);
-            var minArb = On(() => Get<Dictionary<PropertyInfo, DevExpress.XtraEditors.BaseEdit>>(arbPage, "editors").Single(e => e.Key.Name == "MinValue").Value);
+            Func<string, DevExpress.XtraEditors.BaseEdit> arbEditor = name => On(() => Get<Dictionary<PropertyInfo, DevExpress.XtraEditors.BaseEdit>>(arbPage, "editors").Single(e => e.Key.Name == name).Value);
+            DevExpress.XtraEditors.BaseEdit minArb = arbEditor("MinValue"), maxArb = arbEditor("MaxValue");
             Assert.AreEqual(filter.MinValue, On(() => Convert.ToDecimal(minArb.EditValue)));
             var bookies = page(OptionsFormNew.OptionPageEnum.BookmakerFilters);
             Assert.IsTrue(On(() => Find<Controls.BookmakerFiltersControl>(bookies, c => c.Bookmaker == BookmakerEnum.Bet365).Enabled));
@@ -138,9 +139,14 @@ namespace ValnoLor.Client.Tests
                 return On(() => Get<ErrorProvider>(Get<object>(FindPage(field), "dxValidationProvider1"), "errors").GetError(field));
             };
             Assert.AreEqual("Default total stake cannot be zero", refused(Get<Control>(user, "txtTotalStake"), "-5"));
+            // A max arb below the min arb marks the max's box until it is above the min again.
+            On(() => minArb.EditValue = 5m);
+            Assert.AreEqual("Max Value is below Min Value", refused(maxArb, "3"));
+            On(() => maxArb.EditValue = 100m);
             // OK saves (to disk) and the arb list refilters: a min ROI of 2% leaves the 3.2% arb only.
             On(() => { Get<Control>(user, "txtTotalStake").Text = "250"; minArb.EditValue = 2m; Get<Control>(options, "btnOk").PerformClickOn(); });
             Wait(() => OpenForm<OptionsFormNew>() == null);
+            Assert.AreEqual("", On(() => Get<ErrorProvider>(Get<object>(arbPage, "dxValidationProvider1"), "errors").GetError(maxArb)));
             Wait(() => On(() => main.ArbForm.Arbs.Count) == 1);
             On(() => { s.Reload(); s.Init(); });
             Assert.AreEqual(250, s.TotalStake);
@@ -334,9 +340,9 @@ namespace ValnoLor.Client.Tests
         }
 
         [Test, Order(8)]
-        public void CalculatorUsOdds()
+        public void CalculatorUsAndFractionalOdds()
         {
-            // In US odds an odds typed into the calculator is read as one; a half-typed one is reset to 0.
+            // In US and fractional odds an odds typed into the calculator is read as one; a half-typed one is reset to 0.
             var calc = On(() => main.ArbForm.arbInfo1.Calculator);
             var odds = Get<DevExpress.XtraEditors.TextEdit>(Get<Controls.Calculator.SingleOutcomeControl>(calc, "singleOutcomeControl1"), "txtOdds");
             Func<string, string> leave = text => On(() => { odds.Text = text; Call(odds, "OnLeave", EventArgs.Empty); return odds.Text; });
@@ -348,6 +354,10 @@ namespace ValnoLor.Client.Tests
                 leave("+200");
                 Assert.AreEqual(3m, On(() => calc.BetWrapper.Arb.Odds[0]));
                 CollectionAssert.AreNotEqual(stakes, On(() => calc.DisplayStakes));
+                Settings.Current.OddsFormat = (int)ValnoLor.Common.Constants.EOddsFormat.EXTENDED;
+                Assert.AreEqual("0", leave("abc"));
+                leave("6/5");
+                Assert.AreEqual(2.2m, On(() => calc.BetWrapper.Arb.Odds[0]));
             }
             finally { Settings.Current.OddsFormat = (int)ValnoLor.Common.Constants.EOddsFormat.DECIMAL; }
         }
