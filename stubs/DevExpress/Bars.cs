@@ -139,7 +139,9 @@ namespace DevExpress.XtraBars
             var style = (BarItemPaintStyle)l.Tag;
             var images = Manager?.Images as ImageCollection;
             var image = images?[!enabled && imageIndexDisabled >= 0 ? imageIndexDisabled : imageIndex];
-            l.Text = Caption;
+            // Mono places a right-aligned item by its width before the layout a new caption starts, and gives a
+            // split button with a new caption a width without its arrow: a second layout places it within the bar.
+            if (l.Text != Caption) { l.Text = Caption; l.Owner?.PerformLayout(); }
             l.Image = style == BarItemPaintStyle.Caption ? null : image;
             l.DisplayStyle = style == BarItemPaintStyle.Caption || image == null ? ToolStripItemDisplayStyle.Text
                 : style == BarItemPaintStyle.Standard && !(l is ToolStripMenuItem) ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.ImageAndText;
@@ -154,12 +156,15 @@ namespace DevExpress.XtraBars
         }
 
         /// <summary>Shows or hides a link by the item's visibility. A tool strip lays itself out again only for an
-        /// item it shows, so one that it hid and that comes back has its bar laid out here.</summary>
+        /// item it shows, so one that it hid and that comes back has its bar laid out here; Mono's Available leaves a
+        /// hosted control as it was, so an editor's box goes and comes with its link.</summary>
         internal void ShowLink(ToolStripItem l)
         {
             bool available = visibility == BarItemVisibility.Always || visibility == BarItemVisibility.OnlyInRuntime;
             if (l.Available == available) return;
             l.Available = available;
+            var host = l as ToolStripControlHost;
+            if (host != null) host.Control.Visible = available;
             l.Owner?.PerformLayout();
         }
 

@@ -107,6 +107,9 @@ namespace ValnoLor.Client.Tests
             Handler("btnBetfair_ItemClick");
             LogIn(Ui(() => Open<BetfairLoginForm>().Controls.OfType<RebelBrowser>().Single()));
             Assert.IsTrue(Ui(() => main.Betfair.LoggedIn));
+            // Issue 27: at the window's designed width the logged-in caption's drop-down arrow lies within the bar.
+            var link = Get<List<ToolStripItem>>(Get<DevExpress.XtraBars.BarButtonItem>(main, "btnBetfair"), "Links")[0];
+            Assert.LessOrEqual(Ui(() => link.Bounds.Right), Ui(() => link.Owner.DisplayRectangle.Right));
         }
 
         /// <summary>The user logs in on the stand-in's login page and goes on from the logged-in page.</summary>

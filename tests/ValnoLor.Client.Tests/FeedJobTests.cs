@@ -246,6 +246,7 @@ namespace ValnoLor.Client.Tests
             Enter("txtMinOdds", "1");
             Choose("dropRequired", strings.None);
             Wait(() => Grid().Length == 2);
+            Wait(() => On(() => !Editor("txtMinOdds").Visible)); // the min-odds box goes with its caption (issue 27)
 
             // The bankroll sizes value-bet stakes only: the arb grid keeps its rows.
             Assert.IsTrue(Enter("txtBankroll", "2500"));
