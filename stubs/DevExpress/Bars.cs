@@ -156,7 +156,8 @@ namespace DevExpress.XtraBars
         }
 
         /// <summary>Shows or hides a link by the item's visibility. A tool strip lays itself out again only for an
-        /// item it shows, so one that it hid and that comes back has its bar laid out here; Mono's Available leaves a
+        /// item it shows, so one that it hid and that comes back has its bar laid out here, twice (Mono places the items
+        /// after it by its width from before the first layout); Mono's Available leaves a
         /// hosted control as it was, so an editor's box goes and comes with its link.</summary>
         internal void ShowLink(ToolStripItem l)
         {
@@ -165,6 +166,7 @@ namespace DevExpress.XtraBars
             l.Available = available;
             var host = l as ToolStripControlHost;
             if (host != null) host.Control.Visible = available;
+            l.Owner?.PerformLayout();
             l.Owner?.PerformLayout();
         }
 
