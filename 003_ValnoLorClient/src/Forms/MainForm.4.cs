@@ -897,6 +897,7 @@ namespace ValnoLor.Client.Forms
       }
       AutoUpdate = new AutoUpdateWinForms(strings.ValnoLor, Program.ApplicationCode, SessionState.SubscribedService.ToString(), Settings.Current.UpdateURL,
         System.Net.WebRequest.DefaultWebProxy, strings.MainForm_Changelog_URL, Settings.Current.LoginUsername, Settings.Current.SessionMasterPW, Thread.CurrentThread.CurrentUICulture, false);
+      AutoUpdate.ConfigureProxy += (s, e) => ClientProxy.ConfigureProxySettings();
       // The update form at start, before polling starts (its answers would reach the grid from a worker
       // thread while Load still runs: Mono reports no InvokeRequired until the form is shown).
       if (CheckForNewVersionSync() == YesNoQuit.Quit)
