@@ -606,7 +606,7 @@ namespace DevExpress.XtraEditors
         public HyperLinkEdit()
         {
             Host(link);
-            link.LinkClicked += (s, e) => OpenLinkNow();
+            link.LinkClicked += (s, e) => { OnClick(e); OpenLinkNow(); };
             // An editor's font is its appearance's, not its form's: the designed 18 px fit it, and Mono draws no link line that doesn't fit.
             Font = Properties.Appearance.Font;
             Height = 18;
@@ -617,11 +617,14 @@ namespace DevExpress.XtraEditors
         public override string Text { get { return link.Text; } set { EditValue = value; } }
         protected override void ShowValue() { link.Text = string.IsNullOrEmpty(Properties.Caption) ? Convert.ToString(EditValue) : Properties.Caption; }
         internal override void OnPropertiesChanged() { ShowValue(); }
+        // Mono draws a middle-aligned link's text the lower the taller the link (in a 39 px one only its underline shows): the link keeps the 18 px, in the editor's middle.
+        protected override void OnResize(EventArgs e) { base.OnResize(e); int h = Math.Min(Height, 18); link.Dock = DockStyle.None; link.Bounds = new Rectangle(0, (Height - h) / 2, Width, h); }
         void OpenLinkNow()
         {
             var e = new OpenLinkEventArgs(EditValue);
             OpenLink?.Invoke(this, e);
-            if (!e.Handled && e.EditValue != null) Process.Start(Convert.ToString(e.EditValue));
+            // A link text that is no address (the details panel's "Warnings", whose Click opens the page) starts nothing.
+            if (!e.Handled && e.EditValue != null) try { Process.Start(Convert.ToString(e.EditValue)); } catch (Win32Exception) { }
         }
     }
 
