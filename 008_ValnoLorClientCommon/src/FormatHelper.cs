@@ -191,11 +191,12 @@ namespace ValnoLor.Client.Common
             }
             else if (oddsType == Keyword.OverUnder)
             {
-                // Only away-type outcomes read as under; every other outcome, UnderHomeWin
-                // included, is over: AwayWin at 2.5 gives "U(2.5)", HomeWin gives "O(2.5)".
+                // Under and the away-type outcomes read as under; every other outcome, UnderHomeWin
+                // included, is over: Under or AwayWin at 2.5 gives "U(2.5)", HomeWin gives "O(2.5)".
                 string sign = "O";
                 switch (outcome)
                 {
+                    case OutcomeEnum.Under:
                     case OutcomeEnum.AwayWin:
                     case OutcomeEnum.OverAwayWin:
                         sign = "U";

@@ -162,6 +162,8 @@ namespace ValnoLor.Client.Tests
             StringAssert.Contains("PostLogin", log[1]);
             StringAssert.Contains("Odds still 2.05", log[1]);
             var first = Open<BettingForm>();
+            // Each leg's market: the over leg reads O(2.5), the under leg U(2.5).
+            CollectionAssert.AreEquivalent(new[] { "O(2.5)", "U(2.5)" }, Ui(() => Get<List<BookmakerControl>>(first, "bookmakerControls").Select(c => Get<LabelControl>(c, "lblBet").Text.Split('\n')[2]).ToList()));
             Ui(() => first.Close());
 
             // The odds on the page moved since the arb was found.
