@@ -150,6 +150,7 @@ namespace DevExpress.XtraGrid
         internal void HideDetail(ColumnView detail)
         {
             Views.Remove(detail);
+            if (detail.Host.ContainsFocus) mainView?.Host.Focus(); // a removed host keeping the focus would keep the keys from the form
             Controls.Remove(detail.Host);
             splitter.Visible = Views.Count > 1;
             if (focusedView == detail) focusedView = null;

@@ -372,13 +372,13 @@ namespace DevExpress.XtraGrid.Views.Base
             ShowRows();
         }
 
-        /// <summary>A view given no columns shows a column per field of its data source.</summary>
+        /// <summary>A view given no columns shows a column per field of its data source, captioned with the field's name split into words.</summary>
         void PopulateColumns()
         {
             bool was = initializing;
             initializing = true;
             int i = 0;
-            foreach (PropertyDescriptor p in props) if (p.IsBrowsable) Columns.Add(new GridColumn { FieldName = p.Name, Caption = p.DisplayName, VisibleIndex = i++ });
+            foreach (PropertyDescriptor p in props) if (p.IsBrowsable) Columns.Add(new GridColumn { FieldName = p.Name, Caption = System.Text.RegularExpressions.Regex.Replace(p.DisplayName, "(?<=[a-z])(?=[A-Z])", " "), VisibleIndex = i++ });
             initializing = was;
             ColumnsChanged();
         }
