@@ -158,6 +158,11 @@ namespace ValnoLor.Client.Tests
             CollectionAssert.AreEqual(rows, Grid(), "paused: no poll");
             On(() => Click(main, "btnStart"));
             Wait(() => Grid().SequenceEqual(new[] { Tennis2, Soccer }));
+            // Bet 1 shows its odds and bookmaker whole (issue 31): its column is as wide as the cell's text.
+            var view = Get<GridView>(main.ArbForm, "gridViewMain");
+            var bet1 = On(() => view.GetRowCellValue(1, "Bet1Grouped") + "");
+            Assert.AreEqual("2.30 @ Bet365", bet1);
+            Assert.LessOrEqual(On(() => TextRenderer.MeasureText(bet1, Get<Control>(main.ArbForm, "gridControl1").Font).Width), On(() => view.Columns["Bet1Grouped"].Width));
         }
 
         [Test, Order(3)]
