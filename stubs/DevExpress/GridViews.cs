@@ -789,8 +789,8 @@ namespace DevExpress.XtraGrid.Views.Base
         public void BestFitColumns()
         {
             if (host == null) return;
-            host.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
-            foreach (DataGridViewColumn c in host.Columns) { var gc = c.Tag as GridColumn; if (gc != null) gc.Width = c.Width; }
+            // A fixed-width column keeps its width; the others fit their cells.
+            foreach (DataGridViewColumn c in host.Columns) { var gc = c.Tag as GridColumn; if (gc != null && !gc.OptionsColumn.FixedWidth) { host.AutoResizeColumn(c.Index, DataGridViewAutoSizeColumnMode.AllCells); gc.Width = c.Width; } }
         }
 
         public void ShowEditor() { if (host?.CurrentCell != null) host.BeginEdit(true); }
