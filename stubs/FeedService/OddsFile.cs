@@ -62,6 +62,7 @@ namespace FeedService
                 var o = new OddsEntityLight
                 {
                     Bookmaker = f[7], OddsType = f[5], Outcome = f[8], Limit1 = f[5] == OddsType.OverUnder ? limit : (decimal?)null,
+                    Limit1Original = f[5] == OddsType.OverUnder ? f[6] : null,
                     Odds = odds, Back = true, LastBetDate = start, MatchID = m.MatchID, Sport = f[0], GameLengthRule = GameLength.RegularTime,
                     EventNameOriginal = f[1], Participant1Original = f[3], Participant2Original = f[4], OddsInfo = f.Length > 10 ? f[10] : null, Url = f.Length > 11 ? f[11] : null,
                 };
