@@ -917,7 +917,8 @@ namespace ValnoLor.Client.Forms
         e.Cancel = true;
         WindowState = FormWindowState.Minimized;
       }
-      else if (!exitWithoutConfirmation && Settings.Current.ConfirmExit && XtraMessageBox.Show(this, strings.MainForm_Quit_ValnoLor_, strings.ValnoLor, MessageBoxButtons.YesNo) == DialogResult.No)
+      // Application.Exit (ApplicationExitCall) follows a choice to end, e.g. AskToClearPassword's shut down: no question.
+      else if (!exitWithoutConfirmation && e.CloseReason != CloseReason.ApplicationExitCall && Settings.Current.ConfirmExit && XtraMessageBox.Show(this, strings.MainForm_Quit_ValnoLor_, strings.ValnoLor, MessageBoxButtons.YesNo) == DialogResult.No)
       {
         e.Cancel = true;
         exitForReal = false;
