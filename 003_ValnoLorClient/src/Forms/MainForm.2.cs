@@ -53,6 +53,7 @@ namespace ValnoLor.Client.Forms
         {
             Settings.Current.BookmakerLoginInfo = String.Empty;
             Settings.Current.MasterPassword = String.Empty;            
+            Settings.Current.SessionMasterPW = String.Empty;
         }
 
         private void btnStart_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
