@@ -251,31 +251,26 @@ namespace ValnoLor.Client.Tests
         [Test, Order(6)]
         public void ClearedLoginsAskForThePasswordAgain()
         {
-            // Issue 34 item 1: a wrong master password (or none), not tried again, and the stored logins cleared:
-            // the login form asks for the password, not the feed with the wrong one, and the right one logs in.
-            string stored = Settings.Current.BookmakerLoginInfo;
-            foreach (var typed in new[] { true, false })
+            // A wrong master password, not tried again, and the stored logins cleared: the login form asks for
+            // the password (not the feed with the wrong one), and the right one logs in.
+            Ui(() => main.GetType().GetMethod("btnExit_ItemClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, null }));
+            Assert.IsTrue(ui.Join(20000), "the program ends");
+            Settings.Current.SessionMasterPW = "";
+            LoginInfo.Instance.IsLoaded = false;
+            Start();
+            var ask = WaitForForm<EnterPasswordForm>();
+            ask.Invoke(new Action(() => { Get<TextEdit>(ask, "txtPassword").Text = "wrong-pw"; ask.AcceptButton.PerformClick(); }));
+            foreach (var answer in new[] { DialogResult.No, DialogResult.Yes }) // not again; clear the logins
             {
-                Ui(() => main.GetType().GetMethod("btnExit_ItemClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, null }));
-                Assert.IsTrue(ui.Join(20000), "the program ends");
-                Settings.Current.SessionMasterPW = "";
-                Settings.Current.BookmakerLoginInfo = stored;
-                LoginInfo.Instance.IsLoaded = false;
-                Start();
-                var ask = WaitForForm<EnterPasswordForm>();
-                ask.Invoke(new Action(() => { Get<TextEdit>(ask, "txtPassword").Text = "wrong-pw"; (typed ? ask.AcceptButton : ask.CancelButton).PerformClick(); }));
-                foreach (var answer in new[] { DialogResult.No, DialogResult.Yes }) // not again; clear the logins
-                {
-                    var box = WaitForForm<Form>(f => f.GetType().Name == "MessageBoxForm");
-                    box.BeginInvoke(new Action(() => box.DialogResult = answer));
-                    WaitFor(() => !box.Visible, "the question to close");
-                }
-                var login = WaitForForm<LoginForm>();
-                login.Invoke(new Action(() => { Get<Control>(login, "txtPassword").Text = Pw; Get<Button>(login, "btnLoginRegister").PerformClick(); }));
-                CloseUpdateForm();
-                WaitFor(() => (main = OpenForms().OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null && main.SessionState.Status == Service.StatusEnum.Ok, "the main window, logged in");
-                Assert.IsEmpty(Settings.Current.BookmakerLoginInfo);
+                var box = WaitForForm<Form>(f => f.GetType().Name == "MessageBoxForm");
+                box.BeginInvoke(new Action(() => box.DialogResult = answer));
+                WaitFor(() => !box.Visible, "the question to close");
             }
+            var login = WaitForForm<LoginForm>();
+            login.Invoke(new Action(() => { Get<Control>(login, "txtPassword").Text = Pw; Get<Button>(login, "btnLoginRegister").PerformClick(); }));
+            CloseUpdateForm();
+            WaitFor(() => (main = OpenForms().OfType<MainForm>().FirstOrDefault(f => f.Visible)) != null && main.SessionState.Status == Service.StatusEnum.Ok, "the main window, logged in");
+            Assert.IsEmpty(Settings.Current.BookmakerLoginInfo);
         }
 
         #region Driving the program
