@@ -132,12 +132,7 @@ namespace ValnoLor.Client.Tests
             Assert.IsNotEmpty(Settings.Current.BookmakerLoginInfo);
 
             // The next start: nothing of this session is left but the saved settings.
-            Ui(() => main.GetType().GetMethod("btnExit_ItemClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, null }));
-            Assert.IsTrue(ui.Join(20000), "the program ends");
-            Settings.Current.SessionMasterPW = "";
-            LoginInfo.Instance.Current = new BookmakerLoginInfo();
-            LoginInfo.Instance.IsLoaded = false;
-            Start();
+            Restart();
             foreach (var pw in new[] { "wrong-pw", Pw })
             {
                 var ask = WaitForForm<EnterPasswordForm>();
@@ -253,11 +248,7 @@ namespace ValnoLor.Client.Tests
         {
             // A wrong master password, not tried again, and the stored logins cleared: the login form asks for
             // the password (not the feed with the wrong one), and the right one logs in.
-            Ui(() => main.GetType().GetMethod("btnExit_ItemClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, null }));
-            Assert.IsTrue(ui.Join(20000), "the program ends");
-            Settings.Current.SessionMasterPW = "";
-            LoginInfo.Instance.IsLoaded = false;
-            Start();
+            Restart();
             var ask = WaitForForm<EnterPasswordForm>();
             ask.Invoke(new Action(() => { Get<TextEdit>(ask, "txtPassword").Text = "wrong-pw"; ask.AcceptButton.PerformClick(); }));
             foreach (var answer in new[] { DialogResult.No, DialogResult.Yes }) // not again; clear the logins
@@ -274,6 +265,17 @@ namespace ValnoLor.Client.Tests
         }
 
         #region Driving the program
+
+        /// <summary>Exits the program and starts it again: nothing of the session is left but the saved settings.</summary>
+        void Restart()
+        {
+            Ui(() => main.GetType().GetMethod("btnExit_ItemClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, null }));
+            Assert.IsTrue(ui.Join(20000), "the program ends");
+            Settings.Current.SessionMasterPW = "";
+            LoginInfo.Instance.Current = new BookmakerLoginInfo();
+            LoginInfo.Instance.IsLoaded = false;
+            Start();
+        }
 
         T Ui<T>(Func<T> f) { return (T)main.Invoke(f); }
         void Ui(Action a) { main.Invoke(a); }
