@@ -130,6 +130,13 @@ namespace ValnoLor.Client.Tests
                 login.ExistingUserMode = false;
                 return rows.Where(r => { var c = r.Split(' ').Select(n => Get<Control>(login, n)).ToArray(); return !(c[0].Right <= c[1].Left && c[0].Top < c[1].Bottom && c[1].Top < c[0].Bottom); }).ToArray();
             })));
+            // Issue 37: Cancel in register mode asks; answering Cancel leaves the login form open.
+            Do(login, () => Get<Control>(login, "btnCancel").PerformClickOn());
+            Assert.AreEqual(strings.LoginForm_Requires_registered_user, Wait(() => MessageBoxText()));
+            Do(MessageBoxForm(), () => Get<Button[]>(MessageBoxForm(), "buttons").Single(b => b?.Text.Replace("&", "") == "Cancel").PerformClick());
+            Wait(() => MessageBoxForm() == null);
+            Thread.Sleep(1000);
+            Assert.AreSame(login, OpenForm<LoginForm>());
             Do(login, () =>
             {
                 login.ExistingUserMode = false;

@@ -15,6 +15,9 @@ namespace ValnoLor.Client.Forms.SubForm
         public LoginForm()
         {
             InitializeComponent();
+            // btnCancel_Click asks first in register mode; the button's own Cancel (the designer's, and
+            // CancelButton's) would close the form whatever the answer.
+            btnCancel.DialogResult = DialogResult.None;
             Icon = ValnoLor.Client.Properties.ResourcesHelper.Icon;
 
             txtPassword.Text = "";
