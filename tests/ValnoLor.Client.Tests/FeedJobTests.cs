@@ -133,7 +133,7 @@ namespace ValnoLor.Client.Tests
             // Issue 37: Cancel in register mode asks; answering Cancel leaves the login form open.
             Do(login, () => Get<Control>(login, "btnCancel").PerformClickOn());
             Assert.AreEqual(strings.LoginForm_Requires_registered_user, Wait(() => MessageBoxText()));
-            Do(MessageBoxForm(), () => Get<Button[]>(MessageBoxForm(), "buttons").Single(b => b?.Text.Replace("&", "") == "Cancel").PerformClick());
+            AnswerMessageBox("Cancel");
             Wait(() => MessageBoxForm() == null);
             Thread.Sleep(1000);
             Assert.AreSame(login, OpenForm<LoginForm>());
@@ -387,7 +387,7 @@ namespace ValnoLor.Client.Tests
             // An error on the window thread, as Windows Forms hands it to the program's handler.
             Do(main, () => Application.OnThreadException(new InvalidOperationException("feed job error report")));
             StringAssert.Contains("feed job error report", Wait(() => MessageBoxText()));
-            Do(MessageBoxForm(), () => Get<Button[]>(MessageBoxForm(), "buttons").Single(b => b?.Text.Replace("&", "") == "Yes").PerformClick());
+            AnswerMessageBox("Yes");
             Wait(() => MessageBoxText() == strings.ExceptionHandler_Reported_errors_successfully);
             CloseMessageBox();
             var report = File.ReadAllText(Path.Combine(dir, "feedback.log"));
@@ -413,7 +413,7 @@ namespace ValnoLor.Client.Tests
             Wait(() => Grid().Length == 2);
             HideFromMenu(Grid()[0], "colEvent", "barButtonAdminHideMatch");
             Assert.AreEqual("This will hide 2 bets. Proceed?", Wait(() => MessageBoxText()));
-            Do(MessageBoxForm(), () => Get<Button[]>(MessageBoxForm(), "buttons").Single(b => b?.Text.Replace("&", "") == "OK").PerformClick());
+            AnswerMessageBox("OK");
             Wait(() => Grid().Length == 0);
         }
 
@@ -524,6 +524,12 @@ namespace ValnoLor.Client.Tests
         string Diag()
         {
             return main == null ? "" : On(() => Get<DevExpress.XtraBars.BarItem>(main, "lblStatus").Caption + " / " + main.ClientLoopMode + " " + main.SessionState?.Status + " paused " + main.Paused + " grid " + string.Join(" ; ", Grid()));
+        }
+
+        /// <summary>Presses the open message box's button of that text, without waiting (the answer may open another box).</summary>
+        void AnswerMessageBox(string button)
+        {
+            Do(MessageBoxForm(), () => Get<Button[]>(MessageBoxForm(), "buttons").Single(b => b?.Text.Replace("&", "") == button).PerformClick());
         }
 
         void CloseMessageBox()
