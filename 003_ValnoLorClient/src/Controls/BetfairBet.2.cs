@@ -72,6 +72,11 @@ namespace ValnoLor.Client.Controls
             m_MessageTimer = new Timer();
             m_MessageTimer.Interval = MessageHideDelay;
             m_MessageTimer.Tick += new EventHandler(HideMessages);
+            Disposed += (s, e) =>
+            {
+                m_RefreshTimer?.Dispose();
+                m_MessageTimer.Dispose();
+            };
         }
 
         public BetInfo BetInfo { get; private set; }
@@ -128,6 +133,8 @@ namespace ValnoLor.Client.Controls
 
         private void StartRefreshing()
         {
+            if (IsDisposed)
+                return;
             // A Windows Forms timer ticks on the UI thread, so m_IsRefreshing is only read and
             // written there.
             m_RefreshTimer = new System.Windows.Forms.Timer();
@@ -138,7 +145,7 @@ namespace ValnoLor.Client.Controls
 
         private void StopRefreshing()
         {
-            m_RefreshTimer.Stop();
+            m_RefreshTimer?.Stop();
         }
 
         /// <summary>
@@ -287,7 +294,8 @@ namespace ValnoLor.Client.Controls
             // Slots shift as prices come and go, so the selection is found again by price, not by
             // position. For example, 2.10 selected in slot 1 moves to slot 0 once the 2.12 above
             // it vanishes.
-            var oSelOdds = m_Odds.FirstOrDefault(o => o.LastData != null && o.LastData.Odds == result.OldSelectedOddsValue);
+            var oSelOdds = m_Odds.Where((o, i) => i < m_Controller.OddsData.Count)
+                .FirstOrDefault(o => o.LastData != null && o.LastData.Odds == result.OldSelectedOddsValue);
 
             if (result.OldSelectedOdds != oSelOdds && oSelOdds != null)
             {
