@@ -46,6 +46,7 @@ namespace ValnoLor.Client.Controls
         private System.Windows.Forms.Timer m_MessageTimer;
         private List<BetfairOdds> m_Odds = null;
         bool m_IsRefreshing = false;
+        bool m_RefreshingStopped = false;
 
         #endregion
 
@@ -87,6 +88,11 @@ namespace ValnoLor.Client.Controls
             m_MessageTimer = new System.Windows.Forms.Timer();
             m_MessageTimer.Interval = MessageHideDelay;
             m_MessageTimer.Tick += HideMessages;
+            Disposed += (s, e) =>
+            {
+                StopRefreshing();
+                m_MessageTimer.Dispose();
+            };
         }
 
         public BetInfo BetInfo { get; private set; }
@@ -151,6 +157,8 @@ namespace ValnoLor.Client.Controls
 
         private void StartRefreshing()
         {
+            if (m_RefreshingStopped)
+                return;
             m_RefreshTimer = new System.Windows.Forms.Timer();
             // The interval is read once. A changed setting takes effect only when a new timer is
             // created.
@@ -164,7 +172,9 @@ namespace ValnoLor.Client.Controls
         /// </summary>
         private void StopRefreshing()
         {
-            m_RefreshTimer.Stop();
+            m_RefreshingStopped = true;
+            if (m_RefreshTimer != null)
+                m_RefreshTimer.Stop();
         }
 
         private class RefreshTaskResult
@@ -296,7 +306,7 @@ namespace ValnoLor.Client.Controls
             }
 
             // If two levels show the same price, the first one wins.
-            BetfairOdds correspondingOdds = m_Odds.FirstOrDefault(o => o.LastData != null && o.LastData.Odds == result.OldSelectedOddsValue);
+            BetfairOdds correspondingOdds = m_Odds.Take(m_Controller.OddsData.Count).FirstOrDefault(o => o.LastData != null && o.LastData.Odds == result.OldSelectedOddsValue);
             if (!ReferenceEquals(result.OldSelectedOdds, correspondingOdds) && correspondingOdds != null)
             {
                 // New corresponding odds found
