@@ -174,7 +174,7 @@ namespace ValnoLor.Client.Controls
             }
         }
 
-        bool _confirmBets;
+        bool _confirmBets = true;
         [DefaultValue(true)]
         public bool ConfirmBets
         {
