@@ -433,7 +433,7 @@ namespace ValnoLor.Client.Controls
                 
                 if (CurrencyConverter.KnownCurrencies.ContainsKey(value))
                 {
-                    actualCurrencyCode = CurrencyConverter.KnownCurrencies[value];
+                    actualCurrencyCode = value;
                 }
 
                 CurrencyConverter.CurrencyItem foundItem = comboCurrency.Properties.Items.Cast<CurrencyConverter.CurrencyItem>().FirstOrDefault(i => i.Code == actualCurrencyCode);
