@@ -58,7 +58,7 @@ namespace ValnoLor.Client.Controls
                 m_Tooltip = value;
                 linkCaption.ToolTip = value;
                 imageButton.ToolTip = value;
-                linkCaption.Text = m_Tooltip;
+                UpdateCaption();
             }
         }
 
