@@ -19,6 +19,9 @@ namespace ValnoLor.Client.Core
     {
         private static ArbLogCollection data = null;
         private static readonly object logLock = new object();
+        // Set when the log file could not be read before any data was loaded; saving is then
+        // refused so the file and its backup are not replaced by an empty log.
+        private static bool loadFailed = false;
         private static ArbLogForm form = null;
         #region Variables
         // The user's data folder of the program: a fixed C:\TEMP exists on no other system.
@@ -149,6 +152,7 @@ namespace ValnoLor.Client.Core
 
         public static bool Save(ArbLogCollection saveData)
         {
+            if (loadFailed) return false;
             try
             {
                 // The previous file is copied to the backup before FileMode.Create truncates it. A
@@ -193,6 +197,7 @@ namespace ValnoLor.Client.Core
                     using (r)
                     {
                         data = (ArbLogCollection)x.Deserialize(r);
+                        loadFailed = false;
                         return data;
                     }
                 }
@@ -203,6 +208,7 @@ namespace ValnoLor.Client.Core
 
                 // After a read error an empty collection is returned, and data keeps its previous
                 // value.
+                if (data == null) loadFailed = true;
                 return new ArbLogCollection();
             }
         }
