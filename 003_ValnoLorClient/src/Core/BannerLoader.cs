@@ -44,7 +44,15 @@ namespace ValnoLor.Client.Core
                 {
                     using (Stream stream = response.GetResponseStream())
                     {
-                        if (stream != null) img = Image.FromStream(stream);
+                        if (stream != null)
+                        {
+                            // The image needs its source stream for its whole lifetime, so it reads
+                            // from an in-memory copy that stays open with it.
+                            MemoryStream buffer = new MemoryStream();
+                            stream.CopyTo(buffer);
+                            buffer.Position = 0;
+                            img = Image.FromStream(buffer);
+                        }
                     }
                 }
             }
