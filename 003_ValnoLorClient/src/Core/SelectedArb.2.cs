@@ -235,7 +235,7 @@ namespace ValnoLor.Client.Core
                 var bookieCols = new[] { "Bookie1", "Bookie2", "Bookie3" };
 
                 // Works on a copy so adding Row does not change OtherOdds.
-                var arbs = OtherOdds.ToList();
+                var arbs = OtherOdds?.ToList() ?? new List<DataRow>();
                 arbs.Add(Row);
 
                 // DBNull bookie cells become null, so they never count as the exchange.
@@ -277,7 +277,7 @@ namespace ValnoLor.Client.Core
 
                         // Check arb/odds can already expired
                         var currSelectedArb = Get();
-                        var currArbId = currSelectedArb["ArbId"].ToString();
+                        var currArbId = currSelectedArb?["ArbId"].ToString();
 
                         // The selection can change while prices are fetched. ArbMap keeps the new
                         // prices, but nothing is copied into the rows of the new selection.
@@ -317,7 +317,7 @@ namespace ValnoLor.Client.Core
                                 var firstRowFromArbForm = MainForm.Instance.ArbForm.GetRowByArbId(arbId);
 
                                 // Inverse
-                                if (eventTableSearch.Rows.Count == OtherOdds.Count && firstRowFromArbForm != null)
+                                if (OtherOdds != null && eventTableSearch.Rows.Count == OtherOdds.Count && firstRowFromArbForm != null)
                                 {
 
                                     // Legs are numbered from 1. The third leg is copied only for
@@ -398,6 +398,11 @@ namespace ValnoLor.Client.Core
                 Set(null);
                 SetOtherOdds(null);
                 MainForm.Instance.PrintStatus(strings.MainForm_The_selected_arb_has_expired_because_of_changing_odds);
+                otherOdds = null;
+                return null;
+            }
+            else if (arbTransportData == null)
+            {
                 otherOdds = null;
                 return null;
             }
