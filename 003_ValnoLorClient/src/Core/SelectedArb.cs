@@ -143,9 +143,12 @@ namespace ValnoLor.Client.Core
 
 		public static void RefreshBetfairOdds()
 		{
-			// Requires a selected arb, because Row is read without a null check.
-			bool shouldRefreshBetfairOdds = Row.AllOutcomes.Any(o => o.Bookmaker == BookmakerEnum.BetfairExchange.ToString());
-			string selectedArbId = Row.ID;
+			// Nothing to refresh when no arb is selected.
+			IBetEntityLight selectedRow = Row;
+			if (selectedRow == null)
+				return;
+			bool shouldRefreshBetfairOdds = selectedRow.AllOutcomes.Any(o => o.Bookmaker == BookmakerEnum.BetfairExchange.ToString());
+			string selectedArbId = selectedRow.ID;
 
 			// Throttled by the interval setting, in milliseconds. MinValue lets the first call
 			// through.
@@ -172,7 +175,8 @@ namespace ValnoLor.Client.Core
 					// The selection can change while the refresh runs. The map keeps the new odds,
 					// but the shown rows are left alone, and the timestamp is not set, so the next
 					// call retries at once.
-					if (!selectedArbId.Equals(Row.ID))
+					IBetEntityLight currentRow = Row;
+					if (currentRow == null || !selectedArbId.Equals(currentRow.ID))
 					{
 						MainForm.Instance.PrintStatusDebug("Selected arb/odds have changed, throwing away gotten arbdetails");
 						return;
