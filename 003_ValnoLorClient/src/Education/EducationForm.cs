@@ -107,6 +107,7 @@ namespace ValnoLor.Client.Education
 
         private void btnCloseAndNeverShowAgain_Click(object sender, EventArgs e)
         {
+            chkAlwaysShow.Checked = false;
             CloseAndCleanup();
         }
 
