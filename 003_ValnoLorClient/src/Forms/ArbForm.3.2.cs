@@ -471,7 +471,7 @@ namespace ValnoLor.Client.Forms
 
             // Only one cell may be newly added at a time. When exactly one is new, every other
             // selected cell is removed and only the new one is kept.
-            if (items.Length > 1)
+            if (items.Length > 1 && viewSelectionCache != null)
             {
                 var newCells = GetNewCells(viewSelectionCache, items);
                 if (newCells.Count > 1)
