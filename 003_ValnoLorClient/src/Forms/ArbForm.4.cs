@@ -430,9 +430,9 @@ namespace ValnoLor.Client.Forms
             if (row == null)
                 return;
 
-            // This cast throws if ArbId is DBNull; only rows whose id is in hiddenRows are
+            // A DBNull ArbId reads as an empty string; only rows whose id is in hiddenRows are
             // filtered out, and the rest keep the default filter.
-            string arbId = (string)row["ArbId"];
+            string arbId = row["ArbId"].ToString();
 
 
             if (hiddenRows.Contains(arbId))
