@@ -496,7 +496,8 @@ using DevExpress.XtraGrid.Columns;
                 DataRowView dr = gridViewMain.GetRow(sel[0]) as DataRowView;
                 // Only the first selected row is hidden. The cast assumes ArbId is stored as a
                 // string, and dr is null when the selection is a group row.
-                hiddenRows.Add((string)dr.Row["ArbId"]);
+                if (dr != null)
+                    hiddenRows.Add((string)dr.Row["ArbId"]);
             }
         }
         public void ResetHiddenRows() {
