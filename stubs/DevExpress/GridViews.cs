@@ -511,7 +511,7 @@ namespace DevExpress.XtraGrid.Views.Base
             return e.Value;
         }
 
-        internal void SetRowCellValue(int rowHandle, GridColumn column, object value)
+        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
         {
             if (rowHandle < 0 || rowHandle >= data.Count) return;
             int listRow = data[rowHandle];

@@ -281,8 +281,7 @@ namespace ValnoLor.Client.Forms
         /// </summary>
         private void gridView1_InitNewRow(object sender, DevExpress.XtraGrid.Views.Grid.InitNewRowEventArgs e)
         {
-            DataRow row = ((DevExpress.XtraGrid.Views.Grid.GridView)gridView1).GetDataRow(e.RowHandle);
-            row[colBetDate.FieldName] = DateTime.Now;
+            gridView1.SetRowCellValue(e.RowHandle, colBetDate, DateTime.Now);
         }
 
         /// <summary>
