@@ -210,7 +210,7 @@ namespace ValnoLor.Client.Tests
             Func<string> info = () => On(() => Get<Control>(form, "txtInfo").Text);
             StringAssert.StartsWith("ROI 2.50%\nROI 2.50% for real\nCorrect", info().Replace("\r", ""));
             On(() => { Get<CheckBox>(form, "chkThreeway").Checked = true; Get<Control>(form, "btnUpdate").PerformClickOn(); });
-            StringAssert.StartsWith("ROI 1.67%", info()); // (its recalculation is two-way only)
+            StringAssert.StartsWith("ROI 1.67%", info());
             On(() => form.Close());
         }
 

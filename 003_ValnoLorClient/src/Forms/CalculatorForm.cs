@@ -137,7 +137,7 @@ namespace ValnoLor.Client.Forms
             var org = Calculator.BetWrapper.Arb;
 
             var threeway = org.Odds.Length == 3;
-            var currentMarket = new MarketRule(ArbTypeID.RiskFree2Way);
+            var currentMarket = new MarketRule(threeway ? ArbTypeID.RiskFree3Way : ArbTypeID.RiskFree2Way);
 
             var backOdds = new List<decimal>(org.Odds.Length);
             var backs = new List<bool>(org.Odds.Length);
