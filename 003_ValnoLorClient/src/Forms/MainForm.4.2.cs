@@ -263,9 +263,9 @@ namespace ValnoLor.Client.Forms
 			if (!FormHelper.FormIsNullOrDisposed(optionsForm))
 				optionsForm.Close();
 
-			foreach (Form form in Application.OpenForms) {
+			foreach (Form form in Application.OpenForms.Cast<Form>().ToList()) {
 				
-				if (!FormHelper.FormIsNullOrDisposed(optionsForm))
+				if (!FormHelper.FormIsNullOrDisposed(form))
 					form.Close();
 			}
 		}
