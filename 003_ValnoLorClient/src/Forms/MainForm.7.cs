@@ -311,6 +311,7 @@ namespace ValnoLor.Client.Forms
                     else
                     {
                         Settings.Current.SecurityLevel = (Int32)SecurityLevel.Paranoid;
+                        Settings.Current.LoginPassword = String.Empty;
                     }
 
                     Settings.Current.Save();
@@ -884,7 +885,7 @@ namespace ValnoLor.Client.Forms
                     // a connection failure.
                     if( exc.Message.Contains( "Name or password is incorrect" ) )
                     {
-                        System.Diagnostics.Debugger.Break();
+                        if( System.Diagnostics.Debugger.IsAttached ) System.Diagnostics.Debugger.Break();
                         newError = strings.MainForm_Service_account_db_incorrect;
                     }
                     else
@@ -921,7 +922,7 @@ namespace ValnoLor.Client.Forms
         /// </summary> 
         private GetArbsResultEnum GetArbs()
         {
-            System.Threading.Thread.CurrentThread.Name = "ValnoLor GetArbs Thread";
+            if( System.Threading.Thread.CurrentThread.Name == null ) System.Threading.Thread.CurrentThread.Name = "ValnoLor GetArbs Thread";
 
             Localization.SetCurrentCultures( Settings.Current.Language );
 
