@@ -593,6 +593,7 @@ namespace ValnoLor.Client.Forms
                     else
                     {
                         Settings.Current.SecurityLevel = 1;
+                        Settings.Current.LoginPassword = string.Empty;
                     }
 
                     Settings.Current.Save();
