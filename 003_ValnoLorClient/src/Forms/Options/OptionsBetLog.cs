@@ -116,6 +116,7 @@ namespace ValnoLor.Client.Forms.Options
         private void btnCreateNewFromSelected_Click(object sender, EventArgs e)
         {
             UserProfile selectedProfile = (UserProfile)comboSettingsProfiles.SelectedItem;
+            if (selectedProfile == null) return;
             UserProfile copy = selectedProfile.DeepCopy<UserProfile>();
             // A fresh id keeps the id lookup in the constructor from matching the source profile
             // instead of the copy.
@@ -143,6 +144,7 @@ namespace ValnoLor.Client.Forms.Options
 
             UserProfile selectedProfile = (UserProfile)comboSettingsProfiles.SelectedItem;
 
+            if (selectedProfile == null) return;
             if (XtraMessageBox.Show(this, "Really delete profile " + selectedProfile.Name, "Confirm delete", MessageBoxButtons.YesNo) == DialogResult.No) return;
 
             current.UserSettings.Profiles.Remove(selectedProfile);
