@@ -110,8 +110,9 @@ namespace ValnoLor.Client.Forms.Options
         internal void ShowOptionPage(OptionPageEnum page, bool forceNew)
         {
             currentPage = page;
+            var pageKey = page == OptionPageEnum.BookmakerSetupBetfair ? OptionPageEnum.BookmakerSetup : page;
 
-            if (forceNew || !optionsPages.ContainsKey(page))
+            if (forceNew || !optionsPages.ContainsKey(pageKey))
             {
                 switch (page)
                 {
@@ -145,14 +146,14 @@ namespace ValnoLor.Client.Forms.Options
                 optionsPage.Dock = DockStyle.Fill;
 
                 // Only reached with forceNew. The replaced page's edits are then not saved on OK.
-                if (optionsPages.ContainsKey(page))
-                    optionsPages.Remove(page);
+                if (optionsPages.ContainsKey(pageKey))
+                    optionsPages.Remove(pageKey);
 
-                optionsPages.Add(page, optionsPage);
+                optionsPages.Add(pageKey, optionsPage);
             }
             else
             {
-                optionsPage = optionsPages[page];
+                optionsPage = optionsPages[pageKey];
             }
 
             // The panel holds only the current page; navBarControl_LinkPressed reads it back as
