@@ -196,6 +196,10 @@ namespace ValnoLor.Client.Forms.Options
 
         private void radioGroup1_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // LoadSettings selects the stored level before Ready is set. That selection is not a
+            // user change.
+            if (!Ready) return;
+
             if (radioGroup1.SelectedIndex == 0)
             {
                 txtPassword.Enabled = true;
