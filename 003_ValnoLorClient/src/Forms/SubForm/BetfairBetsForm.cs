@@ -12,7 +12,7 @@ namespace ValnoLor.Client.Forms.SubForm
     /// <summary>
     /// Shows historic Betfair Bets
     /// </summary>
-    public class BetfairBetsForm : DevExpress.XtraEditors.XtraForm
+    public partial class BetfairBetsForm : DevExpress.XtraEditors.XtraForm
     {
         private DevExpress.XtraGrid.GridControl gridBets;
         private DevExpress.XtraGrid.Views.Grid.GridView gridViewBets;
