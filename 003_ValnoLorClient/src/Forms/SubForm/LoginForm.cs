@@ -190,6 +190,7 @@ namespace ValnoLor.Client.Forms.SubForm
                                       LoginForm_Error_when_logging_in_after_registration),
                     strings.LoginForm_Login_failed, MessageBoxButtons.OK);
                 Application.Exit();
+                return;
             }
 
             //AccountInfo instead of SuccessForm
@@ -381,7 +382,7 @@ namespace ValnoLor.Client.Forms.SubForm
 
         private void txt_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (e.KeyChar == (char) (Keys.Return))
+            if (e.KeyChar == (char) (Keys.Return) && btnLoginRegister.Enabled)
                 btnLoginRegister_Click(sender, null);
         }
 
