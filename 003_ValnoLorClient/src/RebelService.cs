@@ -110,6 +110,7 @@ namespace ValnoLor.Client
 				}
 				catch (Exception ex)
 				{
+					result = false;
 					Log.Print(ex.ToString(), Logging.LogLevel.Error);
 				}
 			});
@@ -182,6 +183,7 @@ namespace ValnoLor.Client
 		{
 			if (gettingArbDetails)
 				return;
+			gettingArbDetails = true;
 
 			var wcf = new GetArbDetailsDelegate(GetArbDetails);
 			IAsyncResult iftAR = wcf.BeginInvoke(session, parameters, new AsyncCallback(EndGetArbDetails), wcf);
@@ -197,8 +199,8 @@ namespace ValnoLor.Client
 				{
 					var wcf = (GetArbDetailsDelegate)ar.AsyncState;
 
-					// This reads the static field that GetArbDetails assigned on the worker
-					// thread.
+					// This reads the result returned by this call's own lookup.
+					var arbData = wcf.EndInvoke(ar);
 					if (arbData == null)
 					{
 						Log.Print("EndGetArbDetails returned NULL!", Logging.LogLevel.Error);
@@ -228,7 +230,6 @@ namespace ValnoLor.Client
 						}
 					}
 
-					arbData = wcf.EndInvoke(ar);
 				}
 				catch (Exception e)
 				{
@@ -263,8 +264,7 @@ namespace ValnoLor.Client
 			{
 				try
 				{
-					// This replaces the field that EndGetArbDetails reads under
-					// lockEndGetArbDetails.
+					// This replaces the shared static field.
 					arbData = rebelService.GetArb(session, parameters);
 				}
 				catch (Exception ex)
