@@ -83,9 +83,6 @@ namespace ValnoLor.Client.Test
             testResult = new AutoSurfTestResult();
             testResult.TestMessage = String.Format("Starting complete test at {0} with {1} rows{2}", DateTime.Now.ToString(), arbTable.Rows.Count, Environment.NewLine);
 
-            // Don't use pre-calculated list for complete test
-            rowIdxList = null;
-
             RunOnce(Constants.OutcomeEnum.One, true);
 
         }
