@@ -71,7 +71,6 @@ namespace ValnoLor.Client.Test
             InitTest();
             testResult = new AutoSurfTestResult();
             testResult.TestMessage = String.Format("Starting complete test at {0} with {1} rows{2}", DateTime.Now.ToString(), arbTable.Rows.Count, Environment.NewLine);                       
-            rowIdxList = null;
             RunOnce(OutcomeEnum.PositiveOutcome, true);                                                         
         }
 
@@ -133,7 +132,8 @@ namespace ValnoLor.Client.Test
                         lastIdx = i;
                         lastBookie = currentBookie;
                     }
-                }                
+                }
+                rowIdxList.Add(random.Next(lastIdx, arbTable.DefaultView.Count));
                      
             }            
         }
