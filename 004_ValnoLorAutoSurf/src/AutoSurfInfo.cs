@@ -48,7 +48,7 @@ namespace ValnoLor.AutoSurf
             Uri uri = null;
 
             //Unfortunately some urls does not start with http://, therefore this check is required.
-            if (!Uri.TryCreate(url, UriKind.RelativeOrAbsolute, out uri))
+            if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
             {
                 // The domain is joined straight to url with nothing in between, so url must bring
                 // its own leading slash. If domain is null or this also fails, uri stays null and
