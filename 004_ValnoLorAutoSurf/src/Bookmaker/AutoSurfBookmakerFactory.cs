@@ -78,16 +78,18 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
         }
         /// <summary>
-        /// Not guarded by a lock, unlike the factory's initialization. A null result is cached too,
+        /// Guarded by a lock on the cache, like the factory's initialization. A null result is cached too,
         /// so it is never retried.
         /// </summary>
         static Dictionary<Constants.BookmakerEnum, AutoSurfBookmaker> cachedBookies = new Dictionary<Constants.BookmakerEnum, AutoSurfBookmaker>();
         public static AutoSurfBookmaker GetCached(string whichBookie) {
             Constants.BookmakerEnum enumBookie = Bookmakers.ParseToEnum(whichBookie);
-            if (!cachedBookies.ContainsKey(enumBookie)) {
-                cachedBookies.Add(enumBookie, Get(enumBookie));
+            lock (cachedBookies) {
+                if (!cachedBookies.ContainsKey(enumBookie)) {
+                    cachedBookies.Add(enumBookie, Get(enumBookie));
+                }
+                return cachedBookies[enumBookie];
             }
-            return cachedBookies[enumBookie];
         }
         private class AutoSurfBookmakerCreator<T>
            : IAutoSurfBookmakerCreator where T : AutoSurfBookmaker, new()
