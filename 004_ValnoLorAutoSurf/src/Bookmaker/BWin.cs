@@ -248,7 +248,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     // If there is no navbar, the page counts as ready once the event-group
                     // container exists. In that case no market click happens.
                     GeckoElement eventGroup = browser.Document.GetElementById("event-group");
-                    if (eventGroup != null)
+                    if (navbar == null && eventGroup != null)
                     {
                         navbarExists = false;
                         return true;
@@ -425,7 +425,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 {
                     // Add option to betslip
                     string dataOption = StringHelper.TrimStringBeforeAndIncluding(autoSurfInfo.OddsInfo, " ");
-                    string script = JQuery.GetCode($"td[data-option*=\"{dataOption}\"]", "click()");
+                    string script = JQuery.GetCode($"td[data-option=\"{autoSurfInfo.OddsInfo}\"]", "click()");
                     script = script.Replace("$rb", "$");
                     browser.Navigate(script);
                 }
