@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Gecko;
@@ -200,7 +201,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 if (oddsButton != null) {
                     string value = oddsButton.Attributes["dods"].NodeValue;
                     decimal valueD;
-                    if (decimal.TryParse(value, out valueD)) {
+                    if (decimal.TryParse(value, NumberStyles.Number, CultureInfo.InvariantCulture, out valueD)) {
                         var oddsVerificationResult = VerifyOdds(valueD, autoSurfInfo);
                         // Odds lower than expected are only logged and the step still succeeds, so
                         // the user must decide.
