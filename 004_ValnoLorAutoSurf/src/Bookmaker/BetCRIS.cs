@@ -39,9 +39,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
         public override void HighlightOddsRow(RebelBrowser browser, AutoSurfInfo autoSurfInfo, bool success)
         {
-            // Selector targets the grandparent of the element whose id is OddsInfo, i.e. the row
+            // Selector targets the grandparent of the wager input matching the stored odds, i.e. the row
             // holding it.
-            string tagName3 = string.Format("#{0}:parent:parent", autoSurfInfo.OddsInfo);
+            var jsonParams = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(autoSurfInfo.OddsInfo);
+            string tagName3 = string.Format("input[value^=\"{0}_{1}_\"][value$=\"_{2}_{3}_{4}\"]:parent:parent", jsonParams["GameId"], jsonParams["LeagueId"], jsonParams["Limit"], jsonParams["Odds"], jsonParams["IdSport"]);
             string tagName = "tr";
             string tagName2 = "td";
             string whitelle = string.Empty;
@@ -258,6 +259,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     var text = e.GetAttribute("value");
                     return text != null && (text.StartsWith(oddsValueStart) && text.Contains(oddsValueEnd));
                 });
+
+                if (input == null)
+                    throw new FindOddsException(string.Format("Failed to find odds input {0}...{1}", oddsValueStart, oddsValueEnd));
 
                 // Odds text sits two siblings after the input; with more than two
                 // non-breaking-space parts the middle one is the price, otherwise the first.
