@@ -123,9 +123,8 @@ namespace ValnoLor.AutoSurf.Bookmaker {
                 // check if the account details panel is displayed
                 GeckoElement div = ((GeckoDomDocument)browser.Document).GetElementById("MsgAccountsDetailsComponent19");
                 // The panel counts as shown only when its inline style holds "block". If the
-                // element has no style attribute, GetAttribute may return null and Contains would
-                // then throw.
-                if ( div != null && div.GetAttribute("style").Contains("block") ) {
+                // element has no style attribute, it counts as not shown.
+                if ( div != null && (div.GetAttribute("style") ?? "").Contains("block") ) {
                     autoSurfInfo.AutoSurfBookmaker.AlreadyLoggedIn();
                     return AutoSurfResult.Success;
                 }
@@ -219,7 +218,7 @@ namespace ValnoLor.AutoSurf.Bookmaker {
                 // tricky, we can't be sure if the browser already has cached a 'logged in'
                 // state, we can check if the right thing is displayed
                 if ( template != null ) {
-                    string style = template.GetAttribute("style");
+                    string style = template.GetAttribute("style") ?? "";
                     // The condition is met only when the shown state matches DoLogin: hidden with
                     // login, shown without it. If the page stays in the other state, the step
                     // never moves on.
