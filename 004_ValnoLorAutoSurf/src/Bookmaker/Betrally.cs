@@ -20,8 +20,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
     class Betrally : AutoSurfBookmaker
     {
         /// <summary>
-        /// This field is static and is set only in PreLogin.Run. Event and Odds read it, so they
-        /// need a PreLogin run first in the same process.
+        /// This field is static and is set only in PreLogin.Run. Event and Odds read the bet data
+        /// from their own run's AutoSurfInfo instead.
         /// </summary>
         private static AutoSurfData _autoSurfData;
 
@@ -65,7 +65,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                // OddsInfo holds the JSON with the LineId. It is parsed here for later steps.
+                // OddsInfo holds the JSON with the LineId.
                 _autoSurfData = JsonConvert.DeserializeObject<AutoSurfData>(autoSurfInfo.OddsInfo);
                 if (autoSurfInfo.DoLogin)
                 {
@@ -178,7 +178,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                browser.Navigate(string.Format("http://www.betrally.com/goto.aspx?LineID={0}", _autoSurfData.LineId));
+                browser.Navigate(string.Format("http://www.betrally.com/goto.aspx?LineID={0}", JsonConvert.DeserializeObject<AutoSurfData>(autoSurfInfo.OddsInfo).LineId));
                 return AutoSurfResult.Success;
             }
 
@@ -206,14 +206,14 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 try
                 {
-                    // The line id has its R or Q prefix and any "_" suffix removed. For example,
-                    // "R2_38871" becomes "2", which is then found as a substring in the onclick
-                    // handlers.
-                    string lineId = _autoSurfData.LineId.TrimStart(new[] { 'R', 'Q' });
+                    // The line id has its R or Q prefix removed, unless it has a "_" part, in which
+                    // case the full id is kept. For example, "R2_38871" stays "R2_38871", which is
+                    // then found as a substring in the onclick handlers.
+                    string lineId = JsonConvert.DeserializeObject<AutoSurfData>(autoSurfInfo.OddsInfo).LineId.TrimStart(new[] { 'R', 'Q' });
 
                     if (lineId.Contains("_"))
                     {
-                        lineId = lineId.Substring(0, lineId.IndexOf('_'));
+                        lineId = JsonConvert.DeserializeObject<AutoSurfData>(autoSurfInfo.OddsInfo).LineId;
                     }
 
                     // dl elements are tried first and li elements second. The first match is kept
