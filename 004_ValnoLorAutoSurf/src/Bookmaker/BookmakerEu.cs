@@ -34,8 +34,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
         public override void HighlightOddsRow(RebelBrowser browser, AutoSurfInfo autoSurfInfo, bool success)
         {
-            // Highlighting starts two levels above the element whose id is OddsInfo.
-            var titleElement = string.Format("#{0}:parent:parent", autoSurfInfo.OddsInfo);
+            // Highlighting starts two levels above the wager input matching the stored odds.
+            var data = JsonConvert.DeserializeObject<Dictionary<string, string>>(autoSurfInfo.OddsInfo);
+            var titleElement = string.Format("input[value^=\"{0}_{1}_\"][value$=\"_{2}_{3}_{4}\"]:parent:parent", data["GameId"], data["LeagueId"], data["Limit"], data["Odds"], data["IdSport"]);
             var parentTag = "tr";
             var nextTag = "td";
             var lastAction = string.Empty;
@@ -226,11 +227,14 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 var oddsValueStart = string.Format("{0}_{1}_", data["GameId"], data["LeagueId"]);
                 var oddsValueEnd = string.Format("_{0}_{1}_{2}", data["Limit"], data["Odds"], data["IdSport"]);
 
-                // FirstOrDefault yields null when no input matches, and reading its sibling then
-                // throws.
+                // FirstOrDefault yields null when no input matches, which is reported as a
+                // find-odds failure.
                 var inputElement = browser.Document.GetElementsByTagName("input").FirstOrDefault(e => e.GetAttribute("value") != null
                     && e.GetAttribute("value").StartsWith(oddsValueStart)
                     && e.GetAttribute("value").Contains(oddsValueEnd));
+
+                if (inputElement == null)
+                    throw new FindOddsException(string.Format("Failed to find odds input {0}...{1}", oddsValueStart, oddsValueEnd));
 
                 // The odds text is read from the node two siblings after the matched input.
                 var trHtmlElement = inputElement.NextSibling.NextSibling;
