@@ -193,9 +193,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             private GeckoFormElement GetLoginFormn(RebelBrowser browser)
             {
-                // FindByName returning null (iframe absent) would throw here, including when
-                // called from RequiredConditionMet.
+                // FindByName returns null while the iframe is absent, so no form is returned.
                 var iframe = browser.Window.IFrames.FindByName<GeckoFrameElement>("myAccount");
+                if (iframe == null)
+                    return null;
                 var form = iframe.ContentWindow.Document.GetElementById("form0") as GeckoFormElement;
                 return form;
             }
@@ -240,7 +241,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
             {
-                return url.Equals(autoSurfInfo.AutoSurfBookmaker.Bookmaker.LoginURL);
+                return !autoSurfInfo.DoLogin || url.Equals(autoSurfInfo.AutoSurfBookmaker.Bookmaker.LoginURL);
             }
 
             /// <summary>
