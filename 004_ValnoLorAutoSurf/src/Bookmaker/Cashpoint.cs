@@ -172,14 +172,14 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
             {
-                // Event waits on the login page itself, where the login result is shown, before
-                // leaving for the bet URL.
-                return url == autoSurfInfo.AutoSurfBookmaker.Bookmaker.LoginURL;
+                // With login, Event waits on the login page itself, where the login result is shown,
+                // before leaving for the bet URL.
+                return !autoSurfInfo.DoLogin || url == autoSurfInfo.AutoSurfBookmaker.Bookmaker.LoginURL;
             }
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                // Without login, the only condition is being on the login URL.
+                // Without login, no further condition applies.
                 return browser.Document.GetElementById("userlogedin") != null || !autoSurfInfo.DoLogin;
             }
 
@@ -235,9 +235,12 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
 
 
-                // FirstOrDefault yields null when no div has the OddsInfo id, and the next line
-                // then throws.
+                // FirstOrDefault yields null when no div has the OddsInfo id, and Failed is then
+                // returned.
                 var element = elements.FirstOrDefault();
+
+                if (element == null)
+                    return AutoSurfResult.Failed;
 
                 decimal odds;
 
