@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using ValnoLor.AutoSurf;
 using ValnoLor.Common;
@@ -16,8 +17,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
     class Comeon : AutoSurfBookmaker
     {
         /// <summary>
-        /// Static, so the data parsed in PreLogin is shared with the later steps; concurrent runs
-        /// in one process would overwrite each other's data.
+        /// Static, so it is shared by every instance. PreLogin fills it; Event and Odds read the
+        /// bet data from their own run's AutoSurfInfo instead.
         /// </summary>
         private static AutoSurfData _autoSurfData;
 
@@ -51,7 +52,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             }
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                // Parses OddsInfo once; Event and Odds read its LineId.
+                // Parses OddsInfo; Event and Odds parse it again for their LineId.
                 _autoSurfData = new AutoSurfData(autoSurfInfo.OddsInfo);
 
                 string url;
@@ -101,7 +102,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 GeckoElement htmlform = ((GeckoDomDocument)browser.Document).GetElementById("loginhtmlform");
                 
                 // Every input of the login form is copied, so hidden fields go with the
-                // credentials. A duplicate or missing name makes Dictionary.Add throw.
+                // credentials. Other inputs without a name are skipped, and only the first input
+                // with a given name is kept.
                 var elements = htmlform.GetElementsByTagName("input").ToList();
 
                 var postParams = new Dictionary<string, string>();
@@ -112,19 +114,21 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     if (elementId == "loginusername")
                     {
                         var elementName = element.GetAttribute("name");
-                        postParams.Add(elementName, autoSurfInfo.Username);
+                        postParams.Add(elementName, System.Web.HttpUtility.UrlEncode(autoSurfInfo.Username));
 
                     }
                     else if (elementId == "loginpassword")
                     {
                         var elementName = element.GetAttribute("name");
-                        postParams.Add(elementName, autoSurfInfo.Password);
+                        postParams.Add(elementName, System.Web.HttpUtility.UrlEncode(autoSurfInfo.Password));
                     }
                     else
                     {
                         var elementName = element.GetAttribute("name");
+                        if (string.IsNullOrEmpty(elementName) || postParams.ContainsKey(elementName))
+                            continue;
                         var elementValue = element.GetAttribute("value");
-                        postParams.Add(elementName, elementValue);
+                        postParams.Add(elementName, System.Web.HttpUtility.UrlEncode(elementValue));
                     }
                 }
 
@@ -198,7 +202,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 // Points the sportsbook iframe at the event by changing its src to the goto page
                 // with this LineId.
-                string script = JQuery.GetCode("iframe[src*=comeon]", "attr('src', " + $"'{"https://sports.comeon.com/sports/goto.aspx?LineID=" + _autoSurfData.LineId}'" + ")").Replace("$rb", "$");
+                string script = JQuery.GetCode("iframe[src*=comeon]", "attr('src', " + $"'{"https://sports.comeon.com/sports/goto.aspx?LineID=" + new AutoSurfData(autoSurfInfo.OddsInfo).LineId}'" + ")").Replace("$rb", "$");
                 browser.Navigate(script);
                 return AutoSurfResult.Success;
             }
@@ -231,7 +235,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             }
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                GeckoElement element = GetOddsElement(browser);
+                GeckoElement element = GetOddsElement(browser, autoSurfInfo);
 
                 return (element != null);
             }
@@ -240,22 +244,22 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 try
                 {
 
-                    GeckoElement element = GetOddsElement(browser);
+                    GeckoElement element = GetOddsElement(browser, autoSurfInfo);
                     var value = element.GetAttribute("onclick");
                     //addOdd(1, R5799204_0, 121149445081, 10.51, 1, '');
                     var splitted = value.Split(',');
                     var foundOdds = "[NOT FOUND]";
                     if (value.StartsWith("addOdd"))
                     {
-                        foundOdds = splitted[4];
+                        foundOdds = splitted[3];
                     }
                     else if (value.StartsWith("addQAOdd"))
                     {
                         foundOdds = splitted[3];
                     }
-                    // Parsed with the current culture, and the split leaves a leading space; a
-                    // comma-decimal culture or "[NOT FOUND]" throws and ends in the catch.
-                    decimal odds = decimal.Parse(foundOdds);
+                    // Parsed with the invariant culture, and the split leaves a leading space; a
+                    // "[NOT FOUND]" throws and ends in the catch.
+                    decimal odds = decimal.Parse(foundOdds, CultureInfo.InvariantCulture);
                     var verifyOddsResult = VerifyOdds(odds,autoSurfInfo);
                     // Goes on when the odds are unchanged or higher; this relies on the order of
                     // the OddsComparison values.
@@ -272,7 +276,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 }
             }
 
-            private GeckoElement GetOddsElement(RebelBrowser browser)
+            private GeckoElement GetOddsElement(RebelBrowser browser, AutoSurfInfo autoSurfInfo)
             {
                // Looks only in the first iframe, so it assumes the sportsbook frame is the first
                // one.
@@ -281,7 +285,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // Takes the number out of the line id, for example "R5799204_0" gives "5799204".
                 // That number is matched as a substring of onclick, so a longer id containing it
                 // could match too.
-                var trimmedLine = _autoSurfData.LineId.TrimStart('R', 'Q');
+                var trimmedLine = new AutoSurfData(autoSurfInfo.OddsInfo).LineId.TrimStart('R', 'Q');
                 //trim line
                 if (trimmedLine.Contains("_"))
                 {
