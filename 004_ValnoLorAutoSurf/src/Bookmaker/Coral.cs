@@ -124,10 +124,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 // User name, password, then click, in this order. "$rb" becomes "$" because this
                 // step does not inject jQuery.
-                var navigateValue = JQuery.GetCode("#top-login", string.Format("val('{0}')", autoSurfInfo.Username)).Replace("$rb", "$");
+                var navigateValue = JQuery.GetCode("#top-login", string.Format("val({0})", JsonConvert.ToString(autoSurfInfo.Username, '\''))).Replace("$rb", "$");
                 browser.Navigate(navigateValue);
 
-                navigateValue = JQuery.GetCode("#top-password", string.Format("val('{0}')", autoSurfInfo.Password)).Replace("$rb", "$");
+                navigateValue = JQuery.GetCode("#top-password", string.Format("val({0})", JsonConvert.ToString(autoSurfInfo.Password, '\''))).Replace("$rb", "$");
                 browser.Navigate(navigateValue);
 
                 navigateValue = JQuery.GetCode("button[class*=login-button]", "click()").Replace("$rb", "$");
