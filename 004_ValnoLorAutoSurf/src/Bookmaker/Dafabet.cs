@@ -70,6 +70,13 @@ namespace ValnoLor.AutoSurf.Bookmaker
             return true;
         }
 
+        private static string EscapeJsString(string value)
+        {
+            if (value == null)
+                return value;
+            return value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\"", "\\\"");
+        }
+
         /// <summary>
         /// First step, which runs without waiting for a page. It opens the login site when login is
         /// requested and the affiliate link otherwise.
@@ -171,7 +178,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     {
                         var usernameid = usernameTag.GetAttribute("id");
                         if (!string.IsNullOrEmpty(usernameid))
-                            browser.Navigate(JQuery.GetCode(string.Format("#{0}", usernameid), string.Format("val('{0}')", autoSurfInfo.Username))); // Fill out username
+                            browser.Navigate(JQuery.GetCode(string.Format("#{0}", usernameid), string.Format("val('{0}')", EscapeJsString(autoSurfInfo.Username)))); // Fill out username
                     }
 
                     var passwordTags = browser.Document.GetElementsByTagName("input").GetElementsByContainsAttribute("type", "password");
@@ -179,7 +186,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     {
                         var passwordid = passwordTag.GetAttribute("id");
                         if (!string.IsNullOrEmpty(passwordid))
-                            browser.Navigate(JQuery.GetCode(string.Format("#{0}", passwordid), string.Format("val('{0}')", autoSurfInfo.Password)));   // Fill out password
+                            browser.Navigate(JQuery.GetCode(string.Format("#{0}", passwordid), string.Format("val('{0}')", EscapeJsString(autoSurfInfo.Password))));   // Fill out password
                     }
 
                     // Only the first input whose id contains "login" is clicked. If there is none,
@@ -192,10 +199,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 else
                 {
                     // Mobile wappotron
-                    var usernameCode = JQuery.GetCode("#matterhorn-username", string.Format("val('{0}')", autoSurfInfo.Username));
+                    var usernameCode = JQuery.GetCode("#matterhorn-username", string.Format("val('{0}')", EscapeJsString(autoSurfInfo.Username)));
                     browser.Navigate(usernameCode); // Fill out username
 
-                    var passwordCode = JQuery.GetCode("#matterhorn-password", string.Format("val('{0}')", autoSurfInfo.Password));
+                    var passwordCode = JQuery.GetCode("#matterhorn-password", string.Format("val('{0}')", EscapeJsString(autoSurfInfo.Password)));
                     browser.Navigate(passwordCode); // Fill out password
 
                     var loginCode = JQuery.GetCode("#account-login-submit", "click()");
@@ -323,7 +330,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
                 var url = StringHelper.TrimStringAfterAndIncluding(currentUrl, "/menu");
-                var urlTemplate = url + "/League.aspx?eventState={0}&sport={1}";
+                var urlTemplate = url + "/menu/League.aspx?eventState={0}&sport={1}";
 
                 var eventState = "";
                 var sportId = GetSportID(autoSurfInfo.Sport);
@@ -542,8 +549,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     }
                     if (autoSurfInfo.Outcome == OutcomeEnum.Draw)
                     {
-                        // Contains is case-sensitive, so these strings must match the case the
-                        // site uses in its hrefs.
+                        // The href match ignores case, so these strings work with either case
+                        // the site uses in its hrefs.
                         searchString = "betteam=X";
                     }
                     if (autoSurfInfo.Outcome == OutcomeEnum.Over)
@@ -555,7 +562,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                         searchString = "betteam=a";
                     }
 
-                    var oddsElements = foundOddsElements.Where(g => g.GetAttribute("href").Contains(searchString));
+                    var oddsElements = foundOddsElements.Where(g => g.GetAttribute("href").IndexOf(searchString, StringComparison.OrdinalIgnoreCase) >= 0);
 
                   
                     // The first matching link is used. If none match, [0] throws. If OddsInfo
