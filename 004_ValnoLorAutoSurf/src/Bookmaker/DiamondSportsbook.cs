@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 using Gecko;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
@@ -114,10 +115,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
             /// </summary>
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var userNameCode = JQuery.GetCode("#account", string.Format("val('{0}')", autoSurfInfo.Username));
+                var userNameCode = JQuery.GetCode("#account", string.Format("val('{0}')", autoSurfInfo.Username.Replace("\\", "\\\\").Replace("'", "\\'")));
                 browser.Navigate(userNameCode); // Fill out username
 
-                userNameCode = JQuery.GetCode("#password", string.Format("val('{0}')", autoSurfInfo.Password));
+                userNameCode = JQuery.GetCode("#password", string.Format("val('{0}')", autoSurfInfo.Password.Replace("\\", "\\\\").Replace("'", "\\'")));
                 browser.Navigate(userNameCode); // Fill out password
 
                 var connectCode = JQuery.GetCode("#Submit1", "click()");
@@ -247,7 +248,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                             var validHandicap = teamElements[0].TextContent.Replace("\n", "");
                             // Cell text is split on non-breaking spaces and the first piece is
                             // taken as the line. decimal.Parse throws on a non-numeric line and
-                            // uses the current culture.
+                            // uses the invariant culture.
                             var finalHandicap = validHandicap.Split(new string[] { "\u00A0" }, StringSplitOptions.RemoveEmptyEntries)[0];
                             // A zero handicap takes the first name match without comparing lines.
                             if(autoSurfInfo.ParticipantHandicapNorm == 0)
@@ -257,7 +258,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                             }
 
 
-                            if (decimal.Parse(finalHandicap) == autoSurfInfo.ParticipantHandicapNorm)
+                            if (decimal.Parse(finalHandicap, CultureInfo.InvariantCulture) == autoSurfInfo.ParticipantHandicapNorm)
                             {
                                 desiredTeamElement = element;
 
@@ -269,7 +270,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                         {
                             var validHandicap = teamElements[1].TextContent.Replace("\n", "");
                             var finalHandicap = validHandicap.Split(new string[] { "\u00A0" }, StringSplitOptions.RemoveEmptyEntries)[0];
-                            if (decimal.Parse(finalHandicap) == autoSurfInfo.ParticipantHandicapNorm)
+                            if (decimal.Parse(finalHandicap, CultureInfo.InvariantCulture) == autoSurfInfo.ParticipantHandicapNorm)
                             {
                                 desiredTeamElement = element;
 
