@@ -148,7 +148,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 // :contains matches a substring, so a sport name that appears inside another name
                 // matches several divs, and all of them are clicked.
-                var sportselection = $"javascript:void( $(\"div[data-dojo-attach-point='nameNode']:contains('{EscapeJs(_autoSurfData.Sport)}')\").click() )";
+                var sportselection = $"javascript:void( $(\"div[data-dojo-attach-point='nameNode']:contains('{EscapeJs(JsonConvert.DeserializeObject<ValnoLor.Bookmaker.EnergyBet.AutosurfData>(autoSurfInfo.OddsInfo).Sport)}')\").click() )";
 
                 browser.Navigate(sportselection);
 
@@ -199,7 +199,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override AutoSurfResult Run(RebelBrowser browser, String currentUrl, AutoSurfInfo autoSurfInfo)
             {
                 // Category holds the name clicked at the country level of the menu.
-                var js = $"javascript:void( $(\"div[data-dojo-attach-point='nameNode']:contains('{EscapeJs(_autoSurfData.Category)}')\").click() )";
+                var js = $"javascript:void( $(\"div[data-dojo-attach-point='nameNode']:contains('{EscapeJs(JsonConvert.DeserializeObject<ValnoLor.Bookmaker.EnergyBet.AutosurfData>(autoSurfInfo.OddsInfo).Category)}')\").click() )";
 
                 browser.Navigate(js);
 
@@ -295,7 +295,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfResult Run(RebelBrowser browser, String currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var js = $"javascript: void( \"$(\"div[class='text-container']:contains('{EscapeJs(autoSurfInfo.Participant)}')\").parent().parent().parent().find(\"div[class='total-markets-button'] > div\" )";
+                var js = $"javascript: void( $(\"div[class='text-container']:contains('{EscapeJs(autoSurfInfo.Participant)}')\").parent().parent().parent().find(\"div[class='total-markets-button'] > div\").click() )";
                 
                 browser.Navigate(js);
 
@@ -319,7 +319,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 var elements = browser.Document
                                       .GetElementsByTagName("a")
-                                      .GetElementsByAttribute("data-evid", $"game_{_autoSurfData.MatchId}");
+                                      .GetElementsByAttribute("data-evid", $"game_{JsonConvert.DeserializeObject<ValnoLor.Bookmaker.EnergyBet.AutosurfData>(autoSurfInfo.OddsInfo).MatchId}");
 
                 return elements != null;
             }
