@@ -12,8 +12,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
     internal class EsporteNet : AutoSurfBookmaker
     {
         /// <summary>
-        /// Static, so it is shared by every instance. PreLogin fills it and Odds reads it, so a run
-        /// that starts at Odds through GetStep uses whatever the last PreLogin stored.
+        /// Static, so it is shared by every instance. PreLogin fills it; Odds reads the bet data
+        /// from its own run's AutoSurfInfo instead.
         /// </summary>
         private static ValnoLor.Bookmaker.EsporteNet.AutoSurfData _autoSurfData;
 
@@ -159,7 +159,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // until the games list has rendered that market.
                 return browser.Document
                     .GetElementsByTagName("a")
-                    .GetElementsByContainsAttribute("href", _autoSurfData.OddsId)
+                    .GetElementsByContainsAttribute("href", GetAutoSurfData(autoSurfInfo).OddsId)
                     .Count > 0;
             }
 
@@ -170,9 +170,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
+                var data = GetAutoSurfData(autoSurfInfo);
                 var elements = browser.Document
                     .GetElementsByTagName("a")
-                    .GetElementsByContainsAttribute("href", _autoSurfData.OddsId);
+                    .GetElementsByContainsAttribute("href", data.OddsId);
 
                 if (elements == null)
                 {
@@ -184,7 +185,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 // MatchId and OddsId are inserted without quotes, so the call only parses when
                 // they are numeric-looking values.
-                var js = $"javascript:void( CheckOddLocal({_autoSurfData.MatchId}, {_autoSurfData.OddsId}) )";
+                var js = $"javascript:void( CheckOddLocal({data.MatchId}, {data.OddsId}) )";
                 browser.Navigate(js);
 
                 return AutoSurfResult.Success;
@@ -224,6 +225,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             _autoSurfData = JsonConvert.DeserializeObject<ValnoLor.Bookmaker.EsporteNet.AutoSurfData>(oddsInfo);
 
+        }
+
+        private static ValnoLor.Bookmaker.EsporteNet.AutoSurfData GetAutoSurfData(AutoSurfInfo autoSurfInfo)
+        {
+            return JsonConvert.DeserializeObject<ValnoLor.Bookmaker.EsporteNet.AutoSurfData>(autoSurfInfo.OddsInfo);
         }
 
         /// <summary>
