@@ -139,16 +139,16 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 if (returnUrlElement != null)
                     returnUrl = returnUrlElement.Attributes["value"].NodeValue;
 
-                // Token and return URL are URL-encoded here, and submit is pre-encoded as
-                // "Log%20in"; username and password are passed as they are.
+                // Token, return URL, username and password are URL-encoded here, and submit is
+                // pre-encoded as "Log%20in".
                 var nameValueCollection = new Dictionary<string, string>(1) {
                 { "__RequestVerificationToken", HttpUtility.UrlEncode(verificationContent)},
                 { "channelId", null},
-                { "password", autoSurfInfo.Password},
+                { "password", HttpUtility.UrlEncode(autoSurfInfo.Password)},
                 { "productId", null},
                 { "returnUrl", HttpUtility.UrlEncode(returnUrl)},
                 { "submit", "Log%20in" },
-                { "username", autoSurfInfo.Username},
+                { "username", HttpUtility.UrlEncode(autoSurfInfo.Username)},
                 };
 
                 // The post goes straight to the sign-on endpoint with the current page as
@@ -212,7 +212,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfType UserRetryStep
             {
-                get { return AutoSurfType.Odds; }
+                get { return AutoSurfType.Home; }
             }
 
             public override AutoSurfStep GetNextStep(AutoSurfInfo autoSurfInfo)
@@ -375,11 +375,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 if (approval && verification)
                 {
-                    // Text up to and including the first space is dropped, and the rest is matched
-                    // as a substring of data-option.
-                    var stake = StringHelper.TrimStringBeforeAndIncluding(autoSurfInfo.OddsInfo, " ");
-
-                    var code = JQuery.GetCode(String.Format("td[data-option*=\"{0}\"]", stake), "click()").Replace("$rb", "$");
+                    var code = JQuery.GetCode(String.Format("td[data-option=\"{0}\"]", autoSurfInfo.OddsInfo), "click()").Replace("$rb", "$");
                     browser.Navigate(code);
                 }
 
