@@ -171,10 +171,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     // Each snippet is run as a javascript: URL. The "$rb" prefix is swapped for
                     // "$" so the code calls the page's own jQuery; this step sets RequiresJQuery
                     // to false.
-                    string code = JQuery.GetCode("#loginUsername", string.Format("val('{0}')", autoSurfInfo.Username)).Replace("$rb", "$");
+                    string code = JQuery.GetCode("#loginUsername", string.Format("val('{0}')", autoSurfInfo.Username.Replace("\\", "\\\\").Replace("'", "\\'"))).Replace("$rb", "$");
                     browser.Navigate(code);
 
-                    string code1 = JQuery.GetCode("#loginPassword", string.Format("val('{0}')", autoSurfInfo.Password)).Replace("$rb", "$");
+                    string code1 = JQuery.GetCode("#loginPassword", string.Format("val('{0}')", autoSurfInfo.Password.Replace("\\", "\\\\").Replace("'", "\\'"))).Replace("$rb", "$");
                     browser.Navigate(code1);
 
                     // The click has to come last, after both fields are filled, or the form posts
