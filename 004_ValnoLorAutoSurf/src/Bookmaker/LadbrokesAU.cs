@@ -100,13 +100,13 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
                 // Each generated script has "$rb" replaced with "$" so that it calls the page's
-                // own jQuery. The values are put inside single quotes, so a quote in a credential
-                // breaks the script.
-                string navigateString = JQuery.GetCode("#userauth_username", String.Format("val('{0}')", autoSurfInfo.Username)).Replace("$rb", "$");
+                // own jQuery. The values are put inside single quotes, with backslashes and quotes
+                // in a credential escaped.
+                string navigateString = JQuery.GetCode("#userauth_username", String.Format("val('{0}')", autoSurfInfo.Username.Replace("\\", "\\\\").Replace("'", "\\'"))).Replace("$rb", "$");
 
                 browser.Navigate(navigateString);
 
-                navigateString = JQuery.GetCode("#userauth_password", String.Format("val('{0}')", autoSurfInfo.Password)).Replace("$rb", "$");
+                navigateString = JQuery.GetCode("#userauth_password", String.Format("val('{0}')", autoSurfInfo.Password.Replace("\\", "\\\\").Replace("'", "\\'"))).Replace("$rb", "$");
                 browser.Navigate(navigateString);
 
                 navigateString = JQuery.GetCode("input[name=Login]", "click()").Replace("$rb", "$");
