@@ -149,11 +149,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 }
 
                 // Order matters: user name first, then password, then the login button. Each value
-                // is placed verbatim inside a single-quoted script string.
-                var navigateValue = JQuery.GetCode("#auth_login", string.Format("val('{0}')", autoSurfInfo.Username));
+                // is placed inside a single-quoted script string, with backslashes and quotes escaped.
+                var navigateValue = JQuery.GetCode("#auth_login", string.Format("val('{0}')", autoSurfInfo.Username.Replace("\\", "\\\\").Replace("'", "\\'")));
                 browser.Navigate(navigateValue);
 
-                navigateValue = JQuery.GetCode("#auth_login_password", string.Format("val('{0}')", autoSurfInfo.Password));
+                navigateValue = JQuery.GetCode("#auth_login_password", string.Format("val('{0}')", autoSurfInfo.Password.Replace("\\", "\\\\").Replace("'", "\\'")));
                 browser.Navigate(navigateValue);
 
                 navigateValue = JQuery.GetCode("button[class*=-login]", "click()");
@@ -199,7 +199,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // the captcha and submit. Success is returned here, not SuccessRunNext.
                 if (browser.Document.GetElementById("captchaId") != null)
                 {
-                    var navigateValue = JQuery.GetCode("input[id*=form_password]", string.Format("val('{0}')", autoSurfInfo.Password));
+                    var navigateValue = JQuery.GetCode("input[id*=form_password]", string.Format("val('{0}')", autoSurfInfo.Password.Replace("\\", "\\\\").Replace("'", "\\'")));
                     browser.Navigate(navigateValue);
                     
                     Log(autoSurfInfo.BookieNr, "Enter Captcha and press login to continue");
@@ -335,7 +335,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             /// </summary>
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
             {
-                return url.Equals(autoSurfInfo.Url);
+                return url.Equals(autoSurfInfo.Url.OriginalString.Replace("http://", "https://"));
             }
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
