@@ -207,10 +207,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 {
                     // Unlike Jetbull, no "$rb" replacement is made here, and RequiresJQuery is
                     // true, so the injected jQuery is used.
-                    string code = JQuery.GetCode("input[placeholder*=Username]", string.Format("val('{0}')", autoSurfInfo.Username));
+                    string code = JQuery.GetCode("input[placeholder*=Username]", string.Format("val('{0}')", EscapeJsString(autoSurfInfo.Username)));
                     browser.Navigate(code);
 
-                    string code1 = JQuery.GetCode("input[placeholder=Password]", string.Format("val('{0}')", autoSurfInfo.Password));
+                    string code1 = JQuery.GetCode("input[placeholder=Password]", string.Format("val('{0}')", EscapeJsString(autoSurfInfo.Password)));
                     browser.Navigate(code1);
 
                     string code2 = JQuery.GetCode("button[class=gwt-Button]", "click()");
@@ -223,6 +223,21 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override AutoSurfStep GetNextStep(AutoSurfInfo autoSurfInfo)
             {
                 return new Event();
+            }
+
+            private static string EscapeJsString(string value)
+            {
+                if (string.IsNullOrEmpty(value))
+                    return value;
+                var sb = new System.Text.StringBuilder();
+                foreach (char c in value)
+                {
+                    if (c < 128 && char.IsLetterOrDigit(c))
+                        sb.Append(c);
+                    else
+                        sb.Append("\\u").Append(((int)c).ToString("x4"));
+                }
+                return sb.ToString();
             }
         }
 
