@@ -3,6 +3,7 @@ using ValnoLor.Bookmaker.OddsProvider.SBTech;
 using ValnoLor.Common;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using AutoSurfBookmaker = ValnoLor.AutoSurf.AutoSurfBookmaker;
 using Constants = ValnoLor.Common.Constants;
@@ -12,8 +13,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
     class Mobilbet : AutoSurfBookmaker
     {
         /// <summary>
-        /// Static, so it is shared by every step and every Mobilbet instance. PreLogin must run
-        /// first, or the Event and Odds steps read null.
+        /// Static, so it is shared by every Mobilbet instance. PreLogin fills it; Event and Odds
+        /// read the bet data from their own run's AutoSurfInfo instead.
         /// </summary>
         static AutoSurfData _autoSurfData;
 
@@ -111,7 +112,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 GeckoElement loginForm = browser.Document.GetElementById("loginhtmlform");
                 // Every input in the form is posted, so hidden fields such as tokens are sent
-                // along with the credentials. If two inputs share a name, Add throws.
+                // along with the credentials. Other inputs without a name are skipped, and only the
+                // first input with a given name is kept.
                 var inputs = loginForm.GetElementsByTagName("input").ToList();
                 var data = new Dictionary<string,string>();
                 foreach (GeckoElement input in inputs)
@@ -120,20 +122,22 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     if (id == "loginusername")
                     {
                         string name = input.GetAttribute("name");
-                        data.Add(name, autoSurfInfo.Username);
+                        data.Add(name, System.Web.HttpUtility.UrlEncode(autoSurfInfo.Username));
                         continue;
                     }
 
                     if (id == "loginpassword")
                     {
                         string name = input.GetAttribute("name");
-                        data.Add(name, autoSurfInfo.Password);
+                        data.Add(name, System.Web.HttpUtility.UrlEncode(autoSurfInfo.Password));
                         continue;
                     }
 
                     string name1 = input.GetAttribute("name");
+                    if (string.IsNullOrEmpty(name1) || data.ContainsKey(name1))
+                        continue;
                     string value = input.GetAttribute("value");
-                    data.Add(name1, value);
+                    data.Add(name1, System.Web.HttpUtility.UrlEncode(value));
                 }
 
                 // The header makes the server handle the post as an XHR login. The second URL is
@@ -212,7 +216,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 // Changing the iframe's src loads the line inside the sportsbook frame, so the
                 // outer page and its session are kept.
-                string code = JQuery.GetCode("iframe[src*=mobilebet]", "attr('src', 'https://sports.mobilebet.com/sports/goto.aspx?LineID=" + _autoSurfData.LineId + "')").Replace("$rb", "$");
+                string code = JQuery.GetCode("iframe[src*=mobilebet]", "attr('src', 'https://sports.mobilebet.com/sports/goto.aspx?LineID=" + new AutoSurfData(autoSurfInfo.OddsInfo).LineId + "')").Replace("$rb", "$");
                 browser.Navigate(code);
                 return AutoSurfResult.Success;
             }
@@ -248,7 +252,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                GeckoElement odds = GetOddsElement(browser);
+                GeckoElement odds = GetOddsElement(browser, autoSurfInfo);
                 return odds != null;
             }
 
@@ -256,7 +260,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 try
                 {
-                    GeckoElement odds = GetOddsElement(browser);
+                    GeckoElement odds = GetOddsElement(browser, autoSurfInfo);
 
                     string elInfo = odds.GetAttribute("onclick");
 
@@ -275,8 +279,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     }
 
                     // If neither handler prefix matches, "[NOT FOUND]" makes Parse throw, and the
-                    // catch asks for manual verification. Parse uses the current culture.
-                    decimal odd = decimal.Parse(parsedOdds);
+                    // catch asks for manual verification. Parse uses the invariant culture.
+                    decimal odd = decimal.Parse(parsedOdds, CultureInfo.InvariantCulture);
                     var result = VerifyOdds(odd, autoSurfInfo);
                     if (result >= Constants.OddsComparisonEnum.Higher)
                     {
@@ -291,13 +295,13 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 }
             }
 
-            private GeckoElement GetOddsElement(RebelBrowser browser)
+            private GeckoElement GetOddsElement(RebelBrowser browser, AutoSurfInfo autoSurfInfo)
             {
                 // Assumes the sportsbook frame is the first iframe of the window.
                 GeckoDomDocument innerDoc = browser.Window.IFrames[0].ContentWindow.Document;
                 // Strips leading R and Q letters and any "_" suffix. For example, "R12345_2" gives
                 // "12345", which is matched as a substring of onclick.
-                string id = _autoSurfData.LineId.TrimStart('R', 'Q');
+                string id = new AutoSurfData(autoSurfInfo.OddsInfo).LineId.TrimStart('R', 'Q');
                 if (id.Contains("_"))
                 {
                     id = id.Substring(0, @id.IndexOf('_'));
