@@ -216,7 +216,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 //verify if odds is what we need
                 string oddsStr = oddsButton.TextContent.Trim().Replace(",", ".");
-                decimal odds = Decimal.Parse(oddsStr);
+                decimal odds = Decimal.Parse(oddsStr, System.Globalization.CultureInfo.InvariantCulture);
                 var result = AutoSurfBookmaker.VerifyOdds(odds, autoSurfInfo);
                 // Relies on enum ordering: every comparison at or above NoArbWithbetWindow counts
                 // as acceptable.
@@ -242,9 +242,15 @@ namespace ValnoLor.AutoSurf.Bookmaker
             private GeckoButtonElement GetOddsButton(RebelBrowser browser, AutoSurfInfo autoSurfInfo)
             {
                 var iframeElement = browser.Document.GetElementById("SportsbookIFrame") as GeckoIFrameElement;
+                if (iframeElement == null || iframeElement.ContentWindow == null)
+                    return null;
                 var sportsBookIFrameDoc = iframeElement.ContentWindow.Document as GeckoDocument;
+                if (sportsBookIFrameDoc == null)
+                    return null;
                 var startEventElement = sportsBookIFrameDoc.GetElementById("sid_" + autoSurfInfo.OddsInfo);
-                var oddsButton = startEventElement.GetElementsByTagName("button").First() as GeckoButtonElement;
+                if (startEventElement == null)
+                    return null;
+                var oddsButton = startEventElement.GetElementsByTagName("button").FirstOrDefault() as GeckoButtonElement;
                 return oddsButton;
             }
 
