@@ -152,7 +152,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     // Only the plain http host prefix is stripped. An https or other-host Url is
                     // passed through whole as loginFor.
                     string after = autoSurfInfo.Url.Replace("http://www.nordicbet.com", "");
-                    string redirectUrl = "http://www.nordicbet.com/go_login";
+                    string redirectUrl = "https://www.nordicbet.com/go_login";
 					// The capacity of 3 is only an initial size. Four keys are added and the
 					// dictionary grows to hold them.
 					Dictionary<string, string> keyValues = new Dictionary<string, string>(3);
