@@ -114,7 +114,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
 			public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
 			{
-                if (autoSurfInfo.Sport == Constants.SportEnum.HorseRacing)
+                if (autoSurfInfo.Sport == Constants.SportEnum.HorseRacing || autoSurfInfo.DomainInfo.SupportedToStep.Equals(AutoSurfType.MainUrl))
                     return true;
 
 				// Both sides are unescaped so that an encoded and a plain form of the same event
@@ -142,7 +142,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 if (_username == null)
                 {
-                    _username = browser.Document.GetElementsByName("tbUsername")[0];
+                    _username = browser.Document.GetElementsByName("tbUsername").FirstOrDefault();
 
                     if (_username == null)
                     {
@@ -159,7 +159,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 if (_password == null)
                 {
-                    _password = browser.Document.GetElementsByName("tbPassword")[0];
+                    _password = browser.Document.GetElementsByName("tbPassword").FirstOrDefault();
 
                     if (_password == null)
                     {
