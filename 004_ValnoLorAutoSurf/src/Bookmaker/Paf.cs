@@ -173,8 +173,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 var dictionary = new Dictionary<string, string>(1)
                                          {
                                              {"button-login", string.Empty},
-                                             {"username", autoSurfInfo.Username},
-                                             {"password", autoSurfInfo.Password}
+                                             {"username", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Username)},
+                                             {"password", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Password)}
                                          };
                 browser.NavigateAndPost(autoSurfInfo.DomainInfo.LoginUrl, currentUrl, dictionary);
                 return AutoSurfResult.Success;
@@ -256,7 +256,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 // Takes the text after "Url":" in the JSON and then trims it down using the event
                 // path.
-                string oddsId = autoSurfInfo.OddsInfo.Substring(autoSurfInfo.OddsInfo.IndexOf("Url\":\"") + 6);
+                int urlIndex = autoSurfInfo.OddsInfo.IndexOf("Url\":\"");
+                string oddsId = urlIndex < 0 ? autoSurfInfo.OddsInfo : autoSurfInfo.OddsInfo.Substring(urlIndex + 6);
                 oddsId = oddsId.TrimStringBeforeAndIncluding(autoSurfInfo.Url.AbsoluteUri.TrimStringBeforeAndIncluding("event/")).TrimStringAfterAndIncluding("\"}");
 
                 string replaceString = autoSurfInfo.Url.AbsoluteUri.Replace("https://www.", currentUrl.TrimStringAfterAndIncluding("paf"));
