@@ -361,7 +361,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 			/// </summary>
 			public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
 			{
-				return url.Equals(autoSurfInfo.Url);
+				return url.Equals(autoSurfInfo.Url.OriginalString.Replace("http://", "https://"));
 			}
 
 			/// <summary>
