@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Gecko;
 using Gecko.ValnoLor;
@@ -106,10 +107,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // Classic form.
                 var postData = new Dictionary<string, string>()
                 {
-                    {"fakeusernameremembered", autoSurfInfo.Username},
-                    {"fakepasswordremembered", autoSurfInfo.Password},
-                    {"CustomerId", autoSurfInfo.Username},
-                    {"Password", autoSurfInfo.Password},
+                    {"fakeusernameremembered", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Username)},
+                    {"fakepasswordremembered", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Password)},
+                    {"CustomerId", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Username)},
+                    {"Password", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Password)},
                     {"AppId", "Classic"}
                 };
 
@@ -472,12 +473,12 @@ namespace ValnoLor.AutoSurf.Bookmaker
                             {
                                 GeckoElement geckoElement = geckoElementCollectionByTagName[0];
                                 int index = geckoElement.TextContent.LastIndexOf(" ");
-                                odds = geckoElement.TextContent.Substring(index);
+                                odds = geckoElement.TextContent.Substring(Math.Max(index, 0));
                             }
                             else
                             {
                                 int index = oddsTd.TextContent.LastIndexOf(" ");
-                                odds = oddsTd.TextContent.Substring(index);
+                                odds = oddsTd.TextContent.Substring(Math.Max(index, 0));
                             }
                         }
                         else
@@ -761,6 +762,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 {
                     const string re = "periodnumber=";
                     var index = autoSurfInfo.Url.OriginalString.IndexOf(re);
+                    if (index < 0)
+                        throw new FormatException(re);
                     // The period is everything after "periodnumber=" up to the end of the URL, so
                     // the parameter is expected to come last.
                     return autoSurfInfo.Url.OriginalString.Substring(index + re.Length);
@@ -918,7 +921,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                             {
                                 // Sometimes hcap has k factors
                                 var span = columns[columnIndex].GetElementsByTagName("div").ToRbCollection().GetElementsByAttribute("class", "col-xs-2 pd-left").FirstOrDefault();
-                                var spread = decimal.Parse(span.TextContent);
+                                var spread = decimal.Parse(span.TextContent, CultureInfo.InvariantCulture);
 
                                 if (spread == hcp)
                                 {
@@ -1042,7 +1045,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     var column = GetColumn();
                     var row = GetRow();
 
-                    if (row >= 0)
+                    if (row >= 0 && column >= 0)
                     {
                         decimal odds = GetOdds(row, column, "col-xs-3");
                         var oddsComparisonResult = AutoSurfBookmaker.VerifyOdds(odds, _info);
