@@ -35,8 +35,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
         }
 
         /// <summary>
-        /// This field is static and shared by all instances and steps. It is only written in
-        /// PreLogin.
+        /// This field is static and shared by all instances and steps. It is written in PreLogin
+        /// and when AllRegions or Odds run.
         /// </summary>
         static OddsInfo _oddsInfo;
 
@@ -67,8 +67,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
                 // This must run before any later step reads _oddsInfo. Entering through GetStep at
-                // AllRegions or Odds does not pass through here, so those entries use whatever
-                // value an earlier run left.
+                // AllRegions or Odds does not pass through here, so those steps set it themselves
+                // when they run.
                 Rivalo.SetAutosurfParameters(autoSurfInfo.OddsInfo);
                 if (autoSurfInfo.DoLogin)
                 {
@@ -253,6 +253,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             }
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
+                Rivalo.SetAutosurfParameters(autoSurfInfo.OddsInfo);
                 var domDocument = (GeckoDomDocument)browser.Document;
                 var elements = domDocument.GetElementsByTagName("a").GetElementsByContainsAttribute("id", _oddsInfo.RegionId);
                 if (elements.Count > 0)
@@ -454,7 +455,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 }
 
-                var marketList = elements.GetElementsByContainsAttribute("onclick", "selectResultTypeId(this,)");
+                var marketList = elements.GetElementsByContainsAttribute("onclick", "selectResultTypeId(this,");
                 foreach (var market in marketList)
                 {
                     if (market.GetAttribute("onclick").Contains(_oddsInfo.MarketId))
@@ -520,12 +521,13 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 var domDocument = (GeckoDomDocument)browser.Document;
                 var elements = domDocument.GetElementsByTagName("div");
-                var oddsDiv = elements.GetElementsByAttribute("result_pk", _oddsInfo.OddsId)[0];
+                var oddsDiv = elements.GetElementsByAttribute("result_pk", _oddsInfo.OddsId).FirstOrDefault();
                 return oddsDiv != null;
             }
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
+                Rivalo.SetAutosurfParameters(autoSurfInfo.OddsInfo);
                 var domDocument = (GeckoDomDocument)browser.Document;
                 var elements = domDocument.GetElementsByTagName("div");
                 var oddsDiv = elements.GetElementsByAttribute("result_pk", _oddsInfo.OddsId)[0];
@@ -547,7 +549,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 {
                     var oddsBox = oddsDiv.GetAttribute("onclick");
                     // The selection's own onclick code is run to add it to the slip.
-                    browser.Navigate(oddsBox);
+                    browser.Navigate("javascript:( " + oddsBox + " );");
                     return AutoSurfResult.Success;
                 }
                 return AutoSurfResult.Failed;
