@@ -417,7 +417,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 // Keeps the browser on the host it is already using, such as an affiliate or
                 // mirror, instead of the "www" host written in the event URL.
-                string currentHost = new Uri(currentUrl).DnsSafeHost;
+                string currentHost = Uri.TryCreate(currentUrl, UriKind.Absolute, out Uri currentUri) ? currentUri.DnsSafeHost : "www.sbobet.com";
 
                 // We replace www. with the current affiliate host
                 newUrl = newUrl.Replace("www.sbobet.com", currentHost);
@@ -990,14 +990,14 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
 
             /// <summary>
-            /// The "Today" value sends the flow through AsiaEarlyDate, while the other value goes
+            /// An early (not "Today") market goes through AsiaEarlyDate, while a today market goes
             /// straight to AsiaOdds.
             /// </summary>
             public override AutoSurfStep GetNextStep(AutoSurfInfo autoSurfInfo)
             {
                 ValnoLor.Bookmaker.SBO.SBOAutoSurfData sboAutoSurfData = JsonConvert.DeserializeObject<ValnoLor.Bookmaker.SBO.SBOAutoSurfData>(autoSurfInfo.OddsInfo);
 
-                if (sboAutoSurfData.Today)
+                if (!sboAutoSurfData.Today)
                     return new AsiaEarlyDate();
 
                 return new AsiaOdds();
