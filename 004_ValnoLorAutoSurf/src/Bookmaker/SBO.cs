@@ -415,11 +415,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
                         
                 }
 
-                Uri currentUri = new Uri(currentUrl);
-                String currentHostname = currentUri.DnsSafeHost;
+                Uri currentUri;
                 // The default host is replaced by the current page's host so navigation stays on
                 // the same mirror.
-                url = url.Replace("www.sbobet.com", currentHostname);
+                if (Uri.TryCreate(currentUrl, UriKind.Absolute, out currentUri))
+                    url = url.Replace("www.sbobet.com", currentUri.DnsSafeHost);
                 browser.Navigate(url);
 
                 return AutoSurfResult.Success;
@@ -969,9 +969,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override AutoSurfStep GetNextStep(AutoSurfInfo autoSurfInfo)
             {
                 var asiaAutoSurfData = JsonConvert.DeserializeObject<SBOAutoSurfData>(autoSurfInfo.OddsInfo);
-                // Today's markets go through AsiaEarlyDate, which sets the date selector, before
-                // odds are read; early markets go straight to AsiaOdds.
-                if(asiaAutoSurfData.Today)
+                // Early markets go through AsiaEarlyDate, which sets the date selector, before
+                // odds are read; today's markets go straight to AsiaOdds.
+                if(!asiaAutoSurfData.Today)
                     return new AsiaEarlyDate();
 
                 return new AsiaOdds();
