@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
@@ -249,9 +250,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 }
 
                 var parseString = domElements.GetElementsByClassName("price")[0].TextContent;
-                // Parses with the current culture, so a UI culture using a comma decimal separator
-                // can misread or reject the site's price text.
-                var odds = decimal.Parse(parseString);
+                // Parses with the invariant culture, since the site's price text uses a dot as the
+                // decimal separator.
+                var odds = decimal.Parse(parseString, NumberStyles.Number, CultureInfo.InvariantCulture);
 
                 var result = VerifyOdds(odds, autoSurfInfo);
 
@@ -263,9 +264,12 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     // "data-quantity" throws here rather than returning Failed.
                     var dataQuantity = domElements.Attributes["data-quantity"].NodeValue;
 
-                    // The anchor is found by its quantity value alone, so if two anchors share
-                    // that value the script clicks every one of them.
-                    var jQuery = JQuery.GetCode(string.Format("a[data-quantity={0}]", dataQuantity), "click()")
+                    // The anchor is found within the chosen selection row and side by its quantity
+                    // value.
+                    var jQuery = JQuery.GetCode(string.Format("tr[data-contract_id={0}] a.{1}[data-quantity={2}]",
+                                                              autoSurfInfo.OddsInfo,
+                                                              autoSurfInfo.IsBack ? "offer.best" : "bid.best",
+                                                              dataQuantity), "click()")
                         .Replace(JQuery.Shortcut, "$");
 
                     // Navigating to the script runs it inside the loaded page, keeping the page's
