@@ -15,8 +15,8 @@ using Constants = ValnoLor.Common.Constants;
 namespace ValnoLor.AutoSurf.Bookmaker
 {
 	/// <summary>
-	/// Tipico automation. OddsInfo is static and filled by PreLogin, so every later step reads what
-	/// the last PreLogin parsed.
+	/// Tipico automation. OddsInfo is static and filled by PreLogin, Event and Odds, so every later
+	/// step reads what the last of them parsed.
 	/// </summary>
 	class Tipico : AutoSurfBookmaker
 	{
@@ -209,6 +209,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
 			public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
 			{
+				SetAutosurfParameters(autoSurfInfo.OddsInfo);
 				browser.Navigate(autoSurfInfo.Url.OriginalString);
 
 				return AutoSurfResult.Success;
@@ -357,7 +358,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 				// Looks for the market tab whose onclick mentions the wanted market id and clicks
 				// it only when its class does not contain "on", since clicking an open tab again
 				// could close it.
-				var typeLinks = divs.GetElementsByContainsAttribute("onclick", "selectResultTypeId(this,)");
+				var typeLinks = divs.GetElementsByContainsAttribute("onclick", "selectResultTypeId(this,");
 				foreach (var typeLink in typeLinks)
 				{
 					if (typeLink.GetAttribute("onclick").Contains(OddsInfo.MarketId))
@@ -430,13 +431,21 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
 			{
 				var divs = browser.Document.GetElementsByTagName("div");
-				var odds = divs.GetElementsByAttribute("result_pk", OddsInfo.OddsId)[0];
+				try
+				{
+					var odds = divs.GetElementsByAttribute("result_pk", OddsInfo.OddsId)[0];
 
-				return odds != null && ++_count > 2; // Hack to fix issue where div is not loaded when odds has not been loaded
+					return odds != null && ++_count > 2; // Hack to fix issue where div is not loaded when odds has not been loaded
+				}
+				catch
+				{
+					return false;
+				}
 			}
 
 			public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
 			{
+				SetAutosurfParameters(autoSurfInfo.OddsInfo);
 				var divs = browser.Document.GetElementsByTagName("div");
 				var odds = divs.GetElementsByAttribute("result_pk", OddsInfo.OddsId)[0];
 
@@ -459,7 +468,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
 					// The odds element's onclick script is run as the navigation to put the
 					// selection on the slip.
-					browser.Navigate(onClick);
+					browser.Navigate("javascript:( " + onClick + " );");
 					return AutoSurfResult.Success;
 				}
 				else
