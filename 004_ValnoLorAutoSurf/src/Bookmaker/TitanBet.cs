@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using ValnoLor.Bookmaker;
 using Gecko;
 using Gecko.DOM;
@@ -126,7 +127,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 // If the welcome span already shows the username (trimmed, case-insensitive), the
                 // bookmaker is told and SuccessRunNext moves on without filling the form.
-                bool alreadyLoggedIn = browser.Document.GetElementsByTagName("span").GetElementsByAttribute("id", "welcome_id").FirstOrDefault().TextContent.Trim().ToLowerInvariant() == string.Format("{0}", autoSurfInfo.Username).ToLowerInvariant();
+                bool alreadyLoggedIn = browser.Document.GetElementsByTagName("span").GetElementsByAttribute("id", "welcome_id").FirstOrDefault()?.TextContent.Trim().ToLowerInvariant() == string.Format("{0}", autoSurfInfo.Username).ToLowerInvariant();
                 if (alreadyLoggedIn)
                 {
                     autoSurfInfo.AutoSurfBookmaker.AlreadyLoggedIn();
@@ -168,14 +169,17 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
             {
-                // Matches only the exact login URL.
-                return (url == autoSurfInfo.AutoSurfBookmaker.Bookmaker.LoginURL);
+                // Without login any URL is accepted; otherwise only the exact login URL matches.
+                return (!autoSurfInfo.DoLogin || url == autoSurfInfo.AutoSurfBookmaker.Bookmaker.LoginURL);
             }
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                // Here the welcome span must match the username whatever DoLogin is set to.
+                // Without login there is nothing to wait for. Otherwise the welcome span must
+                // match the username.
                 // First() requires the span to exist.
+                if (!autoSurfInfo.DoLogin)
+                    return true;
                 return browser.Document.GetElementsByTagName("span").GetElementsByAttribute("id", "welcome_id").First().TextContent.Trim().ToLowerInvariant() == string.Format("{0}", autoSurfInfo.Username).ToLowerInvariant();
             }
 
@@ -243,8 +247,25 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 return new Odds();
             }
 
+            private static bool InCollapsedSection(GeckoElement e)
+            {
+                GeckoNode node = e.ParentNode;
+                while (node != null)
+                {
+                    GeckoElement parent = node as GeckoElement;
+                    if (parent != null && string.Equals(parent.TagName, "div", StringComparison.OrdinalIgnoreCase))
+                    {
+                        string cls = parent.GetAttribute("class");
+                        return cls != null && cls.Contains("expander-collapsed");
+                    }
+                    node = node.ParentNode;
+                }
+                return false;
+            }
+
             private void CloseAllExpanders(RebelBrowser browser)
             {
+                HashSet<string> clicked = new HashSet<string>();
                 foreach (GeckoHtmlElement container in browser.Document.GetElementsByTagName("div"))
                 {
                     // Unclassed or already collapsed divs are left alone.
@@ -255,7 +276,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                     foreach (GeckoElement e in container.GetElementsByTagName("h6"))
                     {
-                        if (e.GetAttribute("class") == null || !e.GetAttribute("class").Contains("expander-button"))
+                        if (e.GetAttribute("class") == null || !e.GetAttribute("class").Contains("expander-button") || InCollapsedSection(e))
                         {
                             continue;
                         }
@@ -263,6 +284,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                         // Stripping "expander-button" leaves the section's own class to use as the
                         // click selector.
                         string expanderTag = e.Attributes["class"].NodeValue.Replace("expander-button", "").Trim();
+                        if (!clicked.Add(expanderTag)) continue;
                         browser.ExecuteJS(string.Format("$('.{0}').click()", expanderTag));
                     }
                 }
@@ -304,7 +326,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // Button matched by the seln-{OddsInfo} class fragment. The price comes from the
                 // span with class exactly "price dec".
                 GeckoElement button = browser.Document.GetElementsByTagName("button").GetElementsByContainsAttribute("class", string.Format("seln-{0}", autoSurfInfo.OddsInfo)).FirstOrDefault();
+                if (button == null)
+                    throw new FindOddsException(string.Format("Failed to find odds for seln-{0}", autoSurfInfo.OddsInfo));
                 GeckoElement span = button.GetElementsByTagName("span").FirstOrDefault(e => e.GetAttribute("class") == "price dec");
+                if (span == null)
+                    throw new FindOddsException(string.Format("Failed to find odds for seln-{0}", autoSurfInfo.OddsInfo));
 
                 decimal decimalOdds;
                 string oddsValue = span.TextContent;
