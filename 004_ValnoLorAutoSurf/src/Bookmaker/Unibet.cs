@@ -171,9 +171,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfStep GetNextStep(AutoSurfInfo autoSurfInfo)
             {
-                // Relies on enum ordering: when the domain supports steps only up to Odds, the
+                // Relies on enum ordering: when the domain supports steps only below Odds, the
                 // flow ends after Event.
-                if(autoSurfInfo.DomainInfo.SupportedToStep <= AutoSurfType.Odds)
+                if(autoSurfInfo.DomainInfo.SupportedToStep < AutoSurfType.Odds)
                     return new AutoSurfFinished();
                 else
                     return new Odds();
