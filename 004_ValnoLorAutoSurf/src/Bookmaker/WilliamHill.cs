@@ -275,6 +275,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     {
                         if (Debugger.IsAttached)
                             Debugger.Break();
+
+                        Log(autoSurfInfo.BookieNr, String.Format("Failed to find line for {0}", autoSurfInfo.Participant));
+                        return AutoSurfResult.Failed;
                     }
 
                     String handicap= divsChanges[0].TextContent;
