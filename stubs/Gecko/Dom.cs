@@ -54,6 +54,7 @@ namespace Gecko
 
         public string TextContent { get { return Node.TextContent; } set { Node.TextContent = value; } }
         public string NodeName { get { return Node.NodeName; } }
+        public GeckoNode ParentNode { get { return Wrap(Node.Parent); } }
         public GeckoNode FirstChild { get { return Wrap(Node.FirstChild); } }
         public GeckoNode NextSibling { get { return Wrap(Node.NextSibling); } }
         public GeckoNode PreviousSibling { get { return Wrap(Node.PreviousSibling); } }
@@ -94,6 +95,7 @@ namespace Gecko
         public string ClassName { get { return Element.ClassName ?? ""; } }
         public string InnerHtml { get { return Element.InnerHtml; } }
         public GeckoElement Parent { get { return (GeckoElement)Wrap(Element.ParentElement); } }
+        public string TagName { get { return Element.TagName; } }
         public int ScrollHeight { get { return 0; } }
         public int ScrollWidth { get { return 0; } }
         public int ClientHeight { get { return 0; } }

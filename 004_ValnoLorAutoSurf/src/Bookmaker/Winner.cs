@@ -3,6 +3,7 @@ using Gecko.DOM;
 using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using Constants = ValnoLor.Common.Constants;
@@ -153,17 +154,19 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
             {
-                // Only the exact login URL counts, so this step waits on the page reached after
-                // the login submit.
-                return (url == autoSurfInfo.AutoSurfBookmaker.Bookmaker.LoginURL);
+                // With login, only the exact login URL counts, so this step waits on the page reached
+                // after the login submit. Without login, any URL is accepted.
+                return !autoSurfInfo.DoLogin || (url == autoSurfInfo.AutoSurfBookmaker.Bookmaker.LoginURL);
             }
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
                 // With login, the event page is opened only once the welcome span shows the
                 // configured username, compared trimmed and case-insensitively. Without login, the
-                // condition passes at once. First() requires the span to exist.
-                return !autoSurfInfo.DoLogin || browser.Document.GetElementsByTagName("span").GetElementsByAttribute("id", "welcome_id").First().TextContent.Trim().ToLowerInvariant() == string.Format("{0}", autoSurfInfo.Username).ToLowerInvariant();
+                // condition passes at once. A missing span keeps the condition waiting.
+                if (!autoSurfInfo.DoLogin) return true;
+                var welcome = browser.Document.GetElementsByTagName("span").GetElementsByAttribute("id", "welcome_id").FirstOrDefault();
+                return welcome != null && welcome.TextContent.Trim().ToLowerInvariant() == string.Format("{0}", autoSurfInfo.Username).ToLowerInvariant();
             }
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
@@ -230,8 +233,25 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 return new Odds();
             }
 
+            private static bool InCollapsedSection(GeckoElement e)
+            {
+                GeckoNode node = e.ParentNode;
+                while (node != null)
+                {
+                    GeckoElement parent = node as GeckoElement;
+                    if (parent != null && string.Equals(parent.TagName, "div", StringComparison.OrdinalIgnoreCase))
+                    {
+                        string cls = parent.GetAttribute("class");
+                        return cls != null && cls.Contains("expander-collapsed");
+                    }
+                    node = node.ParentNode;
+                }
+                return false;
+            }
+
             private void CloseAllExpanders(RebelBrowser browser)
             {
+                HashSet<string> clicked = new HashSet<string>();
                 foreach (GeckoHtmlElement container in browser.Document.GetElementsByTagName("div"))
                 {
                     // Divs with no class or already collapsed are skipped, so only open sections
@@ -243,7 +263,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                     foreach (GeckoElement e in container.GetElementsByTagName("h6"))
                     {
-                        if (e.GetAttribute("class") == null || !e.GetAttribute("class").Contains("expander-button"))
+                        if (e.GetAttribute("class") == null || !e.GetAttribute("class").Contains("expander-button") || InCollapsedSection(e))
                         {
                             continue;
                         }
@@ -251,6 +271,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                         // The header's remaining class is used as a jQuery class selector. For
                         // example, "expander-button expander-GC2" becomes ".expander-GC2".
                         string expanderTag = e.Attributes["class"].NodeValue.Replace("expander-button", "").Trim();
+                        if (!clicked.Add(expanderTag)) continue;
                         browser.ExecuteJS(string.Format("$('.{0}').click()", expanderTag));
                     }
                 }
@@ -292,7 +313,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // The selection button is matched by the seln-{OddsInfo} class fragment. The price
                 // is read from its span whose class is exactly "price dec".
                 GeckoElement button = browser.Document.GetElementsByTagName("button").GetElementsByContainsAttribute("class", string.Format("seln-{0}", autoSurfInfo.OddsInfo)).FirstOrDefault();
+                if (button == null)
+                    throw new FindOddsException(string.Format("Selection seln-{0} not found", autoSurfInfo.OddsInfo));
                 GeckoElement span = button.GetElementsByTagName("span").FirstOrDefault(e => e.GetAttribute("class") == "price dec");
+                if (span == null)
+                    throw new FindOddsException(string.Format("Price for selection seln-{0} not found", autoSurfInfo.OddsInfo));
 
                 decimal decimalOdds;
                 string oddsValue = span.TextContent;
