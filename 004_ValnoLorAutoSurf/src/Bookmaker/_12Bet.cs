@@ -116,6 +116,13 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 var loginBox = ((GeckoDomDocument)document).GetElementById("Memberlogin");
 
+                if (loginBox == null || loginBox.ChildNodes.Length < 2)
+                {
+                    AutoSurfBookmaker.Log(autoSurfInfo.BookieNr,
+                        "Failed to find login region. Enter details manually and press login and AutoSurf will continue");
+                    return AutoSurfResult.Success;
+                }
+
                 // A DIV as the second child of Memberlogin is taken to mean the member panel is
                 // showing instead of the form, in other words that the user is already logged in.
                 var hasLogin = (loginBox.ChildNodes[1].NodeName == "DIV");
