@@ -337,9 +337,14 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     return AutoSurfResult.Failed;
                 }
 
-                // Assumes the market link holds an element of class "Odds"; its absence makes
+                // Reads the odds from the market link's element of class "Odds"; its absence makes
                 // element2 null.
                 var element2 = marketElement.GetElementsByClassName("Odds").FirstOrDefault();
+                if (element2 == null)
+                {
+                    AutoSurfBookmaker.Log(autoSurfInfo.BookieNr, "Failed to find odds. Locate manually", LogLevel.Error);
+                    return AutoSurfResult.Failed;
+                }
                 string oddsStr = element2.TextContent; 
                 
                 decimal odds;
