@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -550,8 +551,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
             {
                 // MatchId is set only when this step comes from League. Entered through GetStep,
-                // it is null, and Contains(null) would throw.
-                if (url.Contains(MatchId))
+                // it is null, and any URL is then accepted.
+                if (MatchId == null || url.Contains(MatchId))
                     return true;
                 else
                     return false;
@@ -645,6 +646,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 }
 
 
+
+                if (matchRow == null)
+                    return AutoSurfResult.Failed;
 
                 // Row ids are a single letter followed by the match id. The team cells have the
                 // ids "ht" and "at" plus that id.
@@ -750,7 +754,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 }
                 else
                 {
-                    sNotation = hcp.ToString("0.#");
+                    sNotation = hcp.ToString("0.#", CultureInfo.InvariantCulture);
                 }
 
                 return prefix + sFixed + sNotation;
@@ -764,9 +768,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 if (hcpString.Contains("/"))
                 {
-                    // decimal.Parse follows the current culture, so a decimal point in the text
-                    // depends on the regional settings.
-                    decimal retval = decimal.Parse(hcpString.Substring(0, hcpString.IndexOf('/')));
+                    // decimal.Parse uses the invariant culture, so a decimal point in the text
+                    // is read the same under any regional settings.
+                    decimal retval = decimal.Parse(hcpString.Substring(0, hcpString.IndexOf('/')), CultureInfo.InvariantCulture);
                     if(hcpString.Contains("-"))
                     {
                         retval -= 0.25m;
@@ -779,7 +783,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 }
                 else
                 {
-                    return decimal.Parse(hcpString);
+                    return decimal.Parse(hcpString, CultureInfo.InvariantCulture);
                 }
             }
 
