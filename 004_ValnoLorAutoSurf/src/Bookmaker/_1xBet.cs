@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Web;
 using Gecko;
@@ -16,9 +17,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
     internal class _1xBet : AutoSurfBookmaker
     {
         /// <summary>
-        /// This is static, so every step reads the data that PreLogin stored. Steps started
-        /// directly through GetStep see whatever the last PreLogin run deserialized, or null if
-        /// PreLogin has not run yet.
+        /// This is static and stored by PreLogin. The later steps read the data from their own
+        /// run's AutoSurfInfo instead.
         /// </summary>
         private static BetBookmaker._1xBet.AutosurfData _autoSurfData;
 
@@ -29,8 +29,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         }
 
         /// <summary>
-        /// OddsRequest and OddsVerification resume partway through the chain. They skip PreLogin,
-        /// so they depend on _autoSurfData already being set.
+        /// OddsRequest and OddsVerification resume partway through the chain. They skip PreLogin.
         /// </summary>
         public override AutoSurfStep GetStep(AutoSurfType autoSurfType)
         {
@@ -44,7 +43,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
         private static void SetAutosurfData(string autosurfInfo)
         {
             // The bookmaker stores sport, league, match and selection ids as JSON in OddsInfo.
-            // Every later step builds its element ids from this object.
+            // Every later step builds its element ids from it.
             _autoSurfData = JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autosurfInfo);
         }
 
@@ -66,8 +65,6 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                // The data must be stored before any navigation. The later steps run on document
-                // and condition events and read it straight away.
                 SetAutosurfData(autoSurfInfo.OddsInfo);
 
                 if (autoSurfInfo.DoLogin)
@@ -158,7 +155,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 if (!autoSurfInfo.DoLogin)
                 {
                     var sportsLink = ((GeckoDomDocument) browser.Document).GetElementById(string.Format("sport_{0}",
-                        _autoSurfData.SportId));
+                        JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).SportId));
                     return sportsLink != null;
                 }
                 else
@@ -180,7 +177,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 // The ids follow the site's prefixes: sport_, champ_ and game_. For example,
                 // SportId 1 gives the selector a[id=sport_1].
-                var jQuery = JQuery.GetCode(string.Format("a[id=sport_{0}]", _autoSurfData.SportId), "click()").Replace(JQuery.Shortcut, "$");
+                var jQuery = JQuery.GetCode(string.Format("a[id=sport_{0}]", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).SportId), "click()").Replace(JQuery.Shortcut, "$");
                 browser.Navigate(jQuery);
 
                 return AutoSurfResult.Success;
@@ -201,7 +198,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var eventLink = ((GeckoDomDocument)browser.Document).GetElementById(string.Format("champ_{0}", _autoSurfData.EventId));
+                var eventLink = ((GeckoDomDocument)browser.Document).GetElementById(string.Format("champ_{0}", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).EventId));
                 return eventLink != null;
             }
 
@@ -212,7 +209,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var jQuery = JQuery.GetCode(string.Format("a[id=champ_{0}]", _autoSurfData.EventId), "click()").Replace(JQuery.Shortcut, "$");
+                var jQuery = JQuery.GetCode(string.Format("a[id=champ_{0}]", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).EventId), "click()").Replace(JQuery.Shortcut, "$");
                 browser.Navigate(jQuery);
 
                 return AutoSurfResult.Success;
@@ -233,7 +230,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var matchLink = ((GeckoDomDocument)browser.Document).GetElementById(string.Format("game_{0}", _autoSurfData.MatchId));
+                var matchLink = ((GeckoDomDocument)browser.Document).GetElementById(string.Format("game_{0}", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).MatchId));
                 return matchLink != null;
             }
 
@@ -244,7 +241,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var jQuery = JQuery.GetCode(string.Format("a[id=game_{0}]", _autoSurfData.MatchId), "click()").Replace(JQuery.Shortcut, "$");
+                var jQuery = JQuery.GetCode(string.Format("a[id=game_{0}]", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).MatchId), "click()").Replace(JQuery.Shortcut, "$");
                 browser.Navigate(jQuery);
 
                 return AutoSurfResult.Success;
@@ -272,9 +269,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
                 var oddsParent = ((GeckoDomDocument) browser.Document).GetElementsByTagName("div")
-                    .GetElementsByContainsAttribute("data-evid", _autoSurfData.OddsId);
+                    .GetElementsByContainsAttribute("data-evid", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).OddsId);
 
-                if (oddsParent != null)
+                if (oddsParent != null && oddsParent.Count > 0)
                 {
                     _timesMet++;
 
@@ -296,7 +293,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // condition was checked.
                 var oddsParents =
                     ((GeckoDomDocument) browser.Document).GetElementsByTagName("div")
-                        .GetElementsByContainsAttribute("data-evid", _autoSurfData.OddsId);
+                        .GetElementsByContainsAttribute("data-evid", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).OddsId);
 
                 if (oddsParents.Count == 0)
                 {
@@ -311,10 +308,10 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 var oddsElements = oddsParents[0].GetElementCollectionByTagName("span")
                     .GetElementsByContainsAttribute("data-link", "koeff");
 
-                // The price is parsed with decimal.TryParse using the current culture. Text that
-                // does not parse, such as a suspended market, stops the surf and asks for a manual
-                // check.
-                if (!decimal.TryParse(oddsElements[0].TextContent, out var oddsValue))
+                // The price is parsed with decimal.TryParse using the invariant culture. A missing
+                // price span or text that does not parse, such as a suspended market, stops the
+                // surf and asks for a manual check.
+                if (oddsElements.Count == 0 || !decimal.TryParse(oddsElements[0].TextContent, NumberStyles.Number, CultureInfo.InvariantCulture, out var oddsValue))
                 {
                     Log(autoSurfInfo.BookieNr,
                         string.Format("Failed to inspect odds for {0}. Varify manually", autoSurfInfo.Participant));
@@ -333,7 +330,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // Dots and hyphens in the id are backslash-escaped so that jQuery treats them as
                 // literal characters. In the script text, 12.34-5 becomes 12\\.34\\-5, and the JS
                 // string turns that into 12\.34\-5.
-                var jQuery = JQuery.GetCode(string.Format("div[data-evid={0}]", _autoSurfData.OddsId.Replace(".", "\\\\.").Replace("-", "\\\\-")), "click()").Replace("$rb", "$");
+                var jQuery = JQuery.GetCode(string.Format("div[data-evid={0}]", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).OddsId.Replace(".", "\\\\.").Replace("-", "\\\\-")), "click()").Replace("$rb", "$");
                 browser.Navigate(jQuery);
 
                 return AutoSurfResult.Success;
@@ -358,7 +355,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             /// </summary>
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                return ((GeckoDomDocument)browser.Document).GetElementById("sports_right").InnerHtml.Contains(_autoSurfData.OddsId);
+                return ((GeckoDomDocument)browser.Document).GetElementById("sports_right").InnerHtml.Contains(JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).OddsId);
             }
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
