@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using Gecko;
 using Gecko.DOM;
 using Gecko.ValnoLor;
@@ -261,12 +262,12 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 GeckoAnchorElement oddsAnchorElement = this.GetOddsLink(browser, autoSurfInfo);
 
-                // The comma is turned into a dot so "1,85" reads as 1.85. The parse still follows
-                // the current culture's decimal separator.
+                // The comma is turned into a dot so "1,85" reads as 1.85. The parse uses the
+                // invariant culture, so the dot is always the decimal separator.
                 string oddsString = ((GeckoNode)oddsAnchorElement).TextContent.Replace(',', '.');
                 decimal currentOdds;
 
-                if (!decimal.TryParse(oddsString, out currentOdds))
+                if (!decimal.TryParse(oddsString, NumberStyles.Number, CultureInfo.InvariantCulture, out currentOdds))
                 {
                     // Throws instead of returning Failed, so an unreadable price goes through the
                     // caller's exception handling.
