@@ -4,6 +4,7 @@ using ValnoLor.Bookmaker;
 using ValnoLor.Common;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Constants = ValnoLor.Common.Constants;
 
@@ -401,14 +402,14 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     if (handicapNotation.Contains(","))
                     {
                         string hString = handicapNotation.Split(',')[0];
-                        // decimal.Parse uses the current culture, so a locale with a comma as the
-                        // decimal separator would read these values differently.
-                        handicapValue = decimal.Parse(hString);
+                        // decimal.Parse uses the invariant culture, so a locale with a comma as the
+                        // decimal separator reads these values the same way.
+                        handicapValue = decimal.Parse(hString, CultureInfo.InvariantCulture);
                         // When the first half is zero the sign has to come from the second half,
                         // so "0,-0.5" gives -0.25 and "0,0.5" gives 0.25.
                         if (handicapValue == 0)
                         {
-                            decimal higher = decimal.Parse(handicapNotation.Split(',')[1]);
+                            decimal higher = decimal.Parse(handicapNotation.Split(',')[1], CultureInfo.InvariantCulture);
 
                             if (higher > 0)
                                 handicapValue = 0.25M;
@@ -421,7 +422,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                             handicapValue += 0.25M;
                     }
                     else
-                        handicapValue = decimal.Parse(handicapNotation);
+                        handicapValue = decimal.Parse(handicapNotation, CultureInfo.InvariantCulture);
 
                     // Rows whose line differs from the requested handicap are passed over;
                     // betTypeValue still holds the price of the last row checked.
@@ -433,8 +434,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 }
 
                 // betTypeValue is set for every row that reached the parsing, so an empty value
-                // here means no row carried the rotation number and suffix at all.
-                if (string.IsNullOrEmpty(betTypeValue))
+                // here means no row carried the rotation number and suffix at all; a null
+                // tableRowToClick means no row matched the requested handicap.
+                if (tableRowToClick == null || string.IsNullOrEmpty(betTypeValue))
                 {
                     AutoSurfBookmaker.Log(autoSurfInfo.BookieNr, string.Format("Failed to find odds for {0}", autoSurfInfo.Participant));
                     return AutoSurfResult.Failed;
