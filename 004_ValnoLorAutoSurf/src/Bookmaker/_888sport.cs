@@ -112,9 +112,18 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     ((GeckoElement) browser.Document.Body)
                         .GetElementCollectionByTagName("div").GetElementsByContainsAttribute("ng-controller", "userAreaController").ToRbCollection().GetElementsByTagName("script");
 
-                // This only catches a null collection. An empty collection still fails at the [0]
-                // index below.
-                if (scriptList == null)
+                // A null or empty collection means the login parameters are not on the page.
+                bool hasScript = false;
+                if (scriptList != null)
+                {
+                    foreach (var script in scriptList)
+                    {
+                        hasScript = true;
+                        break;
+                    }
+                }
+
+                if (!hasScript)
                 {
                     Log(autoSurfInfo.BookieNr, "Failed to find login parameters. Login manually");
                     return AutoSurfResult.Failed;
