@@ -18,7 +18,7 @@ namespace ValnoLor.AutoSurf
 
         public override string ToString()
         {
-            return "Name: " + Bookmaker + ", Username: " + UserName + ", Password: " + Password;
+            return "Name: " + Bookmaker + ", Username: " + UserName + ", Password: ********";
         }
     }
 }
