@@ -67,13 +67,14 @@ namespace ValnoLor.AutoSurf
         {
             int length = 2048;
             var data = new Byte[length];
-            // Reads at most 2048 bytes; longer bodies are cut off, and unused buffer bytes decode
-            // as NUL characters.
-            var read = stream.Read(data, 0, length);
+            // Reads the stream in chunks of 2048 bytes until it is exhausted.
+            var body = new System.IO.MemoryStream();
+            int read;
+            while ((read = stream.Read(data, 0, length)) > 0)
+                body.Write(data, 0, read);
 
-            // The whole buffer is decoded, not just the bytes read; Trim removes the NUL padding
-            // but not any text beyond 2048 bytes.
-            return System.Text.Encoding.UTF8.GetString(data).Trim();
+            // Only the bytes actually read are decoded.
+            return System.Text.Encoding.UTF8.GetString(body.ToArray()).Trim();
         }
 
         public bool InjectCssOnBody(string style)
