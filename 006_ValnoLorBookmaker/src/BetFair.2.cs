@@ -207,8 +207,8 @@ namespace ValnoLor.Bookmaker
                     return TennisRuleEnum.ResultIsValid.ToString();
                 case SportEnum.Baseball:
                     // "listed" appears inside "unlisted", so an info string containing "unlisted"
-                    // also gives PaidListed. info must not be null for baseball.
-                    if (info.ToLower().Contains("listed"))
+                    // is excluded from PaidListed. info must not be null for baseball.
+                    if (info.ToLower().Contains("listed") && !info.ToLower().Contains("unlisted"))
                         return BaseballRuleEnum.PaidListed.ToString();
                     return BaseballRuleEnum.PaidUnlisted.ToString();
             }
