@@ -62,38 +62,38 @@ namespace ValnoLor.Bookmaker
             switch (sport)
             {                
                 case SportEnum.Tennis:
-                    return GameLengthRuleEnum.RegularTime;
+                    return GameLengthRuleEnum.RegularTime.ToString();
 
                 case SportEnum.Football:
                     // Equals needs the whole lower-cased description to be exactly "half time
                     // result", while "1st half" only needs to appear somewhere.
-                    if (description.Contains("1st half") || description.Equals("half time result")) return GameLengthRuleEnum.Half1;
-                    return GameLengthRuleEnum.RegularTime;
+                    if (description.Contains("1st half") || description.Equals("half time result")) return GameLengthRuleEnum.Half1.ToString();
+                    return GameLengthRuleEnum.RegularTime.ToString();
 
                 case SportEnum.Volleyball:
-                    return GameLengthRuleEnum.OvertimeIncluded;
+                    return GameLengthRuleEnum.OvertimeIncluded.ToString();
 
                 case SportEnum.TableTennis:
-                    return GameLengthRuleEnum.OvertimeIncluded;
+                    return GameLengthRuleEnum.OvertimeIncluded.ToString();
 
                 case SportEnum.Handball:
-                    return GameLengthRuleEnum.RegularTime;
+                    return GameLengthRuleEnum.RegularTime.ToString();
 
                 case SportEnum.Baseball:
-                    return GameLengthRuleEnum.RegularTime;
+                    return GameLengthRuleEnum.RegularTime.ToString();
 
                 case SportEnum.Basketball:
-                    return GameLengthRuleEnum.OvertimeIncluded;
+                    return GameLengthRuleEnum.OvertimeIncluded.ToString();
 
                 case SportEnum.Hockey:
                     // Description is already lower-cased, so the phrase matches in any casing. Win
                     // markets count overtime even without that phrase.
-                    if (description.ToLower().Contains("incl ot & penalties")) return GameLengthRuleEnum.OvertimeIncluded;
-                    if (oddsType == OddsType.Win) return GameLengthRuleEnum.OvertimeIncluded;
-                    return GameLengthRuleEnum.RegularTime;
+                    if (description.ToLower().Contains("incl ot & penalties")) return GameLengthRuleEnum.OvertimeIncluded.ToString();
+                    if (oddsType == OddsType.Win) return GameLengthRuleEnum.OvertimeIncluded.ToString();
+                    return GameLengthRuleEnum.RegularTime.ToString();
             }
 
-            return GameLengthRuleEnum.RegularTime;
+            return GameLengthRuleEnum.RegularTime.ToString();
         }
 
         public override string GetGameInterruptionRule(SportEnum sport, string oddsType, string info)
