@@ -54,7 +54,7 @@ namespace ValnoLor.Bookmaker
                     // Three-outcome markets settle on regular time in these sports.
                     if (OddsType.HasThreeOutcomes(oddsType)) return GameLengthRule.RegularTime;
 
-                    if (infoL.Contains("OT")) return GameLengthRule.OvertimeIncluded;
+                    if (info != null && info.Contains("OT")) return GameLengthRule.OvertimeIncluded;
                     return GameLengthRule.RegularTime;
                 case SportEnum.Soccer:
                 case SportEnum.Tennis:
