@@ -74,7 +74,7 @@ namespace ValnoLor.Bookmaker
             {
                 return GameLengthRule.RegularTime;
             }
-            else if (descriptionLock.Contains("including overtime") || descriptionLock.Contains("incl. overtime"))
+            else if (descriptionLock.Contains("including overtime") || descriptionLock.Contains("incl. overtime") || descriptionLock.Contains("incl.overtime"))
             {
                 return GameLengthRule.OvertimeIncluded;
             }
