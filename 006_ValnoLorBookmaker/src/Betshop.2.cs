@@ -51,30 +51,30 @@ namespace ValnoLor.Bookmaker
         /// </summary>
         public override string GetGameLengthRule(SportEnum sport, string oddsType, string info)
         {
-            if (info.Contains("regular time")) return GameLengthRuleEnum.RegularTime;
-            if (info.Contains("overtime included")) return GameLengthRuleEnum.OvertimeIncluded;
+            if (info.Contains("regular time")) return GameLengthRuleEnum.RegularTime.ToString();
+            if (info.Contains("overtime included")) return GameLengthRuleEnum.OvertimeIncluded.ToString();
 
             switch (sport)
             {
                 case SportEnum.Tennis:
-                    return GameLengthRuleEnum.RegularTime;
+                    return GameLengthRuleEnum.RegularTime.ToString();
                 case SportEnum.Football:
-                    return GameLengthRuleEnum.RegularTime;
+                    return GameLengthRuleEnum.RegularTime.ToString();
                 case SportEnum.Volleyball:
-                    return GameLengthRuleEnum.OvertimeIncluded;
+                    return GameLengthRuleEnum.OvertimeIncluded.ToString();
                 case SportEnum.Basketball:
                     // Three-outcome basketball markets exclude overtime; all other basketball
                     // markets include it.
-                    if (OddsType.HasThreeOutcomes(oddsType)) return GameLengthRuleEnum.RegularTime;
-                    return GameLengthRuleEnum.OvertimeIncluded;
+                    if (OddsType.HasThreeOutcomes(oddsType)) return GameLengthRuleEnum.RegularTime.ToString();
+                    return GameLengthRuleEnum.OvertimeIncluded.ToString();
                 case SportEnum.Baseball:
-                    return GameLengthRuleEnum.OvertimeIncluded;
+                    return GameLengthRuleEnum.OvertimeIncluded.ToString();
                 case SportEnum.Handball:
-                    return GameLengthRuleEnum.RegularTime;
+                    return GameLengthRuleEnum.RegularTime.ToString();
             }
             // Hockey and TableTennis are supported but reach this line unless their info contains
             // one of the phrases, so they give Unknown.
-            return GameLengthRuleEnum.Unknown;
+            return GameLengthRuleEnum.Unknown.ToString();
         }
 
         public override string GetGameInterruptionRule(SportEnum sport, string oddsType, string info)
