@@ -25,10 +25,11 @@ namespace ValnoLor.Bookmaker
         private static readonly OlsonTimeZone referenceTimeZone = OlsonTimeZone.GetInstanceFromOlsonName("CET");
         private static readonly object tzOffsetsLock = new object();
         /// <summary>
-        /// Holds one offset per bookmaker, worked out the first time it is asked for and kept for
-        /// the life of the process. Guarded by tzOffsetsLock.
+        /// Holds one offset per bookmaker, worked out when it is asked for and reused within the
+        /// same UTC minute. Guarded by tzOffsetsLock.
         /// </summary>
         private static readonly Dictionary<BookmakerEnum, TimeSpan> tzOffsets = new Dictionary<BookmakerEnum, TimeSpan>();
+        private static readonly Dictionary<BookmakerEnum, DateTime> tzOffsetTimes = new Dictionary<BookmakerEnum, DateTime>();
         #region Abstract Properties
 
         public abstract BookmakerEnum NameEnum { get; }
@@ -245,21 +246,24 @@ namespace ValnoLor.Bookmaker
             lock (tzOffsetsLock)
             {
                 TimeSpan result;
-                if (tzOffsets.TryGetValue(NameEnum, out result))
+                DateTime sampledAt;
+                var dateTime = DateTime.Now;
+                var utcNow = dateTime.ToUniversalTime();
+                var sampleKey = new DateTime(utcNow.Year, utcNow.Month, utcNow.Day, utcNow.Hour, utcNow.Minute, 0, DateTimeKind.Utc);
+                if (tzOffsets.TryGetValue(NameEnum, out result) && tzOffsetTimes.TryGetValue(NameEnum, out sampledAt) && sampledAt == sampleKey)
                 {
                     return result;
                 }
 
-                // The offset is sampled at the moment of first use and then cached. A process that
-                // starts in winter keeps the winter value through summer, and the reverse.
-                var dateTime = DateTime.Now;
+                // The offset is sampled at the current time and cached for the current UTC minute,
+                // so daylight-saving changes in either zone are picked up.
                 var temp1 = referenceTimeZone.GetUtcOffsetSafe(dateTime);
                 var temp2 = TimeZone.GetUtcOffsetSafe(dateTime);
                 result = temp2 - temp1;
 
-                // Safe from duplicate-key errors because the lookup and the Add both happen under
-                // the same lock.
-                tzOffsets.Add(NameEnum, result);
+                // The lookup and the update both happen under the same lock.
+                tzOffsets[NameEnum] = result;
+                tzOffsetTimes[NameEnum] = sampleKey;
                 return result;
             }
         }
@@ -282,7 +286,7 @@ namespace ValnoLor.Bookmaker
 
         /// <summary>
         /// Used by TZOffsetCET. Overrides may build a new instance on every call, but the offset is
-        /// computed only once per NameEnum.
+        /// computed at most once per UTC minute per NameEnum.
         /// </summary>
         public abstract OlsonTimeZone TimeZone { get; }
         public abstract List<SportEnum> SupportedSports { get; }
