@@ -38,8 +38,8 @@ namespace ValnoLor.Bookmaker
 
         public override OlsonTimeZone TimeZone
         {
-            // UTC lags the Stockholm reference by one hour in winter and two in summer. Which of
-            // the two TZOffsetCET holds depends on when it was first computed.
+            // UTC lags the Stockholm reference by one hour in winter and two in summer; TZOffsetCET
+            // follows the current date.
             get { return OlsonTimeZone.GetInstanceFromAbbreviation("UTC"); }
         }
 

@@ -304,14 +304,14 @@ namespace ValnoLor.Bookmaker
 
         /// <summary>
         /// Shared by all instances and keyed by bookmaker; the lock guards the dictionary against
-        /// concurrent first calls.
+        /// concurrent calls.
         /// </summary>
         private static Object tzOffsetsLock = new Object();
         private static Dictionary<BookmakerEnum, TimeSpan> tzOffsets = new Dictionary<BookmakerEnum, TimeSpan>();
         /// <summary>
-        /// Bookmaker UTC offset minus the reference offset. It is computed once per bookmaker from
-        /// the clock at the first call, then kept for the life of the process. Europe/London in
-        /// winter gives 0 - 1 = -1 hour, and a UTC site first asked in summer keeps 0 - 2 = -2
+        /// Bookmaker UTC offset minus the reference offset. It is computed from the clock at each
+        /// call, and the stored value is replaced when it changes. Europe/London in
+        /// winter gives 0 - 1 = -1 hour, and a UTC site asked in summer gets 0 - 2 = -2
         /// hours.
         /// </summary>
         private TimeSpan getTZOffset()
@@ -320,12 +320,13 @@ namespace ValnoLor.Bookmaker
             DateTime now = DateTime.Now;
             lock (tzOffsetsLock)
             {
-                if (!tzOffsets.TryGetValue(this.NameEnum, out timeSpan))
+                TimeSpan refOffset = ReferenceTimeZone.GetUtcOffsetSafe(now);
+                TimeSpan bmTZOffset = TimeZone.GetUtcOffsetSafe(now);
+                TimeSpan currentOffset = bmTZOffset - refOffset;
+                if (!tzOffsets.TryGetValue(this.NameEnum, out timeSpan) || timeSpan != currentOffset)
                 {
-                    TimeSpan refOffset = ReferenceTimeZone.GetUtcOffsetSafe(now);
-                    TimeSpan bmTZOffset = TimeZone.GetUtcOffsetSafe(now);
-                    timeSpan = bmTZOffset - refOffset;
-                    tzOffsets.Add(this.NameEnum, timeSpan);
+                    timeSpan = currentOffset;
+                    tzOffsets[this.NameEnum] = timeSpan;
                     LogEngine.Log(String.Format("Setting TZ Offset for {0} to {1}. RefUtcOffset {2}. BookieUtcOffset {3}", this.NameEnum, timeSpan, refOffset, bmTZOffset));
                 }
             }
