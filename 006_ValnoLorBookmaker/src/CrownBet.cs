@@ -61,10 +61,10 @@ namespace ValnoLor.Bookmaker
 
                 case SportEnum.Basketball:
                     // Basketball counts overtime only when the lowercased info contains "inc ot"
-                    // or "nhl". Otherwise it settles on regular time.
+                    // or "nba". Otherwise it settles on regular time.
                     if (info.Contains("inc ot"))
                         return GameLengthRuleEnum.OvertimeIncluded.ToString();
-                    else if (info.Contains("nhl"))
+                    else if (info.Contains("nba"))
                         return GameLengthRuleEnum.OvertimeIncluded.ToString();
                     else
                         return GameLengthRuleEnum.RegularTime.ToString();
