@@ -133,9 +133,11 @@ namespace ValnoLor.Bookmaker
         {
             if (sport != SportEnum.Tennis) return null;
 
-            // Unlike GetGameLengthRule, info is used as the key itself, so it must be the bare
-            // code, e.g. "738". It is not lowercased.
-            if (_gameCountRuleMap.ContainsKey(info)) return _gameCountRuleMap[info].GameCountRule;
+            // As in GetGameLengthRule, the code is the value of the first "key=value" segment
+            // before "@@@"; a bare code, e.g. "738", is used as is. It is not lowercased.
+            var eventTypeParts = info.Split(new[] { "@@@" }, System.StringSplitOptions.None)[0].Split('=');
+            var eventTypeC = eventTypeParts[eventTypeParts.Length - 1];
+            if (_gameCountRuleMap.ContainsKey(eventTypeC)) return _gameCountRuleMap[eventTypeC].GameCountRule;
             else return GameCountRule.Unknown;
         }
     }
