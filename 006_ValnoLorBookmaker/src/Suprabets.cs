@@ -91,7 +91,7 @@ namespace ValnoLor.Bookmaker
                         return GameLengthEnum.RegularTime.ToString();
 
                     if (description.Contains("including overtime)"))
-                        return GameLengthEnum.RegularTime.ToString();
+                        return GameLengthEnum.OvertimeIncluded.ToString();
                     break;
 
                 default:
