@@ -114,8 +114,8 @@ namespace ValnoLor.Bookmaker
                     return TennisRuleEnum.MatchResult.ToString();
                 case SportEnum.Baseball:
                     // info must not be null for baseball, or Contains throws. The match on
-                    // "listed" is case-sensitive.
-                    return info.Contains("listed") ? BaseballRuleEnum.PlacedBeforeGameStart.ToString() : BaseballRuleEnum.FirstPitch.ToString();
+                    // "listed" is case-sensitive, and "unlisted" is excluded.
+                    return info.Contains("listed") && !info.Contains("unlisted") ? BaseballRuleEnum.PlacedBeforeGameStart.ToString() : BaseballRuleEnum.FirstPitch.ToString();
             }
             return null;
         }
