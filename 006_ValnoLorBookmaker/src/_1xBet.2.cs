@@ -77,7 +77,7 @@ namespace ValnoLor.Bookmaker
                     // overtime.
                     if (OddsType.HasThreeOutcomes(oddsType))
                         return GameLengthRuleEnum.RegularTime.ToString();
-                    if (eventName.Contains("OT"))
+                    if (info != null && info.Contains("OT"))
                         return GameLengthRuleEnum.OvertimeIncluded.ToString();
                     return GameLengthRuleEnum.RegularTime.ToString();
                 case SportEnum.Tennis:
