@@ -52,7 +52,7 @@ namespace ValnoLor.Bookmaker
                 case SportEnum.AmericanFootball:
                     // Three-outcome markets have a draw and so exclude overtime.
                     if (OddsType.HasThreeOutcomes(oddsType)) return GameLengthRuleEnum.RegularTime.ToString();
-                    if (extraInfo.Contains("OT")) return GameLengthRuleEnum.OvertimeIncluded.ToString();
+                    if (info != null && info.Contains("OT")) return GameLengthRuleEnum.OvertimeIncluded.ToString();
                     // Two-way markets without an overtime marker are treated as regular time.
                     return GameLengthRuleEnum.RegularTime.ToString();
                 case SportEnum.Tennis:
