@@ -94,7 +94,7 @@ namespace ValnoLor.Bookmaker
                     // Three-outcome markets always settle on regular time here.
                     if (OddsType.HasThreeOutcomes(oddsType))
                         return GameLengthRuleEnum.RegularTime.ToString();
-                    else if (sInfo.Contains("OT"))
+                    else if (info != null && info.Contains("OT"))
                         return GameLengthRuleEnum.OvertimeIncluded.ToString();
                     else
                         return GameLengthRuleEnum.RegularTime.ToString();
