@@ -332,10 +332,13 @@ namespace ValnoLor.Calculate.Common
         {
             // Keys are matched with ordinal, case-sensitive Equals. The first match wins, and null
             // means nothing matched.
-            foreach (Statistic s in Statistics)
+            lock (lockStatistics)
             {
-                if (s.Key.Equals(key))
-                    return s;
+                foreach (Statistic s in Statistics)
+                {
+                    if (s.Key.Equals(key))
+                        return s;
+                }
             }
             return null;
         }
