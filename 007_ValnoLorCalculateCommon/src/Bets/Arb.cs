@@ -145,6 +145,7 @@ namespace ValnoLor.Calculate.Common.Bets
                     arbPercent = Decimal.One / odds[0] + Decimal.One / ( new Decimal( 2 ) * odds[0] * ( odds[2] - Decimal.One ) ) + Decimal.One / odds[1] - Decimal.One / ( new Decimal( 2 ) * odds[0] * odds[1] ) - Decimal.One / ( new Decimal( 2 ) * ( odds[2] - Decimal.One ) * odds[0] * odds[1] );
                     break;
                 case ArbTypeID.A18:
+                case ArbTypeID.A19:
                     arbPercent = Decimal.One / odds[0] + Decimal.One / odds[1] + Decimal.One / odds[2] - Decimal.One / ( new Decimal( 2 ) * odds[0] * odds[1] ) - Decimal.One / ( new Decimal( 2 ) * odds[2] * odds[1] );
                     break;
                 case ArbTypeID.A20:
@@ -271,6 +272,7 @@ namespace ValnoLor.Calculate.Common.Bets
                 return;
             }
 
+            m_MaxStake = m_MaxStakeSet;
             for ( int i = 0; i < _odds.Count; i++ )
             {
                 IOddsEntityInTheArb odd = _odds[i];
@@ -893,6 +895,7 @@ namespace ValnoLor.Calculate.Common.Bets
                     #endregion
                     break;
                 case ArbTypeID.A18:
+                case ArbTypeID.A19:
 
                     #region BLOCK: A18 - Lay lay/back
                     {
@@ -1409,8 +1412,8 @@ namespace ValnoLor.Calculate.Common.Bets
             return retentionRates;
         }
         /// <summary>
-        /// An invalid arb gives 0. Both PESIMISTIC and OPTIMISTIC return the larger rate of the
-        /// first two bets.
+        /// An invalid arb gives 0. PESIMISTIC returns the smaller and OPTIMISTIC the larger rate of
+        /// the first two bets.
         /// </summary>
         public override decimal RetentionRate( BetNumberEnum side )
         {
@@ -1419,6 +1422,8 @@ namespace ValnoLor.Calculate.Common.Bets
             switch ( side )
             {
                 case BetNumberEnum.PESIMISTIC:
+                    decimal[] pesimisticRates = RetentionRates();
+                    return Math.Min( pesimisticRates[0], pesimisticRates[1] );
                 case BetNumberEnum.OPTIMISTIC:
                     decimal[] retentionRates = RetentionRates();
                     return Math.Max( retentionRates[0], retentionRates[1] );
@@ -2302,7 +2307,7 @@ namespace ValnoLor.Calculate.Common.Bets
             : this( oddsInput, oddsInput.Select( o => true ).ToArray(), oddsInput.Select( o => new List<IOddsOperation>() ).ToList(), null )
         { }
         public Arb( decimal[] oddsInput, decimal[] commission, bool[] backOddsInfo )
-            : this( oddsInput, backOddsInfo, oddsInput.Select( o => new List<IOddsOperation>() ).ToList(), null )
+            : this( oddsInput, commission, backOddsInfo, (MarketRule)null )
         { }
 
         public Arb( decimal[] oddsInput, bool[] backOddsInfo, MarketRule marketRule )

@@ -33,6 +33,8 @@ namespace ValnoLor.Calculate.Common.Bets
 		protected string[] m_Currency = new[] { CurrencyCode.ReferenceCurrency, CurrencyCode.ReferenceCurrency, CurrencyCode.ReferenceCurrency, CurrencyCode.ReferenceCurrency, CurrencyCode.ReferenceCurrency };
 		protected decimal m_MaxStake = 0;
 		protected int m_MaxStakeOnWhichBet = 0;
+		// The cap as entered, in base currency, before any lay adjustment in Calculate.
+		protected decimal m_MaxStakeSet = 0;
 		protected decimal m_MaxLiability = 0;
 		protected int m_MaxLiabilityOnWhichBet = 0;
 		protected decimal[] m_Commissions = new decimal[5];
@@ -297,6 +299,7 @@ namespace ValnoLor.Calculate.Common.Bets
 			RemoveMaxStakes();
 			// The cap is given in the bet's own currency and stored in the base currency.
 			m_MaxStake = CurrencyConverter.Convert(maxStake, m_Currency[(int)betNumberEnum], m_BaseCurrency);
+			m_MaxStakeSet = m_MaxStake;
 			m_MaxStakeOnWhichBet = (int)betNumberEnum;
 			AutoCalculate = true;
 		}
@@ -307,6 +310,7 @@ namespace ValnoLor.Calculate.Common.Bets
 		public void RemoveMaxStakes()
 		{
 			m_MaxStake = 0;
+			m_MaxStakeSet = 0;
 			m_MaxStakeOnWhichBet = 0;
 			m_MaxLiability = 0;
 			m_MaxLiabilityOnWhichBet = 0;
