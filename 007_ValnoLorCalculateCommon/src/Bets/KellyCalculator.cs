@@ -238,7 +238,7 @@ namespace ValnoLor.Calculate.Common.Bets
                 } 
                 else 
                 {
-                    permSizes[o] = (lEvents  - o + 1) / o * permSizes[o - 1];
+                    permSizes[o] = (lEvents  - o + 1) * permSizes[o - 1] / o;
                     bFac[o] = bFac[o- 1] + permSizes[o];
                 }
 
