@@ -151,7 +151,7 @@ namespace ValnoLor.Calculate.Common.Currency
                 // Keys are read back through ToString and DateTime.Parse, so they must format as
                 // parseable dates in the current culture.
                 var from = DateTime.Parse(item.Key.ToString());
-                if ((date - from).TotalHours <= 24)
+                if (Math.Abs((date - from).TotalHours) <= 24)
                 {
                     return (Dictionary<string, decimal>)item.Value;
                 }
