@@ -174,7 +174,7 @@ namespace ValnoLor.Calculate.Common.Market
             }
             else if (outcome.Market.Value == "DoubleChance")
             {
-                // A double chance naming a team yields Asian +0.5 and +1. The no-draw side (Same)
+                // A double chance naming a team yields Asian +0.5 and European +1. The no-draw side (Same)
                 // yields nothing besides its inverse.
                 if (outcome.Side.Value != OutcomeEnum.Same)
                 {
@@ -184,7 +184,7 @@ namespace ValnoLor.Calculate.Common.Market
                     outcomes.Add(convert1);
 
                     Outcome convert2 = new Outcome(outcome);
-                    convert2.Market.Value = "AsianHandicap";
+                    convert2.Market.Value = "EuropeanHandicap";
                     convert2.Limit.Value = 1m;
                     outcomes.Add(convert2);
                 }
