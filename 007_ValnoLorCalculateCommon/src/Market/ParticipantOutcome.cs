@@ -59,6 +59,11 @@ namespace ValnoLor.Calculate.Common.Market
 			return true;
         }
 
+        public override int GetHashCode()
+        {
+            return _value.GetHashCode();
+        }
+
         /// <summary>
         /// Builds a new outcome and leaves the template unchanged. Fixed keeps the template's side.
         /// Same keeps the source side, and any other sign swaps Side1 and Side2. Side3 always stays
