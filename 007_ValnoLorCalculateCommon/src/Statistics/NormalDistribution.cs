@@ -131,7 +131,7 @@ namespace ValnoLor.Calculate.Common.Statistics
         /// </summary>
         public double NextLognormal(double mu, double sigma)
         {
-            return Math.Exp(mu + sigma*NextNormal(0, 1));
+            return Math.Exp(mu + sigma*NextNormal(0.0, 1.0));
         }
 
         /// <summary>
