@@ -86,12 +86,21 @@ namespace ValnoLor.Calculate.Common.Statistics
             return new BettingStrategyResult()
                 {
                     PValue = (decimal) pValue,
-                    SValue = (decimal) sValue,
+                    SValue = ToDecimalSaturated(sValue),
                     StandardDeviation = standardDeviation,
                     TStatistic = (decimal) tStatistic,
-                    ZScore = (decimal) zScore,
+                    ZScore = ToDecimalSaturated(zScore),
                     NrBets = nrBets,
                 };
+        }
+
+        private static decimal ToDecimalSaturated(double value)
+        {
+            if (double.IsPositiveInfinity(value))
+                return decimal.MaxValue;
+            if (double.IsNegativeInfinity(value))
+                return decimal.MinValue;
+            return (decimal) value;
         }
     }
 }
