@@ -29,7 +29,7 @@ namespace ValnoLor.Calculate.Common.Statistics
 
         public double GetZScore(double pValue, bool oneTailed)
         {
-            return Accord.Math.Normal.Inverse(1 - pValue);
+            return Accord.Math.Normal.Inverse(1 - (oneTailed ? pValue : pValue / 2));
         }
 
         public Accord.Statistics.Testing.TTest GetTTest(double x, int degreesOfFreedom, int tailed)
