@@ -60,6 +60,7 @@ namespace ValnoLor.Client.Common
 
                 // Comparing r2 to r1 sorts descending, so the newest bet comes first.
                 m_Data.Sort((r1, r2) => r2.GetBetPlaced().CompareTo(r1.GetBetPlaced()));
+                m_Index = 0;
             }
             catch (BetfairException be)
             {
@@ -72,7 +73,7 @@ namespace ValnoLor.Client.Common
         private List<OrderRow> m_Data;
         /// <summary>
         /// Holds the start of the current page and is always a multiple of RecordsPerPage; Load
-        /// does not reset it.
+        /// resets it to zero.
         /// </summary>
         private int m_Index = 0;
 
