@@ -48,6 +48,7 @@ namespace ValnoLor.Client.Common
 
         // Reversed operands give descending order by the time the bet was placed.
         m_Data.Sort((r1, r2) => r2.GetBetPlaced().CompareTo(r1.GetBetPlaced()));
+        m_Index = 0;
       }
       catch (BetfairException e)
       {
