@@ -156,8 +156,8 @@ namespace ValnoLor.Client.Common
 
         public override IArbData ApplyDeltas(IEnumerable<ArbDataDelta> deltas)
         {
-            // Here the flag starts false, so a later PerformTimezoneAdjustment converts again.
-            return new FilteringArbData(decoratedArbData.ApplyDeltas(deltas));
+            // Carries the adjustment flag so already-converted dates are not converted again.
+            return new FilteringArbData(decoratedArbData.ApplyDeltas(deltas)){ timezoneAdjusted = this.timezoneAdjusted};
         }
 
         public override string Hash
