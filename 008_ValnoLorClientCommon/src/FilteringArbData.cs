@@ -170,8 +170,10 @@ namespace ValnoLor.Client.Common
 
     public override IArbData ApplyDeltas(IEnumerable<ArbDataDelta> deltas)
     {
-      // The new wrapper starts with the flag false.
-      return new FilteringArbData(decoratedArbData.ApplyDeltas(deltas), _applicationCode);
+      // Carries the adjusted flag forward so already converted times are not shifted again.
+      FilteringArbData arbData = new FilteringArbData(decoratedArbData.ApplyDeltas(deltas), _applicationCode);
+      arbData.timezoneAdjusted = this.timezoneAdjusted;
+      return arbData;
     }
 
     public override String Hash
