@@ -82,10 +82,13 @@ namespace ValnoLor.Client.Common
             Parallel.ForEach(normalOdds, odd =>
                                              {
                                                  var match = matchLookup[odd.MatchID];
-                                                 // Looks up by odd.ID while the dictionary is keyed
-                                                 // by OddsID, so an odd with no entry under that key
-                                                 // throws here.
-                                                 var aoes = dict[odd.ID];
+                                                 // Looks up by OddsID; an odd with no arb links
+                                                 // gets an empty list.
+                                                 List<ArbOddsEntityLight> aoes;
+                                                 if (!dict.TryGetValue(odd.OddsID, out aoes))
+                                                 {
+                                                     aoes = new List<ArbOddsEntityLight>();
+                                                 }
                                                  var newStuff = CloneOdd(odd, match, aoes);
                                                  // Workers run at once and List is not thread-safe,
                                                  // so appends are locked; the order of the result
