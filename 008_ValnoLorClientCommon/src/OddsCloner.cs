@@ -83,7 +83,8 @@ namespace ValnoLor.Client.Common
             {
                 MatchEntityLight match;
                 if (!matchLookup.TryGetValue(odd.MatchID, out match)) return;
-                var aoe = dict[odd.ID];
+                List<BetOddsEntityLight> aoe;
+                dict.TryGetValue(odd.ID, out aoe);
                 var clones = CloneOdd(odd, match, aoe);
                 // The lock is needed because List is not thread-safe; the output order varies
                 // between runs.
