@@ -69,6 +69,8 @@ namespace ValnoLor.Common
         /// </summary>
         private decimal m_MaxStake = 0;
         private int m_MaxStakeOnWhichBet = 0;
+        // The cap as entered, in base currency, before any lay adjustment in Calculate.
+        private decimal m_MaxStakeSet = 0;
         /// <summary>
         /// Zero means no liability cap. When positive, every stake is scaled so the liability of
         /// m_MaxLiabilityOnWhichBet equals this amount.
@@ -194,6 +196,7 @@ namespace ValnoLor.Common
                     arbPercent = 1 / odds[0] + 1 / (2 * odds[0] * (odds[2] - 1)) + 1 / odds[1] - 1 / (2 * odds[0] * odds[1]) - 1 / (2 * (odds[2] - 1) * odds[0] * odds[1]);
                     break;
                 case ArbTypeID.Eleven:
+                case ArbTypeID.ElevenR:
                     arbPercent = 1 / odds[0] + 1 / odds[1] + 1 / odds[2] - 1 / (2 * odds[0] * odds[1]) - 1 / (2 * odds[2] * odds[1]);
                     break;
                 case ArbTypeID.Twelve:
@@ -306,6 +309,7 @@ namespace ValnoLor.Common
                 return;
             }
 
+            m_MaxStake = m_MaxStakeSet;
             for (int i = 0; i < _odds.Count; i++)
             {
                 IOddsEntityInTheArb odds = _odds[i];
@@ -773,6 +777,7 @@ namespace ValnoLor.Common
                     }
                     break;
                 case ArbTypeID.Eleven:
+                case ArbTypeID.ElevenR:
                     if (localOdds.Length != 3)
                     {
                         SetInvalidArb();
@@ -1761,7 +1766,7 @@ namespace ValnoLor.Common
                         }
                         if (i == 1)
                         {
-                            if (m_OddsIsBack[i])
+                            if (m_OddsIsBack[0])
                                 profit[i] += (stake[0] * (odds[0] + 1)) / 2;
                             else
                                 profit[i] += liability[0] + stake[0] * (1 - m_Commissions[0] / 100) / 2;
@@ -2259,6 +2264,7 @@ namespace ValnoLor.Common
             AutoCalculate = false;
             RemoveMaxStakes();
             m_MaxStake = Currency.Convert(maxStake, m_Currency[(int)betNumberEnum], m_BaseCurrency);
+            m_MaxStakeSet = m_MaxStake;
             m_MaxStakeOnWhichBet = (int)betNumberEnum;
             AutoCalculate = true;
         }
@@ -2288,6 +2294,7 @@ namespace ValnoLor.Common
         public void RemoveMaxStakes()
         {
             m_MaxStake = 0;
+            m_MaxStakeSet = 0;
             m_MaxStakeOnWhichBet = 0;
             m_MaxLiability = 0;
             m_MaxLiabilityOnWhichBet = 0;
