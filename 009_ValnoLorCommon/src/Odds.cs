@@ -307,11 +307,11 @@ namespace ValnoLor.Common
 				{
 					return 2;
 				}
-				else if (fractionOdds.Contains("/"))
+				else if (fractionOdds.Contains("/") || fractionOdds.Contains("-"))
 				{
-					// Only the first two slash parts are used: "5/2" gives 5/2 + 1 = 3.5. A zero
+					// Only the first two separator parts are used: "5/2" gives 5/2 + 1 = 3.5. A zero
 					// denominator throws, and the exception is logged and rethrown.
-					string[] split = fractionOdds.Split('/');
+					string[] split = fractionOdds.Split(fractionOdds.Contains("/") ? '/' : '-');
 					return Decimal.Round(Decimal.Parse(split[0]) / Decimal.Parse(split[1]) + 1.0m, Constants.Default.NrDecimals);
 				}
 				else
