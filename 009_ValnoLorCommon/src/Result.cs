@@ -106,7 +106,7 @@ namespace ValnoLor.Common
 
         public static OutcomeEnum GetSide(string bet)
         {
-            if (bet.Equals("1") || bet.Equals("1X") || bet.StartsWith("O(") || bet.StartsWith("AH1") || bet.Equals("EH1")) { return OutcomeEnum.Home; }
+            if (bet.Equals("1") || bet.Equals("1X") || bet.StartsWith("O(") || bet.StartsWith("AH1") || bet.StartsWith("EH1")) { return OutcomeEnum.Home; }
             else if (bet.Equals("2") || bet.Equals("X2") || bet.StartsWith("U(") || bet.StartsWith("AH2") || bet.StartsWith("EH2")) { return OutcomeEnum.Away; }
             else if (bet.Equals("X") || bet.Equals("12") || bet.StartsWith("EHX")) { return OutcomeEnum.Draw; }
             else { return OutcomeEnum.Unknown; }
@@ -117,13 +117,13 @@ namespace ValnoLor.Common
             try
             {
                 // Takes the text after the last "(" up to a ")" that ends the label, so
-                // "AH1(-0.5)" gives -0.5. TryParse uses the current culture.
+                // "AH1(-0.5)" gives -0.5. TryParse uses the invariant culture.
                 System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(".*\\((?<Limit>.+)\\)$");
                 System.Text.RegularExpressions.Match m = r.Match(bet);
                 if (m.Success)
                 {
                     decimal limit;
-                    if (decimal.TryParse(m.Groups["Limit"].Value, out limit)) { return limit; }
+                    if (decimal.TryParse(m.Groups["Limit"].Value, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out limit)) { return limit; }
                 }
             }
             catch { }
