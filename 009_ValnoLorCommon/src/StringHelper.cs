@@ -110,7 +110,7 @@ namespace ValnoLor.Common
             else
             {
                 double days = (date - now).TotalDays;
-                if (days < 2)
+                if (days >= 0 && days < 2)
                     returnstr = string.Format("{0:0} " + strings.SmartDate_day, (double)days);
                 else if (days >= 2)
                     returnstr = string.Format("{0:0} " + strings.SmartDate_days, (double)days);
@@ -769,7 +769,7 @@ namespace ValnoLor.Common
         public static string StripHTML(string input)
         {
             // Removes style and script elements with their content, then other tags and comments.
-            return Regex.Replace(input, "<(style|script)[^<>]*>.*?</\\1>|</?[a-z][a-z0-9]*[^<>]*>|<!--.*?-->", "");
+            return Regex.Replace(input, "<(style|script)[^<>]*>.*?</\\1>|</?[a-z][a-z0-9]*[^<>]*>|<!--.*?-->", "", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         }
 
         public static string CapitalizeFirst(string input)
@@ -825,10 +825,9 @@ namespace ValnoLor.Common
                 {
                     text = text.Substring(0, maxlen);
                     // The cut to maxlen can split a word, so the text is cut back again to the
-                    // last hyphen to drop the partial word. Example: maxlen 10 on
-                    // "manchester-united" gives "manchester" and then "manchester" would be cut at
-                    // a hyphen, so a slug must hold a hyphen inside the first maxlen characters.
-                    text = text.Substring(0, text.LastIndexOf('-'));
+                    // last hyphen to drop the partial word. With no hyphen the text cut to maxlen
+                    // is kept. Example: maxlen 10 on "manchester-united" gives "manchester".
+                    if (text.LastIndexOf('-') > 0) text = text.Substring(0, text.LastIndexOf('-'));
                 }
 
 
