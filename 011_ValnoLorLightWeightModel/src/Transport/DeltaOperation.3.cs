@@ -171,11 +171,11 @@ namespace ValnoLor.LightWeightModel.Transport
         {
             unchecked
             {
-                // Uses the base object hash, not ID, so equal modifications usually hash
-                // differently.
-                int result = base.GetHashCode();
-                // Hashes the array reference, not its contents, while Equals compares contents.
-                result = (result * 397) ^ (NewValues != null ? NewValues.GetHashCode() : 0);
+                // Uses the ID hash, so equal modifications hash alike.
+                int result = ID != null ? ID.GetHashCode() : 0;
+                // Hashes the number of values, which equal modifications share; NamedValue keeps
+                // the object hash, so the values themselves cannot be hashed.
+                result = (result * 397) ^ (NewValues != null ? NewValues.Length : 0);
                 return result;
             }
         }
@@ -244,8 +244,8 @@ namespace ValnoLor.LightWeightModel.Transport
         {
             unchecked
             {
-                int result = base.GetHashCode();
-                // Combines the base object hash with the entity hash; 397 is an odd multiplier
+                int result = ID != null ? ID.GetHashCode() : 0;
+                // Combines the ID hash with the entity hash; 397 is an odd multiplier
                 // that spreads the bits before the XOR.
                 result = (result * 397) ^ (Entity != null ? Entity.GetHashCode() : 0);
                 return result;
