@@ -101,7 +101,8 @@ namespace ValnoLor.LightWeightModel.Utils
                 // leaves its slot null.
                 match.Participants = new List<ParticipantEntityLight>(Enumerable.Repeat((ParticipantEntityLight)null, 2));
 
-                // A linked match needs at least one participant row, or this indexer throws.
+                // A linked match without participant rows keeps both slots null.
+                if (matchToParticipantMap.ContainsKey(match.MatchID))
                 foreach (MatchParticipantEntityLight matchParticipant in matchToParticipantMap[match.MatchID])
                 {
                     if (!participantDict.ContainsKey(matchParticipant.ParticipantID))
