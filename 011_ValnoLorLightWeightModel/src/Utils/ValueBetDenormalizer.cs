@@ -93,12 +93,16 @@ namespace ValnoLor.LightWeightModel.Utils
                 if (!matches.TryGetValue(vb.MatchID, out match))
                     continue; // Has to be dropped from this/all! (dirty-ish data fix')
 
+                List<MatchParticipantEntityLight> matchParts;
+                if (!matchParticipantDict.TryGetValue(match.MatchID, out matchParts))
+                    continue; // Has to be dropped from this/all! match without participants. (dirty-ish data fix')
+
                 vb.Match = match;
                 // This list is rebuilt for every value bet on the same match, and each rebuild
                 // gives the same two slots. Index must be 0 or 1.
                 match.Participants = new List<ParticipantEntityLight>(Enumerable.Repeat((ParticipantEntityLight)null, 2)); // 2 participants
-                // Throws KeyNotFoundException if the match has no match-participant rows.
-                foreach (MatchParticipantEntityLight matchPart in matchParticipantDict[match.MatchID])
+                // A match without match-participant rows was skipped above.
+                foreach (MatchParticipantEntityLight matchPart in matchParts)
                 {
                     if (!participantsDict.ContainsKey(matchPart.ParticipantID))
                         continue; // Has to be dropped from this/all! match. 1 participant is not enough information. (dirty-ish data fix')
