@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using NUnit.Framework;
@@ -178,6 +179,74 @@ namespace ValnoLor.AutoSurf.Tests
                         Assert.AreEqual("Odds", bm.NextStep.GetType().Name);
                         CollectionAssert.AreEqual(new[] { EventUrl }, nav);
                     }
+                }
+            }
+        }
+        static AutoSurfInfo SiteInfo(AutoSurfBookmaker bm, string oddsInfo, decimal odds, string oddsType, decimal line)
+        {
+            return new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", SportEnum.Soccer, "Arsenal", "Chelsea", OutcomeEnum.Home, odds, oddsInfo, oddsType,
+                line.ToString(CultureInfo.InvariantCulture), line, DateTime.Now.AddDays(1), false, false, false, 0, AutoSurfType.Regular, 0, bm, false, "", true,
+                bm.Bookmaker.DefaultDomain, "RegularTime");
+        }
+
+        static void Load(RebelBrowser browser, string html)
+        {
+            var loaded = 0;
+            EventHandler<Gecko.Events.GeckoDocumentCompletedEventArgs> done = (s, e) => loaded++;
+            browser.DocumentCompleted += done;
+            browser.LoadHtml(html);
+            Until(() => loaded > 0, "the page");
+            browser.DocumentCompleted -= done;
+        }
+
+        // Job 14 odds step on an exchange, for a user whose culture writes decimals with a comma: the dotted price
+        // on the page is read as it is, so a worse price is not taken onto the slip while the same price is.
+        [Test]
+        public void SmarketsOddsStepReadsDottedPricesUnderACommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                var nav = new List<string>();
+                using (var browser = Browser(nav))
+                {
+                    foreach (var c in new[] { Tuple.Create("1.85", false), Tuple.Create("2.10", true) })
+                    {
+                        Load(browser, "<table><tr data-contract_id=\"7701\"><td><a class=\"offer best\" data-quantity=\"40\"><span class=\"price\">"
+                            + c.Item1 + "</span><span class=\"qty\">40</span></a></td></tr></table>");
+                        var bm = Surfer(BookmakerEnum.Smarkets);
+                        bm.RunNextStep(AutoSurfType.AutoSurf, browser, EventUrl, true, SiteInfo(bm, "7701", 2.10m, OddsType.Threeway, 0));
+                        Assert.AreEqual(c.Item2, bm.AutoSurfEnabled, c.Item1);
+                        Assert.AreEqual(c.Item2 ? "AutoSurfFinished" : "Odds", bm.NextStep.GetType().Name, c.Item1);
+                    }
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        // Job 14 odds step on a spread: when the rotation number's rows offer no row with the bet's handicap, the step
+        // fails instead of ticking and submitting the last row's line; the row with the bet's handicap is submitted.
+        [Test]
+        public void _5DimesOddsStepSubmitsOnlyTheRowWithTheBetsHandicap()
+        {
+            var nav = new List<string>();
+            using (var browser = Browser(nav))
+            {
+                Load(browser, "<div class=\"linesContainer\"><table id=\"tblGame\">"
+                    + "<tr class=\"linesRow\"><td>101&nbsp;Arsenal</td><td><input type=\"checkbox\" value=\"S2_101_1\"> -3\u00bd +110</td></tr>"
+                    + "<tr class=\"linesRow\"><td>101&nbsp;Arsenal</td><td><input type=\"checkbox\" value=\"S2_101_2\"> -4\u00bd +120</td></tr>"
+                    + "</table></div>");
+                foreach (var c in new[] { Tuple.Create(-2.5m, false), Tuple.Create(-3.5m, true) })
+                {
+                    var bm = Surfer(BookmakerEnum._5Dimes);
+                    var info = SiteInfo(bm, "{\"SportType\":\"Soccer\",\"RotationNumber\":101}", 2.10m, OddsType.AsianHandicap, c.Item1);
+                    bm.RunNextStep(AutoSurfType.Odds, browser, "https://www.5dimes.eu/sbgameselection.asp", true, info);
+                    Assert.AreEqual(c.Item2, bm.AutoSurfEnabled, c.Item1.ToString());
+                    Assert.AreEqual(c.Item2 ? "BetSlip" : "Odds", bm.NextStep.GetType().Name, c.Item1.ToString());
                 }
             }
         }
