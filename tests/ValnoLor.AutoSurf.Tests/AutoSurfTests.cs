@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using BookmakerSites;
+using Gecko;
 using NUnit.Framework;
 using ValnoLor.AutoSurf.Bookmaker;
 using ValnoLor.Common;
@@ -248,6 +251,44 @@ namespace ValnoLor.AutoSurf.Tests
                     Assert.AreEqual(c.Item2, bm.AutoSurfEnabled, c.Item1.ToString());
                     Assert.AreEqual(c.Item2 ? "BetSlip" : "Odds", bm.NextStep.GetType().Name, c.Item1.ToString());
                 }
+            }
+        }
+
+        // Job 14 login on the stand-in site: the sign-on post carries a stored password with form characters
+        // (& + =) as typed, so the session starts and the run goes on to the event.
+        [Test]
+        public void GamebookersSignOnPostsAPasswordWithFormCharacters()
+        {
+            const string Password = "gb&pass+1=2";
+            var dir = Path.Combine(Path.GetTempPath(), "autosurf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "odds.csv"),
+                "Soccer;Premier League;2031-06-15 16:00;Arsenal;Chelsea;OverUnder;2.5;Gamebookers;Over;2.10;go-771;https://sports.gamebookers.com/en/sports/events/arsenal-chelsea\n");
+            var li = LoginInfo.Instance;
+            try
+            {
+                using (var sites = new SitesServer(Path.Combine(dir, "odds.csv"), new Dictionary<string, string> { { "Gamebookers", "gbuser:" + Password } }))
+                using (var browser = new RebelBrowser())
+                {
+                    GeckoPreferences.User["network.proxy.http"] = GeckoPreferences.User["network.proxy.ssl"] = "127.0.0.1";
+                    GeckoPreferences.User["network.proxy.http_port"] = GeckoPreferences.User["network.proxy.ssl_port"] = sites.Port;
+                    GeckoPreferences.User["network.proxy.type"] = 1;
+                    li.Current = new BookmakerLoginInfo();
+                    li.Current.SetLogin(BookmakerEnum.Gamebookers, "gbuser", Password);
+                    li.IsLoaded = true;
+
+                    var gb = Surfer(BookmakerEnum.Gamebookers);
+                    browser.DocumentCompleted += (s, e) => gb.AutoSurfDocumentCompleted(browser, e.Uri == null ? string.Empty : e.Uri.ToString());
+                    gb.AutoSurf(browser, gb.Status, AutoSurfType.Regular, Info(gb, 2.10m, oddsType: OddsType.OverUnder, line: 2.5m, doLogin: true), "en");
+                    Until(() => new[] { "Event", "Odds" }.Contains(gb.NextStep?.GetType().Name), "the login to be checked");
+                }
+            }
+            finally
+            {
+                GeckoPreferences.User["network.proxy.type"] = null;
+                li.Current = new BookmakerLoginInfo();
+                li.IsLoaded = false;
+                Directory.Delete(dir, true);
             }
         }
     }
