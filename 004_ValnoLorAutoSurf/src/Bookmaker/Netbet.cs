@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Gecko;
 using Gecko.Collections;
@@ -18,8 +19,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
     class Netbet : AutoSurfBookmaker
     {
         /// <summary>
-        /// Static and shared by all step instances. PreLogin.Run rebuilds it from OddsInfo, so
-        /// GetUrl and Odds read whatever the most recent run stored.
+        /// Static and shared by all step instances. PreLogin.Run rebuilds it from OddsInfo; GetUrl
+        /// and Odds read the bet data from their own run's AutoSurfInfo instead.
         /// </summary>
         static AutoSurfData _autoSurfData;
 
@@ -41,7 +42,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
         static string GetUrl(AutoSurfInfo autoSurfInfo)
         {
-            return String.Format("http://" + autoSurfInfo.DomainInfo.Domain.Replace("www", "sport") + "/goto.aspx?LineID={0}", _autoSurfData.LineId);
+            return String.Format("http://" + autoSurfInfo.DomainInfo.Domain.Replace("www", "sport") + "/goto.aspx?LineID={0}", new AutoSurfData(autoSurfInfo.OddsInfo).LineId);
         }
 
         public override void HighlightOddsRow(RebelBrowser browser, AutoSurfInfo autoSurfInfo, bool success)
@@ -73,8 +74,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             }
 
             /// <summary>
-            /// _autoSurfData is built before navigating because both later steps and GetUrl depend
-            /// on it.
+            /// _autoSurfData is built from OddsInfo before navigating.
             /// </summary>
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
@@ -145,18 +145,18 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     return AutoSurfResult.SuccessRunNext;
                 }
                 // Each field is focused before its value is set, and the fields are filled in page
-                // order before the button is clicked. The values are put inside single quotes, so
-                // a quote in the username or password breaks the generated script.
+                // order before the button is clicked. The values are put inside single quotes, with
+                // backslashes and quotes escaped.
                 string navigateString = JQuery.GetCode("#NewHeaderUsername", "focus()");
                 browser.Navigate(navigateString);
 
-                navigateString = JQuery.GetCode("#NewHeaderUsername", String.Format("val('{0}')", autoSurfInfo.Username));
+                navigateString = JQuery.GetCode("#NewHeaderUsername", String.Format("val('{0}')", autoSurfInfo.Username.Replace("\\", "\\\\").Replace("'", "\\'")));
                 browser.Navigate(navigateString);
 
                 navigateString = JQuery.GetCode("#NewHeaderPassword", "focus()");
                 browser.Navigate(navigateString);
 
-                navigateString = JQuery.GetCode("#NewHeaderPassword", String.Format("val('{0}')", autoSurfInfo.Password));
+                navigateString = JQuery.GetCode("#NewHeaderPassword", String.Format("val('{0}')", autoSurfInfo.Password.Replace("\\", "\\\\").Replace("'", "\\'")));
                 browser.Navigate(navigateString);
 
                 navigateString = JQuery.GetCode("#NewHeaderLoginButton", "click()");
@@ -232,7 +232,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     // The id is normalised before matching. Leading R and Q characters are
                     // stripped and everything from the first underscore is cut, so "R12345_2"
                     // becomes "12345".
-                    string lineId = _autoSurfData.LineId.TrimStart('R', 'Q');
+                    string lineId = new AutoSurfData(autoSurfInfo.OddsInfo).LineId.TrimStart('R', 'Q');
                     if (lineId.Contains("_"))
                         lineId = lineId.Substring(0, lineId.IndexOf('_'));
 
@@ -296,7 +296,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                     // If neither prefix matches, the text "[NOT FOUND]" reaches decimal.Parse, and
                     // the exception is logged as an instruction to verify the odds manually.
-                    decimal currentOdds = decimal.Parse(odds);
+                    decimal currentOdds = decimal.Parse(odds, CultureInfo.InvariantCulture);
 
 
                     var result = VerifyOdds(currentOdds, autoSurfInfo);
