@@ -9,7 +9,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 {
     /// <summary>
     /// Fun88UK uses the same chain as TLCBetUK, with Fun88 hosts and selectors. The static
-    /// _autoSurfData is set in PreLogin and read later in Event.
+    /// _autoSurfData is set in PreLogin; Event reads the line from its own run's AutoSurfInfo.
     /// </summary>
     class Fun88UK : AutoSurfBookmaker
     {
@@ -23,8 +23,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
         }
 
         /// <summary>
-        /// DataTest jumps straight to the event iframe, which depends on data stored by an earlier
-        /// PreLogin. DepositAndOddsTest only shows the odds warning.
+        /// DataTest jumps straight to the event iframe. DepositAndOddsTest only shows the odds
+        /// warning.
         /// </summary>
         public override AutoSurfStep GetStep(AutoSurfType autoSurfType)
         {
@@ -70,7 +70,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             }
 
             /// <summary>
-            /// Stores the bet data before anything else, because Event reads _autoSurfData.LineId.
+            /// Stores the bet data before anything else.
             /// Login starts from the fixed UK home page rather than from _homeLink.
             /// </summary>
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
@@ -319,7 +319,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // this LineId. "$rb" becomes "$".
                 var code = JQuery.GetCode("iframe[src*=fun88]",
                                           "attr('src', 'https://sb.fun88.co.uk/goto.aspx?LineID=" +
-                                          _autoSurfData.LineId + "')").Replace("$rb", "$");
+                                          new AutoSurfData(autoSurfInfo.OddsInfo).LineId + "')").Replace("$rb", "$");
                 browser.Navigate(code);
                 return AutoSurfResult.Success;
             }
