@@ -67,8 +67,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             }
 
             /// <summary>
-            /// Has to run first so that the static data is filled in before any later step reads
-            /// it.
+            /// Fills the static data before navigating to _homeLink.
             /// </summary>
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
@@ -321,7 +320,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // The "$rb" alias is turned back into "$" for the page's own jQuery.
                 var code = JQuery.GetCode("iframe[src*=tlcbet]",
                                           "attr('src', 'https://sb.tlcbet.co.uk/goto.aspx?LineID=" +
-                                          _autoSurfData.LineId + "')").Replace("$rb", "$");
+                                          new AutoSurfData(autoSurfInfo.OddsInfo).LineId + "')").Replace("$rb", "$");
                 browser.Navigate(code);
                 return AutoSurfResult.Success;
             }
