@@ -17,8 +17,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
     {
         /// <summary>
         /// These fields are static and shared by every step. They are filled only by PreLogin
-        /// through SetAutoSurfData, so OddsRequest and OddsVerification runs reuse the last values
-        /// set.
+        /// through SetAutoSurfData; Event reads the line from its own run's AutoSurfInfo instead.
         /// </summary>
         private static AutoSurfData _autoSurfData;
         private static string _homeLink;
@@ -316,7 +315,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // Instead of navigating the whole window, the sportsbook iframe's src is replaced
                 // with the goto link for the line, which keeps the surrounding site and its
                 // session.
-                var jQuery = JQuery.GetCode("iframe[src*=12bet]", "attr('src', 'https://sb.12bet.uk/goto.aspx?LineID=" + _autoSurfData.LineId + "')");
+                var jQuery = JQuery.GetCode("iframe[src*=12bet]", "attr('src', 'https://sb.12bet.uk/goto.aspx?LineID=" + new AutoSurfData(autoSurfInfo.OddsInfo).LineId + "')");
 
                 browser.Navigate(jQuery.Replace("$rb", "$"));
 
