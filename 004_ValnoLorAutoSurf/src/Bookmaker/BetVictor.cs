@@ -132,9 +132,9 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 var keyValues = new Dictionary<string, string>
                     {
                         {"utf8", "✓"},
-                        {"authenticity_token", tokenValue},
-                        {"username", autoSurfInfo.Username},
-                        {"password", autoSurfInfo.Password},
+                        {"authenticity_token", System.Web.HttpUtility.UrlEncode(tokenValue)},
+                        {"username", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Username)},
+                        {"password", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Password)},
                     };
 
                 // Posts the form fields to the login endpoint. The event URL is passed as the
