@@ -106,8 +106,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // in a form. The second URL passed to NavigateAndPost is the site's main page.
                 Dictionary<string, string> postValues = new Dictionary<string, string>(1)
                 {
-                    { "password", autoSurfInfo.Password },
-                    { "username", autoSurfInfo.Username }
+                    { "password", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Password) },
+                    { "username", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Username) }
                 };
 
                 browser.NavigateAndPost("https://sportsbook.betsson.com/api/common/v1/user-accounts/login", "https://sportsbook.betsson.com/en/", postValues);
