@@ -109,8 +109,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // sent empty.
                 var dictionary = new Dictionary<string, string>()
                                      {
-                                         { "Username", autoSurfInfo.Username },
-                                         { "Password", autoSurfInfo.Password },
+                                         { "Username", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Username) },
+                                         { "Password", System.Web.HttpUtility.UrlEncode(autoSurfInfo.Password) },
                                          { "Submit", string.Empty }
                                      };
                 // The event URL is passed with the post, and Event then navigates to it again once
