@@ -92,5 +92,25 @@ namespace ValnoLor.Bookmaker.Tests
             Assert.AreEqual(2m, table["Betfair", "Soccer", OddsType.Threeway]);
             Assert.AreEqual(0.5m, table["Matchbook", "Soccer", OddsType.AsianHandicap]);
         }
+
+        // Library entry point (game rules): an overtime marker in the market's own wording gives the overtime rule.
+        [Test]
+        public void OvertimeMarkersInTheInfoGiveTheOvertimeRule()
+        {
+            var onexbet = BookmakerFactory.Get(BookmakerEnum._1xBet);
+            Assert.AreEqual(GameLengthRule.OvertimeIncluded, onexbet.GetGameLengthRule(SportEnum.IceHockey, OddsType.Win, "Money Line incl. OT"));
+
+            var suprabets = BookmakerFactory.Get(BookmakerEnum.Suprabets);
+            Assert.AreEqual(GameLengthRule.OvertimeIncluded, suprabets.GetGameLengthRule(SportEnum.Basketball, OddsType.Win, "Money Line (NBA, including overtime)"));
+        }
+
+        // Library entry point (game rules): SbTech platform sites read the tennis count rule from the event type code of the info.
+        [Test]
+        public void SbTechTennisCountRuleComesFromTheEventTypeCode()
+        {
+            var netbet = BookmakerFactory.Get(BookmakerEnum.Netbet);
+            Assert.AreEqual(GameCountRule.Games, netbet.GetGameCountRule(SportEnum.Tennis, OddsType.AsianHandicap, "eventtype=738@@@ATP Vienna"));
+            Assert.AreEqual(GameCountRule.Sets, netbet.GetGameCountRule(SportEnum.Tennis, OddsType.AsianHandicap, "1659"));
+        }
     }
 }
