@@ -226,9 +226,9 @@ namespace ValnoLor.Bookmaker
                 case Common.Constants.SportEnum.Tennis:
                     return Common.Constants.TennisRuleEnum.Unknown.ToString();
                 case Common.Constants.SportEnum.Baseball:
-                    // Case-insensitive match on "listed" selects the major-league rule. A null
-                    // info throws here.
-                    if (info.ToLower().Contains("listed"))
+                    // Case-insensitive match on "listed", but not "unlisted", selects the major-league
+                    // rule. A null info throws here.
+                    if (info.ToLower().Contains("listed") && !info.ToLower().Contains("unlisted"))
                         return Common.Constants.BaseballRuleEnum.MajorLeague.ToString();
                     return Common.Constants.BaseballRuleEnum.OtherLeagues.ToString();
                 default:
