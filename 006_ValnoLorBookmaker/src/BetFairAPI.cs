@@ -157,9 +157,9 @@ namespace ValnoLor.Bookmaker
 				case SportEnum.Tennis:
 					return TennisRuleEnum.NotCount.ToString();
 				case SportEnum.Baseball:
-					// Baseball info that mentions "listed" is settled with fewer innings. Any
-					// other info cancels the bet. info must not be null here.
-					if (info.ToLower().Contains("listed"))
+					// Baseball info that mentions "listed", but not "unlisted", is settled with fewer
+					// innings. Any other info cancels the bet. info must not be null here.
+					if (info.ToLower().Contains("listed") && !info.ToLower().Contains("unlisted"))
 						return BaseballRuleEnum.LessInnings.ToString();
 				    return BaseballRuleEnum.CancelBet.ToString();
 			}
