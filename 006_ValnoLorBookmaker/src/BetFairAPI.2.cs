@@ -210,9 +210,9 @@ namespace ValnoLor.Bookmaker
                     return TennisRuleEnum.PlayerAdvances.ToString();
 
                 case SportEnum.Baseball:
-                    // Events whose info contains "listed" use the five-innings-five-runs rule; all
-                    // other baseball uses five innings. Info must not be null.
-                    if (info.ToLower().Contains("listed")) return BaseballRuleEnum.FiveInningsFiveRuns.ToString();
+                    // Events whose info contains "listed", but not "unlisted", use the five-innings-five-runs
+                    // rule; all other baseball uses five innings. Info must not be null.
+                    if (info.ToLower().Contains("listed") && !info.ToLower().Contains("unlisted")) return BaseballRuleEnum.FiveInningsFiveRuns.ToString();
                     return BaseballRuleEnum.FiveInnings.ToString();
 
             }
