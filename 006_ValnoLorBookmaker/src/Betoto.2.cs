@@ -59,7 +59,7 @@ namespace ValnoLor.Bookmaker
             if (desc.Contains("regular time")) 
                 return GameLengthRuleEnum.RegularTime;
             
-            if (desc.Contains("including overtime") || desc.Contains("incl. overtime")) 
+            if (desc.Contains("including overtime") || desc.Contains("incl. overtime") || desc.Contains("incl.overtime")) 
                 return GameLengthRuleEnum.OvertimeIncluded;
             
             switch (sport)
