@@ -186,6 +186,20 @@ namespace ValnoLor.Client.Tests
             Ui(() => betting.Close());
         }
 
+        [Test, Order(3), Timeout(60000)]
+        public void CloseTheBettingFormBeforeItsBetfairPanelLoads()
+        {
+            WaitFor(() => ListedBetfairOdds().Count == 3, "the Betfair arb in the list");
+            Ui(() =>
+            {
+                var grid = Get<DevExpress.XtraGrid.Views.Grid.GridView>(main.ArbForm, "gridViewMain");
+                grid.FocusedRowHandle = 0;
+                main.BetClicked();
+                Application.OpenForms.OfType<BettingForm>().Single().Close();
+            });
+            Assert.IsEmpty(Ui(() => Application.OpenForms.OfType<BettingForm>().ToArray()));
+        }
+
         [Test, Order(4)]
         public void ArbListBetfairOddsFollowTheLogin()
         {

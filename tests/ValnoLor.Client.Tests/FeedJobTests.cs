@@ -223,6 +223,22 @@ namespace ValnoLor.Client.Tests
         }
 
         [Test, Order(5)]
+        public void DetailsUnchangedAfterTheSelectionIsClearedAreDropped()
+        {
+            // The selected arb's details come back unchanged once no arb is selected any more.
+            var selected = On(() => Core.SelectedArb.Row);
+            try
+            {
+                On(() =>
+                {
+                    Core.SelectedArb.Clear();
+                    Core.SelectedArb.EndGetArbDetails(new ArbTransportData { Status = DataStatus.NoChange });
+                });
+            }
+            finally { On(() => Core.SelectedArb.Row = selected); }
+        }
+
+        [Test, Order(5)]
         public void ExpandedArbsOtherOddsArePicked()
         {
             // The tennis arb's home odds are Bet365's (the best) and Betway's: its "+" lists them below it, a click

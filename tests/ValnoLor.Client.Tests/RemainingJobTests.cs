@@ -242,6 +242,33 @@ namespace ValnoLor.Client.Tests
             File.Delete(file);
         }
 
+        [Test, Order(3)]
+        public void ArbLogThatCannotBeReadKeepsItsBackup()
+        {
+            // A diary file cut short (its backup whole) at the program's first use of the diary: a new bet
+            // overwrites neither.
+            var arbLog = typeof(Program).Assembly.GetType("ValnoLor.Client.Core.ArbLog");
+            string file = (string)arbLog.GetField("path", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            string backup = (string)arbLog.GetField("pathBackup", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var data = arbLog.GetField("data", BindingFlags.NonPublic | BindingFlags.Static);
+            data.SetValue(null, null);
+            using (var w = new StreamWriter(backup))
+                new System.Xml.Serialization.XmlSerializer(typeof(Core.ArbLogCollection)).Serialize(w, new Core.ArbLogCollection { new Core.ArbLogRow { Note = "kept bet" } });
+            File.WriteAllText(file, File.ReadAllText(backup).Substring(0, 200));
+            On(() => Core.ArbLog.ShowForm(), false);
+            Answer(DialogResult.OK);
+            Answer(DialogResult.OK);
+            var log = Wait(() => OpenForm<ArbLogForm>());
+            On(() => Get<Control>(log, "btnNewRow").PerformClickOn());
+            StringAssert.Contains("kept bet", File.ReadAllText(backup));
+            On(() => log.Close());
+            File.Copy(backup, file, true);
+            Core.ArbLog.Load();
+            data.SetValue(null, null);
+            File.Delete(file);
+            File.Delete(backup);
+        }
+
         [Test, Order(4)]
         public void NewVersionCheck()
         {
