@@ -187,11 +187,10 @@ namespace ValnoLor.Client.Controls
 
 
         /// <summary>
-        /// The attribute only guides the designer. The auto-property itself starts false unless a
-        /// value is assigned.
+        /// Starts true, as the designer's default value says.
         /// </summary>
         [DefaultValue(true)]
-        public bool ConfirmBets { get; set; }
+        public bool ConfirmBets { get; set; } = true;
 
         public enum StateEnum
         {
