@@ -103,6 +103,24 @@ namespace ValnoLor.Client.Tests
             Assert.IsTrue((bool)login.Invoke((Func<bool>)(() => login.SelectNextControl(box("txtUsername"), true, true, true, true) && box("txtPassword").Focused)));
         }
 
+        [Test, Order(0)]
+        public void LoginFormRegisterNeedsConfirmedPasswordOnEnter()
+        {
+            // Register mode with passwords that differ: Enter in a box registers nothing, like the disabled button.
+            var login = Wait(() => OpenForm<LoginForm>());
+            Do(login, () =>
+            {
+                login.ExistingUserMode = false;
+                login.Username = Email;
+                Get<Control>(login, "txtPassword").Text = Pw;
+                Get<Control>(login, "txtConfirmPassword").Text = Pw + "x";
+                Call(login, "txt_KeyPress", Get<Control>(login, "txtConfirmPassword"), new KeyPressEventArgs('\r'));
+            });
+            Thread.Sleep(3000);
+            Assert.IsNull(OpenForm<AccountInfoForm>());
+            Assert.IsNull(MessageBoxForm());
+        }
+
         [Test, Order(1)]
         public void RegisterAndLogIn()
         {

@@ -214,6 +214,17 @@ namespace ValnoLor.Client.Tests
             On(() => form.Close());
         }
 
+        [Test, Order(2)]
+        public void CalculatorFormChecksThreeWayBetAsThreeWay()
+        {
+            // The external calculator form's three-way sample sure bet agrees with its recalculation.
+            On(() => Call(main, "btnExternalCalculator_ItemClick", null, null));
+            var form = Wait(() => OpenForm<CalculatorForm>());
+            On(() => { Get<CheckBox>(form, "chkThreeway").Checked = true; Get<Control>(form, "btnUpdate").PerformClickOn(); });
+            StringAssert.StartsWith("ROI 1.67%\nROI 1.67% for real\nCorrect", On(() => Get<Control>(form, "txtInfo").Text).Replace("\r", ""));
+            On(() => form.Close());
+        }
+
         [Test, Order(3)]
         public void ArbLogDiary()
         {
