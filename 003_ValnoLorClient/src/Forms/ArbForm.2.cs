@@ -61,7 +61,7 @@ namespace ValnoLor.Client.Forms
             this.FocusedRowHandle = -1;
             this.FocusedViewHandle = view;
 
-            if (cellsAfter.Length > 1)
+            if (cellsAfter.Length > 1 && viewSelectionCache != null)
             {
                 // A click adds one cell to the cached selection. Finding the cell that is not in
                 // the cache tells this handler which cell the user just picked.
@@ -701,7 +701,7 @@ namespace ValnoLor.Client.Forms
 
             if (row == null) return;
 
-            string arbId = (string)row["ArbId"];
+            string arbId = row["ArbId"].ToString();
 
             if (this.hiddenRows.Contains(arbId))
             {
