@@ -36,5 +36,18 @@ namespace ValnoLor.Calculate.Common.Tests
             Assert.That(arb.DisplayStake, Is.EqualTo(new[] { 40m, 29m, 31m }));
             Assert.That(arb.DisplayProfit, Is.EqualTo(new[] { 4.00m, 4.40m, 5.40m }));
         }
+
+        [Test]
+        public void ReversedA18()
+        {
+            // A19 is A18 with the first and third bets swapped into calculation order and back:
+            // same ROI (16.40), same stakes in swapped order.
+            var a18 = new Arb(new[] { 2.6m, 3.4m, 3.6m }, ArbTypeID.A18);
+            var a19 = new Arb(new[] { 3.6m, 3.4m, 2.6m }, ArbTypeID.A19);
+            Assert.That(a18.ROI, Is.EqualTo(16.40m));
+            Assert.That(a19.ROI, Is.EqualTo(a18.ROI));
+            Assert.That(a18.DisplayStake, Is.EqualTo(new[] { 45m, 23m, 32m }));
+            Assert.That(a19.DisplayStake, Is.EqualTo(new[] { 32m, 23m, 45m }));
+        }
     }
 }
