@@ -115,8 +115,8 @@ namespace ValnoLor.LightWeightModel.Utils
 
                 //join match participants
                 match.Participants = new List<ParticipantEntityLight>(Enumerable.Repeat((ParticipantEntityLight)null, 2));
-                // The indexer throws KeyNotFoundException when a linked match has no
-                // match-participant rows, so every such match needs at least one.
+                // A linked match without match-participant rows keeps both slots null.
+                if (matchParticipants1n.ContainsKey(match.MatchID))
                 foreach (var matchParticipant in matchParticipants1n[match.MatchID])
                 {
                     if (!participantsById.ContainsKey(matchParticipant.ParticipantID))
