@@ -225,5 +225,19 @@ namespace ValnoLor.Client.Common.Tests
                 new ValnoLor.Calculate.Common.Market.MarketRule(ArbTypeID.A1));
             Assert.That(calc.ROI, Is.EqualTo(4.94m));
         }
+
+        [Test]
+        public void OddsWithoutArbLinksAreStillCloned()
+        {
+            // Fetch and show the arb list (job 6): a clone site's odds that no arb links to yet are cloned, not a failed filter pass.
+            var match = Match("Soccer", "unlinked");
+            var odds = O(BookmakerEnum.Kambi, 2.2m);
+            odds.MatchID = match.MatchID;
+
+            var clones = new OddsCloner().PerformCloneNormalized(new EntityLightBase[] { match, odds }).ToList();
+
+            Assert.That(clones.OfType<OddsEntityLight>().Select(o => o.Bookie), Has.Member(BookmakerEnum.Nightrush));
+            Assert.That(clones.OfType<BetOddsEntityLight>(), Is.Empty);
+        }
     }
 }
