@@ -83,7 +83,7 @@ namespace ValnoLor.Client.Common
         /// Unmatched is the requested limit size minus what was matched.
         /// </summary>
         public decimal AmountUnmatched { get { return (decimal)m_ExecReport.InstructionReports[0].Instruction.LimitOrder.Size - AmountMatched; } }
-        public decimal Odds { get { return (decimal)m_ExecReport.InstructionReports[0].AveragePriceMatched.Value; } }
+        public decimal Odds { get { var ir = m_ExecReport.InstructionReports[0]; return ir.AveragePriceMatched.HasValue && ir.AveragePriceMatched.Value > 0 ? (decimal)ir.AveragePriceMatched.Value : (decimal)ir.Instruction.LimitOrder.Price; } }
         public string DisplayOdds { get { return Odds.ToString("0.##"); } }
         public string DisplayAmountMatched { get { return GetDisplayAmount(AmountMatched, Currency); } }
         public string DisplayAmountUnmatched { get { return GetDisplayAmount(AmountUnmatched, Currency); } }
