@@ -1,4 +1,4 @@
-// Part tests of 001 BetLog for job 15 (confirm / log a placed bet): the values ConfirmBetForm hands
+// Tests of 001 BetLog for confirming and logging a placed bet: the values ConfirmBetForm hands
 // back to BetLogger and the bet log CSV that Logger writes (one header, one row per bet, the log's formats).
 using System;
 using System.Collections.Generic;

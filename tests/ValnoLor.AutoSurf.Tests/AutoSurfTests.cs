@@ -46,7 +46,7 @@ namespace ValnoLor.AutoSurf.Tests
             while (!done()) { Assert.Less(sw.ElapsedMilliseconds, 20000, "timed out waiting for " + what); Thread.Sleep(50); }
         }
 
-        // Job 14 (BetClicked/ContainsUnsupportedBookies, BettingForm per outcome), job 35: the factory maps enum and
+        // For BetClicked/ContainsUnsupportedBookies and the BettingForm per outcome: the factory maps enum and
         // feed names to the bookmaker's own surfer, a new one for each outcome, and none for bookmakers without one.
         [Test]
         public void FactoryGivesEachOutcomeItsOwnSurferForTheNamedBookmaker()
@@ -65,7 +65,7 @@ namespace ValnoLor.AutoSurf.Tests
             Assert.IsFalse(AutoSurfBookmakerFactory.Get(BookmakerEnum.None).AutoSurfSupported);
         }
 
-        // Job 14 odds steps: VerifyOdds compares at the bookmaker's precision, warns only on worse odds for the bet's side,
+        // Odds steps: VerifyOdds compares at the bookmaker's precision, warns only on worse odds for the bet's side,
         // and every step's "result >= threshold" accepts unchanged and better odds but not worse or unread ones.
         [Test]
         public void VerifyOddsJudgesChangesByPrecisionAndSideAsTheStepsRead()
@@ -93,7 +93,7 @@ namespace ValnoLor.AutoSurf.Tests
             Assert.IsTrue(AutoSurfBookmaker.VerifyLimit(3m, Info(gb, 2m)));
         }
 
-        // Jobs 28 and 14: logins are stored behind the master password, and a run logs in only when both the user name
+        // Logins are stored behind the master password, and a run logs in only when both the user name
         // and the password are set; a bookmaker without autosurf just opens the bet's page.
         [Test]
         public void AutoSurfLogsInOnlyWithStoredUserNameAndPassword()
@@ -147,7 +147,7 @@ namespace ValnoLor.AutoSurf.Tests
             }
         }
 
-        // Job 14 step machine on a page: the odds step reads UK and US odds, adds accepted odds to the slip and
+        // The step machine on a page: the odds step reads UK and US odds, adds accepted odds to the slip and
         // finishes (a finished run restarts at the login step); worse odds fail the run, and page loads stop driving it.
         [Test]
         public void OddsStepAddsOnlyAcceptedOddsToTheSlip()
@@ -202,7 +202,7 @@ namespace ValnoLor.AutoSurf.Tests
             browser.DocumentCompleted -= done;
         }
 
-        // Job 14 odds step on an exchange, for a user whose culture writes decimals with a comma: the dotted price
+        // The odds step on an exchange, for a user whose culture writes decimals with a comma: the dotted price
         // on the page is read as it is, so a worse price is not taken onto the slip while the same price is.
         [Test]
         public void SmarketsOddsStepReadsDottedPricesUnderACommaCulture()
@@ -231,7 +231,7 @@ namespace ValnoLor.AutoSurf.Tests
             }
         }
 
-        // Job 14 odds step on a spread: when the rotation number's rows offer no row with the bet's handicap, the step
+        // The odds step on a spread: when the rotation number's rows offer no row with the bet's handicap, the step
         // fails instead of ticking and submitting the last row's line; the row with the bet's handicap is submitted.
         [Test]
         public void _5DimesOddsStepSubmitsOnlyTheRowWithTheBetsHandicap()
@@ -254,7 +254,7 @@ namespace ValnoLor.AutoSurf.Tests
             }
         }
 
-        // Job 14 login on the stand-in site: the sign-on post carries a stored password with form characters
+        // Login on the stand-in site: the sign-on post carries a stored password with form characters
         // (& + =) as typed, so the session starts and the run goes on to the event.
         [Test]
         public void GamebookersSignOnPostsAPasswordWithFormCharacters()

@@ -1,4 +1,4 @@
-// Part tests of 005 AutoUpdate for job 32 (check for a new version and update): how the update dialog maps the
+// Tests of 005 AutoUpdate for checking for a new version and updating: how the update dialog maps the
 // check's result (new release / no updates / could not connect) to what it shows and returns, and the forced
 // update (UpdatesRequired), whose Abort makes the program quit. The update server stand-in runs in-process on a free port.
 using System;

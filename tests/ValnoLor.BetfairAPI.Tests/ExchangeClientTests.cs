@@ -70,7 +70,7 @@ namespace ValnoLor.BetfairAPI.Tests
                 LimitOrder = new LimitOrder { Size = size, Price = price, PersistenceType = PersistenceType.LAPSE } };
         }
 
-        // Jobs 18/19: BetfairClient.LoggedIn and the controllers compare KeepAlive's status (no exception) before making clients; logout ends the session.
+        // BetfairClient.LoggedIn and the controllers compare KeepAlive's status (no exception) before making clients; logout ends the session.
         [Test]
         public void KeepAliveAndLogoutFollowTheSession()
         {
@@ -88,7 +88,7 @@ namespace ValnoLor.BetfairAPI.Tests
             Assert.AreEqual(LogoutOrKeepAliveError.ALREADY_LOGGED_OUT, again.Error);
         }
 
-        // Jobs 20-22: an expired session is an APINGException (the refresher catches it) naming the exchange's error code;
+        // An expired session is an APINGException (the refresher catches it) naming the exchange's error code;
         // an exchange that does not answer is a BetfairException (the panel and bets form catch that), never a raw WebException.
         [Test]
         public void ExpiredSessionsAndMissingExchangeAreBetfairExceptions()
@@ -109,7 +109,7 @@ namespace ValnoLor.BetfairAPI.Tests
             finally { ApiSettings.ApiUrl = api; }
         }
 
-        // Jobs 21/22: the panel's names (listMarketCatalogue) and the refresher's ladder (listMarketBook, EX_BEST_OFFERS depth 5):
+        // The panel's names (listMarketCatalogue) and the refresher's ladder (listMarketBook, EX_BEST_OFFERS depth 5):
         // back prices best (highest) first, lay lowest first, no deeper than asked.
         [Test]
         public void CatalogueAndLadderForThePanelAndTheRefresher()
@@ -128,7 +128,7 @@ namespace ValnoLor.BetfairAPI.Tests
             CollectionAssert.AreEqual(new[] { 2.54, 2.56 }, arsenal.AvailableToLay.Select(p => p.Price));
         }
 
-        // Job 21: a refused order reports BET_ACTION_ERROR with the instruction's INVALID_BET_SIZE (BetPlacementResult tells both);
+        // A refused order reports BET_ACTION_ERROR with the instruction's INVALID_BET_SIZE (BetPlacementResult tells both);
         // an accepted one on an Asian handicap line is matched at that line's price and its stake leaves the funds.
         [Test]
         public void PlaceOrdersReportsRefusalsAndMatches()
@@ -152,7 +152,7 @@ namespace ValnoLor.BetfairAPI.Tests
             Assert.AreEqual(before - 4, account.getAccountFunds().AvailableToBetBalance, 1e-9);
         }
 
-        // Job 20: the bets form lists current orders placed in the last 30 days (local times sent as UTC) and cleared ones by status with descriptions.
+        // The bets form lists current orders placed in the last 30 days (local times sent as UTC) and cleared ones by status with descriptions.
         [Test]
         public void BetHistoryListsCurrentAndClearedOrders()
         {
@@ -172,7 +172,7 @@ namespace ValnoLor.BetfairAPI.Tests
             Assert.IsEmpty(client.listClearedOrders(BetStatus.SETTLED, null, null, null, null, null, null, range, null, true, null, null, null).ClearedOrders);
         }
 
-        // Job 18: after the SSO login the program sends the vendor client id to the feed and activates the token it hands back, once.
+        // After the SSO login the program sends the vendor client id to the feed and activates the token it hands back, once.
         [Test]
         public void AccountAndVendorSubscription()
         {

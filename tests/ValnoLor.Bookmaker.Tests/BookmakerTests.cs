@@ -6,7 +6,7 @@ namespace ValnoLor.Bookmaker.Tests
     [TestFixture]
     public class BookmakerTests
     {
-        // Jobs 14, 25, 28, 35: every feed spelling and display name leads to the one shared descriptor of that bookmaker;
+        // Every feed spelling and display name leads to the one shared descriptor of that bookmaker;
         // names without one give null (factory) or None (parser), and every served bookmaker has a default domain.
         [Test]
         public void NamesLeadToOneSharedDescriptorPerBookmaker()
@@ -36,7 +36,7 @@ namespace ValnoLor.Bookmaker.Tests
             }
         }
 
-        // Job 28 (domain choice) and job 14 (surfing the chosen site): domains are found by label or host, the default
+        // Domain choice and surfing the chosen site: domains are found by label or host, the default
         // domain leaves a link alone, another one moves it there with its path rewritten, and unknown choices fall back.
         [Test]
         public void ChosenDomainRewritesLinksAndUnknownOnesFallBackToTheDefault()
@@ -62,7 +62,7 @@ namespace ValnoLor.Bookmaker.Tests
             Assert.AreSame(BookmakerFactory.Get(BookmakerEnum.Bet365).DefaultDomain, settings.GetDomain(BookmakerEnum.Bet365), "no setting");
         }
 
-        // Jobs 17 and 28 (calculator, bet log, bookmaker setup, delayed-service filter): exchanges carry commission and
+        // Calculator, bet log, bookmaker setup and delayed-service filter: exchanges carry commission and
         // start at their default; the user's rate applies, except where the exchange has a special rate for the market.
         [Test]
         public void ExchangesCarryCommissionAndTheSettingsResolveIt()

@@ -15,7 +15,7 @@ using CalcArb = ValnoLor.Calculate.Common.Bets.Arb;
 
 namespace ValnoLor.Client.Common.Tests
 {
-    // Rules of the arb list filter (jobs 6, 8, 9, free/delayed mode) beyond ArbFilterTests' min-ROI/disabled-bookie path.
+    // Rules of the arb list filter (showing, filtering, hiding, free/delayed mode) beyond ArbFilterTests' min-ROI/disabled-bookie path.
     [TestFixture]
     public class ArbFilterRulesTests
     {
@@ -138,7 +138,7 @@ namespace ValnoLor.Client.Common.Tests
         [Test]
         public void HiddenArbMatchAndOddsStayHidden()
         {
-            // Hide arb / match / odds (job 9): hidden ids are dropped; a hidden odds makes way for the next best odds.
+            // Hide arb / match / odds: hidden ids are dropped; a hidden odds makes way for the next best odds.
             var f = Params(Settings(BookmakerEnum.Pinnacle, BookmakerEnum.Bet365, BookmakerEnum.Unibet));
             var tennis = Match("Tennis");
             var best = O(BookmakerEnum.Bet365, 2.2m);
@@ -196,7 +196,7 @@ namespace ValnoLor.Client.Common.Tests
         [Test]
         public void FeedDataGetsCommissionAndClonesBeforeFiltering()
         {
-            // Fetch and show the arb list (job 6): FilteringArbData applies the exchange's commission (2.12 at 2% -> 2.0976),
+            // Fetch and show the arb list: FilteringArbData applies the exchange's commission (2.12 at 2% -> 2.0976),
             // outcomes re-sort on it, OddsCloner adds a clone site's odds; the calculator's ROI matches the list's.
             var s = Settings(BookmakerEnum.Pinnacle, BookmakerEnum.Unibet, BookmakerEnum.SMARKETS, BookmakerEnum.Nightrush);
             var arbs = new[]

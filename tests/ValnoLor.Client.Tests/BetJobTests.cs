@@ -1,4 +1,4 @@
-// Issue 14: bet an arb from the program's start: bookmaker logins behind the master password, the betting
+// Betting an arb from the program's start: bookmaker logins behind the master password, the betting
 // form surfing two bookmakers (stubs/BookmakerSites, through the proxy set in Options), the confirmed bet
 // in the bet log, a screenshot. Certificates: stubs/FeedService/setup-cert.sh, stubs/BookmakerSites/setup-cert.sh.
 extern alias feed;

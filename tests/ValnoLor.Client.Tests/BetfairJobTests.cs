@@ -1,4 +1,4 @@
-// Issue 13: the Betfair jobs from the program's start, against the stand-ins stubs/Betfair and stubs/FeedService
+// The Betfair jobs from the program's start, against the stand-ins stubs/Betfair and stubs/FeedService
 // (on localhost; certificates: stubs/FeedService/setup-cert.sh, PORTS=8444 stubs/Betfair/setup-cert.sh).
 extern alias feed;
 using System;
@@ -107,7 +107,7 @@ namespace ValnoLor.Client.Tests
             Handler("btnBetfair_ItemClick");
             LogIn(Ui(() => Open<BetfairLoginForm>().Controls.OfType<RebelBrowser>().Single()));
             Assert.IsTrue(Ui(() => main.Betfair.LoggedIn));
-            // Issue 27: at the window's designed width the logged-in caption's drop-down arrow lies within the bar.
+            // At the window's designed width the logged-in caption's drop-down arrow lies within the bar.
             var link = Get<List<ToolStripItem>>(Get<DevExpress.XtraBars.BarButtonItem>(main, "btnBetfair"), "Links")[0];
             Assert.LessOrEqual(Ui(() => link.Bounds.Right), Ui(() => link.Owner.DisplayRectangle.Right));
         }

@@ -1,11 +1,11 @@
-// Issue 12: the feed jobs from the program's start (Program.Main under Xvfb) against the FeedService
+// The feed jobs from the program's start (Program.Main under Xvfb) against the FeedService
 // stand-in, run in-process at the client's own endpoint address: log in, poll, select, filter,
 // alert, save/load, hide and report an error, as a user would.
-// Issue 22: Min arb typed and left, Start on the toolbar when paused, new/improved markers and alerts, the
+// Min arb typed and left, Start on the toolbar when paused, new/improved markers and alerts, the
 // selected arb's details after a poll.
 // Also: the login form shown takes keys in its user name box and Tab goes on to the password box; its labels
 // beside their boxes in register mode; an arb's other odds listed under it and picked for it by a click; a
-// login after a failed call. Issue 27: each outcome's profit and currency seen in the calculator, under its head.
+// login after a failed call; each outcome's profit and currency seen in the calculator, under its head.
 extern alias feed;
 using System;
 using System.Collections;
@@ -148,7 +148,7 @@ namespace ValnoLor.Client.Tests
                 login.ExistingUserMode = false;
                 return rows.Where(r => { var c = r.Split(' ').Select(n => Get<Control>(login, n)).ToArray(); return !(c[0].Right <= c[1].Left && c[0].Top < c[1].Bottom && c[1].Top < c[0].Bottom); }).ToArray();
             })));
-            // Issue 37: Cancel in register mode asks; answering Cancel leaves the login form open.
+            // Cancel in register mode asks; answering Cancel leaves the login form open.
             Do(login, () => Get<Control>(login, "btnCancel").PerformClickOn());
             Assert.AreEqual(strings.LoginForm_Requires_registered_user, Wait(() => MessageBoxText()));
             AnswerMessageBox("Cancel");
@@ -183,7 +183,7 @@ namespace ValnoLor.Client.Tests
             CollectionAssert.AreEqual(rows, Grid(), "paused: no poll");
             On(() => Click(main, "btnStart"));
             Wait(() => Grid().SequenceEqual(new[] { Tennis2, Soccer }));
-            // Bet 1 shows its odds and bookmaker whole (issue 31): its column is as wide as the cell's text.
+            // Bet 1 shows its odds and bookmaker whole: its column is as wide as the cell's text.
             var view = Get<GridView>(main.ArbForm, "gridViewMain");
             var bet1 = On(() => view.GetRowCellValue(1, "Bet1Grouped") + "");
             Assert.AreEqual("2.30 @ Bet365", bet1);
@@ -300,7 +300,7 @@ namespace ValnoLor.Client.Tests
             Enter("txtMinOdds", "1");
             Choose("dropRequired", strings.None);
             Wait(() => Grid().Length == 2);
-            Wait(() => On(() => !Editor("txtMinOdds").Visible)); // the min-odds box goes with its caption (issue 27)
+            Wait(() => On(() => !Editor("txtMinOdds").Visible)); // the min-odds box goes with its caption
 
             // The bankroll sizes value-bet stakes only: the arb grid keeps its rows.
             Assert.IsTrue(Enter("txtBankroll", "2500"));

@@ -1,4 +1,4 @@
-// Issue 15: the remaining jobs from the program's start (Program.Main under Xvfb), with the feed and
+// The remaining jobs from the program's start (Program.Main under Xvfb), with the feed and
 // update server stand-ins (stubs/FeedService, stubs/UpdateServer) in-process on localhost.
 extern alias feed;
 using System;
@@ -560,7 +560,7 @@ namespace ValnoLor.Client.Tests
         [Test]
         public void CaptionsAndMessagesAreWordsNotNames()
         {
-            // Issue 26: no caption of the arb list, details panel or main menu is its control's name spelled out, and
+            // No caption of the arb list, details panel or main menu is its control's name spelled out, and
             // no message whose key names its kind (…_title, …_description) is that key spelled out.
             Func<object, string> letters = t => new string(t.ToString().Where(char.IsLetterOrDigit).ToArray()).ToLowerInvariant();
             foreach (var type in new[] { typeof(ArbForm), typeof(MainForm), typeof(Controls.ArbInfo), typeof(Controls.HelpButton), typeof(Controls.CalculatorControl) })

@@ -1,6 +1,6 @@
-// Issue 11: Program.Main under Xvfb starts as for a new user: the login form is offered, the main
+// Program.Main under Xvfb starts as for a new user: the login form is offered, the main
 // window shows its toolbar, status bar and empty arb grid, and the program's own Exit ends it.
-// Issue 20: a later start logs in again (remembered password, or the login form asks for it), the
+// A later start logs in again (remembered password, or the login form asks for it), the
 // `debug` argument shows the debug menu, and the start offers a newer version on the update stand-in.
 extern alias feed;
 using System;

@@ -62,7 +62,7 @@ namespace ValnoLor.Logging.Tests
             CollectionAssert.IsEmpty(client.Logs.Concat(box.Logs));
         }
 
-        // Job 14: an autosurf step's messages reach only its own box (named logger), prefixed, with the NewLine flag; the
+        // An autosurf step's messages reach only its own box (named logger), prefixed, with the NewLine flag; the
         // box shows Debug (a step's default status level) but not Trace; LogErrorException keeps the exception on the Client log.
         [Test]
         public void NamedLoggersGetTheirMessages()

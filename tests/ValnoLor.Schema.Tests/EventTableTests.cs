@@ -15,7 +15,7 @@ namespace ValnoLor.Schema.Tests
     {
         static IEnumerable<string> Names(Type t) => t.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.IsLiteral).Select(f => (string)f.GetValue(null));
 
-        // Jobs 6/8: the converter finds its columns by EventColumns' names (IndexOf -1 would make its writes throw), the filter
+        // The converter finds its columns by EventColumns' names (IndexOf -1 would make its writes throw), the filter
         // marks rows under ClientEventColumns' names, and the grid casts cells to these types.
         [Test]
         public void NamedColumnsExistWithTheTypesReadersCast()
@@ -35,7 +35,7 @@ namespace ValnoLor.Schema.Tests
                 Assert.AreEqual(c.Value, table.Columns[c.Key].DataType, c.Key);
         }
 
-        // Job 6 (ArbFilter.GenerateView): the converter's table takes two arbs of the same match and bookmakers without a
+        // ArbFilter.GenerateView: the converter's table takes two arbs of the same match and bookmakers without a
         // ConstraintException, and the tracking columns added after the rows leave them intact and unmarked (DBNull) until marked.
         [Test]
         public void ConvertedRowsTakeDuplicatesAndLaterTrackingColumns()
