@@ -19,7 +19,7 @@ namespace ValnoLor.Client.Common.Tests
     [TestFixture]
     public class ArbFilterRulesTests
     {
-        private static int n;
+        private static int oddsCount;
         private static readonly MatchEntityLight Soccer = Match("Soccer");
 
         private static MatchEntityLight Match(string sport, string name = "")
@@ -31,11 +31,11 @@ namespace ValnoLor.Client.Common.Tests
             return m;
         }
 
-        private static OddsEntityLight O(BookmakerEnum bookie, decimal odds, bool back = true, string type = OddsType.Win, string rule = null, int days = 1)
+        private static OddsEntityLight Odds(BookmakerEnum bookie, decimal odds, bool back = true, string type = OddsType.Win, string rule = null, int days = 1)
         {
             return new OddsEntityLight
             {
-                OddsID = "odds" + ++n, Bookmaker = bookie.ToString(), Bookie = bookie, Odds = odds, OddsForCalculation = odds, Back = back, Outcome = "Home",
+                OddsID = "odds" + ++oddsCount, Bookmaker = bookie.ToString(), Bookie = bookie, Odds = odds, OddsForCalculation = odds, Back = back, Outcome = "Home",
                 OddsType = type, GameLengthRule = GameLengthRuleEnum.RegularTime, GameInterruptionRule = rule, LastBetDate = DateTime.Now.AddDays(days)
             };
         }
@@ -52,7 +52,7 @@ namespace ValnoLor.Client.Common.Tests
             return arb;
         }
 
-        private static OddsEntityLight[] C(params OddsEntityLight[] odds) { return odds; }
+        private static OddsEntityLight[] Outcome(params OddsEntityLight[] odds) { return odds; }
 
         private static BookmakerSettingCollection Settings(params BookmakerEnum[] enabled)
         {
@@ -84,7 +84,7 @@ namespace ValnoLor.Client.Common.Tests
         {
             // Filter arbs / required-bookmaker dropdown: a disabled bookie's better odds give way to the best enabled ones.
             var s = Settings(BookmakerEnum.Pinnacle, BookmakerEnum.Bet365, BookmakerEnum.Unibet);
-            var shown = Filter(Params(s), Arb("fallback", C(O(BookmakerEnum.BWin, 2.3m), O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.1m))));
+            var shown = Filter(Params(s), Arb("fallback", Outcome(Odds(BookmakerEnum.BWin, 2.3m), Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m))));
             Assert.That(shown.Single().TopOutcomes[0].Bookie, Is.EqualTo(BookmakerEnum.Pinnacle));
             Assert.That(shown.Single().Value, Is.EqualTo(5m).Within(0.01m));
 
@@ -92,9 +92,9 @@ namespace ValnoLor.Client.Common.Tests
             s.SetRequired(BookmakerEnum.Unibet, true);
             s.SetMinOdds(BookmakerEnum.Unibet, 2.0m);
             shown = Filter(Params(s),
-                Arb("noUnibet", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.1m))),
-                Arb("unibet", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.15m), O(BookmakerEnum.Unibet, 2.05m))),
-                Arb("unibetLow", C(O(BookmakerEnum.Pinnacle, 2.3m)), C(O(BookmakerEnum.Unibet, 1.95m))));
+                Arb("noUnibet", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m))),
+                Arb("unibet", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.15m), Odds(BookmakerEnum.Unibet, 2.05m))),
+                Arb("unibetLow", Outcome(Odds(BookmakerEnum.Pinnacle, 2.3m)), Outcome(Odds(BookmakerEnum.Unibet, 1.95m))));
             Assert.That(shown.Select(b => b.ID), Is.EqualTo(new[] { "unibet" }));
             Assert.That(shown[0].TopOutcomes[1].Bookie, Is.EqualTo(BookmakerEnum.Unibet));
             Assert.That(shown[0].Value, Is.EqualTo(3.73m).Within(0.01m));
@@ -106,7 +106,7 @@ namespace ValnoLor.Client.Common.Tests
             // Toolbar min/max ROI: arbs outside [min, max] are hidden; middles have their own minimum and can be switched off.
             var f = Params(Settings(BookmakerEnum.Pinnacle, BookmakerEnum.Bet365), 2m);
             f.InterestingArbMax = 10m;
-            Func<string, decimal, decimal, string, ArbEntityLight> a = (id, o1, o2, type) => Arb(id, Soccer, type, C(O(BookmakerEnum.Pinnacle, o1)), C(O(BookmakerEnum.Bet365, o2)));
+            Func<string, decimal, decimal, string, ArbEntityLight> a = (id, o1, o2, type) => Arb(id, Soccer, type, Outcome(Odds(BookmakerEnum.Pinnacle, o1)), Outcome(Odds(BookmakerEnum.Bet365, o2)));
             Assert.That(Ids(f, a("ok", 2.1m, 2.1m, "Arb"), a("low", 2.05m, 2.0m, "Arb"), a("high", 2.5m, 2.5m, "Arb"),
                 a("middle", 1.95m, 1.97m, "Middle"), a("badMiddle", 1.9m, 1.9m, "Middle")), Is.EqualTo(new[] { "ok", "middle" }));
             f.ShowMiddles = false;
@@ -123,16 +123,16 @@ namespace ValnoLor.Client.Common.Tests
             f.LayArbs = FilterLayEnum.HideLay;
             var bets = new IBetEntityLight[]
             {
-                Arb("ok", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.1m))),
-                Arb("tennis", Match("Tennis"), "Arb", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.1m))),
-                Arb("overUnder", C(O(BookmakerEnum.Pinnacle, 2.1m, type: OddsType.OverUnder)), C(O(BookmakerEnum.Bet365, 2.1m, type: OddsType.OverUnder))),
-                Arb("lay", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.1m, false))),
-                Arb("started", C(O(BookmakerEnum.Pinnacle, 2.1m, days: -1)), C(O(BookmakerEnum.Bet365, 2.1m, days: -1))),
+                Arb("ok", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m))),
+                Arb("tennis", Match("Tennis"), "Arb", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m))),
+                Arb("overUnder", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m, type: OddsType.OverUnder)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m, type: OddsType.OverUnder))),
+                Arb("lay", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m, false))),
+                Arb("started", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m, days: -1)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m, days: -1))),
             };
             Assert.That(Ids(f, bets), Is.EqualTo(new[] { "ok" }));
             f.LayArbs = FilterLayEnum.HideNonLay;
-            Assert.That(Ids(f, Arb("ok", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.1m))),
-                Arb("lay", C(O(BookmakerEnum.Pinnacle, 3.2m)), C(O(BookmakerEnum.Bet365, 3.0m, false)))), Is.EqualTo(new[] { "lay" }));
+            Assert.That(Ids(f, Arb("ok", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m))),
+                Arb("lay", Outcome(Odds(BookmakerEnum.Pinnacle, 3.2m)), Outcome(Odds(BookmakerEnum.Bet365, 3.0m, false)))), Is.EqualTo(new[] { "lay" }));
         }
 
         [Test]
@@ -141,17 +141,17 @@ namespace ValnoLor.Client.Common.Tests
             // Hide arb / match / odds: hidden ids are dropped; a hidden odds makes way for the next best odds.
             var f = Params(Settings(BookmakerEnum.Pinnacle, BookmakerEnum.Bet365, BookmakerEnum.Unibet));
             var tennis = Match("Tennis");
-            var best = O(BookmakerEnum.Bet365, 2.2m);
+            var best = Odds(BookmakerEnum.Bet365, 2.2m);
             var until = DateTime.Now.AddDays(1);
             f.ExcludedData.Add(new ExcludedData("hiddenArb", ExclusionType.Arb, until, ExclusionReason.UserInitiated));
             f.ExcludedData.Add(new ExcludedData(tennis.MatchID, ExclusionType.Match, until, ExclusionReason.UserInitiated));
             f.ExcludedData.Add(new ExcludedData(best.OddsID, ExclusionType.OddsId, until, ExclusionReason.UserInitiated));
             f.ExcludedData.Add(new ExcludedData("expired", ExclusionType.Arb, DateTime.Now.AddMinutes(-1), ExclusionReason.UserInitiated));
             var shown = Filter(f,
-                Arb("hiddenArb", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.1m))),
-                Arb("hiddenMatch", tennis, "Arb", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.1m))),
-                Arb("expired", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.Bet365, 2.1m))),
-                Arb("hiddenOdds", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(best, O(BookmakerEnum.Unibet, 2.15m))));
+                Arb("hiddenArb", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m))),
+                Arb("hiddenMatch", tennis, "Arb", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m))),
+                Arb("expired", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m))),
+                Arb("hiddenOdds", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(best, Odds(BookmakerEnum.Unibet, 2.15m))));
             Assert.That(shown.Select(b => b.ID), Is.EqualTo(new[] { "expired", "hiddenOdds" }));
             Assert.That(shown[1].TopOutcomes[1].Bookie, Is.EqualTo(BookmakerEnum.Unibet));
         }
@@ -165,7 +165,7 @@ namespace ValnoLor.Client.Common.Tests
             f.HideArbsBetweenSharpBookmakers = true;
             f.ShowMixedRules = false;
             f.CreateFilterRules();
-            Func<string, BookmakerEnum, BookmakerEnum, string, ArbEntityLight> a = (id, b1, b2, rule) => Arb(id, C(O(b1, 2.1m, rule: "Rule1")), C(O(b2, 2.1m, rule: rule)));
+            Func<string, BookmakerEnum, BookmakerEnum, string, ArbEntityLight> a = (id, b1, b2, rule) => Arb(id, Outcome(Odds(b1, 2.1m, rule: "Rule1")), Outcome(Odds(b2, 2.1m, rule: rule)));
             Assert.That(Ids(f, a("ok", BookmakerEnum.Pinnacle, BookmakerEnum.Bet365, "Rule1"), a("same", BookmakerEnum.Bet365, BookmakerEnum.Bet365, "Rule1"),
                 a("sharp", BookmakerEnum.Pinnacle, BookmakerEnum.SMARKETS, "Rule1"), a("mixed", BookmakerEnum.Pinnacle, BookmakerEnum.Bet365, "Rule2")), Is.EqualTo(new[] { "ok" }));
             f.HideArbsBetweenSharpBookmakers = false;
@@ -181,7 +181,7 @@ namespace ValnoLor.Client.Common.Tests
             f.DelaySeconds = 60;
             Func<string, int, decimal, decimal, ArbEntityLight> a = (id, ageSeconds, odds, reliability) =>
             {
-                var arb = Arb(id, C(O(BookmakerEnum.Pinnacle, odds)), C(O(BookmakerEnum.Bet365, 2.1m)));
+                var arb = Arb(id, Outcome(Odds(BookmakerEnum.Pinnacle, odds)), Outcome(Odds(BookmakerEnum.Bet365, 2.1m)));
                 arb.Created = DateTime.Now.AddSeconds(-ageSeconds);
                 arb.Reliability = reliability;
                 return arb;
@@ -201,9 +201,9 @@ namespace ValnoLor.Client.Common.Tests
             var s = Settings(BookmakerEnum.Pinnacle, BookmakerEnum.Unibet, BookmakerEnum.SMARKETS, BookmakerEnum.Nightrush);
             var arbs = new[]
             {
-                Arb("resorted", Match("Soccer", "1"), "Arb", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.SMARKETS, 2.12m), O(BookmakerEnum.Unibet, 2.11m))),
-                Arb("commission", Match("Soccer", "2"), "Arb", C(O(BookmakerEnum.Pinnacle, 2.1m)), C(O(BookmakerEnum.SMARKETS, 2.12m))),
-                Arb("clone", Match("Soccer", "3"), "Arb", C(O(BookmakerEnum.Kambi, 2.2m)), C(O(BookmakerEnum.Pinnacle, 2.05m))),
+                Arb("resorted", Match("Soccer", "1"), "Arb", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.SMARKETS, 2.12m), Odds(BookmakerEnum.Unibet, 2.11m))),
+                Arb("commission", Match("Soccer", "2"), "Arb", Outcome(Odds(BookmakerEnum.Pinnacle, 2.1m)), Outcome(Odds(BookmakerEnum.SMARKETS, 2.12m))),
+                Arb("clone", Match("Soccer", "3"), "Arb", Outcome(Odds(BookmakerEnum.Kambi, 2.2m)), Outcome(Odds(BookmakerEnum.Pinnacle, 2.05m))),
             };
             var data = new FilteringArbData(new ArbData(new ArbNormalizer().Normalize(arbs)), "RB");
             var oddsOperator = new OddsOperator(s);
@@ -229,9 +229,9 @@ namespace ValnoLor.Client.Common.Tests
         [Test]
         public void OddsWithoutArbLinksAreStillCloned()
         {
-            // Fetch and show the arb list (job 6): a clone site's odds that no arb links to yet are cloned, not a failed filter pass.
+            // Fetching and showing the arb list: a clone site's odds that no arb links to yet are cloned, not a failed filter pass.
             var match = Match("Soccer", "unlinked");
-            var odds = O(BookmakerEnum.Kambi, 2.2m);
+            var odds = Odds(BookmakerEnum.Kambi, 2.2m);
             odds.MatchID = match.MatchID;
 
             var clones = new OddsCloner().PerformCloneNormalized(new EntityLightBase[] { match, odds }).ToList();
