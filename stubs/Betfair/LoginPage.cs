@@ -7,14 +7,14 @@ namespace BetfairStandIn
 {
     static class LoginPage
     {
-        static string E(string s) { return WebUtility.HtmlEncode(s ?? ""); }
+        static string Encode(string s) { return WebUtility.HtmlEncode(s ?? ""); }
 
         public static string Form(string product, string url, string error)
         {
             return "<!DOCTYPE html><html><head><title>Log in</title></head><body><h1>Log in to the exchange</h1>"
-                + (error == null ? "" : "<p class=\"error\">" + E(error) + "</p>")
-                + "<form id=\"login\" method=\"post\" action=\"/api/login\"><input type=\"hidden\" name=\"product\" value=\"" + E(product) + "\">"
-                + "<input type=\"hidden\" name=\"url\" value=\"" + E(url) + "\">"
+                + (error == null ? "" : "<p class=\"error\">" + Encode(error) + "</p>")
+                + "<form id=\"login\" method=\"post\" action=\"/api/login\"><input type=\"hidden\" name=\"product\" value=\"" + Encode(product) + "\">"
+                + "<input type=\"hidden\" name=\"url\" value=\"" + Encode(url) + "\">"
                 + "<p><label>User name <input type=\"text\" id=\"username\" name=\"username\"></label></p>"
                 + "<p><label>Password <input type=\"password\" id=\"password\" name=\"password\"></label></p>"
                 + "<p><input type=\"submit\" id=\"login-button\" name=\"login\" value=\"Log in\"></p></form></body></html>";
@@ -24,8 +24,8 @@ namespace BetfairStandIn
         public static string LoggedIn(string url)
         {
             url = string.IsNullOrEmpty(url) ? "/" : url;
-            return "<!DOCTYPE html><html><head><title>Logged in</title><meta http-equiv=\"refresh\" content=\"0;url=" + E(url) + "\"></head>"
-                + "<body><h1>You are logged in</h1><p><a id=\"continue\" href=\"" + E(url) + "\">Continue</a></p></body></html>";
+            return "<!DOCTYPE html><html><head><title>Logged in</title><meta http-equiv=\"refresh\" content=\"0;url=" + Encode(url) + "\"></head>"
+                + "<body><h1>You are logged in</h1><p><a id=\"continue\" href=\"" + Encode(url) + "\">Continue</a></p></body></html>";
         }
 
         /// <summary>On a host under betfair.&lt;domain&gt; the cookies go to the whole domain, else to the host;
