@@ -424,7 +424,6 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 if (handicapOddsIsSelected && handicapIsSelected)
                 {
                     // Add option to betslip
-                    string dataOption = StringHelper.TrimStringBeforeAndIncluding(autoSurfInfo.OddsInfo, " ");
                     string script = JQuery.GetCode($"td[data-option=\"{autoSurfInfo.OddsInfo}\"]", "click()");
                     script = script.Replace("$rb", "$");
                     browser.Navigate(script);
