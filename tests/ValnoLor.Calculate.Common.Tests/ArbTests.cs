@@ -49,5 +49,19 @@ namespace ValnoLor.Calculate.Common.Tests
             Assert.That(a18.DisplayStake, Is.EqualTo(new[] { 45m, 23m, 32m }));
             Assert.That(a19.DisplayStake, Is.EqualTo(new[] { 32m, 23m, 45m }));
         }
+
+        [Test]
+        public void LayMaxStakeHoldsWhenRecalculated()
+        {
+            // A cap of 10 on the laid bet at 2.1 stakes its liability, 10 * (2.1 - 1) = 11; recalculating
+            // (here by setting the rounding again) starts from the cap as entered, so neither moves.
+            var arb = new Arb(new[] { 2.2m, 2.1m }, new[] { true, false }, new MarketRule(ArbTypeID.A1));
+            arb.SetMaxStakeOnBet(10m, BetNumberEnum.Two);
+            var stakes = arb.DisplayStake;
+            arb.SetRounding(1m);
+            arb.SetRounding(1m);
+            Assert.That(arb.GetMaxStake((int)BetNumberEnum.Two), Is.EqualTo(11.0m));
+            Assert.That(arb.DisplayStake, Is.EqualTo(stakes));
+        }
     }
 }
