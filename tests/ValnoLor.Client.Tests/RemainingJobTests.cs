@@ -597,9 +597,10 @@ namespace ValnoLor.Client.Tests
         /// <summary>Answers the message box that is open.</summary>
         static void Answer(DialogResult answer)
         {
+            // The answer is given again until the box closes: one given before its modal loop starts is lost.
             var box = Wait(() => MessageBoxForm());
-            box.BeginInvoke((Action)(() => box.DialogResult = answer));
-            for (var end = DateTime.Now.AddSeconds(10); MessageBoxForm() != null && DateTime.Now < end; ) Thread.Sleep(100);
+            for (var end = DateTime.Now.AddSeconds(10); MessageBoxForm() == box && DateTime.Now < end; Thread.Sleep(100))
+                box.BeginInvoke((Action)(() => box.DialogResult = answer));
         }
 
         /// <summary>Runs on the program's thread and waits (failing on a message box or after 30 s).</summary>
