@@ -209,11 +209,12 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     // The line id has its R or Q prefix removed, unless it has a "_" part, in which
                     // case the full id is kept. For example, "R2_38871" stays "R2_38871", which is
                     // then found as a substring in the onclick handlers.
-                    string lineId = JsonConvert.DeserializeObject<AutoSurfData>(autoSurfInfo.OddsInfo).LineId.TrimStart(new[] { 'R', 'Q' });
+                    string fullLineId = JsonConvert.DeserializeObject<AutoSurfData>(autoSurfInfo.OddsInfo).LineId;
+                    string lineId = fullLineId.TrimStart(new[] { 'R', 'Q' });
 
                     if (lineId.Contains("_"))
                     {
-                        lineId = JsonConvert.DeserializeObject<AutoSurfData>(autoSurfInfo.OddsInfo).LineId;
+                        lineId = fullLineId;
                     }
 
                     // dl elements are tried first and li elements second. The first match is kept

@@ -148,7 +148,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
                 // :contains matches a substring, so a sport name that appears inside another name
                 // matches several divs, and all of them are clicked.
-                var sportselection = $"javascript:void( $(\"div[data-dojo-attach-point='nameNode']:contains('{EscapeJs(JsonConvert.DeserializeObject<ValnoLor.Bookmaker.EnergyBet.AutosurfData>(autoSurfInfo.OddsInfo).Sport)}')\").click() )";
+                var sportselection = $"javascript:void( $(\"div[data-dojo-attach-point='nameNode']:contains('{EscapeJs(GetAutoSurfData(autoSurfInfo).Sport)}')\").click() )";
 
                 browser.Navigate(sportselection);
 
@@ -199,7 +199,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override AutoSurfResult Run(RebelBrowser browser, String currentUrl, AutoSurfInfo autoSurfInfo)
             {
                 // Category holds the name clicked at the country level of the menu.
-                var js = $"javascript:void( $(\"div[data-dojo-attach-point='nameNode']:contains('{EscapeJs(JsonConvert.DeserializeObject<ValnoLor.Bookmaker.EnergyBet.AutosurfData>(autoSurfInfo.OddsInfo).Category)}')\").click() )";
+                var js = $"javascript:void( $(\"div[data-dojo-attach-point='nameNode']:contains('{EscapeJs(GetAutoSurfData(autoSurfInfo).Category)}')\").click() )";
 
                 browser.Navigate(js);
 
@@ -319,7 +319,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 var elements = browser.Document
                                       .GetElementsByTagName("a")
-                                      .GetElementsByAttribute("data-evid", $"game_{JsonConvert.DeserializeObject<ValnoLor.Bookmaker.EnergyBet.AutosurfData>(autoSurfInfo.OddsInfo).MatchId}");
+                                      .GetElementsByAttribute("data-evid", $"game_{GetAutoSurfData(autoSurfInfo).MatchId}");
 
                 return elements != null;
             }
@@ -363,6 +363,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
         {
             _autoSurfData = JsonConvert
                 .DeserializeObject<ValnoLor.Bookmaker.EnergyBet.AutosurfData>(autosurfInfo);
+        }
+
+        private static ValnoLor.Bookmaker.EnergyBet.AutosurfData GetAutoSurfData(AutoSurfInfo autoSurfInfo)
+        {
+            return JsonConvert.DeserializeObject<ValnoLor.Bookmaker.EnergyBet.AutosurfData>(autoSurfInfo.OddsInfo);
         }
 
         private static string EscapeJs(string value)

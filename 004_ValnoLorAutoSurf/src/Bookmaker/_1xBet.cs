@@ -47,6 +47,11 @@ namespace ValnoLor.AutoSurf.Bookmaker
             _autoSurfData = JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autosurfInfo);
         }
 
+        private static BetBookmaker._1xBet.AutosurfData GetAutoSurfData(AutoSurfInfo autoSurfInfo)
+        {
+            return JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo);
+        }
+
         public override void HighlightOddsRow(RebelBrowser browser, AutoSurfInfo autoSurfInfo, bool success)
         {
         }
@@ -155,7 +160,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 if (!autoSurfInfo.DoLogin)
                 {
                     var sportsLink = ((GeckoDomDocument) browser.Document).GetElementById(string.Format("sport_{0}",
-                        JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).SportId));
+                        GetAutoSurfData(autoSurfInfo).SportId));
                     return sportsLink != null;
                 }
                 else
@@ -177,7 +182,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             {
                 // The ids follow the site's prefixes: sport_, champ_ and game_. For example,
                 // SportId 1 gives the selector a[id=sport_1].
-                var jQuery = JQuery.GetCode(string.Format("a[id=sport_{0}]", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).SportId), "click()").Replace(JQuery.Shortcut, "$");
+                var jQuery = JQuery.GetCode(string.Format("a[id=sport_{0}]", GetAutoSurfData(autoSurfInfo).SportId), "click()").Replace(JQuery.Shortcut, "$");
                 browser.Navigate(jQuery);
 
                 return AutoSurfResult.Success;
@@ -198,7 +203,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var eventLink = ((GeckoDomDocument)browser.Document).GetElementById(string.Format("champ_{0}", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).EventId));
+                var eventLink = ((GeckoDomDocument)browser.Document).GetElementById(string.Format("champ_{0}", GetAutoSurfData(autoSurfInfo).EventId));
                 return eventLink != null;
             }
 
@@ -209,7 +214,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var jQuery = JQuery.GetCode(string.Format("a[id=champ_{0}]", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).EventId), "click()").Replace(JQuery.Shortcut, "$");
+                var jQuery = JQuery.GetCode(string.Format("a[id=champ_{0}]", GetAutoSurfData(autoSurfInfo).EventId), "click()").Replace(JQuery.Shortcut, "$");
                 browser.Navigate(jQuery);
 
                 return AutoSurfResult.Success;
@@ -230,7 +235,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var matchLink = ((GeckoDomDocument)browser.Document).GetElementById(string.Format("game_{0}", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).MatchId));
+                var matchLink = ((GeckoDomDocument)browser.Document).GetElementById(string.Format("game_{0}", GetAutoSurfData(autoSurfInfo).MatchId));
                 return matchLink != null;
             }
 
@@ -241,7 +246,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
 
             public override AutoSurfResult Run(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                var jQuery = JQuery.GetCode(string.Format("a[id=game_{0}]", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).MatchId), "click()").Replace(JQuery.Shortcut, "$");
+                var jQuery = JQuery.GetCode(string.Format("a[id=game_{0}]", GetAutoSurfData(autoSurfInfo).MatchId), "click()").Replace(JQuery.Shortcut, "$");
                 browser.Navigate(jQuery);
 
                 return AutoSurfResult.Success;
@@ -269,7 +274,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
                 var oddsParent = ((GeckoDomDocument) browser.Document).GetElementsByTagName("div")
-                    .GetElementsByContainsAttribute("data-evid", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).OddsId);
+                    .GetElementsByContainsAttribute("data-evid", GetAutoSurfData(autoSurfInfo).OddsId);
 
                 if (oddsParent != null && oddsParent.Count > 0)
                 {
@@ -293,7 +298,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // condition was checked.
                 var oddsParents =
                     ((GeckoDomDocument) browser.Document).GetElementsByTagName("div")
-                        .GetElementsByContainsAttribute("data-evid", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).OddsId);
+                        .GetElementsByContainsAttribute("data-evid", GetAutoSurfData(autoSurfInfo).OddsId);
 
                 if (oddsParents.Count == 0)
                 {
@@ -330,7 +335,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // Dots and hyphens in the id are backslash-escaped so that jQuery treats them as
                 // literal characters. In the script text, 12.34-5 becomes 12\\.34\\-5, and the JS
                 // string turns that into 12\.34\-5.
-                var jQuery = JQuery.GetCode(string.Format("div[data-evid={0}]", JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).OddsId.Replace(".", "\\\\.").Replace("-", "\\\\-")), "click()").Replace("$rb", "$");
+                var jQuery = JQuery.GetCode(string.Format("div[data-evid={0}]", GetAutoSurfData(autoSurfInfo).OddsId.Replace(".", "\\\\.").Replace("-", "\\\\-")), "click()").Replace("$rb", "$");
                 browser.Navigate(jQuery);
 
                 return AutoSurfResult.Success;
@@ -355,7 +360,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
             /// </summary>
             public override bool RequiredConditionMet(RebelBrowser browser, string currentUrl, AutoSurfInfo autoSurfInfo)
             {
-                return ((GeckoDomDocument)browser.Document).GetElementById("sports_right").InnerHtml.Contains(JsonConvert.DeserializeObject<BetBookmaker._1xBet.AutosurfData>(autoSurfInfo.OddsInfo).OddsId);
+                return ((GeckoDomDocument)browser.Document).GetElementById("sports_right").InnerHtml.Contains(GetAutoSurfData(autoSurfInfo).OddsId);
             }
 
             public override bool RequiredUrl(string url, RebelBrowser browser, AutoSurfInfo autoSurfInfo)
