@@ -19,10 +19,12 @@ namespace ValnoLor.AutoSurf.Tests
     {
         const string EventUrl = "https://www.18bet.com/en/soccer/arsenal-chelsea";
 
-        static AutoSurfInfo Info(AutoSurfBookmaker bm, decimal odds, bool back = true, string oddsType = OddsType.Threeway, decimal line = 0, bool doLogin = false)
+        static AutoSurfInfo Info(AutoSurfBookmaker bm, decimal odds, bool back = true, string oddsType = OddsType.Threeway, decimal line = 0, bool doLogin = false,
+            string oddsInfo = "5501@@@h", string gameLengthRule = "")
         {
-            return new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", SportEnum.Soccer, "Arsenal", "Chelsea", OutcomeEnum.Home, odds, "5501@@@h", oddsType,
-                line.ToString(), line, DateTime.Now.AddDays(1), doLogin, false, false, 0, AutoSurfType.Regular, 0, bm, false, "", back, bm.Bookmaker.DefaultDomain, "");
+            return new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", SportEnum.Soccer, "Arsenal", "Chelsea", OutcomeEnum.Home, odds, oddsInfo, oddsType,
+                line.ToString(CultureInfo.InvariantCulture), line, DateTime.Now.AddDays(1), doLogin, false, false, 0, AutoSurfType.Regular, 0, bm, false, "", back,
+                bm.Bookmaker.DefaultDomain, gameLengthRule);
         }
 
         static AutoSurfBookmaker Surfer(BookmakerEnum b)
@@ -185,12 +187,6 @@ namespace ValnoLor.AutoSurf.Tests
                 }
             }
         }
-        static AutoSurfInfo SiteInfo(AutoSurfBookmaker bm, string oddsInfo, decimal odds, string oddsType, decimal line)
-        {
-            return new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", SportEnum.Soccer, "Arsenal", "Chelsea", OutcomeEnum.Home, odds, oddsInfo, oddsType,
-                line.ToString(CultureInfo.InvariantCulture), line, DateTime.Now.AddDays(1), false, false, false, 0, AutoSurfType.Regular, 0, bm, false, "", true,
-                bm.Bookmaker.DefaultDomain, "RegularTime");
-        }
 
         static void Load(RebelBrowser browser, string html)
         {
@@ -219,7 +215,7 @@ namespace ValnoLor.AutoSurf.Tests
                         Load(browser, "<table><tr data-contract_id=\"7701\"><td><a class=\"offer best\" data-quantity=\"40\"><span class=\"price\">"
                             + c.Item1 + "</span><span class=\"qty\">40</span></a></td></tr></table>");
                         var bm = Surfer(BookmakerEnum.Smarkets);
-                        bm.RunNextStep(AutoSurfType.AutoSurf, browser, EventUrl, true, SiteInfo(bm, "7701", 2.10m, OddsType.Threeway, 0));
+                        bm.RunNextStep(AutoSurfType.AutoSurf, browser, EventUrl, true, Info(bm, 2.10m, oddsInfo: "7701", gameLengthRule: "RegularTime"));
                         Assert.AreEqual(c.Item2, bm.AutoSurfEnabled, c.Item1);
                         Assert.AreEqual(c.Item2 ? "AutoSurfFinished" : "Odds", bm.NextStep.GetType().Name, c.Item1);
                     }
@@ -246,7 +242,8 @@ namespace ValnoLor.AutoSurf.Tests
                 foreach (var c in new[] { Tuple.Create(-2.5m, false), Tuple.Create(-3.5m, true) })
                 {
                     var bm = Surfer(BookmakerEnum._5Dimes);
-                    var info = SiteInfo(bm, "{\"SportType\":\"Soccer\",\"RotationNumber\":101}", 2.10m, OddsType.AsianHandicap, c.Item1);
+                    var info = Info(bm, 2.10m, oddsType: OddsType.AsianHandicap, line: c.Item1,
+                        oddsInfo: "{\"SportType\":\"Soccer\",\"RotationNumber\":101}", gameLengthRule: "RegularTime");
                     bm.RunNextStep(AutoSurfType.Odds, browser, "https://www.5dimes.eu/sbgameselection.asp", true, info);
                     Assert.AreEqual(c.Item2, bm.AutoSurfEnabled, c.Item1.ToString());
                     Assert.AreEqual(c.Item2 ? "BetSlip" : "Odds", bm.NextStep.GetType().Name, c.Item1.ToString());
