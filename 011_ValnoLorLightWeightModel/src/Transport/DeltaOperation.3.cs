@@ -18,7 +18,7 @@ namespace ValnoLor.LightWeightModel.Transport
         /// <summary>
         /// Gets the ID.
         /// </summary>
-        [ProtoMember(1)]
+        [ProtoMember(4)]
         public string ID { get; private set; }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace ValnoLor.LightWeightModel.Transport
         public override int GetHashCode()
         {
             // Throws on a null ID, which can only arise on an instance deserialized without field
-            // 1.
+            // 4.
             return ID.GetHashCode();
         }
     }
