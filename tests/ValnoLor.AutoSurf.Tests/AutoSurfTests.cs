@@ -288,5 +288,41 @@ namespace ValnoLor.AutoSurf.Tests
                 Directory.Delete(dir, true);
             }
         }
+
+        // The odds step on the line's onclick handler, for a user whose culture writes decimals with a comma: the
+        // price is read from the handler's quoted odds argument, so the same price finishes the run and a worse one
+        // fails it, on the line's addOdd and addQAOdd handlers alike.
+        [Test]
+        public void BetrallyOddsStepReadsThePriceFromTheLinesHandler()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            var defaultCulture = CultureInfo.DefaultThreadCurrentCulture;
+            try
+            {
+                // The step runs on the poll's timer thread, which takes the default culture.
+                Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                var nav = new List<string>();
+                using (var browser = Browser(nav))
+                {
+                    foreach (var c in new[] {
+                        Tuple.Create("<dl onclick=\"addOdd('R2_38871cpsel0','R1_38871cpsel0','16','big','38871','2.10','154.59','','','','',128,'0.5','')\">2.10</dl>", true),
+                        Tuple.Create("<dl onclick=\"addOdd('R2_38871cpsel0','R1_38871cpsel0','16','big','38871','1.85','154.59','','','','',128,'0.5','')\">1.85</dl>", false),
+                        Tuple.Create("<ul><li onclick=\"addQAOdd('Q2_38871cpsel0',1,1.10,'under','1.5','2.10','2.78',1,0,0,0,0)\">2.10</li></ul>", true) })
+                    {
+                        Load(browser, c.Item1);
+                        var bm = Surfer(BookmakerEnum.Betrally);
+                        bm.RunNextStep(AutoSurfType.Login, browser, EventUrl, true, Info(bm, 2.10m, oddsInfo: "{\"LineId\":\"" + (c.Item1.Contains("addQAOdd") ? "Q2_38871" : "R2_38871") + "\"}"));
+                        Until(() => bm.NextStep?.GetType().Name == "AutoSurfFinished" || !bm.AutoSurfEnabled, "the odds step");
+                        Assert.AreEqual(c.Item2, bm.AutoSurfEnabled, c.Item1);
+                        Assert.AreEqual(c.Item2 ? "AutoSurfFinished" : "Odds", bm.NextStep.GetType().Name, c.Item1);
+                    }
+                }
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = defaultCulture;
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

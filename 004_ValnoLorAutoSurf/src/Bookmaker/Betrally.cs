@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Web;
 using Gecko;
@@ -263,24 +264,25 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 try
                 {
                     string oddsCode = _oddsElem.GetAttribute("onclick");
-                    // The arguments are split on commas with their quotes kept. An addOdd odds
-                    // value is quoted, as in '38871' at index 4, while addQAOdd's value at index 3
-                    // is unquoted, such as 'under'.
+                    // The arguments are split on commas and their quotes trimmed. Both handlers
+                    // carry the odds at index 5, as '1.3' and '1.6' above; index 4 of addOdd is the
+                    // event id '38871', and index 3 of addQAOdd is the text 'under'.
                     string[] codeParams = oddsCode.Split(new[] { ',' });
-                    const int oddsCodeIndex = 4;
+                    const int oddsCodeIndex = 5;
                     string oddsString = "[NOT FOUND]";
                     if (oddsCode.StartsWith("addOdd"))
                     {
-                        oddsString = codeParams[oddsCodeIndex];
+                        oddsString = codeParams[oddsCodeIndex].Trim('\'');
                     }
                     else if (oddsCode.StartsWith("addQAOdd"))
                     {
-                        oddsString = codeParams[oddsCodeIndex - 1];
+                        oddsString = codeParams[oddsCodeIndex].Trim('\'');
                     }
 
                     // Any parse failure, including the "[NOT FOUND]" default, is caught below and
-                    // reported as a manual check.
-                    var currentOdds = decimal.Parse(oddsString);
+                    // reported as a manual check. The handler writes a dotted decimal whatever the
+                    // user's culture.
+                    var currentOdds = decimal.Parse(oddsString, CultureInfo.InvariantCulture);
 
                     // A result of Moderate or worse in the enum order counts as success here.
                     // Smaller changes return Failed.
