@@ -251,6 +251,32 @@ namespace ValnoLor.AutoSurf.Tests
             }
         }
 
+        // The market step at Expekt for a football match: a page showing another market reloads the odds list
+        // with the wanted market's code, and a page already showing the wanted market is left as it is.
+        [Test]
+        public void ExpektMarketStepSwitchesAFootballMatchToTheWantedMarket()
+        {
+            var nav = new List<string>();
+            using (var browser = Browser(nav))
+            {
+                foreach (var sport in new[] { SportEnum.Soccer, SportEnum.Football })
+                    foreach (var shown in new[] { "Ftb_5", "Ftb_Mr3" })
+                    {
+                        Load(browser, "<div id=\"bet-types\"><label class=\"hlit\" for=\"mkt-" + shown + "\">Market</label></div>");
+                        lock (nav) nav.Clear();
+                        var bm = Surfer(BookmakerEnum.Expekt);
+                        var info = new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", sport, "Arsenal", "Chelsea", OutcomeEnum.Home, 2.10m, "5501", OddsType.Threeway,
+                            "0", 0, DateTime.Now.AddDays(1), true, false, false, 0, AutoSurfType.Regular, 0, bm, false, "", true, bm.Bookmaker.DefaultDomain, "");
+                        bm.RunNextStep(AutoSurfType.GetEvent, browser, EventUrl, true, info);
+                        var what = sport + " showing " + shown;
+                        Assert.IsTrue(bm.AutoSurfEnabled, what);
+                        Assert.AreEqual("Odds", bm.NextStep.GetType().Name, what);
+                        CollectionAssert.AreEqual(shown == "Ftb_Mr3" ? new string[0] : new[] { "https://www.18bet.com/odds?StrFrom=&Live=true&Live=false"
+                            + "&marketTypeCode=on&SelectedMarketTypeCategory=All&SelectedMarketType=Ftb_Mr3&LastPreliveEventDate=&SearchToken=" }, nav, what);
+                    }
+            }
+        }
+
         // Login on the stand-in site: the sign-on post carries a stored password with form characters
         // (& + =) as typed, so the session starts and the run goes on to the event.
         [Test]

@@ -37,6 +37,8 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     // market.
                     if (market == "Win") return "Ten_Mr2";
                     break;
+                case Constants.SportEnum.Soccer:
+                case Constants.SportEnum.Football:
                 case Constants.SportEnum.AmericanFootball:
                     if (market == "Threeway") return "Ftb_Mr3";
                     if (market == "Win") return "Ftb_5";
@@ -58,8 +60,6 @@ namespace ValnoLor.AutoSurf.Bookmaker
                     // These sports have no mapped markets and fall through to the empty code.
                     break;
                 case Constants.SportEnum.FieldHockey:
-                    break;
-                case Constants.SportEnum.Football:
                     break;
                 case Constants.SportEnum.Golf:
                     break;
