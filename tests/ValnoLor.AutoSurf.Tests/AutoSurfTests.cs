@@ -277,6 +277,57 @@ namespace ValnoLor.AutoSurf.Tests
             }
         }
 
+        // The odds step at Diamond Sportsbook on a page whose odds grid is in the "frameLines" frame: the bet's row
+        // is found there and its price accepted, so the run finishes instead of failing to find the odds.
+        [Test]
+        public void DiamondSportsbookOddsStepFindsTheGridInTheLinesFrame()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    System.Net.HttpListenerContext ctx;
+                    try { ctx = server.GetContext(); } catch (Exception) { return; }
+                    var html = ctx.Request.Url.AbsolutePath == "/lines.aspx"
+                        ? "<table><tr><td class=\"teamCell\">Arsenal</td><td class=\"selectCell\">-0.5&nbsp;1.90</td><td class=\"selectCell\">2.5&nbsp;1.95</td>"
+                            + "<td class=\"selectCell\"><input type=\"checkbox\" value=\"0_5501_0\">2.10</td></tr></table>"
+                        : "<form><iframe name=\"frameLines\" src=\"/lines.aspx\"></iframe><input type=\"submit\" id=\"ctl01_mainContent_btnContinueTop\"></form>";
+                    var body = System.Text.Encoding.UTF8.GetBytes(html);
+                    ctx.Response.ContentType = "text/html; charset=utf-8";
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    ctx.Response.Close();
+                }
+            });
+            try
+            {
+                using (var browser = new RebelBrowser())
+                {
+                    GeckoPreferences.User["network.proxy.type"] = 0;
+                    var url = "http://127.0.0.1:" + port + "/SelectLeagues.aspx?wagertype=0";
+                    var loaded = false;
+                    browser.DocumentCompleted += (s, e) => loaded |= e.Uri != null && e.Uri.AbsoluteUri == url;
+                    browser.Navigate(url);
+                    Until(() => loaded, "the page");
+                    var bm = Surfer(BookmakerEnum.DiamondSportsbook);
+                    bm.RunNextStep(AutoSurfType.Odds, browser, url, true, Info(bm, 2.10m));
+                    Assert.IsTrue(bm.AutoSurfEnabled);
+                    Assert.AreEqual("AutoSurfFinished", bm.NextStep.GetType().Name);
+                }
+            }
+            finally
+            {
+                GeckoPreferences.User["network.proxy.type"] = null;
+                server.Close();
+            }
+        }
+
         // Login on the stand-in site: the sign-on post carries a stored password with form characters
         // (& + =) as typed, so the session starts and the run goes on to the event.
         [Test]

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Globalization;
 using Gecko;
+using Gecko.DOM;
 using ValnoLor.Common;
 using ValnoLor.Common.Constants;
 using ValnoLor.Logging;
@@ -216,7 +217,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 // Simple way of highlighting all rows
                 autoSurfInfo.AutoSurfBookmaker.HighlightOddsRow(browser, autoSurfInfo, false);
 
-                var foundOddsElements = browser.Document.GetElementsByTagName("td").GetElementsByAttribute("class", "teamCell");
+                var foundOddsElements = browser.Window.Frames.FindByName<GeckoFrameElement>("frameLines").ContentWindow.Document.GetElementsByTagName("td").GetElementsByAttribute("class", "teamCell");
                 if (foundOddsElements.Count == 0)
                 {
                     AutoSurfBookmaker.Log(autoSurfInfo.BookieNr, string.Format("Failed to find odds for {0}", autoSurfInfo.Participant));
@@ -358,7 +359,7 @@ namespace ValnoLor.AutoSurf.Bookmaker
                 {
                     // The input is found by its value alone, so it matches on the first input that
                     // has that value.
-                    var oddsClick = JQuery.GetCode("input[value=\"" + oddsInput + "\"]", "click()").Replace(JQuery.Shortcut, "$");
+                    var oddsClick = JQuery.GetCode("input[value=\"" + oddsInput + "\"]", "window.frames['frameLines'].document", "click()", false).Replace(JQuery.Shortcut, "$");
                     browser.Navigate(oddsClick);
                     var connectCode = JQuery.GetCode("#ctl01_mainContent_btnContinueTop", "click()").Replace(JQuery.Shortcut, "$");
                     browser.Navigate(connectCode);
