@@ -251,6 +251,83 @@ namespace ValnoLor.AutoSurf.Tests
             }
         }
 
+        // The market step at Expekt for a football match: a page showing another market reloads the odds list
+        // with the wanted market's code, and a page already showing the wanted market is left as it is.
+        [Test]
+        public void ExpektMarketStepSwitchesAFootballMatchToTheWantedMarket()
+        {
+            var nav = new List<string>();
+            using (var browser = Browser(nav))
+            {
+                foreach (var sport in new[] { SportEnum.Soccer, SportEnum.Football })
+                    foreach (var shown in new[] { "Ftb_5", "Ftb_Mr3" })
+                    {
+                        Load(browser, "<div id=\"bet-types\"><label class=\"hlit\" for=\"mkt-" + shown + "\">Market</label></div>");
+                        lock (nav) nav.Clear();
+                        var bm = Surfer(BookmakerEnum.Expekt);
+                        var info = new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", sport, "Arsenal", "Chelsea", OutcomeEnum.Home, 2.10m, "5501", OddsType.Threeway,
+                            "0", 0, DateTime.Now.AddDays(1), true, false, false, 0, AutoSurfType.Regular, 0, bm, false, "", true, bm.Bookmaker.DefaultDomain, "");
+                        bm.RunNextStep(AutoSurfType.GetEvent, browser, EventUrl, true, info);
+                        var what = sport + " showing " + shown;
+                        Assert.IsTrue(bm.AutoSurfEnabled, what);
+                        Assert.AreEqual("Odds", bm.NextStep.GetType().Name, what);
+                        CollectionAssert.AreEqual(shown == "Ftb_Mr3" ? new string[0] : new[] { "https://www.18bet.com/odds?StrFrom=&Live=true&Live=false"
+                            + "&marketTypeCode=on&SelectedMarketTypeCategory=All&SelectedMarketType=Ftb_Mr3&LastPreliveEventDate=&SearchToken=" }, nav, what);
+                    }
+            }
+        }
+
+        // The odds step at Diamond Sportsbook on a page whose odds grid is in the "frameLines" frame: the bet's row
+        // is found there and its price accepted, so the run finishes instead of failing to find the odds.
+        [Test]
+        public void DiamondSportsbookOddsStepFindsTheGridInTheLinesFrame()
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new System.Net.HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    System.Net.HttpListenerContext ctx;
+                    try { ctx = server.GetContext(); } catch (Exception) { return; }
+                    var html = ctx.Request.Url.AbsolutePath == "/lines.aspx"
+                        ? "<table><tr><td class=\"teamCell\">Arsenal</td><td class=\"selectCell\">-0.5&nbsp;1.90</td><td class=\"selectCell\">2.5&nbsp;1.95</td>"
+                            + "<td class=\"selectCell\"><input type=\"checkbox\" value=\"0_5501_0\">2.10</td></tr></table>"
+                        : "<form><iframe name=\"frameLines\" src=\"/lines.aspx\"></iframe><input type=\"submit\" id=\"ctl01_mainContent_btnContinueTop\"></form>";
+                    var body = System.Text.Encoding.UTF8.GetBytes(html);
+                    ctx.Response.ContentType = "text/html; charset=utf-8";
+                    ctx.Response.OutputStream.Write(body, 0, body.Length);
+                    ctx.Response.Close();
+                }
+            });
+            try
+            {
+                using (var browser = new RebelBrowser())
+                {
+                    GeckoPreferences.User["network.proxy.type"] = 0;
+                    var url = "http://127.0.0.1:" + port + "/SelectLeagues.aspx?wagertype=0";
+                    var loaded = false;
+                    browser.DocumentCompleted += (s, e) => loaded |= e.Uri != null && e.Uri.AbsoluteUri == url;
+                    browser.Navigate(url);
+                    Until(() => loaded, "the page");
+                    var bm = Surfer(BookmakerEnum.DiamondSportsbook);
+                    bm.RunNextStep(AutoSurfType.Odds, browser, url, true, Info(bm, 2.10m));
+                    Assert.IsTrue(bm.AutoSurfEnabled);
+                    Assert.AreEqual("AutoSurfFinished", bm.NextStep.GetType().Name);
+                }
+            }
+            finally
+            {
+                GeckoPreferences.User["network.proxy.type"] = null;
+                server.Close();
+            }
+        }
+
         // Login on the stand-in site: the sign-on post carries a stored password with form characters
         // (& + =) as typed, so the session starts and the run goes on to the event.
         [Test]
