@@ -46,12 +46,12 @@ namespace ValnoLor.Bookmaker
             info = info.ToLowerInvariant();
             switch (sport)
             {
-                case SportEnum.Soccer:
                 case SportEnum.Boxing:
                 case SportEnum.AmericanFootball:
                 case SportEnum.Baseball:
                     return GameLengthRuleEnum.OvertimeIncluded.ToString();
 
+                case SportEnum.Soccer:
                 case SportEnum.Tennis:
                 case SportEnum.Hockey:
                 case SportEnum.Basketball:
