@@ -299,13 +299,19 @@ namespace ValnoLor.Client.Common
                     // First throw, which the catch below logs, and the rest of this batch is then
                     // skipped.
                     Runner runner = runners.First();
+
+                    // Lay odds, and all odds under "VB", have no profit-check parameters; their
+                    // empty list keeps no level, so the best price is taken below.
+                    List<ProfitHighEnoughParams> pheParams;
+                    if (!parameters.PheParamsMap.TryGetValue(o.OddsID, out pheParams))
+                        pheParams = new List<ProfitHighEnoughParams>();
                     
                     if (o.Back && runner.ExchangePrices.AvailableToBack.Count > 0)
                     {
                         // Back prices are ordered highest first, since a higher back price is
                         // better; only levels whose size still lets some linked arb reach its min
                         // profit are kept.
-                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToBack.Where(ps => ProfitHighEnoughForSide(parameters.PheParamsMap[o.OddsID], (decimal) ps.Size)).
+                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToBack.Where(ps => ProfitHighEnoughForSide(pheParams, (decimal) ps.Size)).
                             OrderByDescending(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).ToList();
 
                         // When no price level has enough depth to meet any min profit, fall back
@@ -328,7 +334,7 @@ namespace ValnoLor.Client.Common
                     }
                     else if (!o.Back && runner.ExchangePrices.AvailableToLay.Count > 0)
                     {
-                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToLay.Where(ps => ProfitHighEnoughForSide(parameters.PheParamsMap[o.OddsID], (decimal)ps.Size))
+                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToLay.Where(ps => ProfitHighEnoughForSide(pheParams, (decimal)ps.Size))
                             .OrderBy(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).ToList();
 
                         // Same fallback as for back odds, but the best lay price is the lowest
