@@ -319,17 +319,23 @@ namespace ValnoLor.Client.Common
                         // market.
                         var maxOddsAndDepth = liqList.Count > 0 ? liqList[0] : runner.ExchangePrices.AvailableToBack.OrderByDescending(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).First();
 
-                        // Odds has changed, add modified operation
+                        // Odds or depth has changed, add modified operation
+                        var changes = new List<NamedValue>();
                         if (maxOddsAndDepth.Odds != o.Odds)
                         {
-                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("Odds", maxOddsAndDepth.Odds) });
-                            parameters.Operations.Add(d);
+                            changes.Add(new NamedDecimal("Odds", maxOddsAndDepth.Odds));
                         }
 
                         if (maxOddsAndDepth.MarketDepth != o.MarketDepth)
                         {
-                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("MarketDepth", maxOddsAndDepth.MarketDepth) });
-                            parameters.Operations.Add(d);
+                            changes.Add(new NamedDecimal("MarketDepth", maxOddsAndDepth.MarketDepth));
+                        }
+
+                        // One modification per odds: ApplyDelta applies only one operation per
+                        // entity, so a second one for the same odds would be dropped.
+                        if (changes.Count > 0)
+                        {
+                            parameters.Operations.Add(new Modification(o.ID, changes));
                         }
                     }
                     else if (!o.Back && runner.ExchangePrices.AvailableToLay.Count > 0)
@@ -341,16 +347,22 @@ namespace ValnoLor.Client.Common
                         // one.
                         var minOddsAndDepth = liqList.Count > 0 ? liqList[0] : runner.ExchangePrices.AvailableToLay.OrderBy(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).First();
 
+                        var changes = new List<NamedValue>();
                         if (minOddsAndDepth.Odds != o.Odds)
                         {
-                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("Odds", minOddsAndDepth.Odds) });
-                            parameters.Operations.Add(d);
+                            changes.Add(new NamedDecimal("Odds", minOddsAndDepth.Odds));
                         }
 
                         if (minOddsAndDepth.MarketDepth != o.MarketDepth)
                         {
-                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("MarketDepth", minOddsAndDepth.MarketDepth) });
-                            parameters.Operations.Add(d);
+                            changes.Add(new NamedDecimal("MarketDepth", minOddsAndDepth.MarketDepth));
+                        }
+
+                        // One modification per odds: ApplyDelta applies only one operation per
+                        // entity, so a second one for the same odds would be dropped.
+                        if (changes.Count > 0)
+                        {
+                            parameters.Operations.Add(new Modification(o.ID, changes));
                         }
                     }
                 }

@@ -60,29 +60,46 @@ namespace ValnoLor.Client.Common.Tests
             Directory.Delete(dir, true);
         }
 
+        static OddsEntityLight Odds(string id, BookmakerEnum bookie, decimal odds, bool back, string outcome, long selectionId = 0)
+        {
+            return new OddsEntityLight { OddsID = id, Bookmaker = bookie.ToString(), Bookie = bookie, Odds = odds, MarketDepth = 10m, Back = back, Outcome = outcome,
+                OddsType = OddsType.Win, MatchID = "match1", LastBetDate = DateTime.Now.AddDays(1),
+                OddsInfo = selectionId == 0 ? null : "{\"FullMarketId\":\"" + Market + "\",\"SelectionId\":" + selectionId + "}" };
+        }
+
+        // Refreshes a two-way arb of the given legs (group A1) and returns the refreshed odds of the second leg.
+        OddsEntityLight Refresh(string code, OddsEntityLight first, OddsEntityLight second, out bool changed)
+        {
+            var match = new MatchEntityLight { EventID = 1, EventName = "Arsenal v Chelsea", Sport = "Soccer", LastBetDate = DateTime.Now.AddDays(1), MatchID = "match1" };
+            match.Participants.Add(new ParticipantEntityLight { MasterName = "Arsenal", Name = "Arsenal", MasterID = 1, Sport = "Soccer" });
+            match.Participants.Add(new ParticipantEntityLight { MasterName = "Chelsea", Name = "Chelsea", MasterID = 2, Sport = "Soccer" });
+            var arb = new ArbEntityLight("A1") { ArbID = "arb1", MatchID = match.MatchID, Match = match, ArbType = "Arb", Reliability = 100, Created = DateTime.Now };
+            arb.Outcomes[0].Add(first);
+            arb.Outcomes[1].Add(second);
+            arb.TopOutcomes = new[] { first, second };
+            IArbData data = new ArbData(NormalizerFactory.Get(code).Normalize(new[] { arb }));
+            var refreshed = new BetfairRefresher(new BookmakerSettingCollection(), code).Refresh(data, token, s => { }, out changed);
+            return refreshed.EntityList.OfType<OddsEntityLight>().Single(o => o.OddsID == second.OddsID);
+        }
+
         [Test]
         public void LayLegTakesTheBestLayPrice()
         {
             // A matched-betting arb: back Arsenal at Bet365, lay Arsenal on the exchange.
-            var match = new MatchEntityLight { EventID = 1, EventName = "Arsenal v Chelsea", Sport = "Soccer", LastBetDate = DateTime.Now.AddDays(1), MatchID = "match1" };
-            match.Participants.Add(new ParticipantEntityLight { MasterName = "Arsenal", Name = "Arsenal", MasterID = 1, Sport = "Soccer" });
-            match.Participants.Add(new ParticipantEntityLight { MasterName = "Chelsea", Name = "Chelsea", MasterID = 2, Sport = "Soccer" });
-            var back = new OddsEntityLight { OddsID = "back1", Bookmaker = "Bet365", Bookie = BookmakerEnum.Bet365, Odds = 3.2m, Back = true, Outcome = "Home",
-                OddsType = OddsType.Win, MatchID = match.MatchID, LastBetDate = DateTime.Now.AddDays(1) };
-            var lay = new OddsEntityLight { OddsID = "lay1", Bookmaker = "Betfair", Bookie = BookmakerEnum.Betfair, Odds = 3.0m, MarketDepth = 10m, Back = false, Outcome = "Home",
-                OddsType = OddsType.Win, MatchID = match.MatchID, LastBetDate = DateTime.Now.AddDays(1), OddsInfo = "{\"FullMarketId\":\"" + Market + "\",\"SelectionId\":47999}" };
-            var arb = new ArbEntityLight("A1") { ArbID = "arb1", MatchID = match.MatchID, Match = match, ArbType = "Arb", Reliability = 100, Created = DateTime.Now };
-            arb.Outcomes[0].Add(back);
-            arb.Outcomes[1].Add(lay);
-            arb.TopOutcomes = new[] { back, lay };
-            IArbData data = new ArbData(NormalizerFactory.Get(ApplicationCode.MB).Normalize(new[] { arb }));
-
             bool changed;
-            var refreshed = new BetfairRefresher(new BookmakerSettingCollection(), ApplicationCode.MB).Refresh(data, token, s => { }, out changed);
-
-            var layOdds = refreshed.EntityList.OfType<OddsEntityLight>().Single(o => o.OddsID == "lay1");
+            var lay = Refresh(ApplicationCode.MB, Odds("back1", BookmakerEnum.Bet365, 3.2m, true, "Home"), Odds("lay1", BookmakerEnum.Betfair, 3.0m, false, "Home", 47999), out changed);
             Assert.IsTrue(changed);
-            Assert.AreEqual(3.05m, layOdds.Odds);
+            Assert.AreEqual(3.05m, lay.Odds);
+        }
+
+        [Test]
+        public void BackLegTakesBothTheNewPriceAndItsDepth()
+        {
+            bool changed;
+            var back = Refresh(ApplicationCode.RB, Odds("back1", BookmakerEnum.Bet365, 3.2m, true, "Home"), Odds("back2", BookmakerEnum.Betfair, 4.0m, true, "Away", 58805), out changed);
+            Assert.IsTrue(changed);
+            Assert.AreEqual(4.2m, back.Odds);
+            Assert.AreEqual(90m, back.MarketDepth);
         }
     }
 }
