@@ -299,13 +299,19 @@ namespace ValnoLor.Client.Common
                     // First throw, which the catch below logs, and the rest of this batch is then
                     // skipped.
                     Runner runner = runners.First();
+
+                    // Lay odds, and all odds under "VB", have no profit-check parameters; their
+                    // empty list keeps no level, so the best price is taken below.
+                    List<ProfitHighEnoughParams> pheParams;
+                    if (!parameters.PheParamsMap.TryGetValue(o.OddsID, out pheParams))
+                        pheParams = new List<ProfitHighEnoughParams>();
                     
                     if (o.Back && runner.ExchangePrices.AvailableToBack.Count > 0)
                     {
                         // Back prices are ordered highest first, since a higher back price is
                         // better; only levels whose size still lets some linked arb reach its min
                         // profit are kept.
-                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToBack.Where(ps => ProfitHighEnoughForSide(parameters.PheParamsMap[o.OddsID], (decimal) ps.Size)).
+                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToBack.Where(ps => ProfitHighEnoughForSide(pheParams, (decimal) ps.Size)).
                             OrderByDescending(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).ToList();
 
                         // When no price level has enough depth to meet any min profit, fall back
@@ -313,38 +319,50 @@ namespace ValnoLor.Client.Common
                         // market.
                         var maxOddsAndDepth = liqList.Count > 0 ? liqList[0] : runner.ExchangePrices.AvailableToBack.OrderByDescending(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).First();
 
-                        // Odds has changed, add modified operation
+                        // Odds or depth has changed, add modified operation
+                        var changes = new List<NamedValue>();
                         if (maxOddsAndDepth.Odds != o.Odds)
                         {
-                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("Odds", maxOddsAndDepth.Odds) });
-                            parameters.Operations.Add(d);
+                            changes.Add(new NamedDecimal("Odds", maxOddsAndDepth.Odds));
                         }
 
                         if (maxOddsAndDepth.MarketDepth != o.MarketDepth)
                         {
-                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("MarketDepth", maxOddsAndDepth.MarketDepth) });
-                            parameters.Operations.Add(d);
+                            changes.Add(new NamedDecimal("MarketDepth", maxOddsAndDepth.MarketDepth));
+                        }
+
+                        // One modification per odds: ApplyDelta applies only one operation per
+                        // entity, so a second one for the same odds would be dropped.
+                        if (changes.Count > 0)
+                        {
+                            parameters.Operations.Add(new Modification(o.ID, changes));
                         }
                     }
                     else if (!o.Back && runner.ExchangePrices.AvailableToLay.Count > 0)
                     {
-                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToLay.Where(ps => ProfitHighEnoughForSide(parameters.PheParamsMap[o.OddsID], (decimal)ps.Size))
+                        List<OddsAndDepth> liqList = runner.ExchangePrices.AvailableToLay.Where(ps => ProfitHighEnoughForSide(pheParams, (decimal)ps.Size))
                             .OrderBy(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).ToList();
 
                         // Same fallback as for back odds, but the best lay price is the lowest
                         // one.
                         var minOddsAndDepth = liqList.Count > 0 ? liqList[0] : runner.ExchangePrices.AvailableToLay.OrderBy(ps => ps.Price).Select(ps => new OddsAndDepth(ps.Price, ps.Size)).First();
 
+                        var changes = new List<NamedValue>();
                         if (minOddsAndDepth.Odds != o.Odds)
                         {
-                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("Odds", minOddsAndDepth.Odds) });
-                            parameters.Operations.Add(d);
+                            changes.Add(new NamedDecimal("Odds", minOddsAndDepth.Odds));
                         }
 
                         if (minOddsAndDepth.MarketDepth != o.MarketDepth)
                         {
-                            DeltaOperation d = new Modification(o.ID, new[] { new NamedDecimal("MarketDepth", minOddsAndDepth.MarketDepth) });
-                            parameters.Operations.Add(d);
+                            changes.Add(new NamedDecimal("MarketDepth", minOddsAndDepth.MarketDepth));
+                        }
+
+                        // One modification per odds: ApplyDelta applies only one operation per
+                        // entity, so a second one for the same odds would be dropped.
+                        if (changes.Count > 0)
+                        {
+                            parameters.Operations.Add(new Modification(o.ID, changes));
                         }
                     }
                 }
