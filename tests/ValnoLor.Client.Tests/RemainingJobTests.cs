@@ -572,6 +572,32 @@ namespace ValnoLor.Client.Tests
                     Assert.IsFalse(letters(e.Key).EndsWith(letters(e.Value)), e.Key + ": " + e.Value);
         }
 
+        [Test, Order(10)]
+        public void CalculatorClearedFromAnotherThreadOnTheProgramsThread()
+        {
+            // The calculator is cleared (no arb) by a call from another thread: it is disabled on the
+            // program's own thread, not on the caller's.
+            var calc = On(() => main.ArbForm.arbInfo1.Calculator);
+            var total = Get<DevExpress.XtraEditors.SpinEdit>(calc, "spinStakeTotal");
+            On(() => Call(main.ArbForm, "UpdateArbInfoPanel", "test"));
+            Wait(() => On(() => total.Enabled));
+            var program = On(() => Thread.CurrentThread);
+            var threads = new List<Thread>();
+            Exception error = null;
+            EventHandler seen = (s, e) => { lock (threads) threads.Add(Thread.CurrentThread); };
+            On(() => total.EnabledChanged += seen);
+            try
+            {
+                var caller = new Thread(() => { try { calc.SetArb(null, new Common.OddsOperator()); } catch (Exception e) { error = e; } });
+                caller.Start();
+                caller.Join();
+                Wait(() => On(() => !total.Enabled));
+                Assert.IsNull(error);
+                lock (threads) Assert.That(threads, Is.Not.Empty.And.All.SameAs(program), "disabled on the calling thread");
+            }
+            finally { On(() => { total.EnabledChanged -= seen; Call(main.ArbForm, "UpdateArbInfoPanel", "test"); }); }
+        }
+
         #region helpers
 
         static T Wait<T>(Func<T> probe, int seconds = 30)

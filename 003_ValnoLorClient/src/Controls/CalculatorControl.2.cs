@@ -203,20 +203,20 @@ namespace ValnoLor.Client.Controls
         /// <param name="row"></param>
         public void SetArb(DataRow row)
         {
+            // Invoke to make sure that the events that are handled doesn't call the calculator from wrong thread
+            if (InvokeRequired)
+            {
+                // BeginInvoke returns at once, and the arb is applied later on the UI thread.
+                BeginInvoke(new MethodInvoker(delegate { SetArb(row); }));
+                return;
+            }
+
             // If no arb is set we disable the control to make sure that they doesn't get manipulated
             if (row == null)
             {
                 // The id becomes empty, not null, so SameArb then matches only an empty id.
                 Enable(false);
                 _arbId = string.Empty;
-                return;
-            }
-
-            // Invoke to make sure that the events that are handled doesn't call the calculator from wrong thread
-            if (InvokeRequired)
-            {
-                // BeginInvoke returns at once, and the arb is applied later on the UI thread.
-                BeginInvoke(new MethodInvoker(delegate { SetArb(row); }));
                 return;
             }
 

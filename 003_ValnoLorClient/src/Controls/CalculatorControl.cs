@@ -178,15 +178,15 @@ namespace ValnoLor.Client.Controls
         /// </summary>
         public void SetArb(IBetEntityLight row, OddsOperator oddsOperator)
         {
-            if (row == null)
-            {
-                Disable();
-                return;
-            }
-
             if (InvokeRequired)
             {
                 BeginInvoke((MethodInvoker)(() => SetArb(row, oddsOperator)));
+                return;
+            }
+
+            if (row == null)
+            {
+                Disable();
                 return;
             }
 
