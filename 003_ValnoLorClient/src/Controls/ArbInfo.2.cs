@@ -156,9 +156,10 @@ namespace ValnoLor.Client.Controls
 
 				this.Visible = true;
 
-				// The row is remembered only after the panel is drawn, so UpdateNeeded compares
-				// against what is on screen.
-				previousArb = arbRow;
+				// A copy of the row is remembered only after the panel is drawn, so UpdateNeeded
+				// compares against what is on screen (an odds refresh writes into the selected row).
+				previousArb = arbRow.Table.NewRow();
+				previousArb.ItemArray = arbRow.ItemArray;
 			}
 			else
 			{
@@ -169,7 +170,8 @@ namespace ValnoLor.Client.Controls
 		/// <summary>
 		/// Decides whether UpdateArb must rebuild the panel. A null row gives false, and no
 		/// previous row or a new ArbId gives true. Blank ArbOdds1/ArbOdds2, a null m_Arb.Odds, a
-		/// changed Bookie1/Bookie2, a third leg that appeared or a changed Bookie3 also give true.
+		/// changed Bookie1/Bookie2, a third leg that appeared, a changed Bookie3 or changed ArbOdds
+		/// also give true.
 		/// Any Betfair leg gives true on every call, and everything else gives false.
 		/// </summary>
 		private bool UpdateNeeded(DataRow arbRow)
@@ -220,6 +222,10 @@ namespace ValnoLor.Client.Controls
 					if (arbRow["Bookie3"].ToString() != previousArb["Bookie3"].ToString())
 						return true;
 				}
+
+				// New odds at the same bookmakers change the odds and ROI shown.
+				if (new[] { "ArbOdds1", "ArbOdds2", "ArbOdds3" }.Any(c => arbRow[c].ToString() != previousArb[c].ToString()))
+					return true;
 
 				#endregion
 
