@@ -20,9 +20,9 @@ namespace ValnoLor.AutoSurf.Tests
         const string EventUrl = "https://www.18bet.com/en/soccer/arsenal-chelsea";
 
         static AutoSurfInfo Info(AutoSurfBookmaker bm, decimal odds, bool back = true, string oddsType = OddsType.Threeway, decimal line = 0, bool doLogin = false,
-            string oddsInfo = "5501@@@h", string gameLengthRule = "")
+            string oddsInfo = "5501@@@h", string gameLengthRule = "", SportEnum sport = SportEnum.Soccer)
         {
-            return new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", SportEnum.Soccer, "Arsenal", "Chelsea", OutcomeEnum.Home, odds, oddsInfo, oddsType,
+            return new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", sport, "Arsenal", "Chelsea", OutcomeEnum.Home, odds, oddsInfo, oddsType,
                 line.ToString(CultureInfo.InvariantCulture), line, DateTime.Now.AddDays(1), doLogin, false, false, 0, AutoSurfType.Regular, 0, bm, false, "", back,
                 bm.Bookmaker.DefaultDomain, gameLengthRule);
         }
@@ -265,9 +265,7 @@ namespace ValnoLor.AutoSurf.Tests
                         Load(browser, "<div id=\"bet-types\"><label class=\"hlit\" for=\"mkt-" + shown + "\">Market</label></div>");
                         lock (nav) nav.Clear();
                         var bm = Surfer(BookmakerEnum.Expekt);
-                        var info = new AutoSurfInfo(EventUrl, "Arsenal - Chelsea", sport, "Arsenal", "Chelsea", OutcomeEnum.Home, 2.10m, "5501", OddsType.Threeway,
-                            "0", 0, DateTime.Now.AddDays(1), true, false, false, 0, AutoSurfType.Regular, 0, bm, false, "", true, bm.Bookmaker.DefaultDomain, "");
-                        bm.RunNextStep(AutoSurfType.GetEvent, browser, EventUrl, true, info);
+                        bm.RunNextStep(AutoSurfType.GetEvent, browser, EventUrl, true, Info(bm, 2.10m, doLogin: true, oddsInfo: "5501", sport: sport));
                         var what = sport + " showing " + shown;
                         Assert.IsTrue(bm.AutoSurfEnabled, what);
                         Assert.AreEqual("Odds", bm.NextStep.GetType().Name, what);
