@@ -284,27 +284,16 @@ namespace ValnoLor.AutoSurf.Tests
             probe.Start();
             var port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            var server = new System.Net.HttpListener();
-            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            server.Start();
-            System.Threading.Tasks.Task.Run(() =>
-            {
-                while (server.IsListening)
-                {
-                    System.Net.HttpListenerContext ctx;
-                    try { ctx = server.GetContext(); } catch (Exception) { return; }
-                    var html = ctx.Request.Url.AbsolutePath == "/lines.aspx"
-                        ? "<table><tr><td class=\"teamCell\">Arsenal</td><td class=\"selectCell\">-0.5&nbsp;1.90</td><td class=\"selectCell\">2.5&nbsp;1.95</td>"
-                            + "<td class=\"selectCell\"><input type=\"checkbox\" value=\"0_5501_0\">2.10</td></tr></table>"
-                        : "<form><iframe name=\"frameLines\" src=\"/lines.aspx\"></iframe><input type=\"submit\" id=\"ctl01_mainContent_btnContinueTop\"></form>";
-                    var body = System.Text.Encoding.UTF8.GetBytes(html);
-                    ctx.Response.ContentType = "text/html; charset=utf-8";
-                    ctx.Response.OutputStream.Write(body, 0, body.Length);
-                    ctx.Response.Close();
-                }
-            });
+            var dir = Path.Combine(Path.GetTempPath(), "autosurf-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "SelectLeagues.aspx"),
+                "<form><iframe name=\"frameLines\" src=\"/lines.aspx\"></iframe><input type=\"submit\" id=\"ctl01_mainContent_btnContinueTop\"></form>");
+            File.WriteAllText(Path.Combine(dir, "lines.aspx"),
+                "<table><tr><td class=\"teamCell\">Arsenal</td><td class=\"selectCell\">-0.5&nbsp;1.90</td><td class=\"selectCell\">2.5&nbsp;1.95</td>"
+                + "<td class=\"selectCell\"><input type=\"checkbox\" value=\"0_5501_0\">2.10</td></tr></table>");
             try
             {
+                using (new UpdateServer.UpdateServer("http://127.0.0.1:" + port + "/", dir))
                 using (var browser = new RebelBrowser())
                 {
                     GeckoPreferences.User["network.proxy.type"] = 0;
@@ -322,7 +311,7 @@ namespace ValnoLor.AutoSurf.Tests
             finally
             {
                 GeckoPreferences.User["network.proxy.type"] = null;
-                server.Close();
+                Directory.Delete(dir, true);
             }
         }
 
