@@ -90,13 +90,13 @@ namespace ValnoLor.Bookmaker
         /// </summary>
         public static Dictionary<string, SportEnum> _sportMapping = new Dictionary<string, SportEnum>
         {
-            { "American Football", SportEnum.American_Football },
+            { "American Football", SportEnum.AMFootball },
             { "Basketball", SportEnum.Basketball },
             { "Baseball", SportEnum.Baseball },
-            { "Ice Hockey", SportEnum.Ice_Hockey },
-            { "HorseRacing", SportEnum.HORSE_RACING },
-            { "Rugby League", SportEnum.Rugby_League },
-            { "Rugby Union", SportEnum.Rugby_Union },
+            { "Ice Hockey", SportEnum.Hockey },
+            { "HorseRacing", SportEnum.HorseRacing },
+            { "Rugby League", SportEnum.RugbyLeague },
+            { "Rugby Union", SportEnum.RugbyUnion },
             { "Football", SportEnum.Soccer },
             { "Tennis", SportEnum.Tennis },
         };
@@ -111,23 +111,23 @@ namespace ValnoLor.Bookmaker
             {
                 case SportEnum.Baseball:
                     return 5;
-                case SportEnum.American_Football:
+                case SportEnum.AMFootball:
                     return 4;
                 case SportEnum.Basketball:
                     return 6;
-                case SportEnum.Ice_Hockey:
+                case SportEnum.Hockey:
                     return 537;
                 case SportEnum.Soccer:
                     return 11;
                 case SportEnum.Tennis:
                     return 2398;
-                case SportEnum.Rugby_League:
+                case SportEnum.RugbyLeague:
                     return 947;
-                case SportEnum.Rugby_Union:
+                case SportEnum.RugbyUnion:
                     return 1580;
-                case SportEnum.Aussie_Rules:
+                case SportEnum.AussieRules:
                     return 237218;
-                case SportEnum.HORSE_RACING:
+                case SportEnum.HorseRacing:
                     return 13;
                 default:
                     return -1;
@@ -136,7 +136,7 @@ namespace ValnoLor.Bookmaker
 
         /// <summary>
         /// Reverse lookup of the site's sport name. A sport missing from the mapping falls back to
-        /// soccer's key, "Football". This includes Aussie_Rules, even though it has a code.
+        /// soccer's key, "Football". This includes AussieRules, even though it has a code.
         /// </summary>
         public static string GetSportName(SportEnum sport)
         {

@@ -46,7 +46,7 @@ namespace ValnoLor.Bookmaker
 
         public override BookmakerEnum CloneOf
         {
-            get { return BookmakerEnum.Betfair; }
+            get { return BookmakerEnum.BetFair; }
         }
 
         public override OddsProviderEnum OddsProvider

@@ -89,9 +89,11 @@ namespace ValnoLor.Bookmaker
             switch (sport)
             {
                 case SportEnum.FootballUSA:
+                case SportEnum.AMFootball:
                     sportPath = "american-football";
                     break;
                 case SportEnum.FootballAus:
+                case SportEnum.AussieRules:
                     sportPath = "australian-rules";
                     break;
                 case SportEnum.Baseball:
@@ -101,12 +103,14 @@ namespace ValnoLor.Bookmaker
                     sportPath = _sportDescToUrlFragment[sportDesc];
                     break;
                 case SportEnum.IceHockey:
+                case SportEnum.Hockey:
                     sportPath = _sportDescToUrlFragment[sportDesc];
                     break;
                 case SportEnum.RugbyLeague:
                     sportPath = "rugby-league";
                     break;
                 case SportEnum.RugbyU:
+                case SportEnum.RugbyUnion:
                     sportPath = "rugby-union";
                     break;
                 case SportEnum.Soccer:
@@ -116,6 +120,7 @@ namespace ValnoLor.Bookmaker
                     sportPath = "tennis";
                     break;
                 case SportEnum.Racing:
+                case SportEnum.HorseRacing:
                     sportPath = "horse-racing";
                     break;
                 default:

@@ -239,5 +239,26 @@ namespace ValnoLor.Client.Common.Tests
             Assert.That(clones.OfType<OddsEntityLight>().Select(o => o.Bookie), Has.Member(BookmakerEnum.Nightrush));
             Assert.That(clones.OfType<BetOddsEntityLight>(), Is.Empty);
         }
+
+        [Test]
+        public void ClonesLinkToTheFeedSportAndExchangeOddsMakeNone()
+        {
+            // Showing the arb list: a clone site's link names the feed's sport, and Betfair's exchange odds make no sportsbook clone.
+            var hockey = Match("Hockey");
+            var marathon = Odds(BookmakerEnum.MARATHONBET, 2.4m);
+            var centrebet = Odds(BookmakerEnum.Centrebet, 2.4m);
+            centrebet.Url = "http://centrebet.com/Sports/123";
+            centrebet.CloneInfo = "{\"SportDesc\":\"Ice Hockey - NHL\"}";
+            var betfair = Odds(BookmakerEnum.Betfair, 2.4m, back: false);
+            betfair.Url = "https://www.betfair.com/exchange/plus/football/market/1.2";
+            betfair.OddsInfo = "{\"FullMarketId\":\"1.2\",\"SelectionId\":47999}";
+            foreach (var o in new[] { marathon, centrebet, betfair }) o.MatchID = hockey.MatchID;
+
+            var clones = new OddsCloner().PerformCloneNormalized(new EntityLightBase[] { hockey, marathon, centrebet, betfair }).OfType<OddsEntityLight>().ToList();
+
+            Assert.That(clones.Single(o => o.Bookie == BookmakerEnum.PANBET).Url, Is.EqualTo("https://www.marathonbet.co.uk/en/betting/Ice Hockey/?menu=537"));
+            Assert.That(clones.Single(o => o.Bookie == BookmakerEnum.SportingbetAU).Url, Is.EqualTo("https://www.williamhill.com.au/ice-hockey-nhl/123/s"));
+            Assert.That(clones.Select(o => o.Bookie), Has.No.Member(BookmakerEnum.Paf));
+        }
     }
 }
