@@ -26,6 +26,11 @@ namespace ValnoLor.Bookmaker
             get { return BookmakerEnum.Winner; }
         }
 
+        public override BookmakerEnum CloneOf
+        {
+            get { return BookmakerEnum.Titanbet; }
+        }
+
         public override string AffiliateURL
         {
             get { return "https://www.valnolor.com/winner"; }

@@ -24,7 +24,7 @@ namespace ValnoLor.Bookmaker
 
         public override BookmakerEnum NameEnum
         {
-            get { return BookmakerEnum.Bookmaker3et; }
+            get { return BookmakerEnum._3et; }
         }
 
         public override string AffiliateURL =>

@@ -59,6 +59,7 @@ namespace ValnoLor.AutoSurf.Tests
             Assert.AreNotSame(gb, AutoSurfBookmakerFactory.Get(BookmakerEnum.Gamebookers));
             Assert.AreEqual(BookmakerEnum._18bet, AutoSurfBookmakerFactory.Get("_18bet").NameEnum);
             Assert.AreEqual(BookmakerEnum._18bet, AutoSurfBookmakerFactory.Get("18bet").NameEnum, "display name");
+            Assert.AreEqual(BookmakerEnum._3et, AutoSurfBookmakerFactory.Get("3et").NameEnum, "display name of a bookmaker named with a digit");
             Assert.AreEqual(BookmakerEnum.Bet365, AutoSurfBookmakerFactory.Get(BookmakerEnum.bet365).NameEnum, "spelling variant");
             Assert.AreSame(AutoSurfBookmakerFactory.GetCached("Pinnacle"), AutoSurfBookmakerFactory.GetCached("Pinnacle"));
             Assert.IsNull(AutoSurfBookmakerFactory.Get(BookmakerEnum.Betway), "006 knows Betway, but it has no surfer");

@@ -243,7 +243,7 @@ namespace ValnoLor.Client.Common.Tests
         [Test]
         public void ClonesLinkToTheFeedSportAndExchangeOddsMakeNone()
         {
-            // Showing the arb list: a clone site's link names the feed's sport, and Betfair's exchange odds make no sportsbook clone.
+            // Showing the arb list: a clone site's link names the feed's sport, Betfair's exchange odds make no sportsbook clone, and Titanbet's odds make Winner's.
             var hockey = Match("Hockey");
             var marathon = Odds(BookmakerEnum.MARATHONBET, 2.4m);
             var centrebet = Odds(BookmakerEnum.Centrebet, 2.4m);
@@ -252,13 +252,16 @@ namespace ValnoLor.Client.Common.Tests
             var betfair = Odds(BookmakerEnum.Betfair, 2.4m, back: false);
             betfair.Url = "https://www.betfair.com/exchange/plus/football/market/1.2";
             betfair.OddsInfo = "{\"FullMarketId\":\"1.2\",\"SelectionId\":47999}";
-            foreach (var o in new[] { marathon, centrebet, betfair }) o.MatchID = hockey.MatchID;
+            var titanbet = Odds(BookmakerEnum.Titanbet, 2.4m);
+            titanbet.Url = "https://sports.titanbet.com/en/e/1";
+            foreach (var o in new[] { marathon, centrebet, betfair, titanbet }) o.MatchID = hockey.MatchID;
 
-            var clones = new OddsCloner().PerformCloneNormalized(new EntityLightBase[] { hockey, marathon, centrebet, betfair }).OfType<OddsEntityLight>().ToList();
+            var clones = new OddsCloner().PerformCloneNormalized(new EntityLightBase[] { hockey, marathon, centrebet, betfair, titanbet }).OfType<OddsEntityLight>().ToList();
 
             Assert.That(clones.Single(o => o.Bookie == BookmakerEnum.PANBET).Url, Is.EqualTo("https://www.marathonbet.co.uk/en/betting/Ice Hockey/?menu=537"));
             Assert.That(clones.Single(o => o.Bookie == BookmakerEnum.SportingbetAU).Url, Is.EqualTo("https://www.williamhill.com.au/ice-hockey-nhl/123/s"));
             Assert.That(clones.Select(o => o.Bookie), Has.No.Member(BookmakerEnum.Paf));
+            Assert.That(clones.Single(o => o.Bookie == BookmakerEnum.Winner).Url, Is.EqualTo("https://sports.winner.co.uk/en/e/1"));
         }
     }
 }

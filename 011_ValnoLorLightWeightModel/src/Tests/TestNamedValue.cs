@@ -114,6 +114,7 @@ namespace ValnoLor.LightWeightModel.Tests
                                  new NamedValue<string>("key", "123"),
                                  new NamedValue<int>("key", 123),
                                  new NamedValue<bool>("key", true),
+                                 new NamedValue<bool>("key", false),
                                  new NamedValue<DateTime>("key", DateTime.Now),
                                  new NamedDecimal("key", 123.45m), 
                                  new NamedDecimal("key", 0.00m),                                                     

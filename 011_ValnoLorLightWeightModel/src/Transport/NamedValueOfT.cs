@@ -15,6 +15,8 @@ namespace ValnoLor.LightWeightModel.Transport
 
         private NamedValue()
         {
+            // protobuf-net writes no zero or false value, so that value is the default here.
+            Value = default(T);
         }
 
         [ProtoMember(1)]
